@@ -1,0 +1,14 @@
+using System;
+
+public class QuestListScrollViewItem : ScrollViewItem
+{
+	public Action<ScrollViewItem> onClick;
+
+	public void OnClick()
+	{
+		if (onClick != null)
+		{
+            onClick(this);
+		}
+	}
+}

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// ViewModel (メンバ変数の宣言とEntityを画面に表示する関数)
+/// </summary>
+public class CollaboEventViewModelBase : MonoBehaviour {
+
+    protected Dictionary<string, Asset> assetDictionary;
+
+    protected CollaboEvent entity;
+    public CollaboEvent Entity { get { return entity; } }
+
+    [SerializeField]
+    protected UILabel Id;
+
+    [SerializeField]
+    protected UILabel Name;
+
+    [SerializeField]
+    protected UILabel Description;
+
+    [SerializeField]
+    protected UILabel AppName;
+
+    [SerializeField]
+    protected UILabel UrlSchema;
+
+    [SerializeField]
+    protected UILabel PackageName;
+
+    [SerializeField]
+    protected UILabel AppStoreUrl;
+
+    [SerializeField]
+    protected UILabel GooglePlayUrl;
+
+    [SerializeField]
+    protected UILabel BeganAt;
+
+    [SerializeField]
+    protected UILabel EndedAt;
+
+    [SerializeField]
+    protected UILabel UserType;
+
+    [SerializeField]
+    protected UILabel CreatedAt;
+
+    [SerializeField]
+    protected UILabel UpdatedAt;
+
+    [SerializeField]
+    protected UILabel AppShortName;
+
+    [SerializeField]
+    protected UILabel RuleUrl;
+
+    public void BindEntityToView(Dictionary<string, Asset> assetDictionary, CollaboEvent entity)
+    {
+        this.assetDictionary = assetDictionary;
+        this.entity = entity;
+
+        GameKit.UIUtil.TrySetText(Id, entity.Id);
+        GameKit.UIUtil.TrySetText(Name, entity.Name);
+        GameKit.UIUtil.TrySetText(Description, entity.Description);
+        GameKit.UIUtil.TrySetText(AppName, entity.AppName);
+        GameKit.UIUtil.TrySetText(UrlSchema, entity.UrlSchema);
+        GameKit.UIUtil.TrySetText(PackageName, entity.PackageName);
+        GameKit.UIUtil.TrySetText(AppStoreUrl, entity.AppStoreUrl);
+        GameKit.UIUtil.TrySetText(GooglePlayUrl, entity.GooglePlayUrl);
+        GameKit.UIUtil.TrySetText(BeganAt, entity.BeganAt);
+        GameKit.UIUtil.TrySetText(EndedAt, entity.EndedAt);
+        GameKit.UIUtil.TrySetText(UserType, entity.UserType);
+        GameKit.UIUtil.TrySetText(CreatedAt, entity.CreatedAt);
+        GameKit.UIUtil.TrySetText(UpdatedAt, entity.UpdatedAt);
+        GameKit.UIUtil.TrySetText(AppShortName, entity.AppShortName);
+        GameKit.UIUtil.TrySetText(RuleUrl, entity.RuleUrl);
+
+        AfterBindEntityToView();
+    }
+
+    public void BindEntityToView(CollaboEvent entity)
+    {
+        BindEntityToView(null, entity);
+    }
+
+
+    protected virtual void AfterBindEntityToView()
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+using GameKit;
+using UnityEngine;
+
+public class WhiteCoverView : BlackCoverView
+{
+    public static GameObject Prefab
+    {
+        get { return Resources.Load<GameObject> ("Prefabs/Common/WhiteCoverView"); }
+    }
+}

@@ -1,0 +1,6 @@
+using GameKit;
+
+public class Services : SingletonGameObject<Services>
+{
+   
+}

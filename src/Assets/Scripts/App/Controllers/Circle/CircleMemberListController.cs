@@ -1,0 +1,8 @@
+using GameKit;
+using UnityEngine;
+
+public class CircleMemberListController : AppPrefabController
+{
+    public static string PrefabDirPath { get { return "Prefabs/Circle"; } }
+    public static string PrefabName { get { return "CircleMemberListController"; } }
+}

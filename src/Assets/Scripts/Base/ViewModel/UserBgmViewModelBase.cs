@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GameKit;
+
+/// <summary>
+/// ViewModelBase of userBgm.
+/// </summary>
+/// \ingroup Base_ViewModel
+public class UserBgmViewModelBase : MonoBehaviour
+{
+	///
+	protected Dictionary<string, Asset> assetDictionary;
+
+	///
+	protected UserBgm entity;
+
+	/// user_id
+	[SerializeField]
+	protected UILabel UserId;
+
+	/// bgm_id
+	[SerializeField]
+	protected UILabel BgmId;
+
+	/// updated_at
+	[SerializeField]
+	protected UILabel UpdatedAt;
+
+	/// created_at
+	[SerializeField]
+	protected UILabel CreatedAt;
+
+	/// <summary>
+	/// getter for binded entity
+	/// </summary>
+	public UserBgm Entity {
+		get { return entity; }
+	}
+
+	/// <summary>
+	/// Bind data to View with entity argument
+	/// </summary>
+	public void BindEntityToView(Dictionary<string, Asset> assetDictionary, UserBgm entity)
+	{
+		this.assetDictionary = assetDictionary;
+		this.entity = entity;
+		UIUtil.TrySetText(UserId, entity.UserId);
+		UIUtil.TrySetText(BgmId, entity.BgmId);
+		UIUtil.TrySetText(UpdatedAt, entity.UpdatedAt);
+		UIUtil.TrySetText(CreatedAt, entity.CreatedAt);
+		AfterBindEntityToView();
+	}
+
+	/// <summary>
+	/// Bind data to View with entity argument
+	/// </summary>
+	public void BindEntityToView(UserBgm entity)
+	{
+		BindEntityToView(null, entity);
+	}
+
+	/// <summary>
+	/// Raises the after bind entity to view event.
+	/// </summary>
+	protected virtual void AfterBindEntityToView()
+	{
+	}
+}

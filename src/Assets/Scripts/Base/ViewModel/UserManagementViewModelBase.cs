@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GameKit;
+
+/// <summary>
+/// ViewModelBase of userManagement.
+/// </summary>
+/// \ingroup Base_ViewModel
+public class UserManagementViewModelBase : MonoBehaviour
+{
+	///
+	protected Dictionary<string, Asset> assetDictionary;
+
+	///
+	protected UserManagement entity;
+
+	/// user_id
+	[SerializeField]
+	protected UILabel UserId;
+
+	/// updated_at
+	[SerializeField]
+	protected UILabel UpdatedAt;
+
+	/// created_at
+	[SerializeField]
+	protected UILabel CreatedAt;
+
+	/// <summary>
+	/// getter for binded entity
+	/// </summary>
+	public UserManagement Entity {
+		get { return entity; }
+	}
+
+	/// <summary>
+	/// Bind data to View with entity argument
+	/// </summary>
+	public void BindEntityToView(Dictionary<string, Asset> assetDictionary, UserManagement entity)
+	{
+		this.assetDictionary = assetDictionary;
+		this.entity = entity;
+		UIUtil.TrySetText(UserId, entity.UserId);
+		UIUtil.TrySetText(UpdatedAt, entity.UpdatedAt);
+		UIUtil.TrySetText(CreatedAt, entity.CreatedAt);
+		AfterBindEntityToView();
+	}
+
+	/// <summary>
+	/// Bind data to View with entity argument
+	/// </summary>
+	public void BindEntityToView(UserManagement entity)
+	{
+		BindEntityToView(null, entity);
+	}
+
+	/// <summary>
+	/// Raises the after bind entity to view event.
+	/// </summary>
+	protected virtual void AfterBindEntityToView()
+	{
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections.Generic;
+using brameren.Localization;
+using brameren.Localization.Editor;
+using brameren.Localization.Resources;
+using brameren;
+using brameren.Context;
+using miniikura.Schema.Server;
+
+public class RecoverLpConfirmView : TweenView
+{
+    [SerializeField] private UILabel message;
+
+    public static GameObject Prefab { get { return Resources.Load<GameObject>("Prefabs/Common/RecoverLpConfirmView"); } }
+
+    public void Initialize( int recoverLp )
+    {
+        this.message.text = string.Format( AppLocalization.Dictionary.LPRecoverConfirmMessage.Replace( "\\n", "\n" ), recoverLp, recoverLp );
+    }
+    public void OnClickSubmit()
+    {
+        var request = new RecoverLpRequest( true );
+        this.ParentController().CommunicateServer( request, ( _response ) =>
+        {
+            this.Close();
+        } );
+    }
+}

@@ -1,0 +1,22 @@
+using brameren;
+using brameren.Context;
+using brameren.Localization;
+using brameren.Localization.Editor;
+using brameren.Localization.Resources;
+using miniikura.Schema.Server;
+using UnityEngine;
+
+public class LiveAppealWithoutSkillTextView : PlainView {
+    public GameObject Point;
+    public GameObject Comment;
+    [SerializeField] private CardViewModel cardViewModel;
+    [SerializeField] private UILabel pointLabel;
+
+    public static GameObject Prefab { get { return Resources.Load<GameObject>("Prefabs/Live/LiveAppealWithoutSkillTextView"); } }
+
+    public void Initialize(UserCard userCard, int point)
+    {
+        this.cardViewModel.UserCard = userCard;
+        this.pointLabel.TrySetText( TextUtil.NumberFormat( point ) );
+    }
+}

@@ -1,0 +1,10 @@
+using GameKit;
+using UnityEngine;
+
+public class BackButton : MonoBehaviour
+{
+	public void OnClickBack()
+	{
+		Service<BackKeyService>.SharedInstance.Execute();
+	}
+}

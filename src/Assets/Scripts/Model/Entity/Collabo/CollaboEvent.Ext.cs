@@ -1,0 +1,9 @@
+public partial class CollaboEvent
+{
+    private class AssetCodeKey
+    {
+        public static readonly string Background = "background";
+    }
+
+    public string BackgroundTextureAssetCode { get { return AssetCodeMap.AssetCode(AssetCodeKey.Background); } }
+}

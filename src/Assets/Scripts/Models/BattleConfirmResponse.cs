@@ -1,0 +1,51 @@
+using System.Collections;
+
+public class BattleConfirmResponse : ServerResponse
+{
+	public BattleConfirmResponse()
+	{
+	}
+
+	public Drefes Drefes {
+		get;
+		private set;
+	}
+
+	public Unit.UnitType UnitType {
+		get;
+		private set;
+	}
+
+	public Unit Unit {
+		get;
+		private set;
+	}
+	
+	public User RivalUser {
+		get;
+		private set;
+	}
+
+	public Unit RivalUnit {
+		get;
+		private set;
+	}
+
+	protected override void AfterInitialize(IDictionary dictionary)
+	{
+		Drefes = dictionary.ConvertToEntity<Drefes>(ValueKey.Drefes);
+		UnitType = dictionary.Value<Unit.UnitType>(ValueKey.UnitTypeId);
+		Unit = dictionary.ConvertToEntity<Unit>(ValueKey.Unit);
+		RivalUser = dictionary.ConvertToEntity<User>(ValueKey.RivalUser);
+		RivalUnit = dictionary.ConvertToEntity<Unit>(ValueKey.RivalUnit);
+	}
+	
+	private class ValueKey
+	{
+		public static readonly string Drefes = "drefes";
+		public static readonly string UnitTypeId = "unit_type_id";
+		public static readonly string Unit = "unit";
+		public static readonly string RivalUser = "rival_user";
+		public static readonly string RivalUnit = "rival_unit";
+	}
+}

@@ -1,0 +1,6 @@
+public class Drefes : DrefesBase
+{
+	public Drefes()
+	{
+	}
+}

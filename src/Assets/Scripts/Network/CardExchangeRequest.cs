@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+public class CardExchangeRequest : ServerRequest
+{
+	private List<int> cardIds;
+
+	public CardExchangeRequest(List<int> cardIds)
+	{
+		this.cardIds = cardIds;
+	}
+
+	public override string RequestPath { get { return "/user/cards/exchange"; } }
+
+	public override MethodType MethodType { get { return MethodType.POST; } }
+
+	public override Dictionary<string, object> CreateQueryDictionary()
+	{
+		return new Dictionary<string, object>
+		{
+			{ ValueKey.CardIds, cardIds },
+		};
+	}
+
+	public override ServerResponse CreateResponse()
+	{
+		return new CardExchangeResponse();
+	}
+
+	private class ValueKey
+	{
+		public static readonly string CardIds = "card_ids[]";
+	}
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+public class CharacterLoveIndexRequest : ServerRequest
+{
+	private int characterId;
+
+	public CharacterLoveIndexRequest(int characterId)
+	{
+		this.characterId = characterId;
+	}
+
+	public override string RequestPath { get { return "/user/character_loves"; } }
+
+	public int? Page { get; set; }
+
+	public override Dictionary<string, object> CreateQueryDictionary()
+	{
+		return new Dictionary<string, object>
+		{
+			{ ValueKey.CharacterId, characterId.ToString() },
+		};
+	}
+
+	public override ServerResponse CreateResponse()
+	{
+		return new CharacterLoveIndexResponse();
+	}
+
+	private class ValueKey
+	{
+		public static readonly string CharacterId = "character_id";
+	}
+}

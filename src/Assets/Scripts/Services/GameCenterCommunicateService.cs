@@ -1,0 +1,3 @@
+public class GameCenterCommunicateService : GameKit.Service<GameCenterCommunicateService>
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChatListScrollViewItem : ScrollViewItem
+{
+	public UIButton ItemButton;
+	public UILabel ItemLabel;
+}

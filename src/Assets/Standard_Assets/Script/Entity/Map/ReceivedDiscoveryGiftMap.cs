@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameKit;
+
+public class ReceivedDiscoveryGiftMap : MapEntity<string, int>
+{
+	#region Public Calss methods
+
+	public override void Initialize(System.Collections.IDictionary dictionary)
+	{
+		this.map = dictionary.ToDictionary<int>();
+	}
+	#endregion
+}

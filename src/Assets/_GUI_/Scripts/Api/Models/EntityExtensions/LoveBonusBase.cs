@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using GameKit;
+
+public class LoveBonusBase : IEntity
+{
+    protected class ValueKey
+    {
+        public static readonly string Id = "id";
+        public static readonly string Name = "name";
+        public static readonly string CharacterId = "character_id";
+        public static readonly string Rank = "rank";
+        public static readonly string ContentTypeId = "content_type_id";
+        public static readonly string ContentId = "content_id";
+        public static readonly string ContentsCount = "contents_count";
+        public static readonly string CreatedAt = "created_at";
+        public static readonly string UpdatedAt = "updated_at";
+    }
+
+    public int Id { get; set; }
+    public string Name { get; set; }
+    public int CharacterId { get; set; }
+    public int Rank { get; set; }
+    public int ContentTypeId { get; set; }
+    public int ContentId { get; set; }
+    public int ContentsCount { get; set; }
+    public DateTime CreatedAt { get; set; }
+    public DateTime UpdatedAt { get; set; }
+
+    public void Initialize(IDictionary dictionary)
+    {
+        this.Id = dictionary.Value<int>(ValueKey.Id);
+        this.Name = dictionary.Value<string>(ValueKey.Name);
+        this.CharacterId = dictionary.Value<int>(ValueKey.CharacterId);
+        this.Rank = dictionary.Value<int>(ValueKey.Rank);
+        this.ContentTypeId = dictionary.Value<int>(ValueKey.ContentTypeId);
+        this.ContentId = dictionary.Value<int>(ValueKey.ContentId);
+        this.ContentsCount = dictionary.Value<int>(ValueKey.ContentsCount);
+        this.CreatedAt = dictionary.Value<DateTime>(ValueKey.CreatedAt);
+        this.UpdatedAt = dictionary.Value<DateTime>(ValueKey.UpdatedAt);
+        AfterInitialize(dictionary);
+    }
+
+    protected virtual void AfterInitialize(IDictionary dictionary) { }
+}

@@ -1,0 +1,92 @@
+using UnityEngine;
+using GameKit;
+
+public class GachaNextAnnounceView : PlainView {
+    [SerializeField]
+    private GameObject touchScreen;
+    [SerializeField]
+    private UIEventListener tapEventListener;
+
+    private SsAnimationAsset animationAsset;
+
+    private SsMotionView ssMotionView1;
+    private SsMotionView ssMotionView2;
+
+    private static class AnimationPartsRoot {
+        public static readonly string SrareAnnouncePartsRootName = "srare_announce";
+        public static readonly string UrareAnnouncePartsRootName1 = "urare_announce_1";
+        public static readonly string UrareAnnouncePartsRootName2 = "urare_announce_2";
+        public static readonly string UrareAnnouncePartsRootName3 = "urare_announce_3";
+    }
+
+    public static GameObject Prefab {
+        get { return Resources.Load<GameObject>("Prefabs/Gacha/GachaNextAnnounceView"); }
+    }
+
+    public void Initialize(int rareTypeId, Asset nextAnnounceAnimationAsset) {
+        animationAsset = new SsAnimationAsset();
+        animationAsset.Initialize(nextAnnounceAnimationAsset);
+
+        switch (rareTypeId)
+        {
+            case 4:
+                this.PlaySrareAnnounce(animationAsset);
+                break;
+            case 5:
+                this.PlayUrareAnnounce(animationAsset);
+                break;
+        }
+
+        UIUtil.TrySetActive(touchScreen, false);
+    }
+
+    private void PlaySrareAnnounce(SsAnimationAsset animationAsset) {
+        ssMotionView1 = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth - 1));
+        ssMotionView1.PlayOnce(
+            prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.SrareAnnouncePartsRootName),
+            localPosition: Vector3.zero,
+            isDepthParent: false,
+            onFinish: _ => {
+                UIUtil.TrySetActive(touchScreen, true);
+                tapEventListener.onClick = go => {
+                    tapEventListener.onClick = null;
+                    Close();
+                };
+            }
+        );
+    }
+    
+    private void PlayUrareAnnounce(SsAnimationAsset animationAsset) {
+        ssMotionView1 = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth - 2));
+        ssMotionView2 = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth - 1));
+        ssMotionView1.PlayOnce(
+            prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName1),
+            localPosition: Vector3.zero,
+            isDepthParent: true,
+            onFinish: _ => {
+                ssMotionView1.PlayLoop(
+                    prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName2),
+                    localPosition: Vector3.zero
+                );
+                ssMotionView2.PlayOnce(
+                    prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName3),
+                    localPosition: Vector3.zero,
+                    isDepthParent: false,
+                    onFinish: __ => {
+                        UIUtil.TrySetActive(touchScreen, true);
+                        tapEventListener.onClick = go => {
+                            tapEventListener.onClick = null;
+                            Close();
+                        };
+                    }
+                );
+            }
+        );
+    }
+
+    protected override void close()
+    {
+        if (ssMotionView1 != null) { ssMotionView1.Close(); }
+        if (ssMotionView2 != null) { ssMotionView2.Close(); }
+    }
+}

@@ -1,0 +1,7 @@
+using GameKit;
+namespace GameKit {
+  public class GreetingCharacterEvent : GameKit.QuestEvent {
+    public GreetingCharacterEvent () {
+    }
+  }
+}

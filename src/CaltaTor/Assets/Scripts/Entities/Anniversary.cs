@@ -1,0 +1,13 @@
+public class Anniversary : AnniversaryBase
+{
+	class AssetCodeKey
+	{
+		public static readonly string Background = "background";
+	}
+
+	public string BackgroundTextureAssetCode {
+		get {
+			return AssetCodeMap.AssetCode (AssetCodeKey.Background);
+		}
+	}
+}

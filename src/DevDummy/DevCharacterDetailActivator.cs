@@ -1,0 +1,16 @@
+using UnityEngine;
+using GameKit;
+using MasterDataDefine;
+
+public class DevCharacterDetailActivator : PreloadAssetsControllerActivator
+{
+	[SerializeField]
+	int characterId;
+
+	public override ControllerParameter CreateControllerParameter()
+	{
+		var parameter = new ControllerParameter();
+        parameter.Add(CharacterDetailController.ParameterKey.CharacterId, characterId);
+        return parameter;
+	}
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using GameKit;
+
+public class FilteringTextTagGroupBase : IEntity
+{
+	protected class ValueKey
+	{
+		public static readonly string Id = "id";
+		public static readonly string Name = "name";
+		public static readonly string TextTagIds = "text_tag_ids";
+		public static readonly string CreatedAt = "created_at";
+		public static readonly string UpdatedAt = "updated_at";
+	}
+
+	public int Id
+	{
+		get;
+		set;
+	}
+
+	public string Name
+	{
+		get;
+		set;
+	}
+
+	public List<int> TextTagIds
+	{
+		get;
+		set;
+	}
+
+	public DateTime CreatedAt
+	{
+		get;
+		set;
+	}
+
+	public DateTime UpdatedAt
+	{
+		get;
+		set;
+	}
+
+	public void Initialize(IDictionary dictionary)
+	{
+		Id = dictionary.Value<int>(ValueKey.Id);
+		Name = dictionary.Value<string>(ValueKey.Name);
+		TextTagIds = dictionary.List<int>(ValueKey.TextTagIds);
+		CreatedAt = dictionary.Value<DateTime>(ValueKey.CreatedAt);
+		UpdatedAt = dictionary.Value<DateTime>(ValueKey.UpdatedAt);
+		AfterInitialize(dictionary);
+	}
+
+	protected virtual void AfterInitialize(IDictionary dictionary)
+	{
+	}
+}

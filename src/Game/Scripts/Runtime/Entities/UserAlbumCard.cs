@@ -1,0 +1,6 @@
+using GameKit;
+
+public class UserAlbumCard: UserAlbumCardBase
+{
+
+}

@@ -1,0 +1,6 @@
+using GameKit;
+
+public class UserBgm : UserBgmBase
+{
+
+}

@@ -1,0 +1,6 @@
+using GameKit;
+
+public class UserCharacterRoom : UserCharacterRoomBase
+{
+	public static readonly int EmptySecondCharacterId = 0;
+}

@@ -1,0 +1,8 @@
+using System.Collections;
+
+public class BonusCodeCampaign : BonusCodeCampaignBase
+{
+    protected override void AfterInitialize(IDictionary dictionary)
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Serialization;
+
+public class CharacterNameStore : ScriptableObject
+{
+    public List<string> nameDictionary;
+    public List<string> firstNameDictionary;
+    public List<string> kanaNameDictionary;
+    public List<string> englishNameDictionary;
+}

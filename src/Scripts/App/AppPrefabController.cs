@@ -1,0 +1,412 @@
+using GameKit;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AppPrefabController : PrefabController
+{
+    public static class ParameterKey
+    {
+        public static readonly string IsKeepStoppedAudioAssets = "IsKeepStoppedAudioAssets";
+    }
+
+    protected virtual string BGMAssetCode
+    {
+        get { return null; }
+    }
+
+	protected virtual float ControllerTimeoutInterval
+	{
+		get { return AppApplication.ApplicationTimeoutIntervalDefault; }
+	}
+
+    public virtual bool IsFullScreen { get { return false; } }
+
+    private ControllerParameter controllerParameter;
+
+    [SerializeField]
+    [Header("optional field : default root is controller")]
+    private GameObject localRootGameObject;
+    private FocusGrayView grayView;
+
+    [SerializeField]
+    protected UITexture backgroundTexture;
+
+	public override void OnWillAppear(ControllerParameter controllerParameter, Action<IControllerTransitionStatus> completion)
+	{
+        var keepAudio = false;
+
+        if (controllerParameter != null)
+        {
+            keepAudio = controllerParameter.GetValue<bool>(ParameterKey.IsKeepStoppedAudioAssets);
+        }
+
+		AppApplication.ApplicationTimeoutInterval = ControllerTimeoutInterval;
+
+		if (controllerParameter != null)
+		{
+			this.controllerParameter = controllerParameter;
+		}
+
+		Hide();
+
+        if (!keepAudio)
+        {
+            AudioAssetStore.SharedInstance.UnloadStoppedAudioAssets();
+        }
+
+		LocalAssetService.SharedInstance.StoreAndLoad(() => {
+			onWillAppear(controllerParameter, (_transitionStatus) => {
+				completion(_transitionStatus);
+			});
+		});
+    }
+
+	public override void OnAppear()
+	{
+		// 原則バックキーの実装はコード上では行わず、必ず prefab の紐付けによって行う
+		BackKeyService.SharedInstance.ClearViewType();
+        if (controllerParameter != null && controllerParameter.BackKeyAction != null)
+        {
+            BackKeyService.SharedInstance.AddControllerType(controllerParameter.BackKeyAction);
+        }
+		
+        PlayBGM();
+		Show();
+		onAppear();
+    }
+
+    public virtual void PlayBGM()
+    {
+        if (!string.IsNullOrEmpty(BGMAssetCode))
+        {
+            CommonAudioPlayer.PlayBGM(BGMAssetCode);
+        }
+    }
+
+	protected void Hide()
+	{
+		GetLocalRootGameObject().SetActive(false);
+	}
+
+	protected void Show()
+	{
+		GetLocalRootGameObject().SetActive(true);
+		ApplyMaskViewOrFullScreenView();
+    }
+
+    protected void ApplyMaskViewOrFullScreenView()
+    {
+        AppApplication.MaskScreen(!IsFullScreen);
+        if (IsFullScreen && backgroundTexture != null)
+        {
+            var fullScreenExpander = backgroundTexture.gameObject.AddComponent<FullScreenExpander>();
+            fullScreenExpander.Initialize(FullScreenExpander.FitType.Height);
+        }
+    }
+
+	protected void ClearTransitionHistory()
+	{
+		BackKeyService.SharedInstance.ClearControllerType();
+	}
+
+	public virtual void onWillAppear(ControllerParameter controllerParameter, System.Action<IControllerTransitionStatus> completion)
+	{
+		completion(ControllerTransitionStatus.Completed);
+	}
+
+    public virtual void onAppear()
+    {
+    }
+
+	public ControllerParameter CreateControllerParameterAddedReturnAction(ControllerParameter additionalParamsForThis = null)
+	{
+		var controllerParameter = new ControllerParameter();
+		var controllerName = GetType().Name;
+
+		ControllerParameter parameterForThis = null;
+		if (this.controllerParameter != null)
+		{
+			parameterForThis = new ControllerParameter();
+			foreach (KeyValuePair<string, object> kvp in this.controllerParameter)
+			{
+				parameterForThis.Add(kvp.Key, kvp.Value);
+			}
+		}
+		
+		if (additionalParamsForThis != null)
+		{
+			if (parameterForThis == null)
+			{
+				parameterForThis = new ControllerParameter();
+			}
+
+			foreach (KeyValuePair<string, object> kvp in additionalParamsForThis)
+			{
+				parameterForThis[kvp.Key] = kvp.Value;
+			}
+		}
+
+		controllerParameter.BackKeyAction = () =>
+		{
+			AppApplication.SwitchController(controllerName, parameterForThis, true);
+		};
+
+		return controllerParameter;
+	}
+
+    public T AddView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth) where T : UILayerView
+    {
+        var view = GKUILayerUI.Create<T>(GetLocalRootGameObject(), prefab, (int)layerDepth);
+        view.Show();
+        return view;
+    }
+
+	public T PresentModalView<T>(GameObject prefab) where T : UILayerView
+	{
+        return PresentModalView<T>(prefab, LayerDefine.LayerDepth.ModalLayerL1, false, false);
+	}
+
+    public T PresentModalView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth) where T : UILayerView
+    {
+        return PresentModalView<T>(prefab, layerDepth, false, false);
+    }
+
+	public T PresentModalView<T>(GameObject prefab, bool isBackKeyClose) where T : UILayerView
+	{
+        return PresentModalView<T>(prefab, LayerDefine.LayerDepth.ModalLayerL1, isBackKeyClose, false);
+	}
+
+    public T PresentModalView<T>(GameObject prefab, bool isBackKeyClose, bool isFocusPresentation) where T : UILayerView
+    {
+        return PresentModalView<T>(prefab, LayerDefine.LayerDepth.ModalLayerL1, isBackKeyClose, isFocusPresentation);
+    }
+
+	public T PresentModalView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth, bool isBackKeyClose, bool isFocusPresentation) where T : UILayerView
+	{
+        var view = GKUILayerUI.Create<T>(GetLocalRootGameObject(), prefab, (int)layerDepth, true);
+        view.Show();
+
+		if (isBackKeyClose)
+		{
+			Action action = () =>
+			{
+				if (view != null)
+				{
+					view.Close();
+				}
+			};
+			BackKeyService.SharedInstance.AddViewType(action);
+
+			view.OnDestroyDelegate += () =>
+			{
+                if (BackKeyService.SharedInstance != null)
+                {
+    				BackKeyService.SharedInstance.RemoveViewType(action);
+                }
+			};
+		}
+
+        if (isFocusPresentation)
+        {
+            if (grayView == null)
+            {
+				grayView = AddView<FocusGrayView>(FocusGrayView.Prefab, LayerDefine.LayerDepth.FocusGrayLayer);
+            }
+            else
+            {
+                grayView.IncrementRetainCount();
+            }
+
+            view.OnDestroyDelegate += () =>
+            {
+                grayView.DecrementRetainCount();
+            };
+        }
+
+		return view;
+	}
+
+	public DialogView ShowDialogView(string message, string title = null, System.Action okAction = null, System.Action cancelAction = null, bool playAlert = true, bool cancelable = false, bool isBackKeyClose = false)
+	{
+		if (title == null)
+		{
+			title = AppLocalization.Dictionary.Confirm;
+		}
+
+		if (okAction == null)
+		{
+			okAction = () => {};
+		}
+
+		if (cancelable && cancelAction == null)
+		{
+			cancelAction = () => {};
+		}
+
+		if (cancelAction != null)
+		{
+			isBackKeyClose = true;
+		}
+
+		var dialogView = PresentModalView<DialogView>(DialogView.Prefab, LayerDefine.LayerDepth.AlertDialogLayer, isBackKeyClose, true);
+		dialogView.Initialize(title, message, okAction, cancelAction);
+
+		if (playAlert)
+		{
+			CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Alert);
+		}
+
+		return dialogView;
+	}
+
+	protected GameObject GetLocalRootGameObject()
+	{
+		if (localRootGameObject != null)
+		{
+			return localRootGameObject;
+		}
+
+		return gameObject;
+	}
+
+	// リトライ無し
+	protected void CommunicateServerOnWillAppear(ServerRequest request, Action<ServerResponse> onSuccess, Action<IControllerTransitionStatus> switchCompletion)
+	{
+		ServerCommunicator.Load(request, (_response) => {
+			if (_response.IsSuccess)
+			{
+				onSuccess(_response);
+			}
+			else
+			{
+				switchCompletion(new ControllerTransitionStatus((int)_response.AppStatusCode, _response.AppMessage));
+			}
+		});
+	}
+
+	// エラーハンドリングはプリセット
+	public void CommunicateServer(ServerRequest request, Action<ServerResponse> onSuccess, bool isRetryOnNetworkError)
+	{
+		CommunicateServer(request, Loading.LoadingViewType.Normal, onSuccess, isRetryOnNetworkError);
+	}
+
+	// リトライ無し、エラーハンドリングはプリセット
+	public void CommunicateServer(ServerRequest request, Loading.LoadingViewType loadingViewType, Action<ServerResponse> onSuccess)
+	{
+		CommunicateServer(request, loadingViewType, onSuccess, false);
+	}
+
+	// リトライ無し、エラーハンドリングはプリセット
+	public void CommunicateServer(ServerRequest request, Action<ServerResponse> onSuccess)
+	{
+		CommunicateServer(request, Loading.LoadingViewType.Normal, onSuccess, false);
+	}
+
+	// エラーハンドリングはプリセット
+	public void CommunicateServer(ServerRequest request, Loading.LoadingViewType loadingViewType, Action<ServerResponse> onSuccess, bool isRetryOnNetworkError)
+	{
+		SingletonGameObject<Loading>.SharedInstance.Show(loadingViewType);
+
+		ServerCommunicator.Load(request, (_response) => {
+			SingletonGameObject<Loading>.SharedInstance.Hide();
+
+			if (_response.IsSuccess)
+			{
+				onSuccess(_response);
+			}
+			else
+			{
+				var handler = new AppErrorHandler(this);
+
+				if (isRetryOnNetworkError)
+				{
+					Action retryAction = () => {
+						CommunicateServer(request, loadingViewType, onSuccess, isRetryOnNetworkError);
+					};
+					handler.OnNetworkError = (_appStatusCode) => {
+						var message = AppErrorHandler.GetErrorMessage(_appStatusCode);
+						var okAction = retryAction;
+						ShowDialogView(message, null, okAction);
+					};
+				}
+
+				handler.Handle(_response);
+			}
+		});
+	}
+
+	// 柔軟性を持ち、失敗時のみ処理を挟む
+	public void CommunicateServer(ServerRequest request, Loading.LoadingViewType loadingViewType, Action<ServerResponse> onSuccess, Action customOnNetworkError, Action<ServerResponse> customOnAppError)
+	{
+		var handler = new SimpleErrorHandler(this, customOnNetworkError, customOnAppError);
+		CommunicateServer(request, loadingViewType, onSuccess, handler);
+    }
+
+	// 柔軟性あり
+	public void CommunicateServer(ServerRequest request, Loading.LoadingViewType loadingViewType, Action<ServerResponse> onSuccess, AppErrorHandler errorHandler)
+	{
+		SingletonGameObject<Loading>.SharedInstance.Show(loadingViewType);
+
+		ServerCommunicator.Load(request, (_response) => {
+			SingletonGameObject<Loading>.SharedInstance.Hide();
+
+			if (_response.IsSuccess)
+			{
+				onSuccess(_response);
+			}
+			else
+			{
+				if (errorHandler == null)
+				{
+					errorHandler = new AppErrorHandler(this);
+				}
+				errorHandler.Handle(_response);
+			}
+		});
+	}
+
+	// 柔軟性あり
+	public void CommunicateServer(ServerRequest request, Loading.LoadingViewType loadingViewType, Action<ServerResponse> onSuccess, AppErrorHandler errorHandler, IResponseValidator responseValidator)
+	{
+		if (errorHandler == null || responseValidator == null)
+		{
+			CommunicateServer(request, loadingViewType, onSuccess, false);
+			return;
+		}
+
+		SingletonGameObject<Loading>.SharedInstance.Show(loadingViewType);
+
+		ServerCommunicator.Load(request, (_response) => {
+			SingletonGameObject<Loading>.SharedInstance.Hide();
+
+			if (_response.IsSuccess)
+			{
+				onSuccess(_response);
+			}
+			else
+			{
+				errorHandler.Handle(_response);
+			}
+		}, responseValidator);
+	}
+
+    public void OnClickBack()
+    {
+        BackKeyService.SharedInstance.Execute();
+    }
+
+    public void SetBackgroundTexture(Texture2D texture)
+    {
+        if (backgroundTexture != null && texture != null)
+        {
+            UIUtil.TrySetTexture(backgroundTexture, texture);
+        }
+    }
+
+	public void ReloadController(){
+
+		string className = GetType ().Name;
+		AppApplication.SwitchController (className, controllerParameter, true);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Customized Management ViewModel
+/// </summary>
+/// \ingroup Custom_ViewModel
+public class ManagementViewModel : ManagementViewModelBase
+{
+}

@@ -1,0 +1,18 @@
+using System.Collections;
+using System.Collections.Generic;
+using Favorite = CardEpisode.Favorite;
+
+public class QuestSelectResponse : ServerResponse
+{	
+	public UserCard UserCard{ get; private set; }
+	
+    protected override void AfterInitialize(IDictionary dictionary)
+    {
+		UserCard = dictionary.ConvertToEntity<UserCard>(ValueKey.Key);
+    }
+    
+    private class ValueKey
+    {
+        public static readonly string Key = "key";
+    }
+}

@@ -1,0 +1,5 @@
+using Favorite = CardEpisode.Favorite;
+
+public class QuestUnitUpdateResponse : BaseUnitUpdateResponse
+{
+}

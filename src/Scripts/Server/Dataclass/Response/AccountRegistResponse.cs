@@ -1,0 +1,17 @@
+using GameKit;
+using System.Collections;
+using System.Collections.Generic;
+
+public class AccountRegistResponse : ServerResponse {
+    public UserCard UserCard{ get; private set;}
+	private class ValueKey {
+		public static readonly string Key= "key";
+	}
+	public AccountRegistResponse() : base() {
+
+	}
+
+	protected override void AfterInitialize(IDictionary dictionary){
+		this.UserCard= dictionary.ConvertToEntity<UserCard>(ValueKey.Key);
+	}
+}

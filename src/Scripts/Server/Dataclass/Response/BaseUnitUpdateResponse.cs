@@ -1,0 +1,20 @@
+using System.Collections;
+using System.Collections.Generic;
+using GameKit;
+
+public abstract class BaseUnitUpdateResponse : ServerResponse
+{
+	private class ValueKey {
+		public static readonly string Unit= "unit";
+	}
+
+	public Unit Unit { get; private set; }
+
+	protected BaseUnitUpdateResponse() : base(){
+	}
+
+	protected override void AfterInitialize(IDictionary dictionary)
+	{
+		this.Unit = dictionary.ConvertToEntity<Unit>(ValueKey.Unit);
+	}
+}

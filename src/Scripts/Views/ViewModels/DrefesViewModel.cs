@@ -1,0 +1,6 @@
+using UnityEngine;
+using GameKit;
+
+public class DrefesViewModel : DrefesViewModelBase
+{
+}

@@ -1,0 +1,52 @@
+namespace Com.Colorful.Sekai.Model.Response
+{
+	using System.Collections;         
+	using System.Collections.Generic;
+	using GameKit;
+	using Model.Entity;
+	using Model.Constants;
+	
+	public class StoryListResponse : ServerResponse
+	{
+        #region Keys
+		private class ValueKey
+		{
+			public static readonly string Stories = "stories";
+			public static readonly string UserReleasedStories = "user_released_stories";
+			public static readonly string StoryIds = "story_ids";
+			public static readonly string UnreadStoryIds = "unread_story_ids";
+			public static readonly string Character = "character";
+			public static readonly string Pagination = "pagination";
+			public static readonly string StoryReleaseTicketsCount = "story_release_tickets_count";
+		}
+        #endregion
+
+		#region 公開メソッド(Public methods)
+
+        public List<Story> Stories { get; private set; }
+
+        public List<UserReleasedStory> UserReleasedStories { get; private set; }
+
+        public List<int> StoryIds { get; private set; }
+
+        public List<int> UnreadStoryIds { get; private set; }
+
+        public Character Character { get; private set; }
+
+        public Pagination Pagination { get; private set; }
+
+        public int StoryReleaseTicketsCount { get; private set; }
+		#endregion
+
+        protected override void AfterInitialize(IDictionary dictionary)
+        {
+            Stories = dictionary.ConvertToEntityList<Story>(ValueKey.Stories);
+            UserReleasedStories = dictionary.ConvertToEntityList<UserReleasedStory>(ValueKey.UserReleasedStories);
+            StoryIds = dictionary.List<int>(ValueKey.StoryIds);
+            UnreadStoryIds = dictionary.List<int>(ValueKey.UnreadStoryIds);
+            Character = dictionary.ConvertToEntity<Character>(ValueKey.Character);
+            Pagination = dictionary.ConvertToEntity<Pagination>(ValueKey.Pagination);
+            StoryReleaseTicketsCount = dictionary.Value<int>(ValueKey.StoryReleaseTicketsCount);
+        }
+	}
+}

@@ -1,0 +1,46 @@
+namespace Com.Colorful.Sekai.Model.Response
+{
+	using System.Collections;         
+	using System.Collections.Generic;
+	using GameKit;
+	using Model.Entity;
+	using Model.Constants;
+	
+	public class StoryReadResponse : ServerResponse
+	{
+        #region Keys
+		private class ValueKey
+		{
+			public static readonly string Story = "story";
+			public static readonly string Characters = "characters";
+			public static readonly string UserReleasedStory = "user_released_story";
+			public static readonly string Writer = "writer";
+		}
+        #endregion
+
+		#region 公開メソッド(Public methods)
+		
+        public Story Story { get; set; }
+
+        public List<Character> Characters { get; set; }
+
+        public UserReleasedStory UserReleasedStory { get; private set; }
+
+        public StoryWriter Writer { get; set; }
+
+		#endregion
+
+		#region 公開メソッド(Public methods)
+		
+        protected override void AfterInitialize(IDictionary dictionary)
+        {
+            Story = dictionary.ConvertToEntity<Story>(ValueKey.Story);
+            Characters = dictionary.ConvertToEntityList<Character>(ValueKey.Characters);
+            UserReleasedStory = dictionary.ConvertToEntity<UserReleasedStory>(ValueKey.UserReleasedStory);
+			Writer = dictionary.ConvertToEntity<StoryWriter>(ValueKey.Writer);
+        }
+
+		#endregion
+
+	}
+}

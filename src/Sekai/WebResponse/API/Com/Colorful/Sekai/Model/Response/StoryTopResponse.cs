@@ -1,0 +1,34 @@
+namespace Com.Colorful.Sekai.Model.Response
+{
+	using System.Collections;         
+	using System.Collections.Generic;
+	using GameKit;
+	using Model.Entity;
+	using Model.Constants;
+	
+	public class StoryTopResponse : ServerResponse
+	{
+        #region Keys
+		private class ValueKey
+		{
+			public static readonly string LatestReadedStory = "latest_readed_story";
+		}
+        #endregion
+
+		#region 公開メソッド(Public methods)
+		
+        public Story LatestReadedStory { get; private set; }
+
+		#endregion
+
+		#region 公開メソッド(Public methods)
+		
+        protected override void AfterInitialize(IDictionary dictionary)
+        {
+            LatestReadedStory = dictionary.ConvertToEntity<Story>(ValueKey.LatestReadedStory);
+        }
+
+		#endregion
+
+	}
+}

@@ -1,0 +1,33 @@
+namespace Com.Colorful.Sekai.Model.Response
+{
+	using System.Collections;         
+	using System.Collections.Generic;
+	using GameKit;
+	using Model.Entity;
+	using Model.Constants;
+	
+	public class TakeOverCheckAccountResponse : ServerResponse
+	{
+        #region Keys
+		private class ValueKey
+		{
+			public static readonly string GameCenterUser = "game_center_user";
+		}
+        #endregion
+
+		#region 公開メソッド(Public methods)
+		
+        public User GameCenterUser { get; private set; }
+		#endregion
+
+		#region 公開メソッド(Public methods)
+		
+        protected override void AfterInitialize(IDictionary dictionary)
+        {
+            GameCenterUser = dictionary.ConvertToEntity<User>(ValueKey.GameCenterUser);
+        }
+
+		#endregion
+
+	}
+}

@@ -1,0 +1,34 @@
+namespace Com.Colorful.Sekai.Model.Response
+{
+	using System.Collections;         
+	using System.Collections.Generic;
+	using GameKit;
+	using Model.Entity;
+	using Model.Constants;
+	
+	public class TeamEditResponse : ServerResponse
+	{
+        #region Keys
+		private class ValueKey
+		{
+			public static readonly string Team = "team";
+		}
+        #endregion
+
+		#region 公開メソッド(Public methods)
+
+        public Team Team { get; private set; }
+
+		#endregion
+
+		#region 公開メソッド(Public methods)
+		
+        protected override void AfterInitialize(IDictionary dictionary)
+        {
+            Team = dictionary.ConvertToEntity<Team>(ValueKey.Team);
+        }
+
+		#endregion
+
+	}
+}

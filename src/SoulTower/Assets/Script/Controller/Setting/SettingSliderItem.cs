@@ -1,0 +1,39 @@
+using GameKit;
+using System;
+using UnityEngine;
+
+using LS = AppLocalization;
+using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
+
+public class SettingSliderItem : MonoBehaviour
+{
+    //
+    // Serialize
+    //
+    [SerializeField]
+    private UILabel titleLabel;
+    [SerializeField]
+    private UILabel descriptionLabel;
+    [SerializeField]
+    private UISlider slider;
+
+    //
+    // Property
+    //
+    public static GameObject Prefab { get { return Resources.Load<GameObject>("Prefabs/Setting/SettingSliderItem"); } }
+
+    //
+    // public
+    //
+    public void Initialize(string title, string description, float value, Action<float> onChange)
+    {
+        UIUtil.TrySetText(this.titleLabel, title);
+        UIUtil.TrySetText(this.descriptionLabel, description);
+
+        this.slider.value = value;
+        this.slider.onChange.Add(new EventDelegate(() =>
+        {
+            onChange(this.slider.value);
+        }));
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using LS = AppLocalization;
+using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
+
+public class TakeOverView : TakeOverViewBase
+{
+    //
+    // Property
+    //
+    public static GameObject    Prefab  { get { return Resources.Load<GameObject>("Prefabs/Setting/TakeOverView"); } }
+
+    //
+    // public
+    //
+    public void OnClickTakeOverbyCodeDone()
+    {
+        var request = new TakeOverByCodeRequest(this.takeOverCode.InputValue, this.password.value);
+        this.ParentController().CommunicateServer(request, _response =>
+        {
+            this.ParentController().CommunicateServer(new UserReloadRequest(), _response2 =>
+            {
+                this.Close();
+            });
+        });
+    }
+}

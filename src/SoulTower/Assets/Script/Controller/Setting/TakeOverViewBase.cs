@@ -1,0 +1,25 @@
+using GameKit;
+using UnityEngine;
+using LS = AppLocalization;
+using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
+
+public class TakeOverViewBase : TweenView
+{
+    //
+    // protected
+    //
+    [SerializeField]
+    protected InputExtentionConsiderWebGL takeOverCode;
+
+    [SerializeField]
+    protected UIInput password;
+
+    [SerializeField]
+    protected UILabel takeOverCodeLabel;
+
+    protected override void initialize()
+    {
+        if (this.takeOverCode != null)
+            this.takeOverCode.Initialize(null);
+    }
+}

@@ -1,0 +1,5 @@
+using GameKit;
+
+public class StageIdPlayCountMap : IntIntMapEntity
+{
+}

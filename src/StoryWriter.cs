@@ -1,0 +1,8 @@
+using GameKit;
+
+/// <summary>
+/// ストーリー作成者クラス
+/// </summary>
+public class StoryWriter : StoryWriterBase
+{
+}

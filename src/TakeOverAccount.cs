@@ -1,0 +1,3 @@
+using GameKit;
+
+public class TakeOverAccount : TakeOverAccountBase {}

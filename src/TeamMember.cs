@@ -1,0 +1,6 @@
+using GameKit;
+
+/// <summary>
+/// チームメンバー
+/// </summary>
+public class TeamMember : TeamMemberBase {}

@@ -1,0 +1,6 @@
+using GameKit;
+
+/// <summary>
+/// チームの書き込みエンティティ
+/// </summary>
+public class TeamPost : TeamPostBase {}

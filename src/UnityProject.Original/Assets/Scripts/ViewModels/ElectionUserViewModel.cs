@@ -1,0 +1,14 @@
+using UnityEngine;
+using DeckCode;
+using GameKit;
+
+public class ElectionUserViewModel : ElectionUserViewModelBase
+{
+    [SerializeField]
+    private UILabel usableTicket;
+
+    protected override void AfterBindEntityToView()
+    {
+        UIUtil.TrySetText(this.usableTicket, entity.UsableTicketCount);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using DeckCode;
+using GameKit;
+
+public class FilteringTextTagGroupViewModel : FilteringTextTagGroupViewModelBase
+{
+
+}

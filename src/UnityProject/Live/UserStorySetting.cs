@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public class UserStorySetting
+{
+    public static readonly string UserNamePlaceHolder = "●●";
+}

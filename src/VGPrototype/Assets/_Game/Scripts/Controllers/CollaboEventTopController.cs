@@ -1,0 +1,16 @@
+using GameKit;
+using UnityEngine;
+
+   public class CollaboEventControllerActivator : PreloadAssetsControllerActivator
+    {
+        [SerializeField]
+        private int collaboEventId;
+
+        public override ControllerParameter CreateControllerParameter()
+        {
+            return new ControllerParameter
+			{
+				{CollaboEventTopController.ParameterKey.CollaboEventId, collaboEventId}
+			};
+        }
+    }

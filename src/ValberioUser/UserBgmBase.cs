@@ -1,0 +1,30 @@
+using System.Collections;
+using System;
+using System.Collections.Generic;
+using GameKit;
+
+public class UserBgmBase : IEntity {
+
+    protected class ValueKey {
+        public static readonly string UserId                = "user_id";
+        public static readonly string BgmId                 = "bgm_id";
+        public static readonly string UpdatedAt             = "updated_at";
+        public static readonly string CreatedAt             = "created_at";
+    }
+
+    public string           UserId               { get; set; }
+    public int              BgmId                { get; set; }
+    public DateTime         UpdatedAt            { get; set; }
+    public DateTime         CreatedAt            { get; set; }
+
+    public void Initialize(IDictionary dictionary) {
+        UserId                  = dictionary.Value<System.String>(ValueKey.UserId);
+        BgmId                   = dictionary.Value<System.Int32>(ValueKey.BgmId);
+        UpdatedAt               = dictionary.Value<System.DateTime>(ValueKey.UpdatedAt);
+        CreatedAt               = dictionary.Value<System.DateTime>(ValueKey.CreatedAt);
+
+        AfterInitialize(dictionary);
+    }
+
+    protected virtual void AfterInitialize(IDictionary dictionary) {}
+}

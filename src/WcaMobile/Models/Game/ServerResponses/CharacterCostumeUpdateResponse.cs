@@ -1,0 +1,14 @@
+using System.Collections;
+
+public class CharacterCostumeUpdateResponse : ServerResponse
+{
+    public UserCard UserCard { get; private set; }
+
+    protected override void AfterInitialize ( IDictionary dictionary ) {
+        UserCard = dictionary.ConvertToEntity<UserCard> (ValueKey.Key);
+    }
+
+    private class ValueKey {
+        public static readonly string Key = "key";
+    }
+}

@@ -1,0 +1,8 @@
+using System.Collections;
+
+public class RecoverApResponse : ServerResponse
+{
+	protected override void AfterInitialize(IDictionary dictionary)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections;
+
+public class TutorialFinishResponse:ServerResponse
+{
+	protected override void AfterInitialize (IDictionary dictionary)
+	{
+	}
+	
+	class ValueKey  
+	{
+	}
+}

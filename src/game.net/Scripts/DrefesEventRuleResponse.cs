@@ -1,0 +1,20 @@
+using System.Collections;
+using System.Collections.Generic;
+using GameKit;
+
+//DrefesEventRuleResponse
+public class DrefesEventRuleResponse : ServerResponse
+{
+    private class ValueKey
+    {
+        public static readonly string ImageAssetCodes = "image_asset_codes";
+    }
+
+    public DrefesEventRuleResponse() { }
+
+    public List<string> ImageAssetCodes { get; private set; }
+    protected override void AfterInitialize(IDictionary dictionary)
+    {
+        ImageAssetCodes = dictionary.List<string>(ValueKey.ImageAssetCodes);
+    }
+}
