@@ -5,8 +5,6 @@ using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using GameKit;
 using System.Text;
-using ServerDataDefine;
-using MasterDataDefine;
 using UnityEngine.SocialPlatforms;
 
 public static class SocialGameServerCommunicator

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using GameKit;
 
-using MasterDataDefine;
 
 public class UserCardList
 {

@@ -1,4 +1,3 @@
-using MasterDataDefine;
 using UnityEngine;
 
 public class UserConstants

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using TextResolve;
 using UnityEngine;
 using GameKit;
 

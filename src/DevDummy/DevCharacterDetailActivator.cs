@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameKit;
-using MasterDataDefine;
 
 public class DevCharacterDetailActivator : PreloadAssetsControllerActivator
 {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using GameKit;
-using Game.Data;
-using Game.ModelView;
 using TMPro;
 using UniRx;
 using UnityEngine;

@@ -162,6 +162,8 @@ public class AppPrefabController : PrefabController
         return view;
     }
 
+    public T AddView<T>(GameObject prefab, int layerDepth) where T : UILayerView { return AddView<T>(prefab, (LayerDefine.LayerDepth)layerDepth); }
+
 	public T PresentModalView<T>(GameObject prefab) where T : UILayerView
 	{
         return PresentModalView<T>(prefab, LayerDefine.LayerDepth.ModalLayerL1, false, false);
@@ -181,6 +183,8 @@ public class AppPrefabController : PrefabController
     {
         return PresentModalView<T>(prefab, LayerDefine.LayerDepth.ModalLayerL1, isBackKeyClose, isFocusPresentation);
     }
+
+    public T PresentModalView<T>(GameObject prefab, int layerDepth, bool isBackKeyClose, bool isFocusPresentation) where T : UILayerView { return PresentModalView<T>(prefab, (LayerDefine.LayerDepth)layerDepth, isBackKeyClose, isFocusPresentation); }
 
 	public T PresentModalView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth, bool isBackKeyClose, bool isFocusPresentation) where T : UILayerView
 	{
@@ -227,8 +231,9 @@ public class AppPrefabController : PrefabController
 		return view;
 	}
 
-	public DialogView ShowDialogView(string message, string title = null, System.Action okAction = null, System.Action cancelAction = null, bool playAlert = true, bool cancelable = false, bool isBackKeyClose = false)
+	public DialogView ShowDialogView(string message, string title = null, System.Action okCompleted = null, System.Action cancelAction = null, bool playAlert = true, bool cancelable = false, bool isBackKeyClose = false)
 	{
+		var okAction = okCompleted;
 		if (title == null)
 		{
 			title = AppLocalization.Dictionary.Confirm;
@@ -342,6 +347,8 @@ public class AppPrefabController : PrefabController
 		var handler = new SimpleErrorHandler(this, customOnNetworkError, customOnAppError);
 		CommunicateServer(request, loadingViewType, onSuccess, handler);
     }
+
+	public void CommunicateServer(ServerRequest request, Action<ServerResponse> onSuccess, AppErrorHandler errorHandler = null, bool isLoading = true) { CommunicateServer(request, isLoading ? Loading.LoadingViewType.Normal : Loading.LoadingViewType.None, onSuccess, errorHandler); }
 
 	// 柔軟性あり
 	public void CommunicateServer(ServerRequest request, Loading.LoadingViewType loadingViewType, Action<ServerResponse> onSuccess, AppErrorHandler errorHandler)

@@ -2,7 +2,7 @@ using GameKit;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Loading;
+using static Loading;
 
 public class GreetingController : AppPrefabController {
 

@@ -1,5 +1,5 @@
 using GameKit;
-using Loading;
+using static Loading;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Cute;
 using GameKit;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,10 +1,5 @@
 using System;
-using brameren.Context;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using brameren.Localization;
 using UnityEngine;
-using miniikura.Schema.Server;
 
 [RequireComponent(typeof(UIWidget))]
 public class BrowserViewModel : MonoBehaviour {

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameKit;
-using ScreenDefine.ScreenParam;
 using System;
-using ExtensionMethod;
 	
 public class ChapterCharacterScrollViewItem : MonoBehaviour
 {

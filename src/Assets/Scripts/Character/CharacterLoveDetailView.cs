@@ -1,11 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using brameren;
-using brameren.Localization;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using brameren.Context;
-using miniikura.Schema.Server;
 
 public class CharacterLoveDetailView : TweenView
 {

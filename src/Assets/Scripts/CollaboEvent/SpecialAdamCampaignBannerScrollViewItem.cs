@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using GameKit;
-using ScreenDefine;
-using Network;
 
 public class SpecialAdamCampaignBannerScrollViewItem : MonoBehaviour
 {

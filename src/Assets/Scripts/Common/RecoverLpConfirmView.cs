@@ -1,11 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using brameren.Localization;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using brameren;
-using brameren.Context;
-using miniikura.Schema.Server;
 
 public class RecoverLpConfirmView : TweenView
 {

@@ -50,7 +50,7 @@ public class ServerCommunicator
                 return;
             }
 
-            if (response.AppStatusCode != AppStatus.Code.Success) {
+            if (response.AppStatusCode != AppStatus.Code.OK) {
                 LogUtil.DebugLog("REST failed: " + response.AppStatusCode + " (" + request.URL + ")");
                 completion(response);
                 return;

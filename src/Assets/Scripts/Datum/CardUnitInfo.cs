@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GameKit;
 
-using Unit;
+using static Unit;
 
 
 public class CardUnitInfo : IEntity

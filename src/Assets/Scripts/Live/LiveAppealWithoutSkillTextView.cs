@@ -1,9 +1,3 @@
-using brameren;
-using brameren.Context;
-using brameren.Localization;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using miniikura.Schema.Server;
 using UnityEngine;
 
 public class LiveAppealWithoutSkillTextView : PlainView {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GameKit;
 using UnityEngine;
-using KInfiltrator;
-using LitJson;
 
 /// <summary>
 /// マネージメントトップ

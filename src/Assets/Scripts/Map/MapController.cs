@@ -1,7 +1,5 @@
 using System;
 using GameKit;
-using KInfiltrator;
-using LitJson;
 using UnityEngine;
 
 public class MapController : AppPrefabController

@@ -247,6 +247,7 @@ public class BoysLanguageDictionary : LanguageDictionary
 	///	※{1}：終了日
 	/// </summary>
 	public string InfoListViewItemDateFormat;
+	public string NewsListDateFormat;
 
 	/// <summary>
 	///	Infoリスト画面：未読数
@@ -530,6 +531,7 @@ public class BoysLanguageDictionary : LanguageDictionary
 	public string TurnTitle4;
 	public string TurnTitle5;
 	public string DrefesResultTitle;
+	public string DrefesPresentTitle;
 	public string DrefesYouLabel;
 	public string DrefesRivalLabel;
 	public string DrefesSkill;
@@ -1356,6 +1358,7 @@ public class BoysLanguageDictionary : LanguageDictionary
 	public string EventRankingTitle;
 	public string EventRankingBonusTitle;
 	public string EventRankingBonusButtonTitle;
+	public string EventRankingBonusButtonTitleInEvent;
 	public string EventRankWithSuffix;
 	public string EventRankingRestrictedMessage;
 	public string EventRankingButtonTitle;
@@ -1434,10 +1437,13 @@ public class BoysLanguageDictionary : LanguageDictionary
 	public string LP;
 	public string EXP;
 	public string RecoveryTimeFormat;
+	public string APRecoveryTime;
+	public string LPRecoveryTime;
 	public string APMaxMessage;
 	public string LPMaxMessage;
 	public string APRecoverConfirmTitleBeforeQuest;
 	public string LPRecoverConfirmTitleBeforeLive;
+	public string LPRecoverConfirmMessage;
 
 	// 学年
 	public string CharacterYearAll;
@@ -1473,6 +1479,8 @@ public class BoysLanguageDictionary : LanguageDictionary
 	//------------------------------------------
 	public string Coin;
 	public string ProducePoint;
+	public string DevProducePointConfirmMessage;
+	public string DevCoinConfirmMessage;
 	public string Dance;
 	public string Vocal;
 	public string Performance;

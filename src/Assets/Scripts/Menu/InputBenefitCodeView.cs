@@ -1,10 +1,4 @@
-using brameren.Localization;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using brameren;
-using brameren.Context;
 using UnityEngine;
-using miniikura.Schema.Server;
 
 public class InputBenefitCodeView : InputStringView
 {

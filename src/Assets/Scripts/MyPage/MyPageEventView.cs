@@ -1,11 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using brameren;
-using brameren.Localization;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using brameren.Context;
-using miniikura.Schema.Server;
 
 public class MyPageEventView : MonoBehaviour
 {

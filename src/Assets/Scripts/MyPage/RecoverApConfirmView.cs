@@ -1,10 +1,4 @@
 using UnityEngine;
-using brameren.Localization;
-using brameren.Localization.Editor;
-using brameren.Localization.Resources;
-using brameren;
-using brameren.Context;
-using miniikura.Schema.Server;
 
 public class RecoverApConfirmView : TweenView
 {

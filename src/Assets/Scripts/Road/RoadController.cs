@@ -1,6 +1,6 @@
 using GameKit;
 using UnityEngine;
-using LayerDefine;
+using static LayerDefine;
 using System.Collections.Generic;
 using UniRx;
 

@@ -97,7 +97,7 @@ public class AudioAssetStore : SingletonInstance<AudioAssetStore>
 	/// <summary>
 	/// 止まっているAudioAssetの情報を削除する。
 	/// </summary>
-	public void UnloadStoppedAudioAssets(bool includePreloadAssets)
+	public void UnloadStoppedAudioAssets(bool includePreloadAssets = false)
 	{
 		var removeKeys = new List<string>();
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Live;
-using Quest;
 using UnityEngine;
 
 public class UnitUtil

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using MessagePack.Resolvers;
-using MessagePack;
 
 /// <summary>
 /// Dev Request

@@ -3,7 +3,7 @@ using GameKit;
 using System.Collections;
 using System.Collections.Generic;
 namespace GameKit {
-  public class IntBoolMapEntity : GameKit.MapEntity<int, bool> {
+  public class IntBoolMapEntity : global::MapEntity<int, bool> {
     public IntBoolMapEntity () {
     }
     public override void Initialize(IDictionary dictionary) {

@@ -3,7 +3,7 @@ using System.Collections;
 using GameKit;
 using UnityEngine;
 namespace GameKit {
-  public class IntFloatMapEntity : GameKit.MapEntity<int, float> {
+  public class IntFloatMapEntity : global::MapEntity<int, float> {
     public IntFloatMapEntity () {
     }
     public sealed override void Initialize(IDictionary dictionary) {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GameKit;
 using UnityEngine;
-using UnityEngine.Profiling;
 
 public class LoginBonusDetailController : AppPrefabController
 {

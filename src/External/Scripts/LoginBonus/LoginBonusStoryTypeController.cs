@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GameKit;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public class LoginBonusStoryTypeController : AppPrefabController
 {

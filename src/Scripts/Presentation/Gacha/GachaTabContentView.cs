@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using GameKit;
-using Game.Data;
-using Game.ModelView;
 using Uween;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LayerDefine;
+using static LayerDefine;
 using UnityEngine;
 
 public class ScreenEffectView : MonoBehaviour

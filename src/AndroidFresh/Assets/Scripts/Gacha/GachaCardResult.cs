@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameKit;
-using UnityEngine.UI;
 
 
 public class GachaCardResult : MonoBehaviour
@@ -101,8 +100,8 @@ public class GachaCardResult : MonoBehaviour
     public void Play(UserCard userCard, bool isLast, Action<Action> completion)
     {
         Clear();
-        objectPool.Add(this.effectView2.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.Line), Vector3.zero));
-        objectPool.Add(this.effectView1.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.ResultBackground), Vector3.zero, false, delegate (GameObject _)
+        objectPool.Add(this.effectView2.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.Line), Vector3.zero));
+        objectPool.Add(this.effectView1.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.ResultBackground), Vector3.zero, false, delegate (GameObject _)
         {
             var task = Service<TaskChainService>.SharedInstance.TaskQueue();
 
@@ -169,7 +168,7 @@ public class GachaCardResult : MonoBehaviour
 
     private void PlaySerif(UserCard userCard)
     {
-        objectPool.Add(this.effectView3.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.Serif), serifPosition, false, (GameObject _3) =>
+        objectPool.Add(this.effectView3.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.Serif), serifPosition, false, (GameObject _3) =>
         {
 
             this.cardCommentLabel.text = userCard.Comment;
@@ -211,7 +210,7 @@ public class GachaCardResult : MonoBehaviour
     {
         return () =>
         {
-            var textureObject = effectView3.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.Star), starPositions[index].localPosition);
+            var textureObject = effectView3.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.Star), starPositions[index].localPosition);
             textureObject.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
             objectPool.Add(textureObject);
         };

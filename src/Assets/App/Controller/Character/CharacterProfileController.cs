@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using GameKit;
 
-using GameKit.Dependencies;
 
 public class CharacterProfileController : AppPrefabController
 {

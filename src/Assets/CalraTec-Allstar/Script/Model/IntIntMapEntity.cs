@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using GameKit;
 using System.Collections;
 namespace GameKit {
-  public class IntIntMapEntity : GameKit.MapEntity<int, int> {
+  public class IntIntMapEntity : global::MapEntity<int, int> {
     public IntIntMapEntity () {
     }
     public override void Initialize(IDictionary dictionary) {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using GameKit;
 using System.Collections;
 namespace GameKit {
-  public class IntStringMapEntity : GameKit.MapEntity<int, string> {
+  public class IntStringMapEntity : global::MapEntity<int, string> {
     public IntStringMapEntity () {
     }
     public override void Initialize(IDictionary dictionary) {

@@ -22,7 +22,7 @@ public class AlbumCardDetailController : AppPrefabController
     private ControllerParameter controllerParameter;
     private AlbumCardDetailResponse response;
     private Dictionary<string, Asset> assets;
-    private Card card;
+    private UserCard card;
     private UserAlbumCard userAlbumCard;
     private GrowthTotalPoint growthTotalPoint;
 
@@ -33,11 +33,10 @@ public class AlbumCardDetailController : AppPrefabController
         CommunicateServerOnWillAppear(request, (serverResponse) => {
             response = serverResponse as AlbumCardDetailResponse;
             assets = response.AssetDictionary;
-            card = response.Card;
-            userAlbumCard = response.UserAlbumCard;
+            card = response.UserCard;
 
             cardViewModel.AssetDictionary = assets;
-            cardViewModel.Card = card;
+            cardViewModel.UserCard = card;
             cardDetailTitle.UpdateView(card);
             completion(ControllerTransitionStatus.Completed);
         }, completion);
@@ -52,7 +51,7 @@ public class AlbumCardDetailController : AppPrefabController
         var parameter = CreateControllerParameterAddedReturnAction();
         var character = new Character();
         character.Id = card.CharacterId;
-        parameter.Add(CharacterDetailController.ParameterKey.Character, character);
+        parameter.Add(CharacterDetailController.ParameterKey.CharacterId, card.CharacterId);
         AppApplication.SwitchController<CharacterDetailController>(parameter);
     }
 }

@@ -36,7 +36,7 @@ public class DrefesBattleController : AppPrefabController
             unit = response.Unit;
             rivalUser = response.RivalUser;
             rivalUnit = response.RivalUnit;
-            battleProcess = new BattleProcess(Service<UserService>.SharedInstance.User, response.RivalUser,
+            battleProcess = new BattleProcess(response.RivalUser.Name,
                     response.Unit, response.Unit.Name, response.RivalUnit, response.RivalUnit.Name,
                     response.RivalUserCardsIndexes, response.AdvantageIdolTypes);
             Service<PreloadAssetService>.SharedInstance.SwitchOnWillAppear(PreloadAssetCodeLists.Battle, (_assets) =>

@@ -72,7 +72,7 @@ public class DrefesConfirmController : AppPrefabController
         characterView.PlayLoop(myUnitLeaderCardKey, MiniCharacterView.MotionType.Wait);
         characterView.PlayLoop(rivalUnitLeaderCardKey, MiniCharacterView.MotionType.Wait);
 
-        liveSpeakerAnimationAsset.Initialize();
+        liveSpeakerAnimationAsset.Initialize(SsAnimationAsset.AnimationPathes.LiveSpeaker);
         var footerView = this.AddView<LiveFooterView>(LiveFooterView.Prefab, LayerDefine.LayerDepth.UILayerL9);
         footerView.Initialize(liveSpeakerAnimationAsset);
         footerView.MessageLabel.text = string.Format(AppLocalization.Dictionary.DrefesConfirmMessageFormat, rivalUser.Name);

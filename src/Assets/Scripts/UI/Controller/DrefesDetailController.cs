@@ -52,7 +52,7 @@ public class DrefesDetailController : AppPrefabController
     {
         SetupRivalScrollView();
         
-        liveSpeakerAnimationAsset.Initialize();
+        liveSpeakerAnimationAsset.Initialize(SsAnimationAsset.AnimationPathes.LiveSpeaker);
         var footerView = this.AddView<LiveFooterView>(LiveFooterView.Prefab, LayerDefine.LayerDepth.UILayerL9);
         footerView.Initialize(liveSpeakerAnimationAsset);
         footerView.MessageLabel.text = AppLocalization.Dictionary.DrefesDetailSelectRivalMessage;

@@ -4,9 +4,9 @@ using Library_SpriteStudio;
 using Library_SpriteStudio.Data;
 using UnityEngine;
 
-public class SsMotionUtil
+public static class SsMotionUtil
 {
-    public static void SetCallBack(GameObject baseObject,
+    public static void SetCallBack(this GameObject baseObject,
         Dictionary<string, System.Action> callbackDictionary)
     {
         if (baseObject == null)
@@ -34,7 +34,7 @@ public class SsMotionUtil
         }
     }
 
-    public static void Pause(GameObject baseObject)
+    public static void Pause(this GameObject baseObject)
     {
         if (baseObject == null)
         {
@@ -48,7 +48,7 @@ public class SsMotionUtil
         }
     }
 
-    public static void Restart(GameObject baseObject)
+    public static void Restart(this GameObject baseObject)
     {
         if (baseObject == null)
         {
@@ -62,7 +62,7 @@ public class SsMotionUtil
         }
     }
 
-    public static Dictionary<string, GameObject> GetNameObjectMap(GameObject go)
+    public static Dictionary<string, GameObject> GetNameObjectMap(this GameObject go)
     {
         var map = new Dictionary<string, GameObject>();
         foreach (var t in go.GetComponentsInChildren<Transform>())
@@ -76,7 +76,7 @@ public class SsMotionUtil
         return map;
     }
 
-    public static void SetMaterialTexture(Script_SpriteStudio_Root root, string textureName, Dictionary<string, Asset> assetDictionary, string assetCode)
+    public static void SetMaterialTexture(this Script_SpriteStudio_Root root, string textureName, Dictionary<string, Asset> assetDictionary, string assetCode)
     {
         if (assetCode != null && assetDictionary.ContainsKey(assetCode))
         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameKit;
-using YumeDRESSER2nd.Utility;
 
 public class BattleSceneManager : MonoBehaviour
 {

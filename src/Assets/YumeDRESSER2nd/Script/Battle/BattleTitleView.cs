@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using GameKit;
-using LayerDefine = YumeDRESSER2nd.Utility.LayerDefine;
 
 public class BattleTitleView : PlainView
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 namespace GameKit {
-  public class Gift : GameKit.GiftBase {
+  public class Gift : global::GiftBase {
     public enum GiftType {
       Normal = 1,
       Gold = 2,
@@ -15,9 +15,9 @@ namespace GameKit {
         return (GameKit.Gift.GiftType) TypeId;
       }
     }
-    public GameKit.Content Content{ get; set; }
+    public global::Content Content{ get; set; }
     protected override void AfterInitialize(IDictionary dictionary) {
-      Content = dictionary.ConvertToEntity<GameKit.Content>();
+      Content = dictionary.ConvertToEntity<global::Content>();
       return;
     }
   }

@@ -4,7 +4,7 @@ using GameKit;
 using System.Collections;
 using System.Collections.Generic;
 namespace GameKit {
-  public class GiftTypeIdGiftIdRatioMap : GameKit.MapEntity<string, Dictionary<string, int>> {
+  public class GiftTypeIdGiftIdRatioMap : global::MapEntity<string, Dictionary<string, int>> {
     public GiftTypeIdGiftIdRatioMap () {
     }
     public override void Initialize(IDictionary dictionary) {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 namespace GameKit {
-  public class Item : GameKit.ItemBase {
+  public class Item : global::ItemBase {
     public static class ItemIds {
       public static readonly int ApMax = 1;
       public static readonly int LpSmall = 2;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using GameKit;
-using Favorite = CardEpisode.Favorite;
 
 public class QuestBattleResponse : ServerResponse
 {

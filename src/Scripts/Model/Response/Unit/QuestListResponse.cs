@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Favorite = CardEpisode.Favorite;
 
 public class QuestListResponse : ServerResponse
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameKit;
-using Favorite = CardEpisode.Favorite;
 
 public class QuestResultResponse : ServerResponse
 {

@@ -1,4 +1,3 @@
-using Favorite = CardEpisode.Favorite;
 
 public class QuestUnitUpdateResponse : BaseUnitUpdateResponse
 {

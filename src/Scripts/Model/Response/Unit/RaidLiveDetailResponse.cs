@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using GameKit;
-using Favorite = CardEpisode.Favorite;
 
 public class RaidLiveDetailResponse : ServerResponse
 {

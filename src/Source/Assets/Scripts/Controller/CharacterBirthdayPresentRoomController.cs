@@ -93,7 +93,7 @@ public class CharacterBirthdayPresentRoomController : AppPrefabController
                 var backGroundSsAsset = new SsAnimationAsset();
                 backGroundSsAsset.Initialize(animationAsset);
                 var backGroundMotion = this.AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)backgroundAnimationLayer.LayerDepth);
-                var partsRoot = backGroundSsAsset.GetPartsRoot(response.AnimationName);
+                var partsRoot = backGroundSsAsset.GetRootPrefab(response.AnimationName);
                 backGroundMotion.PlayLoop(partsRoot, Vector3.zero);
             }
         }

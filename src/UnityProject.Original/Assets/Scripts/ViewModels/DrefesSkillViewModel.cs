@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DeckCode;
 using GameKit;
 
 public class DrefesSkillViewModel : DrefesSkillViewModelBase

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameKit;
-using DeckCode;
 
 public class EventUserViewModel : EventUserViewModelBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DeckCode;
 using GameKit;
 
 public class FilteringTextTagViewModel : FilteringTextTagViewModelBase

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DeckCode;
 using GameKit;
 
 public class GachaViewModel : EntityViewModel

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using GameKit;
-using ScreenDefine.ScreenParam;
 
 public class ChapterScrollViewItem : ButtonScrollViewItem
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using GameKit;
-using ScreenDefine;
-using Network;
 
 public class CollaboEventQuizView : TweenView
 {
@@ -96,7 +94,7 @@ public class CollaboEventQuizView : TweenView
 
 		this.ssMotionView = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth + 1));
 
-		var cutIn = this.ssMotionView.PlayOnce(ssAnimationAsset.GetPartsRoot(PartsRootName.ShowQuiz), Vector3.zero);
+		var cutIn = this.ssMotionView.PlayOnce(ssAnimationAsset.GetRootPrefab(PartsRootName.ShowQuiz), Vector3.zero);
 		var dictionary = new Dictionary<string, Action>();
 		dictionary.Add(CallbackKey.AppearPopup, () =>
 		{
@@ -163,7 +161,7 @@ public class CollaboEventQuizView : TweenView
 					partsRootName = PartsRootName.CorrectQuiz;
 				}
 
-				ssMotionView.PlayOnce(ssAnimationAsset.GetPartsRoot(partsRootName), Vector3.zero, true, (_go) =>
+				ssMotionView.PlayOnce(ssAnimationAsset.GetRootPrefab(partsRootName), Vector3.zero, true, (_go) =>
 				{
 					_comletion();
 				});

@@ -219,7 +219,7 @@ private UILabel  storyReleaseTicketCount;
         CommunicateServer(request, _response => {
 
             // 正常終了時はリストを再読込して解放演出を表示
-            if (_response.AppStatusCode == ServerResponse.StatusCode.Unspecified)
+            if (_response.AppStatusCode == AppStatus.Code.OK)
             {
                 Reload(() =>
                 {

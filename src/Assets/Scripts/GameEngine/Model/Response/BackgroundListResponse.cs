@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Model.Filtering.Entity;
 using GameKit;
 
 public class BackgroundListResponse : ServerResponse
@@ -51,12 +50,12 @@ public class BackgroundListResponse : ServerResponse
         LazyAssetCodes = assetCodes;
 
         FilteringTextTagGroupMap =
-            Model.Filtering.FilteringUtil.FilteringTextTagGroupMap(
+            FilteringUtil.FilteringTextTagGroupMap(
                 dictionary.ConvertToEntityList<FilteringTextTagGroup>(ValueKey.FilteringTextTagGroups));
         FilteringTextTagMap =
-            Model.Filtering.FilteringUtil.FilteringTextTagMap(
+            FilteringUtil.FilteringTextTagMap(
                 dictionary.ConvertToEntityList<FilteringTextTag>(ValueKey.FilteringTextTags));
         FilteringTextTagsMap =
-            Model.Filtering.FilteringUtil.FilteringTextTagsMap(FilteringTextTagGroupMap, FilteringTextTagMap);
+            FilteringUtil.FilteringTextTagsMap(FilteringTextTagGroupMap, FilteringTextTagMap);
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Model.Filtering.Entity;
 using GameKit;
 
 public class BgmListResponse : ServerResponse
@@ -68,21 +67,21 @@ public class BgmListResponse : ServerResponse
         LazyAssetCodes = assetCodes;
 
         FilteringTextTagGroupMap =
-            Model.Filtering.FilteringUtil.FilteringTextTagGroupMap(
+            FilteringUtil.FilteringTextTagGroupMap(
                 dictionary.ConvertToEntityList<FilteringTextTagGroup>(ValueKey.FilteringTextTagGroups));
         FilteringTextTagMap =
-            Model.Filtering.FilteringUtil.FilteringTextTagMap(
+            FilteringUtil.FilteringTextTagMap(
                 dictionary.ConvertToEntityList<FilteringTextTag>(ValueKey.FilteringTextTags));
         FilteringTextTagsMap =
-            Model.Filtering.FilteringUtil.FilteringTextTagsMap(FilteringTextTagGroupMap, FilteringTextTagMap);
+            FilteringUtil.FilteringTextTagsMap(FilteringTextTagGroupMap, FilteringTextTagMap);
             
         FilteringTextTagGroupMapForEventBgms =
-            Model.Filtering.FilteringUtil.FilteringTextTagGroupMap(
+            FilteringUtil.FilteringTextTagGroupMap(
                 dictionary.ConvertToEntityList<FilteringTextTagGroup>(ValueKey.FilteringTextTagGroupsForEventBgms));
         FilteringTextTagMapForEventBgms =
-            Model.Filtering.FilteringUtil.FilteringTextTagMap(
+            FilteringUtil.FilteringTextTagMap(
                 dictionary.ConvertToEntityList<FilteringTextTag>(ValueKey.FilteringTextTagsForEventBgms));
         FilteringTextTagsMapForEventBgms =
-            Model.Filtering.FilteringUtil.FilteringTextTagsMap(FilteringTextTagGroupMapForEventBgms, FilteringTextTagMapForEventBgms);
+            FilteringUtil.FilteringTextTagsMap(FilteringTextTagGroupMapForEventBgms, FilteringTextTagMapForEventBgms);
     }
 }

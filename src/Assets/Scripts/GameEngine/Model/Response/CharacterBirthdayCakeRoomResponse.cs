@@ -6,11 +6,11 @@ public class CharacterBirthdayCakeRoomResponse : ServerResponse
 {
     public CharacterBirthday CharacterBirthday { get; private set; }
 
-    public Dictionary<int, Model.CharacterBirthdayEvent.Entity.CharacterBirthdayCake> CharacterBirthdayCakeMap { get; private set; }
+    public Dictionary<int, CharacterBirthdayCake> CharacterBirthdayCakeMap { get; private set; }
 
-    public Model.CharacterBirthdayEvent.Entity.IntIntMapEntity CakeIdHeartCountMap { get; private set; }
+    public IntIntMapEntity CakeIdHeartCountMap { get; private set; }
 
-    public Model.CharacterBirthdayEvent.Entity.IntBoolMapEntity CakeIdIsMakableMap { get; private set; }
+    public IntBoolMapEntity CakeIdIsMakableMap { get; private set; }
 
     public int MaxMakableCakeCount { get; private set; }
 
@@ -44,17 +44,17 @@ public class CharacterBirthdayCakeRoomResponse : ServerResponse
     {
         CharacterBirthday = dictionary.ConvertToEntity<CharacterBirthday>(ValueKey.CharacterBirthday);
 
-        CharacterBirthdayCakeMap = new Dictionary<int, Model.CharacterBirthdayEvent.Entity.CharacterBirthdayCake>();
-		List<Model.CharacterBirthdayEvent.Entity.CharacterBirthdayCake> characterBirthdayCakes = dictionary.ConvertToEntityList<Model.CharacterBirthdayEvent.Entity.CharacterBirthdayCake>(ValueKey.CharacterBirthdayCakes);
+        CharacterBirthdayCakeMap = new Dictionary<int, CharacterBirthdayCake>();
+		List<CharacterBirthdayCake> characterBirthdayCakes = dictionary.ConvertToEntityList<CharacterBirthdayCake>(ValueKey.CharacterBirthdayCakes);
         if (characterBirthdayCakes != null)
         {
-            foreach (Model.CharacterBirthdayEvent.Entity.CharacterBirthdayCake characterBirthdayCake in characterBirthdayCakes)
+            foreach (CharacterBirthdayCake characterBirthdayCake in characterBirthdayCakes)
             {
                 CharacterBirthdayCakeMap.Add(characterBirthdayCake.Id, characterBirthdayCake);
             }
         }
-        CakeIdHeartCountMap = dictionary.ConvertToEntity<Model.CharacterBirthdayEvent.Entity.IntIntMapEntity>(ValueKey.CakeIdHeartCountMap);
-        CakeIdIsMakableMap = dictionary.ConvertToEntity<Model.CharacterBirthdayEvent.Entity.IntBoolMapEntity>(ValueKey.CakeIdIsMakableMap);
+        CakeIdHeartCountMap = dictionary.ConvertToEntity<IntIntMapEntity>(ValueKey.CakeIdHeartCountMap);
+        CakeIdIsMakableMap = dictionary.ConvertToEntity<IntBoolMapEntity>(ValueKey.CakeIdIsMakableMap);
         MaxMakableCakeCount = dictionary.Value<int>(ValueKey.MaxMakableCakeCount);
         PickupCharacterBirthdayCelebrations = dictionary.ConvertToEntityList<CharacterBirthdayCelebration>(ValueKey.PickupCharacterBirthdayCelebrations);
         UserCharacterBirthday = dictionary.ConvertToEntity<UserCharacterBirthday>(ValueKey.UserCharacterBirthday);

@@ -19,7 +19,7 @@ public class CharacterBirthdayMakeCakeResponse : ServerResponse
     public int CelebrationStoryId { get; set; }
 
     public List<CharacterBirthdayCelebration> PickupCharacterBirthdayCelebrations { get; set; }
-    public Model.CharacterBirthdayEvent.Entity.IntBoolMapEntity CakeIdIsMakableMap { get; private set; }
+    public IntBoolMapEntity CakeIdIsMakableMap { get; private set; }
 
     public string PresentListTitle { get; set; }
     public List<Present> Presents { get; set; }
@@ -51,7 +51,7 @@ public class CharacterBirthdayMakeCakeResponse : ServerResponse
         UserCard = dictionary.ConvertToEntity<UserCard>(ValueKey.UserCard);
         CelebrationStoryId = dictionary.Value<int>(ValueKey.CelebrationStoryId);
         PickupCharacterBirthdayCelebrations = dictionary.ConvertToEntityList<CharacterBirthdayCelebration>(ValueKey.PickupCharacterBirthdayCelebrations);
-        CakeIdIsMakableMap = dictionary.ConvertToEntity<Model.CharacterBirthdayEvent.Entity.IntBoolMapEntity>(ValueKey.CakeIdIsMakableMap);
+        CakeIdIsMakableMap = dictionary.ConvertToEntity<IntBoolMapEntity>(ValueKey.CakeIdIsMakableMap);
         PresentListTitle = dictionary.Value<string>(ValueKey.PresentListTitle);
         Presents = dictionary.ConvertToEntityList<Present>(ValueKey.Presents);
     }

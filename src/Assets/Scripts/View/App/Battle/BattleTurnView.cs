@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameKit;
-using GameKit.Layer;
 
 public class BattleTurnView : PlainView
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameKit;
-using WebAPIUtil;
 
 public class GachaHistoryButton : MonoBehaviour {
     private List<GachaHistory> gachaHistories;

@@ -1,6 +1,6 @@
 using GameKit;
 namespace GameKit {
-  public class GreetingCharacterEvent : GameKit.QuestEvent {
+  public class GreetingCharacterEvent : global::QuestEvent {
     public GreetingCharacterEvent () {
     }
   }

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GameKit;
 namespace GameKit {
-  public class GreetingResult : GameKit.GreetingResultBase {
+  public class GreetingResult : global::GreetingResultBase {
     protected class ValueKey {
       public static readonly string TypeId = "type_id";
       public static readonly string Paragraphs = "paragraphs";
@@ -15,15 +15,15 @@ namespace GameKit {
     public GreetingResult () {
     }
     public List<GameKit.Paragraph> Paragraphs{ get; private set; }
-    public GameKit.QuestStoryAction StoryAction{ get; private set; }
+    public global::QuestStoryAction StoryAction{ get; private set; }
     public GameKit.GreetingCharacterEvent NextEvent{ get; set; }
     public int TypeId{ get; set; }
-    public GameKit.QuestEventResult.ResultType ResultType{ get; set; }
-    public GameKit.CharacterHeart CharacterHeart{ get; set; }
-    public GameKit.UserCharacterLove UserCharacterLove{ get; set; }
-    public GameKit.QuestEventResult.ResultType Type {
+    public global::QuestEventResult.ResultType ResultType{ get; set; }
+    public global::CharacterHeart CharacterHeart{ get; set; }
+    public global::UserCharacterLove UserCharacterLove{ get; set; }
+    public global::QuestEventResult.ResultType Type {
       get {
-        return (GameKit.QuestEventResult.ResultType) TypeId;
+        return (global::QuestEventResult.ResultType) TypeId;
       }
     }
     protected override void AfterInitialize(IDictionary dictionary) {
@@ -35,10 +35,10 @@ namespace GameKit {
           Paragraphs.Add(new StoryParagraph(paragraphDictionary, GameKit.Service<UserService>.SharedInstance.User.StoryName));
         }
       }
-      StoryAction = dictionary.ConvertToEntity<GameKit.QuestStoryAction>(ValueKey.StoryAction);
+      StoryAction = dictionary.ConvertToEntity<global::QuestStoryAction>(ValueKey.StoryAction);
       NextEvent = dictionary.ConvertToEntity<GameKit.GreetingCharacterEvent>(ValueKey.NextEvent);
-      CharacterHeart = dictionary.ConvertToEntity<GameKit.CharacterHeart>(ValueKey.CharacterHeart);
-      UserCharacterLove = dictionary.ConvertToEntity<GameKit.UserCharacterLove>(ValueKey.UserCharacterLove);
+      CharacterHeart = dictionary.ConvertToEntity<global::CharacterHeart>(ValueKey.CharacterHeart);
+      UserCharacterLove = dictionary.ConvertToEntity<global::UserCharacterLove>(ValueKey.UserCharacterLove);
       return;
     }
   }

@@ -32,11 +32,11 @@ public class SpecialStoryListController : AppPrefabController
     {
         specialListId = controllerParameter.GetValue<int>(SpecialStoryListController.ParameterKey.SpecialListId);
         SpecialStoryListRequest request = new SpecialStoryListRequest(specialListId);
-        CommunicateServerOnWillAppear(request, completion: (ServerResponse _response) =>
+        CommunicateServerOnWillAppear(request, onSuccess: (ServerResponse _response) =>
         {
             response = _response as SpecialStoryListResponse;
             completion.Invoke(ControllerTransitionStatus.Completed);
-        }, animatorCompletion: completion);
+        }, switchCompletion: completion);
     }
 
     public override void onAppear()

@@ -20,11 +20,11 @@ public class SpecialStoryTopController : AppPrefabController
     public override void onWillAppear(ControllerParameter controllerParameter, Action<IControllerTransitionStatus> completion)
     {
         SpecialStoryTopRequest request = new SpecialStoryTopRequest();
-        CommunicateServerOnWillAppear(request, completion: (ServerResponse _response) =>
+        CommunicateServerOnWillAppear(request, onSuccess: (ServerResponse _response) =>
         {
             response = _response as SpecialStoryTopResponse;
             completion.Invoke(ControllerTransitionStatus.Completed);
-        }, animatorCompletion: completion);
+        }, switchCompletion: completion);
     }
 
     public override void onAppear()

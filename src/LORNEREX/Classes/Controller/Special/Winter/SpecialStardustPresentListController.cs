@@ -28,11 +28,11 @@ public class SpecialStardustPresentListController : AppPrefabController
     {
         int collaboEventId = controllerParameter.GetValue<int>(CollaboEventTopController.ParameterKey.CollaboEventId);
         CollaboEventPresentsRequest request = new CollaboEventPresentsRequest(collaboEventId);
-        CommunicateServerOnWillAppear(request, completion: (ServerResponse _response) =>
+        CommunicateServerOnWillAppear(request, onSuccess: (ServerResponse _response) =>
         {
             response = _response as CollaboEventPresentsResponse;
             completion.Invoke(ControllerTransitionStatus.Completed);
-        }, animatorCompletion: completion);
+        }, switchCompletion: completion);
     }
 
     public override void onAppear()

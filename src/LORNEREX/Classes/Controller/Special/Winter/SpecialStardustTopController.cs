@@ -31,11 +31,11 @@ public class SpecialStardustTopController : AppPrefabController
     {
         int collaboEventId = controllerParameter.GetValue<int>(SpecialStardustTopController.ParameterKey.CollaboEventId);
         CollaboEventRequest request = new CollaboEventRequest(collaboEventId);
-        CommunicateServerOnWillAppear(request, completion: (ServerResponse _response) =>
+        CommunicateServerOnWillAppear(request, onSuccess: (ServerResponse _response) =>
         {
             response = _response as CollaboEventResponse;
             completion.Invoke(ControllerTransitionStatus.Completed);
-        }, animatorCompletion: completion);
+        }, switchCompletion: completion);
     }
 
     public override void onAppear()

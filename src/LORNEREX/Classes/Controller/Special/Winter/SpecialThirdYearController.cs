@@ -21,11 +21,11 @@ public class SpecialThirdYearController : AppPrefabController
     public override void onWillAppear(ControllerParameter controllerParameter, Action<IControllerTransitionStatus> completion)
     {
         SpecialThirdYearRequest request = new SpecialThirdYearRequest();
-        CommunicateServerOnWillAppear(request, completion: (ServerResponse _response) =>
+        CommunicateServerOnWillAppear(request, onSuccess: (ServerResponse _response) =>
         {
             response = _response as SpecialThirdYearResponse;
             completion.Invoke(ControllerTransitionStatus.Completed);
-        }, animatorCompletion: completion);
+        }, switchCompletion: completion);
     }
 
     public override void onAppear()

@@ -28,11 +28,11 @@ public class SpecialWinterFes2017TopController : AppPrefabController
     public override void onWillAppear(ControllerParameter controllerParameter, Action<IControllerTransitionStatus> completion)
     {
         CollaboWinterFes2017TopRequest request = new CollaboWinterFes2017TopRequest();
-        CommunicateServerOnWillAppear(request, completion: (ServerResponse _response) =>
+        CommunicateServerOnWillAppear(request, onSuccess: (ServerResponse _response) =>
         {
             response = _response as CollaboWinterFes2017TopResponse;
             completion.Invoke(ControllerTransitionStatus.Completed);
-        }, animatorCompletion: completion);
+        }, switchCompletion: completion);
     }
 
     public override void onAppear()

@@ -2,7 +2,6 @@ using GameKit;
 using UnityEngine;
 
 using LS = AppLocalization;
-using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
 
 public class GameCenterAccountView : TweenView
 {

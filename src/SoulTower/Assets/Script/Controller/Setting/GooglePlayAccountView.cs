@@ -3,7 +3,6 @@ using GooglePlayGames.BasicApi.SavedGame;
 using System;
 using UnityEngine;
 
-using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
 using LS = AppLocalization;
 
 public class GooglePlayAccountView : TweenView

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using LS = AppLocalization;
-using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
 
 public class SettingSliderSEItem : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LS = AppLocalization;
-using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
 
 public class TakeOverView : TakeOverViewBase
 {

@@ -1,7 +1,6 @@
 using GameKit;
 using UnityEngine;
 using LS = AppLocalization;
-using CS = CommunicationServerManager<SoulTower.Models.AppStatus.Code>;
 
 public class TakeOverViewBase : TweenView
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using GameKit;
-using ServerApi;
-using AssetDataSource;
 
 /// <summary>
 /// ドレフェス詳細画面コントローラ

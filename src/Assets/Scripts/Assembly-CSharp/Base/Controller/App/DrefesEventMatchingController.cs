@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using ServerApi;
-using AssetDataSource;
 
 /// <summary>
 /// ドレフェス対戦相手選択コントローラ

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using ServerApi;
-using AssetDataSource;
 
 /// <summary>
 /// ドレフェスライバル挑戦画面コントローラ

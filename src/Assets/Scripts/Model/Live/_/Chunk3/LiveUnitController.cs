@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Coffee.UIExtensions;
 using GameKit;
 using Uween;
 using UnityEngine;

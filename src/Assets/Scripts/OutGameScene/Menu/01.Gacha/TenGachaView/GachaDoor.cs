@@ -46,12 +46,12 @@ public class GachaDoor : MonoBehaviour {
 	}
 	
 	private void PlayPrepareAnimation(SsMotionView ssMotionView, System.Action completion) {
-		Script_SpriteStudio_PartsRoot animation = null;
+		Script_SpriteStudio_Root animation = null;
 		if (animationType == GachaAnimationType.Free) {
-			animation = doorAnimationAsset.GetPartsRoot(PartsRootNames.NormalPrepare);
+			animation = doorAnimationAsset.GetRootPrefab(PartsRootNames.NormalPrepare);
 		}
 		else {
-			animation = doorAnimationAsset.GetPartsRoot(PartsRootNames.RarePrepare);
+			animation = doorAnimationAsset.GetRootPrefab(PartsRootNames.RarePrepare);
 		}
 		ssMotionView.PlayOnce(animation, Vector3.zero, true, delegate(GameObject _instanceObject) {
 			completion();
@@ -59,14 +59,14 @@ public class GachaDoor : MonoBehaviour {
 	}
 	
 	private void PlayIdolAnimation(SsMotionView ssMotionView, SsMotionView tapMotionView, System.Action completion) {
-		Script_SpriteStudio_PartsRoot idleAnimation = null;
+		Script_SpriteStudio_Root idleAnimation = null;
 		if (animationType == GachaAnimationType.Free) {
-			idleAnimation = doorAnimationAsset.GetPartsRoot(PartsRootNames.NormalIdle);
+			idleAnimation = doorAnimationAsset.GetRootPrefab(PartsRootNames.NormalIdle);
 		}
 		else {
-			idleAnimation = doorAnimationAsset.GetPartsRoot(PartsRootNames.RareIdle);
+			idleAnimation = doorAnimationAsset.GetRootPrefab(PartsRootNames.RareIdle);
 		}
-		var tapAnimation = doorAnimationAsset.GetPartsRoot(PartsRootNames.Tap);
+		var tapAnimation = doorAnimationAsset.GetRootPrefab(PartsRootNames.Tap);
 		this.idleAnimation = ssMotionView.PlayLoop(idleAnimation, Vector3.zero);
 		this.tapAnimation = tapMotionView.PlayLoop(tapAnimation, Vector3.zero);
 		this.completion = completion;
@@ -74,12 +74,12 @@ public class GachaDoor : MonoBehaviour {
 	}
 	
 	private void PlayOpenAnimation(SsMotionView ssMotionView, System.Action completion) {
-		Script_SpriteStudio_PartsRoot animation = null;
+		Script_SpriteStudio_Root animation = null;
 		if (animationType == GachaAnimationType.Free) {
-			animation = doorAnimationAsset.GetPartsRoot(PartsRootNames.NormalOpen);
+			animation = doorAnimationAsset.GetRootPrefab(PartsRootNames.NormalOpen);
 		}
 		else {
-			animation = doorAnimationAsset.GetPartsRoot(PartsRootNames.RareOpen);
+			animation = doorAnimationAsset.GetRootPrefab(PartsRootNames.RareOpen);
 		}
 		var animationObject = ssMotionView.PlayOnce(animation, Vector3.zero, true, delegate(GameObject _instanceObject) {});
 		var nameCallbackMap = new Dictionary<string, System.Action>();

@@ -76,10 +76,10 @@ public class GachaStage : MonoBehaviour {
 	
 	public void Play(System.Action completion) {
 		if (animationType > GachaAnimationType.Free) CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Cheer, 0.4f);
-		whiteEffectView.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.WhiteIn), Vector3.zero, true, delegate(GameObject _instanceObject) {});
+		whiteEffectView.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.WhiteIn), Vector3.zero, true, delegate(GameObject _instanceObject) {});
 		
 		if (animationType == GachaAnimationType.Free) {
-			var animationObject = stageEffectView.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.Stage), Vector3.zero, true, delegate(GameObject _instanceObject) {
+			var animationObject = stageEffectView.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.Stage), Vector3.zero, true, delegate(GameObject _instanceObject) {
 				animationCameraObject = null;
 				AdjustCameras(1f, Vector3.zero);
 				HideMiniCharacters();
@@ -92,7 +92,7 @@ public class GachaStage : MonoBehaviour {
 			
 			var nameCallbackMap = new Dictionary<string, System.Action>();
 			nameCallbackMap.Add(AnimationKey.PlayWhiteOutNormal, delegate() {
-				var whiteOutObject = whiteEffectView.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.WhiteOutNormal), Vector3.zero, true, delegate(GameObject _instanceObject) {});
+				var whiteOutObject = whiteEffectView.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.WhiteOutNormal), Vector3.zero, true, delegate(GameObject _instanceObject) {});
 
 				var nameCallbackMap2 = new Dictionary<string, System.Action>();
 				nameCallbackMap2.Add(AnimationKey.PlayResult, delegate() { completion(); });
@@ -100,7 +100,7 @@ public class GachaStage : MonoBehaviour {
 			});
 			nameCallbackMap.Add(AnimationKey.PlayCharacterCutin, delegate() {
 				CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Skill);
-				var cutinObject = whiteEffectView.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.CharacterCutin), Vector3.zero, true, delegate(GameObject _instanceObject) {});
+				var cutinObject = whiteEffectView.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.CharacterCutin), Vector3.zero, true, delegate(GameObject _instanceObject) {});
 				var nameObjectMap2 = SsMotionUtil.GetNameObjectMap(cutinObject);
 				characterCutinTexture.gameObject.SetActive(true);
 				characterCutinTexture.gameObject.AddComponent<TransformBinder>().Bind(nameObjectMap2[ObjectNames.CharacterCutin]);
@@ -121,7 +121,7 @@ public class GachaStage : MonoBehaviour {
 				effectName = PartsRootNames.StageRareSpecial;
 				
 				if (gachaScreenEffectName != null) {
-					var gachaScreenEffectPartsRoot = rareAnimationAsset.GetPartsRoot(gachaScreenEffectName);
+					var gachaScreenEffectPartsRoot = rareAnimationAsset.GetRootPrefab(gachaScreenEffectName);
 					if (gachaScreenEffectPartsRoot != null) {
 						backgroundEffectView.PlayOnce(gachaScreenEffectPartsRoot, Vector3.zero, true, delegate(GameObject _instanceObject) {});
 					}
@@ -130,8 +130,8 @@ public class GachaStage : MonoBehaviour {
 			else if (animationType == GachaAnimationType.PaidOver4) {
 				effectName = PartsRootNames.StageRareOver4;
 			}
-			var penlightObject = backgroundEffectView.PlayLoop(rareAnimationAsset.GetPartsRoot(PartsRootNames.PenLight), new Vector3(0f, -120f, 0f));
-			var animationObject = stageEffectView.PlayOnce(rareAnimationAsset.GetPartsRoot(effectName), Vector3.zero, true, delegate(GameObject _stageAnimationObject) {
+			var penlightObject = backgroundEffectView.PlayLoop(rareAnimationAsset.GetRootPrefab(PartsRootNames.PenLight), new Vector3(0f, -120f, 0f));
+			var animationObject = stageEffectView.PlayOnce(rareAnimationAsset.GetRootPrefab(effectName), Vector3.zero, true, delegate(GameObject _stageAnimationObject) {
 				animationCameraObject = null;
 				AdjustCameras(1f, Vector3.zero);
 				HideMiniCharacters();
@@ -139,9 +139,9 @@ public class GachaStage : MonoBehaviour {
 				Object.Destroy(penlightObject);
 				
 				if (animationType == GachaAnimationType.PaidSpecial) {
-					backgroundEffectView.PlayLoop(rareAnimationAsset.GetPartsRoot(PartsRootNames.BackgroundSpecial), Vector3.zero);
+					backgroundEffectView.PlayLoop(rareAnimationAsset.GetRootPrefab(PartsRootNames.BackgroundSpecial), Vector3.zero);
 					specialComment.SetText(firstUserCard.Character.CommentGachaUr);
-					var whiteOutObject = whiteEffectView.PlayOnce(rareAnimationAsset.GetPartsRoot(PartsRootNames.WhiteOutSpecial), Vector3.zero, true, delegate(GameObject _instanceObject) {});
+					var whiteOutObject = whiteEffectView.PlayOnce(rareAnimationAsset.GetRootPrefab(PartsRootNames.WhiteOutSpecial), Vector3.zero, true, delegate(GameObject _instanceObject) {});
 
 					var nameCallbackMap2 = new Dictionary<string, System.Action>();
 					nameCallbackMap2.Add(AnimationKey.HideSpecialComment, delegate() { specialComment.gameObject.SetActive(false); });
@@ -162,7 +162,7 @@ public class GachaStage : MonoBehaviour {
 					SsMotionUtil.SetCallBack(whiteOutObject, nameCallbackMap2);
 				}
 				else {
-					var whiteOutObject = whiteEffectView.PlayOnce(rareAnimationAsset.GetPartsRoot(PartsRootNames.WhiteOutRare), Vector3.zero, true, delegate(GameObject _instanceObject) {});
+					var whiteOutObject = whiteEffectView.PlayOnce(rareAnimationAsset.GetRootPrefab(PartsRootNames.WhiteOutRare), Vector3.zero, true, delegate(GameObject _instanceObject) {});
 					
 					var nameCallbackMap2 = new Dictionary<string, System.Action>();
 					nameCallbackMap2.Add(AnimationKey.PlayResult, delegate() { completion(); });
@@ -180,7 +180,7 @@ public class GachaStage : MonoBehaviour {
 			});
 			nameCallbackMap.Add(AnimationKey.PlayCharacterCutin, delegate() {
 				CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Skill);
-				var cutinObject = whiteEffectView.PlayOnce(commonAnimationAsset.GetPartsRoot(PartsRootNames.CharacterCutin), Vector3.zero, true, delegate(GameObject _instanceObject) {
+				var cutinObject = whiteEffectView.PlayOnce(commonAnimationAsset.GetRootPrefab(PartsRootNames.CharacterCutin), Vector3.zero, true, delegate(GameObject _instanceObject) {
 					Object.Destroy(characterCutinTexture.gameObject.GetComponent<TransformBinder>());
 					characterCutinTexture.gameObject.SetActive(false);
 				});

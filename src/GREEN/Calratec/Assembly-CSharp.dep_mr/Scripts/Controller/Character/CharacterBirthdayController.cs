@@ -1,8 +1,6 @@
-namespace Calratec {
     using System;
     using UnityEngine;
     using GameKit;
-    using BridaFen.Anjo.Competition.Entity;
 
     public class CharacterBirthdayLoginBonusController : AppPrefabController {
         public class ParameterKey {
@@ -164,4 +162,3 @@ namespace Calratec {
             });
         }
     }
-}

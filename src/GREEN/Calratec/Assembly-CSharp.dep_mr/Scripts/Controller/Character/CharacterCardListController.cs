@@ -1,9 +1,7 @@
-namespace Calratec {
     using System;
     using System.Collections.Generic;
 
     using GameKit;
-    using BridaFen.Anjo.Competition.Entity;
 
     public class CharacterCardListController : AppPrefabController {
         [UnityEngine.SerializeField]
@@ -234,4 +232,3 @@ namespace Calratec {
             CommunicateServer(PagingDirectionType.Next);
         }
     }
-}

@@ -1,11 +1,9 @@
-namespace Calratec {
     using System;
     using System.Linq;
     using System.Collections.Generic;
 
     using UnityEngine;
     using GameKit;
-    using BridaFen.Anjo.Competition.Entity;
 
     public class CharacterDetailController : AppPrefabController {
         [SerializeField]
@@ -245,4 +243,3 @@ namespace Calratec {
             AppApplication.SwitchController<CharacterDetailController>(parameter);
         }
     }
-}

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using AppLocalization;
+using static AppLocalization;
 using GameKit;
 using UnityEngine;
 

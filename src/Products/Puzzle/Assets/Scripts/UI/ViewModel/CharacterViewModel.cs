@@ -1,4 +1,4 @@
-using AppLocalization;
+using static AppLocalization;
 using GameKit;
 using UnityEngine;
 

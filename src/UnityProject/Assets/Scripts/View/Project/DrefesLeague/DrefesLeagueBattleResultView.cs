@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using Uween;
 using GameKit;
-using FluentSyntax;
 
 public class DrefesLeagueBattleResultView : PlainView     {
     static readonly float diffGaugeSpeed = 200;                             //ゲージ変化速度

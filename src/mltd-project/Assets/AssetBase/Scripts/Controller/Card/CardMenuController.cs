@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UniRx;
-using TutorialConductor = MLTD.Tutorial.TutorialConductor;
 
 public class CardMenuController : AppPrefabController
 {

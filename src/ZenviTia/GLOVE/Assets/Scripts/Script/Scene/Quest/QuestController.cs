@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameKit;
-using UIKit;
 using UniRx;
 using UnityEngine;
 

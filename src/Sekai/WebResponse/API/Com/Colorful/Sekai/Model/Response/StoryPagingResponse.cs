@@ -1,10 +1,6 @@
-namespace Com.Colorful.Sekai.Model.Response
-{
 	using System.Collections;         
 	using System.Collections.Generic;
 	using GameKit;
-	using Model.Entity;
-	using Model.Constants;
 	
 	public class StoryPagingResponse : ServerResponse
 	{
@@ -33,4 +29,3 @@ namespace Com.Colorful.Sekai.Model.Response
             StoryReleaseTicketsCount = dictionary.Value<int>(ValueKey.StoryReleaseTicketsCount);
         }
 	}
-}

@@ -1,10 +1,6 @@
-namespace Com.Colorful.Sekai.Model.Response
-{
 	using System.Collections;         
 	using System.Collections.Generic;
 	using GameKit;
-	using Model.Entity;
-	using Model.Constants;
 	
 	public class StorySearchResponse : ServerResponse
 	{
@@ -45,4 +41,3 @@ namespace Com.Colorful.Sekai.Model.Response
             StoryReleaseTicketsCount = dictionary.Value<int>(ValueKey.StoryReleaseTicketsCount);
         }
 	}
-}

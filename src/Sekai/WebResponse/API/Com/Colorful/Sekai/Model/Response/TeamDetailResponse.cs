@@ -1,10 +1,6 @@
-namespace Com.Colorful.Sekai.Model.Response
-{
 	using System.Collections;         
 	using System.Collections.Generic;
 	using GameKit;
-	using Model.Entity;
-	using Model.Constants;
 	
 	public class TeamDetailResponse : ServerResponse
 	{
@@ -43,4 +39,3 @@ namespace Com.Colorful.Sekai.Model.Response
 		#endregion
 
 	}
-}

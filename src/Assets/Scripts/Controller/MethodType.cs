@@ -1,0 +1,8 @@
+/// <summary>
+/// HTTP method of a request
+/// </summary>
+public enum MethodType
+{
+	GET,
+	POST,
+}

@@ -1,0 +1,9 @@
+namespace GameKit
+{
+	public interface IControllerTransitionStatus
+	{
+		int Code { get; }
+
+		string Message { get; }
+	}
+}
