@@ -70,7 +70,7 @@ public class SsMotionService : MonoBehaviour
             TextAsset textAsset = pair.Value.GetObject<TextAsset>(configFileName);
             if (textAsset != null)
             {
-                ssMotionResources.Add(new SsMotionResource(pair.Key, textAsset, null));
+                ssMotionResources.Add(new SsMotionResource(pair.Key, textAsset));
             }
         }
     }

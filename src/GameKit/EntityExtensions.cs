@@ -142,6 +142,33 @@ namespace GameKit
 			return values;
 		}
 
+		/// <summary>
+		/// A decoded array with each element converted to T; an empty list for null.
+		/// </summary>
+		public static List<T> ToList<T>(this IList list)
+		{
+			var values = new List<T>();
+			if (list == null)
+			{
+				return values;
+			}
+			foreach (var item in list)
+			{
+				var value = ConvertValue(item, typeof(T));
+				values.Add((value != null) ? (T)value : default(T));
+			}
+			return values;
+		}
+
+		/// <summary>
+		/// One decoded value converted to T; default when it is null or cannot be converted.
+		/// </summary>
+		public static T Cast<T>(this object value)
+		{
+			var converted = ConvertValue(value, typeof(T));
+			return (converted != null) ? (T)converted : default(T);
+		}
+
 		private static object GetRaw(IDictionary dictionary, string key)
 		{
 			if (dictionary == null || key == null || !dictionary.Contains(key))

@@ -77,12 +77,7 @@ namespace GameKit
 			{
 				return;
 			}
-			var holder = gameObject.GetComponent<IndexHolder>();
-			if (holder == null)
-			{
-				holder = gameObject.AddComponent<IndexHolder>();
-			}
-			holder.index = index;
+			ComponentUtil.GetComponent<GameObjectIndex>(gameObject).Index = index;
 		}
 
 		/// <summary>
@@ -94,8 +89,8 @@ namespace GameKit
 			{
 				return string.Empty;
 			}
-			var holder = gameObject.GetComponent<IndexHolder>();
-			return (holder == null || holder.index == null) ? string.Empty : holder.index;
+			var holder = gameObject.GetComponent<GameObjectIndex>();
+			return (holder == null || holder.Index == null) ? string.Empty : holder.Index;
 		}
 
 		private static void AttachToParent(GameObject gameObject, GameObject parent)
@@ -106,11 +101,6 @@ namespace GameKit
 			t.localRotation = Quaternion.identity;
 			t.localScale = Vector3.one;
 			gameObject.layer = parent.layer;
-		}
-
-		private class IndexHolder : MonoBehaviour
-		{
-			public string index;
 		}
 	}
 }

@@ -24,27 +24,27 @@ namespace GameKit
 		/// <summary>
 		/// コンポーネントの GameObject の表示を切り替える
 		/// </summary>
-		public static void TrySetActive(this Component component, bool active)
+		public static void TrySetActive(this Component component, bool isVisible)
 		{
 			if (component == null)
 			{
 				return;
 			}
-			TrySetActive(component.gameObject, active);
+			TrySetActive(component.gameObject, isVisible);
 		}
 
 		/// <summary>
 		/// GameObject の表示を切り替える
 		/// </summary>
-		public static void TrySetActive(this GameObject gameObject, bool active)
+		public static void TrySetActive(this GameObject gameObject, bool isVisible)
 		{
 			if (gameObject == null)
 			{
 				return;
 			}
-			if (gameObject.activeSelf != active)
+			if (gameObject.activeSelf != isVisible)
 			{
-				gameObject.SetActive(active);
+				gameObject.SetActive(isVisible);
 			}
 		}
 

@@ -8,6 +8,7 @@ public class Chapter : ChapterBase
         public static readonly string Banner = "banner";
         public static readonly string Background = "background";
         public static readonly string Logo = "logo";
+        public static readonly string Title = "title";
     }
 
     public enum TermType
@@ -71,6 +72,8 @@ public class Chapter : ChapterBase
             return AssetCodeMap.AssetCode(AssetCodeKey.Banner);
         }
     }
+
+    public string TitleTextureAssetCode { get { return AssetCodeMap.AssetCode(AssetCodeKey.Title); } }
 
     public string LogoTextureAssetCode
     {

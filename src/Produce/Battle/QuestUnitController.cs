@@ -160,7 +160,7 @@ public class QuestUnitController : EditUnitsController {
             });
     }
 
-    private UniRx.IObservable<UniRx.Unit> TutorialAutoUnitAsObservable()
+    private IObservable<UniRx.Unit> TutorialAutoUnitAsObservable()
     {
         var subject = new AsyncSubject<UniRx.Unit>();
 
@@ -176,7 +176,7 @@ public class QuestUnitController : EditUnitsController {
         return subject.AsObservable();
     }
 
-    private UniRx.IObservable<UniRx.Unit> TutorialSaveUnitAsObservable()
+    private IObservable<UniRx.Unit> TutorialSaveUnitAsObservable()
     {
         var subject = new AsyncSubject<UniRx.Unit>();
 

@@ -184,6 +184,8 @@ public class AppPrefabController : PrefabController
         return PresentModalView<T>(prefab, LayerDefine.LayerDepth.ModalLayerL1, isBackKeyClose, isFocusPresentation);
     }
 
+    public T PresentModalView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth, bool isBackKeyClose) where T : UILayerView { return PresentModalView<T>(prefab, layerDepth, isBackKeyClose, false); }
+
     public T PresentModalView<T>(GameObject prefab, int layerDepth, bool isBackKeyClose, bool isFocusPresentation) where T : UILayerView { return PresentModalView<T>(prefab, (LayerDefine.LayerDepth)layerDepth, isBackKeyClose, isFocusPresentation); }
 
 	public T PresentModalView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth, bool isBackKeyClose, bool isFocusPresentation) where T : UILayerView

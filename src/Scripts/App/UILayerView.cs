@@ -17,6 +17,8 @@ public class UILayerView : GKUILayerUI
 
 	public event Action OnDestroyDelegate;
 
+	public delegate void CloseDelegate(UILayerView layer);
+
 	public GKUILayer Layer
 	{
 		get
@@ -63,11 +65,11 @@ public class UILayerView : GKUILayerUI
 		Destroy(ownLayer != null ? ownLayer.gameObject : gameObject);
 	}
 
-	public void AddOnCloseDelegate(Action<UILayerView> onClose)
+	public void AddOnCloseDelegate(CloseDelegate onClose)
 	{
 		if (onClose != null)
 		{
-			onCloseDelegates.Add(onClose);
+			onCloseDelegates.Add(onClose.Invoke);
 		}
 	}
 

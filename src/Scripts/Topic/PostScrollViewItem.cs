@@ -26,7 +26,7 @@ public class PostScrollViewItem : ButtonScrollViewItem
         this.onDelete = onDelete;
         postViewModel.BindEntityToView(assetMap, post);
         userViewModel.BindEntityToView(user);
-        cardIcon.SetTextureFromAsset(assetMap, card.IconAssetCode);
+        cardIcon.SetTextureFromAsset(assetMap, card != null ? card.IconAssetCode : null);
 
         if (this.isMyPost)
         {

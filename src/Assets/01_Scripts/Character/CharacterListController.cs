@@ -13,7 +13,7 @@ public class CharacterListController : AppPrefabController
     public class ParameterKey
     {
         /// <summary>キャラクター</summary>
-        public static readonly string Character = nameof(global::Character);
+        public static readonly string Character = nameof(Character);
     }
     
     /// <summary>ScrollView</summary>

@@ -25,7 +25,7 @@ public class CharacterListOtherSchoolController : AppPrefabController
     public class ParameterKey
     {
         /// <summary>キャラクター</summary>
-        public static readonly string Character = nameof(global::Character);
+        public static readonly string Character = nameof(Character);
     }
     
     /// <summary>ナビゲーションメニュー</summary>

@@ -135,7 +135,7 @@ public class ManagementActivityViewerController : AppPrefabController
         var parentController = this.ParentController();
 
         var view = parentController.PresentModalView<SelectCharacterView>(SelectCharacterView.Prefab);
-        view.Initialize(AppLocalization.Dictionary.SelectCharacterTitle, response.Characters, null, characterId, assetDictionary: response.AssetDictionary);
+        view.Initialize(AppLocalization.Dictionary.SelectCharacterTitle, response.Characters, null, characterId, null, response.AssetDictionary);
 
         view.AddOnCloseDelegate(_layer =>
         {

@@ -160,7 +160,7 @@ public static class TutorialConductor
         return GameKit.Service<UserService>.SharedInstance.User.IsFinishTutorial || GameKit.Service<TutorialService>.SharedInstance.IsFinishTask;
     }
     
-    public static void PassTutorial(TutorialType tutorialType, Action completion)
+    public static void PassTutorial(TutorialType tutorialType, Action completion = null)
     {
         GameKit.Service<TutorialService>.SharedInstance.PassTutorial(tutorialType, completion);
     }
@@ -177,7 +177,7 @@ public static class TutorialConductor
         return subject;
     }
 
-    public static void PlayTutorial(TutorialType type, Action completion)
+    public static void PlayTutorial(TutorialType type, Action completion = null)
     {
         StoryViewer.View(TutorialParameter(type), true, delegate
         {
@@ -185,12 +185,12 @@ public static class TutorialConductor
         });
     }
 
-    public static IObservable<Unit> PlayTutorialAsObservable(TutorialType type)
+    public static IObservable<UniRx.Unit> PlayTutorialAsObservable(TutorialType type)
     {
-        AsyncSubject<Unit> subject = new AsyncSubject<Unit>();
+        AsyncSubject<UniRx.Unit> subject = new AsyncSubject<UniRx.Unit>();
         PlayTutorial(type, () =>
         {
-            subject.OnNext(Unit.Default);
+            subject.OnNext(UniRx.Unit.Default);
             subject.OnCompleted();
         });
         
@@ -244,12 +244,12 @@ public static class TutorialConductor
         });
     }
 
-    public static IObservable<Unit> ViewPopupAsObservable(AppPrefabController controller, TutorialPopupTaskHolder.TaskType taskType)
+    public static IObservable<UniRx.Unit> ViewPopupAsObservable(AppPrefabController controller, TutorialPopupTaskHolder.TaskType taskType)
     {
-        AsyncSubject<Unit> subject = new AsyncSubject<Unit>();
+        AsyncSubject<UniRx.Unit> subject = new AsyncSubject<UniRx.Unit>();
         ViewPopup(controller, taskType, () =>
         {
-            subject.OnNext(Unit.Default);
+            subject.OnNext(UniRx.Unit.Default);
             subject.OnCompleted();
         });
 

@@ -27,7 +27,7 @@ public class ChapterCharacterButton : MonoBehaviour
 		this.chapter = chapter;
 		this.chapterViewModel.BindEntityToView(assetMap, chapter);
 		this.chapterViewModel.SetNew(userChapter);
-		this.chapterViewModel.LoadLazyTitleTexture();
+		this.chapterViewModel.LoadLazyTexture();
 		UIUtil.TrySetText(this.characterName, SingletonInstance<CharacterNameCatalog>.SharedInstance.GetName(chapter.CharacterId));
 		this.onClickChapter = onClickChapter;
 

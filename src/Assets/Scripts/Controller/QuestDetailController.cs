@@ -44,7 +44,7 @@ public class QuestDetailController : AppPrefabController
 		var request = new QuestDetailRequest(questId);
 		CommunicateServerOnWillAppear(request, (_response) => {
 			questDetailResponse = _response as QuestDetailResponse;
-			int selectedUnitTypeId = (int)Unit.UnitType.Unit1;
+			int selectedUnitTypeId = (int)Unit.UnitType.First;
 
 			if (controllerParameter != null && controllerParameter.ContainsKey(ParameterKey.SelectedUnitTypeId)) {
 				selectedUnitTypeId = controllerParameter.GetValue<int>(ParameterKey.SelectedUnitTypeId);
@@ -99,7 +99,7 @@ public class QuestDetailController : AppPrefabController
 		if (Service<UserService>.SharedInstance.User != null && (questDetailResponse.Quest.Ap > Service<UserService>.SharedInstance.User.ComputeCurrentAp())) {
 			CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Alert);
 			ItemListRequest request = new ItemListRequest();
-			ParentController().CommunicateServer(request, (_response) => {
+			this.ParentController().CommunicateServer(request, (_response) => {
 				ItemDialogView itemView = PresentModalView<ItemDialogView>(ItemDialogView.Prefab);
 				itemView.Initialize((_response as ItemListResponse).UserItems, Item.RecoverType.Ap);
 				itemView.Title.text = AppLocalization.Dictionary.APRecoverConfirmTitleBeforeQuest;				

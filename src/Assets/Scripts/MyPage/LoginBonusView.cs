@@ -10,6 +10,6 @@ public class LoginBonusView : ModalView
 	// 現在表示中の ログインボーナスをセットする
     public void SetUserLoginBonus(UserLoginBonus userLoginBonus, Dictionary<string, Asset> assetDictionary)
     {
-		this.loginBonusViewModel.SetUserLoginBonus(userLoginBonus, assetDictionary);
+		this.loginBonusViewModel.BindEntityToView(assetDictionary, userLoginBonus.LoginBonus);
     }
 }

@@ -28,7 +28,7 @@ public class MyPageEventView : MonoBehaviour
 	public void OnClickBanner()
 	{
 		if (GameKit.Service<UserService>.SharedInstance.User.RookieMissionCleared) {
-			this.ParentController ().ShowDialogView (AppLocalization.Dictionary.EventAnnounceMessage, () => {}, false, false);
+			this.ParentController ().ShowDialogView (AppLocalization.Dictionary.EventAnnounceMessage, okCompleted: () => {}, playAlert: false, cancelable: false);
 		}
 		else {
 			this.OnClickRookieMission();

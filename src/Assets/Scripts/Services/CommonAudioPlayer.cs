@@ -72,6 +72,8 @@ public static class CommonAudioPlayer
         Play(AudioPlayService.AudioLayerType.BGM, assetCode, stopPreviousAudio:true, volume:volume, isLoop: isLoop);
 	}
 
+	public static void PlayBGM(string assetCode, float volume, bool isLoop, System.Collections.Generic.Dictionary<string, Asset> assetDictionary) { if (assetDictionary != null) { AudioAssetStore.SharedInstance.Store(assetDictionary); } PlayBGM(assetCode, volume, isLoop); }
+
 	public static void StopBGM()
 	{
 		Service<AudioPlayService>.SharedInstance.Stop(typeof(CommonAudioPlayer).Name);

@@ -199,8 +199,8 @@ public static class UnlockConditionUtil
 			}
 			else
 			{
-				UnlockConditionDialogView dialog = controller.PresentModalView<UnlockConditionDialogView>(UnlockConditionDialogView.Prefab, animation: true);
-				dialog.Initialize(global::AppLocalization.Dictionary.UnlockConditionDialogTitle, text, goAction: goAction, goButtonLabel: goButtonLabel, cautionLabel: cautionLabel);
+				UnlockConditionDialogView dialog = controller.PresentModalView<UnlockConditionDialogView>(UnlockConditionDialogView.Prefab);
+				dialog.Initialize(global::AppLocalization.Dictionary.UnlockConditionDialogTitle, text, goAction, goButtonLabel, cautionLabel);
 			}
 		});
 		actionChainManager.Execute();

@@ -109,7 +109,7 @@ public class GachaScene4 : MonoBehaviour
                 break;
             case Card.RareType.UR:
             case Card.RareType.MR:
-                if ((Card.RareType.SLR <= expectedRareType))
+                if ((Card.RareType.UR <= expectedRareType))
                 {
                     animationName = AnimationNames.Pattern3;
                     sdAssetCode = userCard.MiniCharacterAssetCode;

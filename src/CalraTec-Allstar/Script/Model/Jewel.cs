@@ -47,6 +47,7 @@ namespace GameKit {
       public static readonly string Amount = "amount";
     }
     public enum Type : int{
+      None = 0,
       RedSS = 1,
       RedS = 2,
       RedM = 3,

@@ -73,7 +73,7 @@ public class CollaboEventPresentScrollViewItem : MonoBehaviour
     /// <param name="collaboEventUser">ユーザーのイベント情報</param>
     /// <param name="assetMap">アセット辞書</param>
     /// <param name="callbackAction">受け取り完了時の処理</param>
-    public void Initialize(CollaboEventPresent collaboEventPresent, CollaboEventUser collaboEventUser, Dictionary<string, Asset> assetMap, Action callbackAction) {
+    public void Initialize(CollaboEventPresent collaboEventPresent, CollaboEventUser collaboEventUser, Dictionary<string, Asset> assetMap, Action callbackAction = null) {
         this.collaboEventPresent = collaboEventPresent;
         this.collaboEventUser = collaboEventUser;
         this.assetMap = assetMap;

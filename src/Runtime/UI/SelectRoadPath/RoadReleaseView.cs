@@ -50,7 +50,7 @@ public class RoadReleaseView : MonoBehaviour
 	public void PlayReleaseEffect(RoadNodeView nodeView, Vector3 localPosition)
 	{
         var rootPrefab = roadEffectAnimationAsset.GetRootPrefab( RoadReleaseView.AnimationRootPrefabName.ReleaseEffect );
-		this.ssMotionViewForeground.PlayOnce( rootPrefab, localPosition, isRemoveOnEndAnimation:true );
+		this.ssMotionViewForeground.PlayOnce( rootPrefab, localPosition, deleteAfterPlay:true );
 		
 		switch( nodeView.Node.AttributeType )
 		{
@@ -94,7 +94,7 @@ public class RoadReleaseView : MonoBehaviour
 	private void PlayStatusUpEffect()
 	{
 		var rootPrefab = this.roadOpenAnimationAsset.GetRootPrefab( RoadReleaseView.AnimationRootPrefabName.StatusUp );
-		this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, isRemoveOnEndAnimation: true, onSsComplete: _gameObject => {
+		this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, deleteAfterPlay: true, callBack: _gameObject => {
 			this.OnEffectComplete();
 		});
 	}
@@ -102,7 +102,7 @@ public class RoadReleaseView : MonoBehaviour
 	private void PlayEvolutionEffect()
 	{
 		var rootPrefab = this.roadOpenAnimationAsset.GetRootPrefab( RoadReleaseView.AnimationRootPrefabName.Evolution );
-		GameObject _ssMotionObject = this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, isRemoveOnEndAnimation: true, onSsComplete: _gameObject =>{
+		GameObject _ssMotionObject = this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, deleteAfterPlay: true, callBack: _gameObject =>{
 			this.OnEffectComplete();
 		});
 		var ssRoot = _ssMotionObject.GetComponentInChildren<Script_SpriteStudio_Root>();
@@ -116,7 +116,7 @@ public class RoadReleaseView : MonoBehaviour
 		Texture2D texture = Resources.Load<Texture2D>( "Textures/Road/" + spriteName );
 
 		var rootPrefab = this.roadOpenAnimationAsset.GetRootPrefab( RoadReleaseView.AnimationRootPrefabName.SkillGet );
-		GameObject _ssMotionObject = this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, isRemoveOnEndAnimation: true, onSsComplete: _gameObject =>{
+		GameObject _ssMotionObject = this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, deleteAfterPlay: true, callBack: _gameObject =>{
 			this.OnEffectComplete();
 		});
 		var ssRoot = _ssMotionObject.GetComponentInChildren<Script_SpriteStudio_Root>();
@@ -129,7 +129,7 @@ public class RoadReleaseView : MonoBehaviour
 		Texture2D texture = Resources.Load<Texture2D>( "Textures/Road/" + spriteName );
 
 		var rootPrefab = this.roadOpenAnimationAsset.GetRootPrefab( RoadReleaseView.AnimationRootPrefabName.ContentsGet );
-		GameObject _ssMotionObject = this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, isRemoveOnEndAnimation: true, onSsComplete: _gameObject =>{
+		GameObject _ssMotionObject = this.ssMotionView.PlayOnce( rootPrefab, Vector3.zero, deleteAfterPlay: true, callBack: _gameObject =>{
 			this.OnEffectComplete();
 		});
 		var ssRoot = _ssMotionObject.GetComponentInChildren<Script_SpriteStudio_Root>();

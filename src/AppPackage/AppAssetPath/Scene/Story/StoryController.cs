@@ -163,6 +163,14 @@ public class StoryController :
         }
     }
 
+    /// <summary>
+    /// 再開時のタイムアウト (アプリ再起動までの時間) をストーリーの値にする
+    /// </summary>
+    public void StartConnectTimeout()
+    {
+        AppApplication.ApplicationTimeoutInterval = ControllerTimeoutInterval;
+    }
+
     public void SetTouchable(bool value)
     {
         TouchLayer.gameObject.SetActive(value);

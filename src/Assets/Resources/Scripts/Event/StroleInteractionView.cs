@@ -75,7 +75,7 @@ public class StrokeInteractionView : PlainView
             var ssAnimationAsset = new SsAnimationAsset();
             ssAnimationAsset.Initialize(_asset);
             var rootPrefab = ssAnimationAsset.GetRootPrefab(PartsRootName.CompleteStrokeGauge);
-            ssMotionView.PlayOnce(rootPrefab, achievementAnimationPosition.localPosition, isRecursive: false, onComplete: (_go) =>
+            ssMotionView.PlayOnce(rootPrefab, achievementAnimationPosition.localPosition, callBack: (_go) =>
             {
                 if (completion != null)
                 {

@@ -53,7 +53,7 @@ public class StoryTitleTransitionView : PlainView
         Service<PreloadAssetService>.SharedInstance.GetAsset(PreloadAssetCodes.AnimationEventPopup, (_asset) => 
         {
             var rootPrefab = _asset.GetObject<GameObject>(PartsRootName.EventAppearMini).GetComponent<Script_SpriteStudio_Root>();
-            var instance = motionView.PlayOnce(rootPrefab, Vector3.zero, isRecursive: true, onComplete: (_go) =>
+            var instance = motionView.PlayOnce(rootPrefab, Vector3.zero, callBack: (_go) =>
             {
                 completion.Invoke();
             });

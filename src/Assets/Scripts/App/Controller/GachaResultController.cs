@@ -148,13 +148,7 @@ public class GachaResultController : AppPrefabController {
 			actionChainManager.Add(() =>
 			{
 				this.ShowDialogView(
-					AppLocalization.Dictionary.GachaResultCardsCountOverMessage,
-					callback1: null,
-					callback2: null,
-					buttonText1: null,
-					isCloseable: true,
-					canDefaultCloseable: false,
-					showButtons: false);
+					AppLocalization.Dictionary.GachaResultCardsCountOverMessage);
 			});
 		}
 

@@ -301,7 +301,7 @@ public class LiveDetailController : AppPrefabController
             { LiveController.ParameterKey.LP, selectedUseLP }
         },
         null,
-        OnNetworkError);
+        OnNetworkError, null, Loading.LoadingViewType.Normal);
         CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Confirm);
     }
 

@@ -51,7 +51,7 @@ public class LimitedGridSpreadSheet : GridSheet
 		get {
 			switch (Orientation) {
 			case OrientationType.LeftToRight:
-				return new BoundaryType(-0.5f * ItemsIntervalX, (rowCount - 0.5f) * ItemsIntervalX);
+				return new BoundaryType(-0.5f * ItemsIntervalX, (rowCount - 0.5f) * ItemsIntervalX, null, null);
 			case OrientationType.TopToBottom:
 				return new BoundaryType(null, null, (-rowCount + 0.5f) * ItemsIntervalY, 0.5f * ItemsIntervalY);
 			default:

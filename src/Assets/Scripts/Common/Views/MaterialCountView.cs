@@ -36,7 +36,7 @@ public class MaterialCountView : MonoBehaviour
 		}
 
 		foreach (var label in materialCountLabels) {
-			label.TrySetText(string.Format(format, 0.NumberFormat()));
+			label.TrySetText(string.Format(format, TextUtil.NumberFormat(0)));
 		}
 	}
 
@@ -52,7 +52,7 @@ public class MaterialCountView : MonoBehaviour
 			if (displayTypeIds.IsIndexInside(idx)) {
 				var materialId = displayTypeIds[idx];
 				if (materialsMap.ContainsKey(materialId)) {
-					label.TrySetText(string.Format(format, materialsMap[materialId].NumberFormat()));
+					label.TrySetText(string.Format(format, TextUtil.NumberFormat(materialsMap[materialId])));
 				}
 				label.TrySetActive(true);
 			}

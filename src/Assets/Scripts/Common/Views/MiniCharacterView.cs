@@ -37,7 +37,7 @@ public class MiniCharacterView : SsMotionView
 	public void EnableEffect(Action completion)
 	{
 		AppSetting setting = new AppSetting();
-		if(setting.PowerSaving == false){
+		if(setting.PowerSaving != AppSetting.PowerSavingState.High){
 			completion();
 			return;
 		}
@@ -76,7 +76,7 @@ public class MiniCharacterView : SsMotionView
 		PlayOnce(name, motionType, 1, callBack, initialFrame);
 	}
 
-	public void PlayOnce(string name, MotionType motionType, int number, Action<string> callBack, int initialFrame = 0)
+	public void PlayOnce(string name, MotionType motionType, int number, Action<string> callBack = null, int initialFrame = 0)
 	{
 		SsMotionManager.PlayOnceMotion(name, GetMotionName(motionType, number), callBack, initialFrame);
 

@@ -376,8 +376,8 @@ public class StoryChapterEventListController : AppPrefabController {
         eventOrGacha.Name = AppLocalization.Dictionary.Kind;
         eventOrGacha.IsContainSelectAll = true;
         eventOrGacha.SegmentTextMap = new Dictionary<int, string>();
-        eventOrGacha.SegmentTextMap.Add((int)Chapter.StoryType.Event, AppLocalization.Dictionary.StoryTypeEvent);
-        eventOrGacha.SegmentTextMap.Add((int)Chapter.StoryType.Gacha, AppLocalization.Dictionary.StoryTypeGacha);
+        eventOrGacha.SegmentTextMap.Add((int)Story.StoryType.Event, AppLocalization.Dictionary.StoryTypeEvent);
+        eventOrGacha.SegmentTextMap.Add((int)Story.StoryType.Gacha, AppLocalization.Dictionary.StoryTypeGacha);
         filteringOptions.Add(eventOrGacha);
 
         var unit = new FilteringOption();

@@ -274,7 +274,7 @@ public class AudioPlayService : Service<AudioPlayService>
     public void PlayOnce(
         string key, string assetCode,
         AudioLayerType audioLayer,
-        bool stopPreviousAudio,
+        bool stopPreviousAudio = false,
         float volume = 1.0f,
         float delay = 0.0f)
     {
@@ -304,7 +304,7 @@ public class AudioPlayService : Service<AudioPlayService>
     public void PlayLoop(
         string key, string assetCode,
         AudioLayerType audioLayer,
-        bool stopPreviousAudio,
+        bool stopPreviousAudio = false,
         float volume = 1.0f,
         float delay = 0.0f)
     {
@@ -321,6 +321,9 @@ public class AudioPlayService : Service<AudioPlayService>
             });
         }
     }
+
+    public void PlayOnce(string key, AudioClip audioClip, AudioLayerType audioLayer, bool stopPreviousAudio = false, float volume = 1.0f, float delay = 0.0f) { Play(key, audioClip, audioLayer, false, stopPreviousAudio, volume, delay); }
+    public void PlayLoop(string key, AudioClip audioClip, AudioLayerType audioLayer, bool stopPreviousAudio = false, float volume = 1.0f, float delay = 0.0f) { Play(key, audioClip, audioLayer, true, stopPreviousAudio, volume, delay); }
 
     /// <summary>
     /// オーディオレイヤーを指定してオーディオを再生する

@@ -246,7 +246,7 @@ public class ShootingGameStageThingParser : MonoBehaviour {
       ssObject = this.battleFieldView.AnimationView.PlayOnce(
         prefab,
         Vector3.zero,
-        animationFinish: (GameObject _go) => {
+        callBack: (GameObject _go) => {
           if (movementIndex < stageThing.MaxMovementIndex) {
             PlayEnemyShipMovement(stageThing, enemyShipObject, movementIndex + 1);
           } else if (enemyShipObject != null && enemyShipObject.gameObject != null) {

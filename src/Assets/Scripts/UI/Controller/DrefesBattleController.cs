@@ -43,7 +43,7 @@ public class DrefesBattleController : AppPrefabController
             {
                 var animationAsset = new SsAnimationAsset();
                 animationAsset.Initialize(_assets[PreloadAssetCodes.AnimationBattle]);
-                sceneManager.Initialize(battleProcess, response.AssetDictionary, animationAsset);
+                sceneManager.Initialize(battleProcess, null, response.AssetDictionary, animationAsset);
                 completion(ControllerTransitionStatus.Completed);
             }, completion);
         }, completion);

@@ -95,7 +95,7 @@ public class DrefesConfirmController : AppPrefabController
             this.ParentController().CommunicateServer(request, (_response) => {
                 CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Alert);
                 var dialogView = this.ParentController().PresentModalView<ItemDialogView>(ItemDialogView.Prefab, true);
-                dialogView.Initialize((_response as ItemListResponse).UserItems, ItemDialogView.RecoverType.Lp);
+                dialogView.Initialize((_response as ItemListResponse).UserItems, Item.RecoverType.Lp);
                 dialogView.Title.text = AppLocalization.Dictionary.LPRecoverConfirmTitleBeforeLive;
             });
         } else {

@@ -24,7 +24,7 @@ public class TutorialTapGuideView : TweenView
 
 		// アニメーションを移動
 		float offsetY = 60f + tapArea.localSize.y * 0.5f * 0.9f;
-		motionView = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, LayerDefine.LayerDepth.Layer + 1);
+		motionView = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth + 1));
         SsAnimationAsset asset = new SsAnimationAsset();
         asset.Initialize(SsAnimationAsset.AnimationPathes.TapGuide);
         var animationObject = motionView.PlayLoop(asset.GetRootPrefab("tapguide_under"), Vector3.zero);

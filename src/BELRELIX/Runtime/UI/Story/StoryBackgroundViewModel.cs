@@ -34,7 +34,7 @@ public class StoryBackgroundViewModel : MonoBehaviour
 		if (backgroundAssetCode != null) 
 		{
 			Texture2D background2D = null;
-			if(assetDictionary.Asset(backgroundAssetCode).TryGetMainAsset<Texture2D>(out background2D))
+			if(Asset.TryGetMainAsset<Texture2D>(assetDictionary.Asset(backgroundAssetCode), out background2D))
 			{
 				this.background.TrySetTexture( background2D );
 			}

@@ -23,7 +23,7 @@ public class PostListView : PlainView
 	{
 		this.topic = topic;
 		userMap = new Dictionary<string, User> ();
-		header.TrySetText (topic.Title);
+		header.TrySetText (topic.TitleWithSeqNum);
 	}
 
 	public void SetUpScrollView ()
@@ -51,7 +51,7 @@ public class PostListView : PlainView
 		}
 		var go = GameObjectUtil.CreateGameObject (scrollViewItemPrefab, this.gameObject);
 		var instance = go.GetComponent<PostScrollViewItem> ();
-		instance.Initialize (post, userMap [post.UserId], assetMap);
+		instance.Initialize (post, userMap [post.UserId], null, assetMap);
 		return instance;
 	}
 

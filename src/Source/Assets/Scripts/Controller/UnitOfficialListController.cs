@@ -87,7 +87,7 @@ public class UnitOfficialListController : AppPrefabController
         var itemObject = GameObjectUtil.CreateGameObject(scrollViewItemPrefab.gameObject, scrollView.gameObject);
         var unitContainer = ComponentUtil.GetComponent<UnitViewModel>(itemObject);
         unitContainer.BindEntityToView(assetDictionary, unit);
-        unitContainer.LoadLazyLogoTexture();
+        unitContainer.LoadLazyTexture();
 
         var touchEventListener = TouchEventListener.Get(itemObject);
         touchEventListener.onClick += delegate(GameObject _gameObject, Vector2 _position)
@@ -95,7 +95,7 @@ public class UnitOfficialListController : AppPrefabController
             var unitTouched = ComponentUtil.GetComponent<UnitViewModel>(_gameObject).Entity;
 
             var parameter = new ControllerParameter();
-            parameter.Add(UnitOfficialDetailController.ParameterKey.Unit, unitTouched);
+            parameter.Add(UnitOfficialDetailController.ParameterKey.UnitId, unitTouched.Id);
             parameter.BackKeyAction = delegate()
             {
                 var param2 = new ControllerParameter();

@@ -69,7 +69,7 @@ public class CharacterBirthday3rdController : AppPrefabController
             PlayCharacterMotion();
 
             // フルスクリーンのモーダルを出す
-            var modalView = PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, isEnabledBackKey:true);
+            var modalView = PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, isBackKeyClose:true);
             modalView.Initialize(response.CharacterBirthday, response.AssetDictionary);
             modalView.AddOnCloseDelegate((_layer) =>
             {
@@ -142,7 +142,7 @@ public class CharacterBirthday3rdController : AppPrefabController
 
     public void OnClickRuleButton()
     {
-        var modalView = PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, isEnabledBackKey:true);
+        var modalView = PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, isBackKeyClose:true);
         modalView.Initialize(response.CharacterBirthday, response.AssetDictionary);
     }
 
@@ -189,6 +189,6 @@ public class CharacterBirthday3rdController : AppPrefabController
         {
             { GreetingController.ParameterKey.IsBirthday, true },
             { GreetingController.ParameterKey.CharacterId, response.CharacterBirthday.CharacterId },
-        }, isTransition:false, loadingType:Loading.LoadingViewType.Mini);
+        }, false, Loading.LoadingViewType.Mini);
     }
 }

@@ -223,7 +223,7 @@ public class CharacterBirthdayCakeRoomController : AppPrefabController
                     completion();
                 }
             };
-        }, isTransition:true, loadingType:Loading.LoadingViewType.Mini);
+        }, false, Loading.LoadingViewType.Mini);
     }
 
     void PlaySendCake(CharacterBirthdayMakeCakeResponse makeCakeResponse)
@@ -284,7 +284,7 @@ public class CharacterBirthdayCakeRoomController : AppPrefabController
             chainManager.Add((_comletion) =>
             {
                 CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Open);
-                var view = PresentModalView<PresentListNoticeView>(PresentListNoticeView.Prefab, isEnabledBackKey:true);
+                var view = PresentModalView<PresentListNoticeView>(PresentListNoticeView.Prefab, isBackKeyClose:true);
                 view.Initialize(makeCakeResponse.PresentListTitle, makeCakeResponse.Presents, assetDictionary, true);
                 view.AddOnCloseDelegate((_layer) =>
                 {
@@ -369,7 +369,7 @@ public class CharacterBirthdayCakeRoomController : AppPrefabController
 
     public void OnClickMakeCake()
     {
-        var view = PresentModalView<CharacterBirthdayMakeCakeView>(CharacterBirthdayMakeCakeView.Prefab, isEnabledBackKey:true);
+        var view = PresentModalView<CharacterBirthdayMakeCakeView>(CharacterBirthdayMakeCakeView.Prefab, isBackKeyClose:true);
         view.Initialize(userCharacterBirthday,
                         response.CharacterBirthdayCakeMap,
                         response.MaxMakableCakeCount,

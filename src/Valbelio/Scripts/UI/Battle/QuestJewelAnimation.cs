@@ -72,7 +72,7 @@ public class QuestJewelAnimation : MonoBehaviour {
             AppSetting appSetting = new AppSetting();
             foreach (Jewel.Type type in jewelTypes) {
                 int count = jewelCountMap[type];
-                if (appSetting.PowerSaving == AppSetting.BatterySituation.High)
+                if (appSetting.PowerSaving == AppSetting.PowerSavingState.High)
                 {
                     DropLargeJewel(day, characterPositions, type, count);
                 }

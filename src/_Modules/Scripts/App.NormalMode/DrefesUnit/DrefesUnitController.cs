@@ -458,10 +458,10 @@ public class DrefesUnitController : AppPrefabController
 			var fromIndex = selectedIndex;
 			var toIndex = UnitUtil.CardIndex(unit, selectedCardId);
 			UnitUtil.SwapCardPositionByIndex(
-				fromUnit: unit,
-				fromCardIndex: fromIndex,
-				toUnit: unit,
-				toCardIndex: toIndex
+				unit,
+				fromIndex,
+				unit,
+				toIndex
 			);
 
 			unitEditPanel.Initialize(unit, assetDictionary, cardInfoDisplayTypeSwitcher.CurrentCardInfoDisplayType);

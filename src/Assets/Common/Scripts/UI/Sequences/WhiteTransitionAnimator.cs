@@ -56,7 +56,7 @@ public class WhiteTransitionAnimator : MonoBehaviour
         });
     }
 
-    public void PlayFromCover( System.Action completion )
+    public void PlayFromCover( System.Action completion = null )
     {
         if (switchTransitionalMotionView == null || coverView == null)
         {

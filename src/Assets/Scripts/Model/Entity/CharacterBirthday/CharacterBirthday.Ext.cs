@@ -1,5 +1,7 @@
 public partial class CharacterBirthday
 {
+    public enum PresentType { BOX_S = 1, BOX_L = 2 } // 誕生日プレゼントの箱の種類
+
     private class AssetCodeKey
     {
         public static readonly string Background = "background";

@@ -31,7 +31,7 @@ public class RevivalEventJoinConfirmView : TweenView {
     }
 
     public void OnClickPeriod() {
-        var periodView = this.ParentController().PresentModalView<RevivalEventPeriodView>(RevivalEventPeriodView.Prefab, LayerDefine.LayerDepth.Layer + 1);
+        var periodView = this.ParentController().PresentModalView<RevivalEventPeriodView>(RevivalEventPeriodView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth + 1));
         periodView.Initialize(challengeDaysInfo);
     }
 

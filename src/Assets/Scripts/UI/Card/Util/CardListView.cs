@@ -119,7 +119,7 @@ public class CardListView : PlainView
 					orderTypes.Add(item);
 				}
 			}
-			orderTypeSelector.Initialize(orderTypes, isSetLocalization: false, null, null, ChangeSortOrderType);
+			orderTypeSelector.Initialize(orderTypes, false, null, null, ChangeSortOrderType);
 		}
 		if (cardCountView != null)
 		{

@@ -35,7 +35,7 @@ public class CharacterCharacterScrollViewItem : MonoBehaviour
             switch (yearType)
             {
                 case Character.YearType.First:
-                    if (classType.HasValue && classType.Value == Character.ClassType.PlusClass)
+                    if (classType.HasValue && classType.Value == Character.ClassType.A)
                     {
                         _className = "img_roomNum_1A";
                     }
@@ -45,7 +45,7 @@ public class CharacterCharacterScrollViewItem : MonoBehaviour
                     }
                     break;
                 case Character.YearType.Second:
-                    if (classType.HasValue && classType.Value == Character.ClassType.PlusClass)
+                    if (classType.HasValue && classType.Value == Character.ClassType.A)
                     {
                         _className = "img_roomNum_2A";
                     }
@@ -55,7 +55,7 @@ public class CharacterCharacterScrollViewItem : MonoBehaviour
                     }
                     break;
                 case Character.YearType.Third:
-                    if (classType.HasValue && classType.Value == Character.ClassType.PlusClass)
+                    if (classType.HasValue && classType.Value == Character.ClassType.A)
                     {
                         _className = "img_roomNum_3A";
                     }

@@ -85,7 +85,7 @@ public class UnlockStoryView : TweenView
 				asset.Initialize(_asset);
                 Script_SpriteStudio_Root partsRoot = asset.GetRootPrefab(story.UnlockAnimationPartsRoot);
 
-                ssMotionView = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, LayerDefine.LayerDepth.Layer + 1);
+                ssMotionView = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth + 1));
 				ssMotionView.PlayOnce(partsRoot, Vector3.zero, false, go =>
 				{
 					gameObject.SetActive(true);

@@ -27,7 +27,7 @@ public class GachaHistoryButton : MonoBehaviour {
         GachaHistorySelectOneView view = this.ParentController().PresentModalView<GachaHistorySelectOneView>(GachaHistorySelectOneView.Prefab, true, true);
         view.Initialize(
             title: AppLocalization.Dictionary.GachaHistoryTitle, 
-            items: dict,
+            choicesMap: dict,
             onSelect: (_selected) => OnClickGachaHistoryDetailButton(_selected)
         );
     }

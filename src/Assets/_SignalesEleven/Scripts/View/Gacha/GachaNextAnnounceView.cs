@@ -43,10 +43,9 @@ public class GachaNextAnnounceView : PlainView {
     private void PlaySrareAnnounce(SsAnimationAsset animationAsset) {
         ssMotionView1 = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth - 1));
         ssMotionView1.PlayOnce(
-            prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.SrareAnnouncePartsRootName),
-            localPosition: Vector3.zero,
-            isDepthParent: false,
-            onFinish: _ => {
+            partsRootPrefab: animationAsset.GetRootPrefab(AnimationPartsRoot.SrareAnnouncePartsRootName),
+            position: Vector3.zero,
+            callBack: _ => {
                 UIUtil.TrySetActive(touchScreen, true);
                 tapEventListener.onClick = go => {
                     tapEventListener.onClick = null;
@@ -60,19 +59,17 @@ public class GachaNextAnnounceView : PlainView {
         ssMotionView1 = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth - 2));
         ssMotionView2 = this.ParentController().AddView<SsMotionView>(SsMotionView.Prefab, (LayerDefine.LayerDepth)(Layer.LayerDepth - 1));
         ssMotionView1.PlayOnce(
-            prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName1),
-            localPosition: Vector3.zero,
-            isDepthParent: true,
-            onFinish: _ => {
+            partsRootPrefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName1),
+            position: Vector3.zero,
+            callBack: _ => {
                 ssMotionView1.PlayLoop(
-                    prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName2),
-                    localPosition: Vector3.zero
+                    partsRootPrefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName2),
+                    position: Vector3.zero
                 );
                 ssMotionView2.PlayOnce(
-                    prefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName3),
-                    localPosition: Vector3.zero,
-                    isDepthParent: false,
-                    onFinish: __ => {
+                    partsRootPrefab: animationAsset.GetRootPrefab(AnimationPartsRoot.UrareAnnouncePartsRootName3),
+                    position: Vector3.zero,
+                    callBack: __ => {
                         UIUtil.TrySetActive(touchScreen, true);
                         tapEventListener.onClick = go => {
                             tapEventListener.onClick = null;

@@ -162,9 +162,9 @@ public class LiveExtraGameStage : MonoBehaviour
                     userCard.CardId.ToString(),
                     userCard.SkillVoiceAssetCode,
                     AudioPlayService.AudioLayerType.Voice, 
-                    isLongVolume: false,
+                    stopPreviousAudio: false,
                     volume: 1f,
-                    delayTime: 0.1f);
+                    delay: 0.1f);
                 break;
             }
         }
@@ -231,7 +231,7 @@ public class LiveExtraGameStage : MonoBehaviour
         if (appearedCharacterIds.Count > 0)
         {
             voiceAssetCode = userCard.WinVoiceAssetCode;
-            CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.CheerLoop, isLoop: true);
+            CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.CheerLoop, 1.0f, isLoop: true);
         }
         else
         {
@@ -244,9 +244,9 @@ public class LiveExtraGameStage : MonoBehaviour
                 userCard.CardId.ToString(),
                 voiceAssetCode,
                 AudioPlayService.AudioLayerType.Voice,
-                isLongVolume: false,
+                stopPreviousAudio: false,
                 volume: 1f,
-                delayTime: 0f);
+                delay: 0f);
         }
     }
 
@@ -275,7 +275,7 @@ public class LiveExtraGameStage : MonoBehaviour
         var index = characterNumber - 1;
         var position = CharacterSpotLightAnimationPositionBase + (CharacterSpotLightAnimationPositionDiff * index);
         var prefab = liveExtraGameAnimationAsset.GetRootPrefab(PartsRootNames.CharacterSpotLightAnimation);
-        var go = characterSpotLightEffectView.PlayOnce(prefab, position, loop: true, action: _go => { });
+        var go = characterSpotLightEffectView.PlayOnce(prefab, position, callBack: _go => { });
     }
 
     private void PlayMissEffect(int characterNumber)
@@ -283,7 +283,7 @@ public class LiveExtraGameStage : MonoBehaviour
         var index = characterNumber - 1;
         var position = OpenStageAnimationPositionBase + (OpenStageAnimationPositionDiff * index);
         var prefab = liveExtraGameAnimationAsset.GetRootPrefab(PartsRootNames.PartsEffect);
-        var go = characterSpotLightEffectView.PlayOnce(prefab, position, loop: true, action: _go => { });
+        var go = characterSpotLightEffectView.PlayOnce(prefab, position, callBack: _go => { });
     }
 
     private void ShowAnimations()

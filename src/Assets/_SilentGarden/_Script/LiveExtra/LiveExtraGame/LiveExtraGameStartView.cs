@@ -46,8 +46,7 @@ public class LiveExtraGameStartView : PlainView
             var go = ssMotionView.PlayOnce(
                 prefab,
                 Vector3.zero,
-                loop: true,
-                action: _go =>
+                callBack: _go =>
                 {
                     if (ssMotionView != null)
                     {

@@ -20,7 +20,7 @@ public class CharacterBirthdayResultView : PlainView {
        ) {
             ssMotionView = this.ParentController ().AddView<SsMotionView>(
                 SsMotionView.Prefab,
-                LayerDefine.LayerDepth.Layer + 1
+                (LayerDefine.LayerDepth)(Layer.LayerDepth + 1)
             );
 
             Service<PreloadAssetService>.SharedInstance.GetAsset ( PreloadAssetCodes.AnimationEventResult, (_asset) => {

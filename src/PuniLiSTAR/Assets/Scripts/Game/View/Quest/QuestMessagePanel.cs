@@ -118,7 +118,7 @@ public class QuestMessagePanel : MonoBehaviour
         this.tapEventListener.GetComponent<Collider>().enabled = true;
         TweenSY
             .Add(window.gameObject, messageWindowAnimationDuration, 1f)
-            .From(0f).Then((_finished) => { });
+            .From(0f).Then(() => { });
     }
 
     /// <summary>
@@ -230,7 +230,7 @@ public class QuestMessagePanel : MonoBehaviour
         this.tapEventListener.GetComponent<Collider>().enabled = false;
         TweenSY
             .Add(window.gameObject, messageWindowAnimationDuration, 0f)
-            .From(1f).Then((_finished) =>
+            .From(1f).Then(() =>
         {
             window.SetActive(false);
             this.completion();

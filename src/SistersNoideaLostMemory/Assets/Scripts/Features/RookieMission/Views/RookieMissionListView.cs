@@ -15,7 +15,7 @@ public class RookieMissionListView : PlainView
 
     public static GameObject Prefab { get { return Resources.Load<GameObject>("Prefabs/RookieMission/RookieMissionListView"); } }
 
-    public void Initialize(List<RookieMission> missions, UserRookieMission userMission, Dictionary<string, Asset> assetMap, Action callbackAction)
+    public void Initialize(List<RookieMission> missions, UserRookieMission userMission, Dictionary<string, Asset> assetMap, Action callbackAction = null)
     {
         this.missions = missions;
         this.userMission = userMission;

@@ -45,7 +45,7 @@ public class QuestPrepareController : AppPrefabController
             hintLoadingView.SetFinished(true);
             hintLoadingView.OnClickFinishAction = () => {
                 hintLoadingView.OnClickFinishAction = null;
-                AppApplication.SwitchController<QuestController>(param, _controller => SingletonGameObject<Loading>.SharedInstance.Hide(), true);
+                AppApplication.SwitchController<QuestController>(param, _controller => SingletonGameObject<Loading>.SharedInstance.Hide(), true, Loading.LoadingViewType.Normal);
             };
         }, handler);
     }

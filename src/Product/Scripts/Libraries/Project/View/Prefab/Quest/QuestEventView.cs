@@ -132,14 +132,14 @@ public class QuestEventView : MonoBehaviour
 			{
 				actionChainManager.Add ((Action _completion) => {
 					string message = string.Format(AppLocalization.Dictionary.QuestEventMaxCharacterLoveNowMessageFormat, eventUserCard.FullName);
-					this.ParentController ().ShowDialogView (message, completion: _completion, cancelable: false, dim : true, closeOnDimTouch : false);
+					this.ParentController ().ShowDialogView (message, okCompleted: _completion, cancelable: false);
 				});
 			}
 			else if (eventResult.IsMaxCharacterLove)
 			{
 				actionChainManager.Add ((Action _completion) => {
 					string message = string.Format(AppLocalization.Dictionary.QuestEventMaxCharacterLoveMessageFormat, eventUserCard.FullName);
-					this.ParentController ().ShowDialogView (message, completion: _completion, cancelable: false, dim : true, closeOnDimTouch : false);
+					this.ParentController ().ShowDialogView (message, okCompleted: _completion, cancelable: false);
 				});
 			}
 

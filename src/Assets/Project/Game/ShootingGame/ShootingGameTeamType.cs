@@ -1,0 +1,8 @@
+/// <summary>
+/// シューティングゲームの陣営
+/// </summary>
+public enum ShootingGameTeamType
+{
+    Player,
+    Enemy,
+}

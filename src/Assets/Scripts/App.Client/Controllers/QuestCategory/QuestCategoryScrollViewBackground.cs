@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// クエストカテゴリ一覧のスクロールビューの背景
+/// </summary>
+public class QuestCategoryScrollViewBackground : MonoBehaviour
+{
+}
