@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 using GameKit;
 using UnityEngine;
@@ -119,6 +122,171 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			listener.Close();
+		}
+	}
+
+	/// <summary>
+	/// The program as a user runs it: the server stand-in on a data folder (a copy when one answer is changed) and the
+	/// Player with a fresh data folder; commands go to the Player's standard input, the screen comes from its standard
+	/// output. Dispose ends both processes.
+	/// </summary>
+	public sealed class GameRun : IDisposable
+	{
+		public static readonly string Root = FindRoot(AppContext.BaseDirectory);
+		public static readonly string ReturningUser = Path.Combine(Root, "stubs", "GameServer", "data");
+		public static readonly string NewUser = Path.Combine(Root, "stubs", "GameServer", "data-newuser");
+
+		readonly string temp = Path.Combine(Path.GetTempPath(), "game-run-" + Guid.NewGuid().ToString("N"));
+		readonly BlockingCollection<string> output = new BlockingCollection<string>();
+		readonly StringBuilder serverLog = new StringBuilder(), playerErrors = new StringBuilder();
+		readonly Process server, player;
+
+		/// <summary>Starts both on the data folder; with an answer file and a change, on a copy where that answer is changed.</summary>
+		public GameRun(string data = null, string answer = null, Action<JsonObject> change = null)
+		{
+			try
+			{
+				data = answer == null ? data ?? ReturningUser : CopyWithAnswer(data ?? ReturningUser, answer, change);
+				server = Start("stubs/GameServer/bin/Debug/net10.0/GameServer.dll", null, "--port", "18080", "--data", data);
+				server.ErrorDataReceived += (_, e) => { lock (serverLog) serverLog.AppendLine(e.Data); };
+				server.BeginErrorReadLine();
+				for (string line = ""; !line.StartsWith("listening on"); )
+				{
+					var read = server.StandardOutput.ReadLineAsync();
+					Assert.True(read.Wait(TimeSpan.FromSeconds(30)) && read.Result != null, "the server did not start: " + ServerLog);
+					line = read.Result;
+				}
+				player = Start("Player/bin/Debug/net10.0/Player.dll", Path.Combine(temp, "player"));
+				player.OutputDataReceived += (_, e) => output.Add(e.Data);
+				player.ErrorDataReceived += (_, e) => { lock (playerErrors) playerErrors.AppendLine(e.Data); };
+				player.BeginOutputReadLine();
+				player.BeginErrorReadLine();
+			}
+			catch
+			{
+				Dispose();
+				throw;
+			}
+		}
+
+		string CopyWithAnswer(string data, string answer, Action<JsonObject> change)
+		{
+			string copy = Path.Combine(temp, "data");
+			foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+			{
+				string target = Path.Combine(copy, Path.GetRelativePath(data, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				File.Copy(file, target);
+			}
+			JsonObject json = Answer(answer, copy).AsObject();
+			change(json);
+			File.WriteAllText(Path.Combine(copy, answer), json.ToJsonString());
+			return copy;
+		}
+
+		/// <summary>What the server received and answered, a line a request.</summary>
+		public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+
+		/// <summary>An answer file of a data folder (the returning user's by default).</summary>
+		public static JsonNode Answer(string file, string data = null)
+		{
+			return JsonNode.Parse(File.ReadAllText(Path.Combine(data ?? ReturningUser, file)));
+		}
+
+		/// <summary>A text of the game's language texts.</summary>
+		public static string Text(string key)
+		{
+			return (string)Answer("BoysLanguageDictionary.json", Path.Combine(Root, "src", "Resources", "Languages"))[key];
+		}
+
+		public void Send(params string[] commands)
+		{
+			foreach (string command in commands)
+				player.StandardInput.WriteLine(command);
+			player.StandardInput.Flush();
+		}
+
+		/// <summary>Sends the commands, then show: the screen printed. Fails on a wait that timed out or a tap that found nothing.</summary>
+		public string Show(params string[] commands)
+		{
+			Send(commands);
+			Send("show");
+			var screen = new StringBuilder();
+			for (string line = Next(); line != "--- end ---"; line = Next())
+			{
+				if (line != "--- screen ---" && !line.StartsWith("UI Root/"))
+					Assert.Fail("the Player answered: " + line + "\n" + screen + Errors);
+				if (line.StartsWith("UI Root/"))
+					screen.AppendLine(line);
+			}
+			return screen.ToString();
+		}
+
+		/// <summary>Shows the screen every half second until it holds the text.</summary>
+		public string ShowUntil(string text, double seconds = 30)
+		{
+			string screen = "";
+			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds; )
+			{
+				screen = Show("wait 0.5");
+				if (screen.Contains(text))
+					return screen;
+			}
+			Assert.Fail("the screen never showed " + text + ":\n" + screen + Errors);
+			return null;
+		}
+
+		/// <summary>Waits for the Player to end; the lines it printed last.</summary>
+		public string Exit()
+		{
+			Assert.True(player.WaitForExit(30000), "the Player did not end" + Errors);
+			var lines = new StringBuilder();
+			for (string line = Next(); line != null; line = Next())
+				lines.AppendLine(line);
+			return lines.ToString();
+		}
+
+		string Next()
+		{
+			string line;
+			Assert.True(output.TryTake(out line, TimeSpan.FromSeconds(60)), "the Player printed nothing" + Errors);
+			return line;
+		}
+
+		string Errors { get { lock (playerErrors) return "\nstandard error:\n" + playerErrors; } }
+
+		Process Start(string dll, string dataDir, params string[] args)
+		{
+			var info = new ProcessStartInfo("dotnet") { WorkingDirectory = Root, UseShellExecute = false,
+				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+			info.ArgumentList.Add(Path.Combine(Root, dll));
+			foreach (string arg in args)
+				info.ArgumentList.Add(arg);
+			if (dataDir != null)
+			{
+				Directory.CreateDirectory(dataDir);
+				info.Environment[Application.DataDirVariable] = dataDir;
+			}
+			return Process.Start(info);
+		}
+
+		static string FindRoot(string folder)
+		{
+			while (!File.Exists(Path.Combine(folder, "Game.slnx")))
+				folder = Path.GetDirectoryName(folder) ?? throw new InvalidOperationException("no Game.slnx above the tests");
+			return folder;
+		}
+
+		public void Dispose()
+		{
+			foreach (Process process in new[] { player, server })
+			{
+				if (process == null)
+					continue;
+				try { process.Kill(true); process.WaitForExit(5000); } catch (InvalidOperationException) { }
+				process.Dispose();
+			}
+			try { Directory.Delete(temp, true); } catch (IOException) { }
 		}
 	}
 }

@@ -502,9 +502,154 @@ namespace UnityEngine
             GameObject go = new GameObject(name, false);
             Type type = FindComponentType(name);
             synthesizedObjects = 0;
-            if (type != null)
-                AddSynthesized(go, type, new List<Type>());
+            Dictionary<string, JsonElement> outer = description;
+            description = LoadDescription(path);
+            try
+            {
+                if (type != null)
+                    AddSynthesized(go, type, new List<Type>());
+                AddDescribedComponents(go, "", new List<Type>());
+                ApplyDescribedValues(go);
+            }
+            finally
+            {
+                description = outer;
+            }
             return go;
+        }
+
+        // ---- prefab descriptions ----
+        // What a prefab holds that its component's field types cannot tell (Unity reads it from the prefab file):
+        // "<path>.prefab.json" in a Resources folder, an object keyed by the path of a synthesized child under the
+        // prefab root ("" for the root, "field/subField" below it), each entry with any of
+        //   "type": the component type of that field's child when it is a subclass of the field's type,
+        //   "components": further components on that child (a list item's widget, say),
+        //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
+        //   "at": the path of another object of the prefab the field refers to, instead of a child of its own,
+        //   "values": serialized field values of that object's components (a layout's sizes, an orientation).
+
+        static Dictionary<string, JsonElement> description;
+
+        static Dictionary<string, JsonElement> LoadDescription(string path)
+        {
+            string file = FindFile(path, new[] { ".prefab.json" });
+            if (file == null)
+                return null;
+            Dictionary<string, JsonElement> entries = new Dictionary<string, JsonElement>(StringComparer.Ordinal);
+            try
+            {
+                JsonDocumentOptions options = new JsonDocumentOptions();
+                options.AllowTrailingCommas = true;
+                options.CommentHandling = JsonCommentHandling.Skip;
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options))
+                {
+                    foreach (JsonProperty p in doc.RootElement.EnumerateObject())
+                        entries[p.Name.Trim('/')] = p.Value.Clone();
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            return entries;
+        }
+
+        static bool TryDescribed(string childPath, string key, out JsonElement value)
+        {
+            value = default(JsonElement);
+            JsonElement entry;
+            return description != null && description.TryGetValue(childPath, out entry)
+                && entry.ValueKind == JsonValueKind.Object && entry.TryGetProperty(key, out value);
+        }
+
+        static string ChildPath(GameObject parent, string name)
+        {
+            string result = name;
+            for (Transform t = parent.transform; t.parentTransform != null; t = t.parentTransform)
+                result = t.gameObject.name + "/" + result;
+            return result;
+        }
+
+        static string PathOf(GameObject go)
+        {
+            return go.transform.parentTransform == null ? "" : ChildPath(go.transform.parentTransform.gameObject, go.name);
+        }
+
+        static Type DescribedType(string childPath, Type fieldType)
+        {
+            JsonElement value;
+            if (!TryDescribed(childPath, "type", out value) || value.ValueKind != JsonValueKind.String)
+                return fieldType;
+            Type type = FindComponentType(value.GetString());
+            if (type != null && fieldType.IsAssignableFrom(type))
+                return type;
+            Debug.LogError("Resources: " + childPath + " cannot hold a " + value.GetString());
+            return fieldType;
+        }
+
+        // A field that refers to an object elsewhere in the prefab ("at": its path under the root, "" for the root)
+        // instead of a child of its own: the component of the field's type there, added if the object has none.
+        static bool TryDescribedReference(GameObject owner, string fieldName, Type fieldType, List<Type> path, out object value)
+        {
+            value = null;
+            string childPath = ChildPath(owner, fieldName);
+            JsonElement at;
+            if (!TryDescribed(childPath, "at", out at) || at.ValueKind != JsonValueKind.String)
+                return false;
+            Transform root = owner.transform;
+            while (root.parentTransform != null)
+                root = root.parentTransform;
+            Transform target = root.Find(at.GetString());
+            if (target == null)
+            {
+                Debug.LogError("Resources: " + childPath + " refers to no object " + at.GetString());
+                return true;
+            }
+            if (fieldType == typeof(GameObject))
+                value = target.gameObject;
+            else if (fieldType == typeof(Transform))
+                value = target;
+            else
+                value = target.gameObject.GetComponent(fieldType) ?? AddSynthesized(target.gameObject, DescribedType(childPath, fieldType), path);
+            return true;
+        }
+
+        static void ApplyDescribedValues(GameObject go)
+        {
+            if (description == null)
+                return;
+            JsonElement values;
+            if (TryDescribed(PathOf(go), "values", out values) && values.ValueKind == JsonValueKind.Object)
+            {
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c is MonoBehaviour)
+                        Populate(c, c.GetType(), values, 0);
+                }
+            }
+            foreach (Transform child in go.transform.children.ToArray())
+                ApplyDescribedValues(child.gameObject);
+        }
+
+        static int DescribedCount(string childPath)
+        {
+            JsonElement value;
+            return TryDescribed(childPath, "count", out value) && value.ValueKind == JsonValueKind.Number ? value.GetInt32() : DefaultListCount;
+        }
+
+        static void AddDescribedComponents(GameObject go, string childPath, List<Type> path)
+        {
+            JsonElement value;
+            if (!TryDescribed(childPath, "components", out value) || value.ValueKind != JsonValueKind.Array)
+                return;
+            foreach (JsonElement item in value.EnumerateArray())
+            {
+                Type type = item.ValueKind == JsonValueKind.String ? FindComponentType(item.GetString()) : null;
+                if (type == null)
+                    Debug.LogError("Resources: no component " + item.GetRawText() + " for " + childPath);
+                else if (go.GetComponent(type) == null)
+                    AddSynthesized(go, type, path);
+            }
         }
 
         static Component AddSynthesized(GameObject go, Type type, List<Type> path)
@@ -534,17 +679,24 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (!ReferenceEquals(f.GetValue(c), null))
                         continue;
-                    if (IsFillable(ft))
+                    int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
+                    object described;
+                    if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
+                    {
+                        if (described != null)
+                            f.SetValue(c, described);
+                    }
+                    else if (IsFillable(ft))
                     {
                         object value = MakeChild(c.gameObject, f.Name, ft, sub);
                         if (value != null)
                             f.SetValue(c, value);
                     }
-                    else if (DefaultListCount > 0 && (ft.IsArray || FieldSerializer.IsList(ft)) && IsFillable(FieldSerializer.ElementType(ft)))
+                    else if (count > 0 && IsFillable(FieldSerializer.ElementType(ft)))
                     {
                         Type e = FieldSerializer.ElementType(ft);
                         List<object> items = new List<object>();
-                        for (int i = 0; i < DefaultListCount; i++)
+                        for (int i = 0; i < count; i++)
                         {
                             object item = MakeChild(c.gameObject, f.Name + i, e, sub);
                             if (item != null)
@@ -587,11 +739,16 @@ namespace UnityEngine
             GameObject child = new GameObject(name, false);
             child.transform.parentTransform = parent.transform;
             parent.transform.children.Add(child.transform);
+            string childPath = PathOf(child);
+            object result;
             if (type == typeof(GameObject))
-                return child;
-            if (type == typeof(Transform))
-                return child.transform;
-            return AddSynthesized(child, type, path);
+                result = child;
+            else if (type == typeof(Transform))
+                result = child.transform;
+            else
+                result = AddSynthesized(child, DescribedType(childPath, type), path);
+            AddDescribedComponents(child, childPath, path);
+            return result;
         }
 
         static Type FindComponentType(string name)

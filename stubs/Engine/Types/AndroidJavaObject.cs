@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// A Java object on Android. There is no Java here: calls do nothing, and those that return a
-    /// value return its default (null for objects and strings).
+    /// value return its default (null for strings), or an empty Java object where a Java object is asked for.
     /// </summary>
     public class AndroidJavaObject : IDisposable
     {
@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args)
         {
-            return default(ReturnType);
+            return Nothing<ReturnType>(methodName);
         }
 
         public void CallStatic(string methodName, params object[] args)
@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
-            return default(ReturnType);
+            return Nothing<ReturnType>(methodName);
         }
 
         public FieldType Get<FieldType>(string fieldName)
@@ -47,7 +47,13 @@ namespace UnityEngine
 
         public FieldType GetStatic<FieldType>(string fieldName)
         {
-            return default(FieldType);
+            return Nothing<FieldType>(fieldName);
+        }
+
+        private static T Nothing<T>(string name)
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(name);
+            return default(T);
         }
 
         public void SetStatic<FieldType>(string fieldName, FieldType val)

@@ -39,6 +39,7 @@ namespace UnityEngine
             lock (s_Lock)
             {
                 Console.Error.WriteLine(prefix + message);
+                if (type == LogType.Exception && stackTrace.Length > 0) Console.Error.WriteLine(stackTrace);
             }
             Application.DispatchLog(message, stackTrace, type);
         }
