@@ -118,10 +118,11 @@ namespace Game.Tests
 		{
 			var buttons = new[]
 			{
-				("Boards", "TopicListController"), ("Character", "CharacterListController"), ("Circle", "TeamMenuController"),
-				("Gacha", "GachaListController"), ("Live", "LiveListController"), ("Locker", "ItemListController"),
-				("RevivalEvent", "RevivalEventListController"), ("Shop", "ShopSelectController"), ("Story", "StoryTopController"),
-				("Unit", "UnitCategoryListController"),
+				("Boards", "TopicListController"), ("Card", "CardMenuController"), ("Character", "CharacterListController"),
+				("Circle", "TeamMenuController"), ("Drefes", "DrefesLeagueTopController"), ("Gacha", "GachaListController"),
+				("Live", "LiveListController"), ("Locker", "ItemListController"), ("RevivalEvent", "RevivalEventListController"),
+				("SchoolGate", "CharacterListOtherSchoolController"), ("Settings", "SettingsController"),
+				("Shop", "ShopSelectController"), ("Story", "StoryTopController"), ("Unit", "UnitCategoryListController"),
 			};
 			using (var game = new GameRun())
 			{
@@ -136,5 +137,26 @@ namespace Game.Tests
 				}
 			}
 		}
-	}
+
+		// The tutorial's stories and the gacha animation run on time: the waits are what their scenes take.
+		[Fact]
+		public void NewUserGoesThroughTheTutorialToMyPage()
+		{
+			string name = (string)GameRun.Answer("mypage.json", GameRun.NewUser)["user"]["name"];
+			const string next = "tap StoryController.OnClickNext";
+			using (var game = new GameRun(GameRun.NewUser))
+			{
+				game.Show("wait TitleController", TapStart, "wait 3", next, "wait 2.5", next, "wait TutorialSelectUnitController", "wait 2", next, "wait 1",
+					"input TutorialInputNameView/nickNameInput " + name, "input TutorialInputNameView/storyNameInput " + name,
+					"tap TutorialInputNameView.OnClickSubmit", "wait 3", next, "wait 2.5", next, "wait 1",
+					"tap TutorialPopupView/background", "wait 0.5", "tap TutorialPopupView/background", "wait 2.5", next, "wait 1",
+					"tap scrollView/scrollViewItemPrefab(Clone)", "wait 1", "tap DialogView/okButton", "wait 3", next, "wait 8");
+				for (int i = 0; i < 20 && !game.Show("wait 0.5").Contains("TutorialGachaResultController/decideButton"); i++)
+					game.Send("tap TouchScreenView", "wait 3.5");
+				string screen = game.Show("tap TutorialGachaResultController.OnClickDecide", "wait MyPageController");
+
+				Assert.Contains("MyPageController/userName [UILabel] " + name, screen);
+			}
+		}
+}
 }

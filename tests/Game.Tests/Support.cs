@@ -184,8 +184,8 @@ namespace Game.Tests
 			return copy;
 		}
 
-		/// <summary>What the server received and answered, a line a request.</summary>
-		public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+		// what the server received and answered, a line a request
+		string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
 
 		/// <summary>An answer file of a data folder (the returning user's by default).</summary>
 		public static JsonNode Answer(string file, string data = null)
@@ -214,8 +214,8 @@ namespace Game.Tests
 			var screen = new StringBuilder();
 			for (string line = Next(); line != "--- end ---"; line = Next())
 			{
-				if (line != "--- screen ---" && !line.StartsWith("UI Root/"))
-					Assert.Fail("the Player answered: " + line + "\n" + screen + Errors);
+				if (line == null || line != "--- screen ---" && !line.StartsWith("UI Root/"))
+					Assert.Fail("the Player answered: " + (line ?? "(it ended)") + "\n" + screen + Errors);
 				if (line.StartsWith("UI Root/"))
 					screen.AppendLine(line);
 			}
@@ -283,7 +283,7 @@ namespace Game.Tests
 			{
 				if (process == null)
 					continue;
-				try { process.Kill(true); process.WaitForExit(5000); } catch (InvalidOperationException) { }
+				try { process.Kill(true); process.WaitForExit(5000); } catch (SystemException) { }
 				process.Dispose();
 			}
 			try { Directory.Delete(temp, true); } catch (IOException) { }

@@ -6,11 +6,12 @@ using System.Text;
 
 namespace UnityEngine
 {
-    // A downloaded bundle: its bytes are its one asset.
+    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources).
     public class AssetBundle : Object
     {
         byte[] data;
         string assetName;
+        List<GameObject> prefabs;
 
         AssetBundle(byte[] bytes, string name)
         {
@@ -57,11 +58,31 @@ namespace UnityEngine
             }
         }
 
+        List<GameObject> Prefabs()
+        {
+            if (prefabs == null)
+            {
+                string text = Text();
+                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text);
+            }
+            return prefabs;
+        }
+
         Object Make(string name, Type type)
         {
             if (type == null)
                 type = typeof(Object);
             string last = string.IsNullOrEmpty(name) ? assetName : Path.GetFileNameWithoutExtension(name.Replace('\\', '/'));
+            if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+            {
+                foreach (GameObject prefab in Prefabs())
+                {
+                    if (string.IsNullOrEmpty(name) || prefab.name == last)
+                        return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
+                }
+                if (Prefabs().Count > 0 || type != typeof(Object))
+                    return null;
+            }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
                 string text = Text();
@@ -103,12 +124,19 @@ namespace UnityEngine
 
         public T[] LoadAllAssets<T>() where T : Object
         {
-            T asset = Make(null, typeof(T)) as T;
-            return asset == null ? new T[0] : new[] { asset };
+            List<T> assets = new List<T>();
+            foreach (Object o in LoadAllAssets(typeof(T)))
+            {
+                if (o is T)
+                    assets.Add((T)o);
+            }
+            return assets.ToArray();
         }
 
         public Object[] LoadAllAssets(Type type)
         {
+            if ((type == typeof(GameObject) || type == typeof(Object)) && Prefabs().Count > 0)
+                return Prefabs().ToArray();
             Object asset = Make(null, type);
             return asset == null ? new Object[0] : new[] { asset };
         }

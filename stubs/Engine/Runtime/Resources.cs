@@ -509,6 +509,7 @@ namespace UnityEngine
                 if (type != null)
                     AddSynthesized(go, type, new List<Type>());
                 AddDescribedComponents(go, "", new List<Type>());
+                AddDescribedChildren(go, "", new List<Type>());
                 ApplyDescribedValues(go);
             }
             finally
@@ -516,6 +517,59 @@ namespace UnityEngine
                 description = outer;
             }
             return go;
+        }
+
+        // The prefabs an asset bundle's bytes describe: a description (or a list of them) whose root entry names
+        // its prefab ("": {"name": ...}); none when the text is no such description.
+        internal static List<GameObject> SynthesizeDescribed(string text)
+        {
+            List<GameObject> prefabs = new List<GameObject>();
+            List<Dictionary<string, JsonElement>> descriptions = new List<Dictionary<string, JsonElement>>();
+            try
+            {
+                JsonDocumentOptions options = new JsonDocumentOptions();
+                options.AllowTrailingCommas = true;
+                options.CommentHandling = JsonCommentHandling.Skip;
+                using (JsonDocument doc = JsonDocument.Parse(text, options))
+                {
+                    if (doc.RootElement.ValueKind == JsonValueKind.Object)
+                        descriptions.Add(ParseDescription(doc.RootElement));
+                    else if (doc.RootElement.ValueKind == JsonValueKind.Array)
+                    {
+                        foreach (JsonElement item in doc.RootElement.EnumerateArray())
+                        {
+                            if (item.ValueKind == JsonValueKind.Object)
+                                descriptions.Add(ParseDescription(item));
+                        }
+                    }
+                }
+            }
+            catch (JsonException)
+            {
+                return prefabs;
+            }
+            Dictionary<string, JsonElement> outer = description;
+            try
+            {
+                foreach (Dictionary<string, JsonElement> entries in descriptions)
+                {
+                    description = entries;
+                    JsonElement name;
+                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
+                        continue;
+                    GameObject go = new GameObject(name.GetString(), false);
+                    synthesizedObjects = 0;
+                    AddDescribedComponents(go, "", new List<Type>());
+                    AddDescribedChildren(go, "", new List<Type>());
+                    ApplyDescribedValues(go);
+                    prefabs.Add(go);
+                }
+            }
+            finally
+            {
+                description = outer;
+            }
+            return prefabs;
         }
 
         // ---- prefab descriptions ----
@@ -526,7 +580,8 @@ namespace UnityEngine
         //   "components": further components on that child (a list item's widget, say),
         //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
         //   "at": the path of another object of the prefab the field refers to, instead of a child of its own,
-        //   "values": serialized field values of that object's components (a layout's sizes, an orientation).
+        //   "values": serialized field values of that object's components (a layout's sizes, an orientation),
+        //   "children": names of plain child GameObjects of that object no field makes (an animation's named parts).
 
         static Dictionary<string, JsonElement> description;
 
@@ -542,15 +597,20 @@ namespace UnityEngine
                 options.AllowTrailingCommas = true;
                 options.CommentHandling = JsonCommentHandling.Skip;
                 using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options))
-                {
-                    foreach (JsonProperty p in doc.RootElement.EnumerateObject())
-                        entries[p.Name.Trim('/')] = p.Value.Clone();
-                }
+                    entries = ParseDescription(doc.RootElement);
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
             }
+            return entries;
+        }
+
+        static Dictionary<string, JsonElement> ParseDescription(JsonElement root)
+        {
+            Dictionary<string, JsonElement> entries = new Dictionary<string, JsonElement>(StringComparer.Ordinal);
+            foreach (JsonProperty p in root.EnumerateObject())
+                entries[p.Name.Trim('/')] = p.Value.Clone();
             return entries;
         }
 
@@ -748,7 +808,26 @@ namespace UnityEngine
             else
                 result = AddSynthesized(child, DescribedType(childPath, type), path);
             AddDescribedComponents(child, childPath, path);
+            AddDescribedChildren(child, childPath, path);
             return result;
+        }
+
+        static void AddDescribedChildren(GameObject go, string childPath, List<Type> path)
+        {
+            JsonElement value;
+            if (!TryDescribed(childPath, "children", out value) || value.ValueKind != JsonValueKind.Array)
+                return;
+            foreach (JsonElement item in value.EnumerateArray())
+            {
+                if (item.ValueKind != JsonValueKind.String || go.transform.Find(item.GetString()) != null)
+                    continue;
+                GameObject child = new GameObject(item.GetString(), false);
+                child.transform.parentTransform = go.transform;
+                go.transform.children.Add(child.transform);
+                string sub = PathOf(child);
+                AddDescribedComponents(child, sub, path);
+                AddDescribedChildren(child, sub, path);
+            }
         }
 
         static Type FindComponentType(string name)

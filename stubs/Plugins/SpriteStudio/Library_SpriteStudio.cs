@@ -49,4 +49,22 @@ namespace Library_SpriteStudio.Data
     {
         public string Text = string.Empty;
     }
+
+    /// <summary>An animation of a root: its name, its length in frames and rate, and the user data its frames carry, in frame order.</summary>
+    [System.Serializable]
+    public class Animation
+    {
+        public string Name = string.Empty;
+        public int CountFrame = 1;
+        public int FramePerSecond = 60;
+        public KeyUserData[] ListUserData;
+    }
+
+    /// <summary>User data keyed on a frame of an animation.</summary>
+    [System.Serializable]
+    public class KeyUserData
+    {
+        public int FrameNo;
+        public string Text = string.Empty;
+    }
 }

@@ -4,9 +4,10 @@ using Library_SpriteStudio;
 using UnityEngine;
 
 /// <summary>
-/// Plays SpriteStudio animations. With no animation data every animation is a blank one-frame
-/// placeholder: one that plays a finite number of times finishes on the next frame's Update after
-/// AnimationPlay (unless paused) and then calls FunctionPlayEnd; a looping one (times 0) never ends.
+/// Plays SpriteStudio animations. From the frame after AnimationPlay the animation advances at its frame rate
+/// (unless paused); FunctionUserData is called for each user data whose frame it passes, in frame order, and
+/// once it has played its times through, FunctionPlayEnd; a looping one (times 0) never ends. With no animation
+/// data (ListAnimation) every animation is a blank one-frame placeholder, which ends on the next frame's Update.
 /// </summary>
 public class Script_SpriteStudio_Root : MonoBehaviour
 {
@@ -24,6 +25,9 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 
     public FunctionCallBackUserData FunctionUserData;
 
+    /// <summary>The animations of this root by name, with the user data each carries.</summary>
+    public Library_SpriteStudio.Data.Animation[] ListAnimation;
+
     const int CountColorOperation = (int)KindColorOperation.TERMINATOR - 1;
 
     readonly List<string> animationNames = new List<string>();
@@ -37,6 +41,10 @@ public class Script_SpriteStudio_Root : MonoBehaviour
     int frameNoStart;
     int frameNoEnd;
     int frameNoNow;
+    float framePosition;
+    float rateSpeed = 1f;
+    int timesPlayed;
+    int indexUserData;
 
     /// <summary>The frame the animation shows now.</summary>
     public int FrameNoNow
@@ -51,14 +59,18 @@ public class Script_SpriteStudio_Root : MonoBehaviour
     }
 
     /// <summary>
-    /// Index of the animation with the given name. Every name stands for a blank animation: a name not
-    /// seen before is given the next index.
+    /// Index of the animation with the given name; -1 when there is none. With no animation data every name
+    /// stands for a blank animation: a name not seen before is given the next index.
     /// </summary>
     public int IndexGetAnimation(string name)
     {
         if (name == null)
         {
             return -1;
+        }
+        if (ListAnimation != null && ListAnimation.Length > 0)
+        {
+            return System.Array.FindIndex(ListAnimation, animation => animation != null && animation.Name == name);
         }
         int index = animationNames.IndexOf(name);
         if (index < 0)
@@ -92,10 +104,23 @@ public class Script_SpriteStudio_Root : MonoBehaviour
         {
             this.timesPlay = timesPlay;
         }
-        // A blank animation has a single frame: speed, style, labels and offsets all land on frame 0.
+        if (rateSpeed > 0f)
+        {
+            this.rateSpeed = rateSpeed;
+        }
+        // Style, labels and offsets are not played: the whole animation is the range.
+        Library_SpriteStudio.Data.Animation animation = AnimationData();
         frameNoStart = 0;
-        frameNoEnd = 0;
+        frameNoEnd = animation == null ? 0 : Mathf.Max(0, animation.CountFrame - 1);
         frameNoNow = Mathf.Clamp(frameNoStart + (frameInitial < 0 ? 0 : frameInitial), frameNoStart, frameNoEnd);
+        framePosition = frameNoNow;
+        timesPlayed = 0;
+        indexUserData = 0;
+        while (animation != null && animation.ListUserData != null && indexUserData < animation.ListUserData.Length
+            && animation.ListUserData[indexUserData].FrameNo < frameNoNow)
+        {
+            indexUserData++;
+        }
         playing = true;
         paused = false;
         framePlayed = Time.frameCount;
@@ -168,11 +193,62 @@ public class Script_SpriteStudio_Root : MonoBehaviour
         return true;
     }
 
+    Library_SpriteStudio.Data.Animation AnimationData()
+    {
+        if (ListAnimation == null || indexAnimation < 0 || indexAnimation >= ListAnimation.Length)
+        {
+            return null;
+        }
+        return ListAnimation[indexAnimation];
+    }
+
     void Update()
     {
-        if (!playing || paused || timesPlay == 0 || Time.frameCount <= framePlayed)
+        if (!playing || paused || Time.frameCount <= framePlayed)
         {
             return;
+        }
+        Library_SpriteStudio.Data.Animation animation = AnimationData();
+        int framePerSecond = animation == null || animation.FramePerSecond <= 0 ? 60 : animation.FramePerSecond;
+        framePosition += Time.deltaTime * framePerSecond * rateSpeed;
+        while (true)
+        {
+            while (animation != null && animation.ListUserData != null && indexUserData < animation.ListUserData.Length
+                && animation.ListUserData[indexUserData].FrameNo <= framePosition)
+            {
+                Library_SpriteStudio.Data.KeyUserData key = animation.ListUserData[indexUserData++];
+                frameNoNow = Mathf.Clamp(key.FrameNo, frameNoStart, frameNoEnd);
+                FunctionCallBackUserData userData = FunctionUserData;
+                if (userData != null)
+                {
+                    Library_SpriteStudio.Data.AttributeUserData data = new Library_SpriteStudio.Data.AttributeUserData();
+                    data.Text = key.Text;
+                    userData(this, name, 0, indexAnimation, frameNoNow, key.FrameNo, data, false);
+                }
+                // A user data callback may pause, stop, replay or destroy the animation.
+                if (!playing || Time.frameCount <= framePlayed || this == null)
+                {
+                    return;
+                }
+                if (paused)
+                {
+                    framePosition = frameNoNow;
+                    return;
+                }
+            }
+            if (framePosition <= frameNoEnd)
+            {
+                frameNoNow = Mathf.Clamp((int)framePosition, frameNoStart, frameNoEnd);
+                return;
+            }
+            timesPlayed++;
+            if (timesPlay != 0 && timesPlayed >= timesPlay)
+            {
+                break;
+            }
+            // The next time through starts over from the first frame.
+            framePosition -= frameNoEnd - frameNoStart + 1;
+            indexUserData = 0;
         }
         frameNoNow = frameNoEnd;
         playing = false;
