@@ -3,6 +3,43 @@ using UnityEngine;
 
 namespace Library_SpriteStudio
 {
+    /// <summary>A root's material table: one material per colour operation (1 to count) for each texture.</summary>
+    internal static class MaterialTable
+    {
+        public static int TextureCount(Material[] table, int count)
+        {
+            return table == null ? 0 : table.Length / count;
+        }
+
+        public static Material Get(Material[] table, int count, int indexTexture, int operation)
+        {
+            int index = indexTexture * count + (operation - 1);
+            if (table == null || indexTexture < 0 || operation <= 0 || operation > count || index >= table.Length)
+            {
+                return null;
+            }
+            return table[index];
+        }
+
+        /// <summary>Replaces the given texture's materials by copies drawing the new texture.</summary>
+        public static bool Change(Material[] table, int count, int indexTexture, Texture texture)
+        {
+            if (table == null || indexTexture < 0 || indexTexture >= TextureCount(table, count))
+            {
+                return false;
+            }
+            for (int i = 0; i < count; i++)
+            {
+                int index = indexTexture * count + i;
+                Material source = table[index];
+                Material material = source != null ? new Material(source) : new Material();
+                material.mainTexture = texture;
+                table[index] = material;
+            }
+            return true;
+        }
+    }
+
     /// <summary>How a part's colour is blended; a root's material table holds one material per kind and texture.</summary>
     public enum KindColorOperation
     {

@@ -160,37 +160,19 @@ public class Script_SpriteStudio_Root : MonoBehaviour
     /// <summary>Number of textures in the material table.</summary>
     public int CountGetTextureTableMaterial()
     {
-        return TableMaterial == null ? 0 : TableMaterial.Length / CountColorOperation;
+        return MaterialTable.TextureCount(TableMaterial, CountColorOperation);
     }
 
     /// <summary>The material drawing the given texture with the given colour operation; null when absent.</summary>
     public Material MaterialGet(int indexTexture, KindColorOperation kindOperation)
     {
-        int index = indexTexture * CountColorOperation + ((int)kindOperation - 1);
-        if (TableMaterial == null || indexTexture < 0 || kindOperation <= KindColorOperation.NON
-            || kindOperation >= KindColorOperation.TERMINATOR || index >= TableMaterial.Length)
-        {
-            return null;
-        }
-        return TableMaterial[index];
+        return MaterialTable.Get(TableMaterial, CountColorOperation, indexTexture, (int)kindOperation);
     }
 
     /// <summary>Replaces the given texture's materials by copies drawing the new texture.</summary>
     public bool TextureChangeTableMaterial(int indexTexture, Texture texture)
     {
-        if (TableMaterial == null || indexTexture < 0 || indexTexture >= CountGetTextureTableMaterial())
-        {
-            return false;
-        }
-        for (int i = 0; i < CountColorOperation; i++)
-        {
-            int index = indexTexture * CountColorOperation + i;
-            Material source = TableMaterial[index];
-            Material material = source != null ? new Material(source) : new Material();
-            material.mainTexture = texture;
-            TableMaterial[index] = material;
-        }
-        return true;
+        return MaterialTable.Change(TableMaterial, CountColorOperation, indexTexture, texture);
     }
 
     Library_SpriteStudio.Data.Animation AnimationData()
