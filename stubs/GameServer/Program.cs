@@ -90,7 +90,9 @@ static class Program
         }
         if (path.EndsWith(".mpac")) path = path.Substring(0, path.Length - ".mpac".Length);
         string anyId = string.Join("/", path.Split('/').Select(s => s.Length > 0 && s.All(char.IsAsciiDigit) ? "_" : s));
-        foreach (string candidate in new[] { path, anyId })
+        // a query parameter may pick a more specific answer: "<path>/<name>=<value>.json", the first that exists
+        string[] query = target.Contains('?') ? target.Split('?', 2)[1].Split('&').Select(Uri.UnescapeDataString).ToArray() : new string[0];
+        foreach (string candidate in new[] { path, anyId }.SelectMany(c => query.Select(q => c + "/" + q).Append(c)))
         {
             string file = Path.Combine(data, candidate + ".json");
             if (IsInside(file, data) && File.Exists(file))
