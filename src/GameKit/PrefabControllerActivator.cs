@@ -181,9 +181,15 @@ namespace GameKit
 					subControllers.Add(controller);
 				}
 
+				// 子コントローラは呼び出し側が受け取ってから現れる (OnReadyToPlayStory などを現れる前に渡せる)
+				if (!isRoot && onSuccess != null)
+				{
+					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
+				}
+
 				controller.OnAppear();
 
-				if (onSuccess != null)
+				if (isRoot && onSuccess != null)
 				{
 					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
 				}

@@ -142,7 +142,8 @@ namespace Game.Tests
 		readonly Process server, player;
 
 		/// <summary>Starts both on the data folder; with an answer file and a change, on a copy where that answer is changed.</summary>
-		public GameRun(string data = null, string answer = null, Action<JsonObject> change = null)
+		/// <param name="playerArgs">the Player's arguments: a development scene</param>
+		public GameRun(string data = null, string answer = null, Action<JsonObject> change = null, params string[] playerArgs)
 		{
 			try
 			{
@@ -156,7 +157,7 @@ namespace Game.Tests
 					Assert.True(read.Wait(TimeSpan.FromSeconds(30)) && read.Result != null, "the server did not start: " + ServerLog);
 					line = read.Result;
 				}
-				player = Start("Player/bin/Debug/net10.0/Player.dll", Path.Combine(temp, "player"));
+				player = Start("Player/bin/Debug/net10.0/Player.dll", Path.Combine(temp, "player"), playerArgs);
 				player.OutputDataReceived += (_, e) => output.Add(e.Data);
 				player.ErrorDataReceived += (_, e) => { lock (playerErrors) playerErrors.AppendLine(e.Data); };
 				player.BeginOutputReadLine();

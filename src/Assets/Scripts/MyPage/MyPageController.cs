@@ -140,6 +140,20 @@ public class MyPageController : AppPrefabController
 			firstCharacterHelper.EnableNoTouchVoice();
 			modeHandler.LoadSecondCharacter(response.SecondCharacterSettings, assetDictionary, null);
 		});
+		ShowUnlockedStory();
+	}
+
+	/// <summary>
+	/// 新しく解放されたストーリーを知らせる (その場で読める)
+	/// </summary>
+	private void ShowUnlockedStory()
+	{
+		if (response.UnlockedStory != null)
+		{
+			var unlockStoryView = PresentModalView<UnlockStoryView>(UnlockStoryView.Prefab);
+			unlockStoryView.SetMainStory(response.UnlockedStory.Chapter, response.UnlockedStory);
+			unlockStoryView.PlayAnimation();
+		}
 	}
 
 	public override void OnDisappear()
