@@ -145,6 +145,7 @@ namespace Game.Tests
 				string screen = Open(game, "ChapterEvent", "StoryChapterEventListController");
 
 				Assert.Contains("currentChapterViewModel/Name [UILabel] " + Name(chapter), screen);
+				Assert.Contains("currentChaptersUnitViewModels0/Name [UILabel] " + Name(GameRun.Answer("chapters/event_and_gacha.json")["units"][0]), screen);
 				Assert.Contains("StoryChapterEventListController/eventAnnounceButton [UIButton] button enabled", screen);
 				screen = game.Show("tap StoryChapterEventListController.OnClickEventAnnounce", "wait EventAnnounceController");
 				Assert.Contains("EventAnnounceController/eventTitle [UILabel] " + Name(announce), screen);
