@@ -202,7 +202,7 @@ public class Card : IEntity
         this.Perf                     = dictionary.Value<int>(ValueKey.Perf);
         this.OrderNum                 = dictionary.Value<int>(ValueKey.OrderNum);
         this.IsNew                    = dictionary.Value<bool>(ValueKey.NewFlag);
-        this.IsEvolution              = dictionary.Value<bool>(ValueKey.Evolution);
+        this.IsEvolution              = this.Evolution = dictionary.Value<bool>(ValueKey.Evolution);
         this.IsSigned                 = dictionary.Value<bool>(ValueKey.Signed);
         this.InAlbum                  = dictionary.Value<bool>(ValueKey.InAlbum);
         this.CardIndex                = dictionary.Value<int>(ValueKey.CardIndex);
