@@ -1,0 +1,123 @@
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The development scenes: the debug menu and the viewers it opens, the dev cheats, and the activators that start a
+	/// screen with the parameters they build, on the server stand-in's /dev data and the data of each area.
+	/// </summary>
+	public class DebugTests
+	{
+		static string[] Scene(string controller)
+		{
+			return new[] { "--scene", "PreloadAssetsControllerActivator", "firstControllerName=" + controller };
+		}
+
+		static string Name(JsonNode node, string key = "name")
+		{
+			return (string)node[key];
+		}
+
+		// The first message of each paragraph list.
+		static string Message(JsonNode paragraphs)
+		{
+			return "messageLabel [UILabel] " + Name(paragraphs[0]["message"], "text");
+		}
+
+		// Reads each message of a communication once it is shown in full, then answers with the last of its choices.
+		static void AnswerLast(GameRun game, JsonNode paragraphs)
+		{
+			foreach (JsonNode paragraph in paragraphs.AsArray())
+			{
+				game.ShowUntil("messageLabel [UILabel] " + Name(paragraph["message"], "text"));
+				game.Send("tap StoryController.OnClickNext");
+			}
+			game.ShowUntil("QuestSelectOneView/");
+			game.Send("tap ButtonScrollViewItem.OnClick");
+		}
+
+		// From the debug menu, each viewer it opens: its requests answered from the /dev data, and back to the menu.
+		[Fact]
+		public void DebugMenuOpensEachViewerOnTheDevData()
+		{
+			JsonNode card = GameRun.Answer("dev/card_image.json")["card"], evolved = GameRun.Answer("dev/card_image/evolution=true.json")["card"];
+			JsonNode greeting = GameRun.Answer("dev/greeting_character_event/greeting_character_event_id=1.json")["greeting_character_event"];
+			JsonNode greetingResult = GameRun.Answer("dev/greeting_result/unique_id=Hokuto_morning_2.json")["greeting_result"];
+			JsonNode cardEvents = GameRun.Answer("dev/quest_card_events/1.json")["quest_card_events"];
+			JsonNode cardEventResult = GameRun.Answer("dev/quest_card_event_result.json")["quest_event_result"];
+			using (var game = new GameRun(null, null, null, Scene("DebugMenuController")))
+			{
+				string screen = game.Show("wait DebugMenuController", "tap DebugMenuController.OnClickCardImageButton", "wait DebugCardImageController",
+					"input cardIdInputField " + (int)card["id"], "tap DebugCardImageController.OnClickNormalButton");
+				screen = game.ShowUntil("cardViewModel/FullName [UILabel] [" + Name(card, "title") + "]" + Name(card));
+				Assert.Contains("cardViewModel/Comment [UILabel] " + Name(card["comment_map"], "n"), screen);
+				game.Send("tap DebugCardImageController.OnClickEvolutionButton");
+				game.ShowUntil("cardViewModel/Comment [UILabel] " + Name(evolved["comment_map"], "e"));
+
+				game.Show("back", "wait DebugMenuController", "tap DebugMenuController.OnClickGreetingButton", "wait DebugGreetingViewerController",
+					"input greetingCharacterEventId " + (int)greeting["id"], "tap DebugGreetingViewerController.OnClickGreetingCharacterEventPlayButton");
+				AnswerLast(game, greeting["paragraphs"]);
+				game.ShowUntil(Message(greetingResult["paragraphs"]));
+
+				game.Show("back", "wait DebugMenuController", "tap DebugMenuController.OnClickLive2DButton", "wait Live2DViewerController",
+					"input assetCodeInputField costume_1", "tap Live2DViewerController.OnClickPlayButton");
+				game.ShowUntil("Live2DViewerController/modelNameLabel [UILabel] costume_1");
+				screen = game.Show("tap Live2DViewerController.OnClickMotionListButton");
+				foreach (string motion in new[] { "idle", "smile" })
+					Assert.Contains("scrollViewItemPrefab(Clone)/text [UILabel] " + motion, screen);
+
+				screen = game.Show("back", "wait 0.5", "back", "wait 0.5", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickQuestEventButton",
+					"wait QuestEventViewerController", "tap QuestEventViewerController.OnClickCardEventPlayButton");
+				Assert.Contains("cardEventButtonScrollViewItemPrefab(Clone)/label2 [UILabel] 2-2", game.ShowUntil(Message(cardEvents[0]["paragraphs"])));
+				AnswerLast(game, cardEvents[0]["paragraphs"]);
+				game.ShowUntil(Message(cardEventResult["type_id_paragraphs_map"]["1"]));
+				// the second button of an event plays it with the result of type 2
+				game.Send("tap QuestEventViewerCardEventScrollViewItem.OnClickButton2");
+				AnswerLast(game, cardEvents[1]["paragraphs"]);
+				game.ShowUntil(Message(cardEventResult["type_id_paragraphs_map"]["2"]));
+
+				game.Show("tap QuestEventViewerController.OnClickBack", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickStoryButton",
+					"wait StoryTestReadController", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickCardListButton", "wait CardMenuController",
+					"back", "wait DebugMenuController", "tap DebugMenuController.OnClickTitleButton", "wait TitleController");
+			}
+		}
+
+		// A unique id or event id the server does not know is answered with a message, which the viewer shows.
+		[Fact]
+		public void ViewersShowTheServersMessageForWhatItDoesNotHave()
+		{
+			using (var game = new GameRun(null, null, null, Scene("DebugMenuController")))
+			{
+				game.Show("wait DebugMenuController", "tap DebugMenuController.OnClickGreetingButton", "wait DebugGreetingViewerController",
+					"input greetingResultUniqueId Mao_night_1", "tap DebugGreetingViewerController.OnClickGreetingResultPlayButton");
+				game.ShowUntil("DialogView/Message [UILabel] " + Name(GameRun.Answer("dev/greeting_result.json"), "app_message"));
+				game.Show("tap DialogView/okButton", "wait 0.5", "input greetingCharacterEventId 9",
+					"tap DebugGreetingViewerController.OnClickGreetingCharacterEventPlayButton");
+				string screen = game.ShowUntil("DialogView/Message [UILabel] " + Name(GameRun.Answer("dev/greeting_character_event.json"), "app_message"));
+
+				Assert.DoesNotContain("StoryCharacterCommunicationController", screen);
+			}
+		}
+
+		// The dev cheats: the user's produce points and coins, healing AP and LP, and saving new amounts.
+		[Fact]
+		public void DevCheatsHealAndSaveTheProducePointsAndCoins()
+		{
+			JsonNode user = GameRun.Answer("dev/index.json")["user"], saved = GameRun.Answer("dev/update_money.json")["user"];
+			using (var game = new GameRun(null, null, null, Scene("DevController")))
+			{
+				string screen = game.Show("wait DevController");
+				Assert.Contains("devViewModel/pointInput [UIInput] input:" + (int)user["produce_point"], screen);
+				Assert.Contains("devViewModel/coinInput [UIInput] input:" + (int)user["coin"], screen);
+				screen = game.Show("tap DevController.OnClickHealAp", "wait 1", "tap DevController.OnClickHealLp", "wait 1");
+				Assert.DoesNotContain("DialogView", screen);
+
+				game.Send("input pointInput " + (int)saved["produce_point"], "input coinInput " + (int)saved["coin"], "tap DevController.OnClickSaveButton");
+				game.ShowUntil("DialogView/Message [UILabel] " + string.Format(GameRun.Text("DevProducePointConfirmMessage"), (int)saved["produce_point"])
+					+ "\\n" + string.Format(GameRun.Text("DevCoinConfirmMessage"), (int)saved["coin"]));
+			}
+		}
+	}
+}
