@@ -40,8 +40,8 @@ public class AppErrorHandler
 		this.Response = null;
 		this.Status = status;
 
-		// the controller has already moved elsewhere
-		if (status.Code == (int)ControllerTransitionStatus.ErrorCode.Redirected)
+		// the controller has already moved elsewhere, or failed after showing why itself
+		if (status.Code == (int)ControllerTransitionStatus.ErrorCode.Redirected || status == ControllerTransitionStatus.Failed)
 		{
 			return;
 		}
