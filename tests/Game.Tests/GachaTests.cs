@@ -17,11 +17,16 @@ namespace Game.Tests
 		// the list shows the last scout of the answer first; the arrows page through the rest
 		static readonly string[] Order = Gachas.Reverse().Select(_gacha => (string)_gacha["name"]).ToArray();
 
+		/// <summary>The commands from the title to My Page, then the given ones.</summary>
+		internal static string[] FromTitle(params string[] commands)
+		{
+			return new[] { "wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController" }.Concat(commands).ToArray();
+		}
+
 		/// <summary>From the title over the map to the scout list, then the arrows to the scout of that name.</summary>
 		static string ToScout(GameRun game, string name)
 		{
-			string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
-				"tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClickGacha", "wait GachaListController");
+			string screen = game.Show(FromTitle("tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClickGacha", "wait GachaListController"));
 			for (int i = 0; i < Array.IndexOf(Order, name); i++)
 				screen = game.Show("tap ArrowButton.OnClickRight", "wait 0.5");
 			return screen;
@@ -50,6 +55,14 @@ namespace Game.Tests
 		static string FullName(JsonNode card)
 		{
 			return "[" + (string)card["title"] + "]" + (string)card["name"];
+		}
+
+		/// <summary>From the title to My Page's campaign list, then the campaign that opens the named screen.</summary>
+		internal static string ToCampaign(GameRun game, string controller)
+		{
+			int campaign = GameRun.Answer("mypage.json")["campaigns"].AsArray().ToList().FindIndex(_campaign => (string)_campaign["controller_name"] == controller) + 1;
+			return game.Show(FromTitle("tap CampaignListButton.OnClickCampaignList", "wait 1",
+				"tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)[" + campaign + "]/CampaignListScrollviewItem.OnClickCampaign", "wait " + controller));
 		}
 
 		static GameRun WithExecuteAnswer(Action<JsonObject> change)
@@ -122,8 +135,7 @@ namespace Game.Tests
 			JsonNode group = GameRun.Answer("gacha_groups/1.json");
 			using (var game = new GameRun())
 			{
-				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
-					"tap CampaignListButton.OnClickCampaignList", "wait 1", "tap CampaignListScrollviewItem.OnClickCampaign", "wait GachaGroupDetailController");
+				string screen = ToCampaign(game, "GachaGroupDetailController");
 				Assert.Contains("GachaGroupDetailController/gachaGroupViewModel/Name [UILabel] " + (string)group["gacha_group"]["name"], screen);
 				foreach (JsonNode gacha in group["gachas"].AsArray())
 					Assert.Contains("listView/scrollView/itemPrefab(Clone)/viewModel/Name [UILabel] " + (string)gacha["name"], screen);

@@ -64,9 +64,9 @@ namespace UnityEngine
             return string.Join("/", parts);
         }
 
-        // The first active GameObject, depth first from the scene roots, whose path ends with the given
-        // path (compared on '/' boundaries); a leading '/' asks for a path from a root.
-        internal static GameObject FindActiveByPath(string target)
+        // The first active GameObject (or the one after skip others), depth first from the scene roots, whose path
+        // ends with the given path (compared on '/' boundaries); a leading '/' asks for a path from a root.
+        internal static GameObject FindActiveByPath(string target, int skip = 0)
         {
             bool absolute = target.StartsWith("/");
             string[] parts = target.Trim('/').Split('/');
@@ -74,22 +74,22 @@ namespace UnityEngine
                 return null;
             foreach (GameObject root in Roots())
             {
-                GameObject found = FindIn(root, parts, absolute);
+                GameObject found = FindIn(root, parts, absolute, ref skip);
                 if (found != null)
                     return found;
             }
             return null;
         }
 
-        static GameObject FindIn(GameObject go, string[] parts, bool absolute)
+        static GameObject FindIn(GameObject go, string[] parts, bool absolute, ref int skip)
         {
             if (go.isDestroyed || !go.activeInHierarchy)
                 return null;
-            if (Matches(go, parts, absolute))
+            if (Matches(go, parts, absolute) && skip-- == 0)
                 return go;
             foreach (Transform child in go.transform.children.ToArray())
             {
-                GameObject found = FindIn(child.gameObject, parts, absolute);
+                GameObject found = FindIn(child.gameObject, parts, absolute, ref skip);
                 if (found != null)
                     return found;
             }
