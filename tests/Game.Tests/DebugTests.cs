@@ -119,5 +119,35 @@ namespace Game.Tests
 					+ "\\n" + string.Format(GameRun.Text("DevCoinConfirmMessage"), (int)saved["coin"]));
 			}
 		}
+
+		// Each development scene: its activator starts its screen with the parameters it builds from the scene's fields,
+		// and the screen opens on the server stand-in's data. (StoryChapterListControllerActivator names no screen.)
+		[Fact]
+		public void EachActivatorStartsItsScreenWithItsParameters()
+		{
+			var scenes = new[]
+			{
+				new[] { "BonusCodeCampaignControllerActivator bonusCode=SPRING2025", "BonusCodeCampaignController", "PresentListNoticeView/title [UILabel] " + Name(GameRun.Answer("bonus_code_campaigns/receive.json"), "campaign_title") },
+				new[] { "CollaboCampaignControllerActivator collaboCampaignId=1", "CollaboCampaignController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_campaigns/1.json")["collabo_campaign"]) },
+				new[] { "CollaboEventControllerActivator collaboEventId=1 firstControllerName=CollaboEventTopController", "CollaboEventTopController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_events/1.json")["collabo_event"]) },
+				new[] { "ElectionControllerActivator electionId=1", "ElectionController", "electionViewModel/Name [UILabel] " + Name(GameRun.Answer("elections/1.json")["election"]) },
+				new[] { "EventAnnounceControllerActivator id=1", "EventAnnounceController", "eventTitle [UILabel] " + Name(GameRun.Answer("event_announces/1.json")["event_announce"]) },
+				new[] { "GachaDetailControllerActivator gachaId=1", "GachaDetailController", "gachaViewModel/Name [UILabel] " + Name(GameRun.Answer("gachas/1.json")["gacha"]) },
+				new[] { "GachaExecuteControllerActivator gachaId=1", "GachaExecuteController", "GachaExecuteController/skipButton [UIButton] button enabled" },
+				new[] { "GachaGroupDetailControllerActivator gachaGroupId=1", "GachaGroupDetailController", "gachaGroupViewModel/Name [UILabel] " + Name(GameRun.Answer("gacha_groups/1.json")["gacha_group"]) },
+				new[] { "Live2DViewerControllerActivator assetCode=costume_11", "Live2DViewerController", "assetCodeInputField [UIInput] input:costume_11" },
+				// the test screens of the development scenes, which show nothing of their own
+				new[] { "PreloadAssetsControllerActivator firstControllerName=EffectsController", "EffectsController", "" },
+				new[] { "PreloadAssetsControllerActivator firstControllerName=UnitTestDriverController", "UnitTestDriverController", "" },
+			};
+			foreach (string[] scene in scenes)
+			{
+				using (var game = new GameRun(null, null, null, new[] { "--scene" }.Concat(scene[0].Split(' ')).ToArray()))
+				{
+					string screen = game.Show("wait " + scene[1]);
+					Assert.Contains(scene[2], screen);
+				}
+			}
+		}
 	}
 }
