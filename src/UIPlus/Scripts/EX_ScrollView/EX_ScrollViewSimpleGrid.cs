@@ -81,6 +81,7 @@ public class EX_ScrollViewSimpleGrid : MonoBehaviour
       int lineIndex = i / line;
       int column = vertical ? inLine : lineIndex;
       int row = vertical ? lineIndex : inLine;
+      item.transform.SetAsLastSibling();
       var z = item.transform.localPosition.z;
       item.transform.localPosition = new Vector3(
         origin.x + column * (size.x + margin),

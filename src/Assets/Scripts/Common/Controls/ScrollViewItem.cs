@@ -25,15 +25,28 @@ public class ScrollViewItem : MonoBehaviour
     /// <summary>
     /// 中身 (子の GameObject) の表示を切り替える
     /// 項目自体は残すのでスクロールの位置は変わらない
+    /// 子の表示・非表示 (SetActive) は項目の中身の状態なので触らず、中身のウィジェットを描かないようにする
     /// </summary>
     public virtual void SetContentsVisible(bool isVisible)
     {
+        if (isVisible)
+        {
+            hiddenWidgets.ForEach(_widget => { if (_widget != null) _widget.enabled = true; });
+            hiddenWidgets.Clear();
+            return;
+        }
         foreach (Transform child in transform)
         {
-            if (child.gameObject.activeSelf != isVisible)
+            foreach (var widget in child.GetComponentsInChildren<UIWidget>(true))
             {
-                child.gameObject.SetActive(isVisible);
+                if (widget.enabled)
+                {
+                    widget.enabled = false;
+                    hiddenWidgets.Add(widget);
+                }
             }
         }
     }
+
+    private readonly System.Collections.Generic.List<UIWidget> hiddenWidgets = new System.Collections.Generic.List<UIWidget>();
 }
