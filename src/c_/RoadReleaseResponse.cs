@@ -36,6 +36,7 @@ public class RoadReleaseResponse : ServerResponse
 		this.UserCard = dictionary.ConvertToEntity<UserCard>(ValueKey.UserCard);
 		this.UserRoad = dictionary.ConvertToEntity<UserRoad>(ValueKey.UserRoad);
 		this.UserJewel = dictionary.ConvertToEntity<UserJewel>(ValueKey.UserJewel);
+		this.ReleasedNodeId = dictionary.IsContains(ValueKey.ReleasedNodeId) ? dictionary.Value<int>(ValueKey.ReleasedNodeId) : (int?)null;
 		this.ReleasedContent = dictionary.ConvertToEntity<Content>(ValueKey.ReleasedContent);
 	}
 

@@ -81,7 +81,8 @@ static class Program
 
     static (int, string, byte[], string) Answer(string target, string data)
     {
-        string path = Uri.UnescapeDataString(target.Split('?')[0]).Trim('/');
+        string[] parts = target.Split('?', 2);
+        string path = Uri.UnescapeDataString(parts[0]).Trim('/');
         if (path == "assetbundles" || path.StartsWith("assetbundles/"))
         {
             string asset = Path.Combine(data, path);
@@ -90,7 +91,10 @@ static class Program
         }
         if (path.EndsWith(".mpac")) path = path.Substring(0, path.Length - ".mpac".Length);
         string anyId = string.Join("/", path.Split('/').Select(s => s.Length > 0 && s.All(char.IsAsciiDigit) ? "_" : s));
-        foreach (string candidate in new[] { path, anyId })
+        // an id given in the query (card_id=201) answers from the file of that id (a/b/201.json) where there is one
+        var ofQueryIds = (parts.Length > 1 ? parts[1].Split('&') : Array.Empty<string>()).Select(p => p.Substring(p.IndexOf('=') + 1))
+            .Where(v => v.Length > 0 && v.All(char.IsAsciiDigit)).Select(v => path + "/" + v);
+        foreach (string candidate in ofQueryIds.Concat(new[] { path, anyId }))
         {
             string file = Path.Combine(data, candidate + ".json");
             if (IsInside(file, data) && File.Exists(file))

@@ -124,5 +124,121 @@ namespace Game.Tests
 				Assert.Contains("archiveButton [UIButton] button disabled", screen);
 			}
 		}
+
+		// Opens the card list, then the detail of the card.
+		static string OpenDetail(GameRun game, JsonNode card)
+		{
+			string screen = game.Show(Route.ToMapAnd("tap MapController.OnClickCard", "wait CardMenuController"));
+			return game.Show("tap " + Route.Item(screen, Items, "FullName", Route.FullName(card)), "wait CardDetailController");
+		}
+
+		// The detail shows the card of the list; the arrows go through the list's cards, the image switch asks the server.
+		[Fact]
+		public void CardDetailShowsTheCardSwitchesItsImageAndGoesToTheNextCard()
+		{
+			var cards = GameRun.Answer("user/cards.json")["user_cards"].AsArray();
+			JsonNode card = cards[0], next = cards[1];
+			Assert.True((bool)card["evolution"]);
+			using (var game = new GameRun())
+			{
+				string screen = OpenDetail(game, card);
+
+				Assert.Contains("cardDetailTitle/fullName [UILabel] " + Route.FullName(card), screen);
+				Assert.Contains("userCardViewModel/Level [UILabel] " + (int)card["level"], screen);
+				Assert.Contains("retrieveButtonGray [UIButton]", screen);
+				Assert.Contains("setEvolvedImageButtonLabel [UILabel] " + GameRun.Text("CardDetailSetUnEvolvedImageButtonLabel"), screen);
+
+				screen = game.Show("tap CardDetailController.OnSwitchEvolutionImage", "wait 1");
+				Assert.Contains("setEvolvedImageButtonLabel [UILabel] " + GameRun.Text("CardDetailSetEvolvedImageButtonLabel"), screen);
+
+				screen = game.Show("tap CardDetailController.OnClickNextCard", "wait 1");
+				Assert.Contains("cardDetailTitle/fullName [UILabel] " + Route.FullName(next), screen);
+				Assert.Contains("arrowButton/leftButton [UIButton]", screen);
+
+				screen = game.Show("back", "wait CardMenuController");
+				Assert.StartsWith("UI Root/CardMenuController/", screen);
+			}
+		}
+
+		// The level is raised as far as the produce points reach, and the card shows the level the server answers.
+		[Fact]
+		public void LevelUpRaisesTheCardAsFarAsTheProducePointsReach()
+		{
+			JsonNode card = Route.Card(101), raised = GameRun.Answer("user/cards/level_up.json")["user_card"];
+			int points = (int)GameRun.Answer("mypage.json")["user"]["produce_point"];
+			using (var game = new GameRun())
+			{
+				OpenDetail(game, card);
+				string screen = game.Show("tap CardDetailController.OnClickLevelUp", "wait 1");
+
+				Assert.Contains("CardLevelUpView/currentLevelLabel [UILabel] " + (int)card["level"], screen);
+				Assert.Contains("CardLevelUpView/targetLevelLabel [UILabel] " + ((int)card["level"] + 1), screen);
+				Assert.Contains("CardLevelUpView/currentPointLabel [UILabel] " + points.ToString("#,0"), screen);
+				Assert.Contains("CardLevelUpView/decreaseButton [UIButton] button disabled", screen);
+
+				for (int i = 0; i < 10 && !screen.Contains("increaseButton [UIButton] button disabled"); i++)
+					screen = game.Show("tap CardLevelUpView.OnClickIncrease");
+				int used = int.Parse(screen.Split('\n').First(_line => _line.Contains("CardLevelUpView/usePointLabel ")).Split("] ")[1].Trim(), System.Globalization.NumberStyles.AllowThousands);
+				Assert.InRange(used, 1, points);
+
+				screen = game.Show("tap CardLevelUpView.OnClickLevelUp", "wait 1.5");
+				Assert.DoesNotContain("CardLevelUpView", screen);
+				Assert.Contains("userCardViewModel/Level [UILabel] " + (int)raised["level"], screen);
+			}
+		}
+
+		// Only a card the server marks retrievable offers the retrieval, which asks first.
+		[Fact]
+		public void RetrievableCardAsksBeforeItIsRetrieved()
+		{
+			JsonNode card = Route.Card(102);
+			Assert.True((bool)card["retrievable?"]);
+			using (var game = new GameRun())
+			{
+				string screen = OpenDetail(game, card);
+				Assert.Contains("CardDetailController/retrieveButton [UIButton]", screen);
+				Assert.DoesNotContain("retrieveButtonGray", screen);
+
+				screen = game.Show("tap CardDetailController.OnClickRetrieve", "wait 0.5");
+				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("CardRetrieveConfirmMessage"), screen);
+
+				screen = game.Show("tap DialogView/okButton", "wait 1.5");
+				Assert.DoesNotContain("DialogView", screen);
+				Assert.Contains("cardDetailTitle/fullName [UILabel] " + Route.FullName(card), screen);
+			}
+		}
+
+		// The road shows the card's nodes; a locked node is refused with its reason, a candidate node is released.
+		[Fact]
+		public void RoadRefusesALockedNodeAndReleasesTheNextOne()
+		{
+			JsonNode card = Route.Card(101), road = GameRun.Answer("user/roads/101.json");
+			var nodes = road["road"]["node_list"].AsArray();
+			JsonNode locked = nodes.First(_node => (int)road["user_road"]["node_state_map"][((int)_node["id"]).ToString()] == 1 && _node["req_lvl"] != null);
+			JsonNode released = nodes.First(_node => (int)_node["id"] == (int)GameRun.Answer("user/roads/101/release.json")["released_node_id"]);
+			const string Nodes = "scrollView/nodePrefab(Clone)", Dialog = "nodeDialogPrefabLayer/nodeDialogPrefab/";
+			using (var game = new GameRun())
+			{
+				OpenDetail(game, card);
+				string screen = game.Show("tap CardDetailController.OnClickRoad", "wait RoadController");
+
+				Assert.Contains(Nodes + "/requiredLevelLabel [UILabel] " + string.Format(GameRun.Text("RoadRequiredLevel"), (int)locked["req_lvl"]), screen);
+				Assert.Contains(Nodes + "/lockedSprite [UISprite]", screen);
+
+				// the start node comes first, then the nodes in the board's order
+				screen = game.Show("tap " + Nodes + "#" + (nodes.IndexOf(locked) + 2), "wait 1");
+				Assert.Contains(Dialog + "ErrorMessage [UILabel] " + GameRun.Text("RoadDialogCannotRelease"), screen);
+				Assert.Contains(Dialog + "ErrorDescription [UILabel] " + string.Format(GameRun.Text("RoadDialogErrorLevelLimit"), (int)locked["req_lvl"]), screen);
+				Assert.Contains(Dialog + "ButtonRelease [UISprite] sprite:btn_basicgray", screen);
+
+				screen = game.Show("tap RoadNodeDialogView.Close", "wait 1", "tap " + Nodes + "#" + (nodes.IndexOf(released) + 2), "wait 1");
+				Assert.Contains(Dialog + "Notification [UILabel] " + GameRun.Text("RoadDialogCanRelease"), screen);
+				int releasedCount = screen.Split('\n').Count(_line => _line.Contains(Nodes + "/releasedSprite"));
+
+				screen = game.Show("tap RoadNodeDialogView.onTapRelease", "wait 2");
+				Assert.DoesNotContain("nodeDialogPrefabLayer", screen);
+				Assert.Equal(releasedCount + 1, screen.Split('\n').Count(_line => _line.Contains(Nodes + "/releasedSprite")));
+			}
+		}
 	}
 }
