@@ -52,5 +52,75 @@ namespace Game.Tests
 				Assert.StartsWith("UI Root/UnitCategoryListController/", screen);
 			}
 		}
+			// A live unit is edited on its own screen; the live units show its new strength and leaving asks to save them all.
+		[Fact]
+		public void LiveUnitEditTakesAPickedCardAndTheLiveUnitsSaveIt()
+		{
+			var units = GameRun.Answer("raid_live/units.json")["units"].AsArray();
+			JsonNode unit = units.First(_unit => (int)_unit["idol_type_id"] == 1 && (int)_unit["type_id"] == 1);
+			var members = unit["user_cards"].AsArray().ToArray();
+			JsonNode added = Route.Card(201);
+			const string Views = "unitPanelParent/danceUnitPanelPrefab(Clone)/unitViews0/";
+			int dance = members.Sum(_card => (int)_card["dance"]);
+			using (var game = new GameRun())
+			{
+				string screen = game.Show(Route.ToMapAnd("tap MapController.OnClickUnit", "wait UnitCategoryListController",
+					"tap UnitCategoryListController.OnClickLiveUnitButton", "wait LiveUnitController"));
+				Assert.Contains(Views + "totalValue [UILabel] " + dance.ToString("#,0"), screen);
+				Assert.Contains("LiveUnitController/danceButton [UIButton] button disabled", screen);
+
+				screen = game.Show("tap LiveUnitPanel.OnClickEditButton1", "wait LiveUnitEditController");
+				Assert.Contains("unitEditPanel/UnitCardListItems0/cardViewModel/FullName [UILabel] " + Route.FullName(members[0]), screen);
+
+				screen = game.Show("tap unitEditPanel/UnitCardListItems" + members.Length + "/blankCard", "wait UnitSelectCardController", "wait 0.5");
+				screen = game.Show("tap " + Route.Item(screen, Picker, "FullName", Route.FullName(added)), "wait 1.5");
+				Assert.Contains("unitEditPanel/UnitCardListItems" + members.Length + "/cardViewModel/FullName [UILabel] " + Route.FullName(added), screen);
+
+				screen = game.Show("tap LiveUnitEditController.OnClickOkayButton", "wait LiveUnitController");
+				Assert.Contains(Views + "totalValue [UILabel] " + (dance + (int)added["dance"]).ToString("#,0"), screen);
+
+				screen = game.Show("tap LiveUnitController.OnClickBackButton", "wait 1");
+				Assert.Contains("unitNotSavedDialog/Message [UILabel] " + GameRun.Text("UnitNotSavedMessage"), screen);
+				screen = game.Show("tap unitNotSavedDialogLayer/unitNotSavedDialog/okButton", "wait UnitCategoryListController");
+				Assert.StartsWith("UI Root/UnitCategoryListController/", screen);
+			}
+		}
+
+		// The leader unit is refused while a slot is empty; filled, it is saved; another unit is chosen for the Drefes.
+		[Fact]
+		public void DrefesLeaderUnitIsRefusedWithAnEmptySlotAndAnotherUnitCanBeChosen()
+		{
+			JsonNode answer = GameRun.Answer("drefes/units.json");
+			var units = answer["units"].AsArray();
+			JsonNode leader = units.First(_unit => (int)_unit["type_id"] == 1), second = units.First(_unit => (int)_unit["type_id"] == 2);
+			int empty = leader["user_cards"].AsArray().Count;
+			const string Edit = "unitPanelParent/unitEditPanelPrefab(Clone)/";
+			using (var game = new GameRun())
+			{
+				string screen = game.Show(Route.ToMapAnd("tap MapController.OnClickUnit", "wait UnitCategoryListController",
+					"tap UnitCategoryListController.OnClickBattleUnitButton", "wait DrefesUnitController"));
+				Assert.Equal(1, (int)answer["type_id"]);
+				Assert.Contains(Edit + "nameInput [UIInput] input:" + (string)leader["name"], screen);
+				Assert.Contains(Edit + "UnitCardListItems" + empty + "/blankCard [UISprite]", screen);
+				Assert.Contains("unitSelectButton/label [UILabel] " + GameRun.Text("DrefesUnitSelectingButtonLabel"), screen);
+
+				screen = game.Show("tap UnitEditPanel.OnClickSaveButton", "wait 1");
+				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("UnitLackOfCardsErrorMessage"), screen);
+
+				screen = game.Show("tap DialogView/okButton", "wait 0.5", "tap " + Edit + "UnitCardListItems" + empty + "/blankCard", "wait UnitSelectCardController", "wait 0.5");
+				screen = game.Show("tap " + Route.Item(screen, Picker, "FullName", Route.FullName(Route.Card(501))), "wait 1.5",
+					"tap UnitEditPanel.OnClickSaveButton", "wait 1");
+				Assert.DoesNotContain("DialogView", screen);
+				Assert.Contains(Edit + "UnitCardListItems" + empty + "/cardViewModel/FullName [UILabel] " + Route.FullName(Route.Card(501)), screen);
+
+				screen = game.Show("tap DrefesUnitController.OnClickUnitButton2", "wait 1.5");
+				Assert.Contains(Edit + "nameInput [UIInput] input:" + (string)second["name"], screen);
+				Assert.Contains("unitSelectButton/label [UILabel] " + GameRun.Text("DrefesUnitSelectButtonLabel"), screen);
+
+				screen = game.Show("tap DrefesUnitController.OnSelectUnit", "wait 1");
+				Assert.Contains("DialogView/Message [UILabel] " + string.Format(GameRun.Text("DrefesUnitSelectedMessageFormat"), (string)second["name"]), screen);
+				Assert.Contains("unitSelectButton/label [UILabel] " + GameRun.Text("DrefesUnitSelectingButtonLabel"), screen);
+			}
+		}
 	}
 }
