@@ -110,7 +110,7 @@ public class UnitOfficialDetailController : AppPrefabController
 
   private UIWidget CreateScrollViewItem(CharacterForList character)
   {
-    var item = GameKit.GameObjectUtil.CreateGameObject(characterScrollViewItemPrefab.gameObject, unitScrollView.gameObject);
+    var item = GameKit.GameObjectUtil.CreateGameObject(characterScrollViewItemPrefab.gameObject, characterScrollView.gameObject);
     var view = item.GetComponent<CharacterButtonWithLeaderMark>();
     var isLeader = character.Id == response.Unit.LeaderCharacterId;
     view.Initialize(character, isLeader, response.AssetDictionary, OnClickCharacter);

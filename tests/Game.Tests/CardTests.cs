@@ -240,20 +240,19 @@ namespace Game.Tests
 				Assert.Equal(releasedCount + 1, screen.Split('\n').Count(_line => _line.Contains(Nodes + "/releasedSprite")));
 			}
 		}
-			// The album shows a card the user need not own; My Page's last campaign banner names the screen and the card
-		// (the tap on a handler calls the last shown one).
+			// The album shows a card the user need not own; a campaign banner of My Page names the screen and the card.
 		[Fact]
 		public void AlbumCardDetailOpensFromItsCampaignBannerAndBackReturnsToMyPage()
 		{
-			JsonNode campaign = GameRun.Answer("mypage.json")["campaigns"].AsArray().Last();
-			Assert.Equal("AlbumCardDetailController", (string)campaign["controller_name"]);
+			var campaigns = GameRun.Answer("mypage.json")["campaigns"].AsArray();
+			JsonNode campaign = campaigns.First(_campaign => (string)_campaign["controller_name"] == "AlbumCardDetailController");
 			JsonNode card = GameRun.Answer("cards/show/" + (int)campaign["controller_params"]["UserCard"] + ".json")["user_card"];
 			using (var game = new GameRun())
 			{
 				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
 					"tap CampaignListButton.OnClickCampaignList", "wait 1");
 				Assert.Contains("campaignViewModel/Name [UILabel] " + (string)campaign["name"], screen);
-				screen = game.Show("tap CampaignListScrollviewItem.OnClickCampaign", "wait AlbumCardDetailController");
+				screen = game.Show("tap CampaignListScrollviewItem.OnClickCampaign#" + (campaigns.IndexOf(campaign) + 1), "wait AlbumCardDetailController");
 
 				Assert.Contains("AlbumCardDetailController/cardDetailTitle/fullName [UILabel] " + Route.FullName(card), screen);
 				Assert.Contains("AlbumCardDetailController/cardViewModel/Level [UILabel] " + (int)card["level"], screen);

@@ -122,5 +122,55 @@ namespace Game.Tests
 				Assert.Contains("unitSelectButton/label [UILabel] " + GameRun.Text("DrefesUnitSelectingButtonLabel"), screen);
 			}
 		}
+			// Settings open the official units: the unit with its leader first among its members; the arrow goes to the next.
+		[Fact]
+		public void OfficialUnitDetailShowsTheMembersLeaderFirstAndGoesToTheNextUnit()
+		{
+			JsonNode first = GameRun.Answer("units/1.json"), second = GameRun.Answer("units/2.json");
+			const string Members = "characterScrollView/characterScrollViewItemPrefab(Clone)/viewModel/Name [UILabel] ";
+			using (var game = new GameRun())
+			{
+				string screen = game.Show(Route.ToMapAnd("tap MapController.OnClickSettings", "wait SettingsController",
+					"tap SettingsController.OnClickOfficialUnits", "wait UnitOfficialDetailController"));
+				Assert.Contains("unitViewModel/Name [UILabel] " + (string)first["unit"]["name"], screen);
+				Assert.Contains("unitViewModel/CatchPhrase [UILabel] " + (string)first["unit"]["catch_phrase"], screen);
+				var names = screen.Split('\n').Where(_line => _line.Contains(Members)).Select(_line => _line.Split("] ")[1].Trim()).ToList();
+				var characters = first["characters"].AsArray();
+				Assert.Equal(characters.Count, names.Count);
+				Assert.Equal((string)characters.First(_character => (int)_character["id"] == (int)first["unit"]["leader_character_id"])["name"], names[0]);
+				Assert.Contains("unitScrollViewItemPrefab(Clone)/viewModel/Name [UILabel] " + (string)second["unit"]["name"], screen);
+
+				screen = game.Show("tap ArrowButton.OnClickRight", "wait UnitOfficialDetailController");
+				Assert.Contains("unitViewModel/Name [UILabel] " + (string)second["unit"]["name"], screen);
+				foreach (JsonNode character in second["characters"].AsArray())
+					Assert.Contains(Members + (string)character["name"], screen);
+
+				screen = game.Show("back", "wait SettingsController");
+				Assert.StartsWith("UI Root/SettingsController/", screen);
+			}
+		}
+
+		// The official unit list, named by a campaign banner of My Page, opens the tapped unit; back returns to the list.
+		[Fact]
+		public void OfficialUnitListOpensTheTappedUnit()
+		{
+			var campaigns = GameRun.Answer("mypage.json")["campaigns"].AsArray();
+			JsonNode campaign = campaigns.First(_campaign => (string)_campaign["controller_name"] == "UnitOfficialListController");
+			var units = GameRun.Answer("units.json")["units"].AsArray();
+			using (var game = new GameRun())
+			{
+				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
+					"tap CampaignListButton.OnClickCampaignList", "wait 1",
+					"tap CampaignListScrollviewItem.OnClickCampaign#" + (campaigns.IndexOf(campaign) + 1), "wait UnitOfficialListController");
+				foreach (JsonNode unit in units)
+					Assert.Contains("scrollViewItemPrefab(Clone)/Name [UILabel] " + (string)unit["name"], screen);
+
+				screen = game.Show("tap " + Route.Item(screen, "scrollView/scrollViewItemPrefab(Clone)", "Name", (string)units[1]["name"]), "wait UnitOfficialDetailController");
+				Assert.Contains("unitViewModel/Name [UILabel] " + (string)units[1]["name"], screen);
+
+				screen = game.Show("back", "wait UnitOfficialListController");
+				Assert.StartsWith("UI Root/UnitOfficialListController/", screen);
+			}
+		}
 	}
 }

@@ -87,11 +87,11 @@ namespace UnityEngine
             return null;
         }
 
-        // Every active GameObject whose path ends with the given path, depth first from the scene roots.
-        static GameObject[] FindObjectsByPath(string target)
+        // Every active GameObject whose path ends with the given path (every one for ""), depth first from the scene roots.
+        internal static GameObject[] FindObjectsByPath(string target)
         {
             var found = new List<GameObject>();
-            string[] parts = target.Trim('/').Split('/');
+            string[] parts = target.Length == 0 ? new string[0] : target.Trim('/').Split('/');
             foreach (GameObject root in Roots())
                 CollectIn(root, parts, target.StartsWith("/"), found);
             return found.ToArray();
