@@ -81,8 +81,7 @@ static class Program
 
     static (int, string, byte[], string) Answer(string target, string data)
     {
-        string[] parts = target.Split('?', 2);
-        string path = Uri.UnescapeDataString(parts[0]).Trim('/');
+        string path = Uri.UnescapeDataString(target.Split('?')[0]).Trim('/');
         if (path == "assetbundles" || path.StartsWith("assetbundles/"))
         {
             string asset = Path.Combine(data, path);
@@ -91,10 +90,9 @@ static class Program
         }
         if (path.EndsWith(".mpac")) path = path.Substring(0, path.Length - ".mpac".Length);
         string anyId = string.Join("/", path.Split('/').Select(s => s.Length > 0 && s.All(char.IsAsciiDigit) ? "_" : s));
-        // an id given in the query (card_id=201) answers from the file of that id (a/b/201.json) where there is one
-        var ofQueryIds = (parts.Length > 1 ? parts[1].Split('&') : Array.Empty<string>()).Select(p => p.Substring(p.IndexOf('=') + 1))
-            .Where(v => v.Length > 0 && v.All(char.IsAsciiDigit)).Select(v => path + "/" + v);
-        foreach (string candidate in ofQueryIds.Concat(new[] { path, anyId }))
+        // a query parameter may pick a more specific answer: "<path>/<name>=<value>.json", the first that exists
+        string[] query = target.Contains('?') ? target.Split('?', 2)[1].Split('&').Select(Uri.UnescapeDataString).ToArray() : new string[0];
+        foreach (string candidate in new[] { path, anyId }.SelectMany(c => query.Select(q => c + "/" + q).Append(c)))
         {
             string file = Path.Combine(data, candidate + ".json");
             if (IsInside(file, data) && File.Exists(file))

@@ -19,13 +19,13 @@ namespace Game.Tests
 			return ToMap.Concat(commands).ToArray();
 		}
 
-		/// <summary>The tap target ("path#n") of the list item whose label at labelPath shows the text.</summary>
+		/// <summary>The tap target ("path[n]") of the list item whose label at labelPath shows the text.</summary>
 		public static string Item(string screen, string itemPath, string labelPath, string text)
 		{
 			var labels = screen.Split('\n').Where(_line => _line.Contains(itemPath + "/" + labelPath + " [UILabel] ")).ToList();
 			int index = labels.FindIndex(_line => _line.TrimEnd().EndsWith("[UILabel] " + text));
 			Assert.True(index >= 0, text + " is not in the list:\n" + screen);
-			return itemPath + "#" + (index + 1);
+			return itemPath + "[" + (index + 1) + "]";
 		}
 
 		/// <summary>The card of user/cards.json with the id.</summary>
@@ -226,12 +226,12 @@ namespace Game.Tests
 				Assert.Contains(Nodes + "/lockedSprite [UISprite]", screen);
 
 				// the start node comes first, then the nodes in the board's order
-				screen = game.Show("tap " + Nodes + "#" + (nodes.IndexOf(locked) + 2), "wait 1");
+				screen = game.Show("tap " + Nodes + "[" + (nodes.IndexOf(locked) + 2) + "]", "wait 1");
 				Assert.Contains(Dialog + "ErrorMessage [UILabel] " + GameRun.Text("RoadDialogCannotRelease"), screen);
 				Assert.Contains(Dialog + "ErrorDescription [UILabel] " + string.Format(GameRun.Text("RoadDialogErrorLevelLimit"), (int)locked["req_lvl"]), screen);
 				Assert.Contains(Dialog + "ButtonRelease [UISprite] sprite:btn_basicgray", screen);
 
-				screen = game.Show("tap RoadNodeDialogView.Close", "wait 1", "tap " + Nodes + "#" + (nodes.IndexOf(released) + 2), "wait 1");
+				screen = game.Show("tap RoadNodeDialogView.Close", "wait 1", "tap " + Nodes + "[" + (nodes.IndexOf(released) + 2) + "]", "wait 1");
 				Assert.Contains(Dialog + "Notification [UILabel] " + GameRun.Text("RoadDialogCanRelease"), screen);
 				int releasedCount = screen.Split('\n').Count(_line => _line.Contains(Nodes + "/releasedSprite"));
 
@@ -246,13 +246,13 @@ namespace Game.Tests
 		{
 			var campaigns = GameRun.Answer("mypage.json")["campaigns"].AsArray();
 			JsonNode campaign = campaigns.First(_campaign => (string)_campaign["controller_name"] == "AlbumCardDetailController");
-			JsonNode card = GameRun.Answer("cards/show/" + (int)campaign["controller_params"]["UserCard"] + ".json")["user_card"];
+			JsonNode card = GameRun.Answer("cards/show/card_id=" + (int)campaign["controller_params"]["UserCard"] + ".json")["user_card"];
 			using (var game = new GameRun())
 			{
 				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
 					"tap CampaignListButton.OnClickCampaignList", "wait 1");
 				Assert.Contains("campaignViewModel/Name [UILabel] " + (string)campaign["name"], screen);
-				screen = game.Show("tap CampaignListScrollviewItem.OnClickCampaign#" + (campaigns.IndexOf(campaign) + 1), "wait AlbumCardDetailController");
+				screen = game.Show("tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)[" + (campaigns.IndexOf(campaign) + 1) + "]/CampaignListScrollviewItem.OnClickCampaign", "wait AlbumCardDetailController");
 
 				Assert.Contains("AlbumCardDetailController/cardDetailTitle/fullName [UILabel] " + Route.FullName(card), screen);
 				Assert.Contains("AlbumCardDetailController/cardViewModel/Level [UILabel] " + (int)card["level"], screen);

@@ -161,7 +161,7 @@ namespace Game.Tests
 			{
 				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
 					"tap CampaignListButton.OnClickCampaignList", "wait 1",
-					"tap CampaignListScrollviewItem.OnClickCampaign#" + (campaigns.IndexOf(campaign) + 1), "wait UnitOfficialListController");
+					"tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)[" + (campaigns.IndexOf(campaign) + 1) + "]/CampaignListScrollviewItem.OnClickCampaign", "wait UnitOfficialListController");
 				foreach (JsonNode unit in units)
 					Assert.Contains("scrollViewItemPrefab(Clone)/Name [UILabel] " + (string)unit["name"], screen);
 
