@@ -23,9 +23,9 @@ public class ScrollViewItem : MonoBehaviour
     public string ItemStringKey { get; set; }
 
     /// <summary>
-    /// 中身 (子の GameObject) の表示を切り替える
+    /// 中身 (子の GameObject のウィジェット) の表示を切り替える
     /// 項目自体は残すのでスクロールの位置は変わらない
-    /// 子の表示・非表示 (SetActive) は項目の中身の状態なので触らず、中身のウィジェットを描かないようにする
+    /// 子の表示・非表示 (SetActive) は項目の中身の状態なので触らず、隠したウィジェットだけを戻す
     /// </summary>
     public virtual void SetContentsVisible(bool isVisible)
     {
