@@ -51,7 +51,7 @@ namespace Game.Tests
 			{
 				string screen = game.Show("wait DebugMenuController", "tap DebugMenuController.OnClickCardImageButton", "wait DebugCardImageController",
 					"input cardIdInputField " + (int)card["id"], "tap DebugCardImageController.OnClickNormalButton");
-				screen = game.ShowUntil("cardViewModel/FullName [UILabel] [" + Name(card, "title") + "]" + Name(card));
+				screen = game.ShowUntil("cardViewModel/FullName [UILabel] " + Route.FullName(card));
 				Assert.Contains("cardViewModel/Comment [UILabel] " + Name(card["comment_map"], "n"), screen);
 				game.Send("tap DebugCardImageController.OnClickEvolutionButton");
 				game.ShowUntil("cardViewModel/Comment [UILabel] " + Name(evolved["comment_map"], "e"));
@@ -128,6 +128,7 @@ namespace Game.Tests
 			var scenes = new[]
 			{
 				new[] { "BonusCodeCampaignControllerActivator bonusCode=SPRING2025", "BonusCodeCampaignController", "PresentListNoticeView/title [UILabel] " + Name(GameRun.Answer("bonus_code_campaigns/receive.json"), "campaign_title") },
+				new[] { "CardDetailControllerActivator cardId=101", "CardDetailController", "cardDetailTitle/fullName [UILabel] " + Route.FullName(GameRun.Answer("user/cards/show/card_id=101.json")["user_card"]) },
 				new[] { "CollaboCampaignControllerActivator collaboCampaignId=1", "CollaboCampaignController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_campaigns/1.json")["collabo_campaign"]) },
 				new[] { "CollaboEventControllerActivator collaboEventId=1 firstControllerName=CollaboEventTopController", "CollaboEventTopController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_events/1.json")["collabo_event"]) },
 				new[] { "ElectionControllerActivator electionId=1", "ElectionController", "electionViewModel/Name [UILabel] " + Name(GameRun.Answer("elections/1.json")["election"]) },
