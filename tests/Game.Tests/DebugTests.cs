@@ -61,9 +61,16 @@ namespace Game.Tests
 				AnswerLast(game, greeting["paragraphs"]);
 				game.ShowUntil(Message(greetingResult["paragraphs"]));
 
-				game.Show("back", "wait DebugMenuController", "tap DebugMenuController.OnClickLive2DButton", "wait Live2DViewerController",
-					"input assetCodeInputField costume_1", "tap Live2DViewerController.OnClickPlayButton");
-				game.ShowUntil("Live2DViewerController/modelNameLabel [UILabel] costume_1");
+				// Live2D: a character's costumes, one of them shown
+				screen = game.Show("back", "wait DebugMenuController", "tap DebugMenuController.OnClickLive2DButton", "wait Live2DViewerController",
+					"tap characterSelector/PopupTextSelector.ShowSelectList", "wait 0.5");
+				foreach (JsonNode firstName in GameRun.Answer("dev/character_first_names.json")["character_first_names"].AsArray())
+					Assert.Contains("itemPrefabTextType(Clone)/label [UILabel] " + (string)firstName, screen);
+				screen = game.Show("tap itemPrefabTextType(Clone)[1]", "wait 0.5", "tap assetCodeSelector/PopupTextSelector.ShowSelectList", "wait 0.5");
+				foreach (JsonNode assetCode in GameRun.Answer("dev/live2d_asset_list/character_first_name=Hokuto.json")["asset_codes"].AsArray())
+					Assert.Contains("itemPrefabTextType(Clone)/label [UILabel] " + (string)assetCode + "\n", screen);
+				game.Send("tap itemPrefabTextType(Clone)[2]", "wait 0.5", "tap Live2DViewerController.OnClickPlayButton2");
+				game.ShowUntil("Live2DViewerController/modelNameLabel [UILabel] costume_11");
 				screen = game.Show("tap Live2DViewerController.OnClickMotionListButton");
 				foreach (string motion in new[] { "idle", "smile" })
 					Assert.Contains("scrollViewItemPrefab(Clone)/text [UILabel] " + motion, screen);
