@@ -1,0 +1,102 @@
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The character screens as a user reaches them from My Page and the Map: the screen after the taps shows what the
+	/// server stand-in's data says.
+	/// </summary>
+	public class CharacterTests
+	{
+		// the last character button shown on the list's first page (year 1): Hinata, of 1-B
+		const string TapCharacter = "tap CharacterButton.OnClickCharacter";
+
+		static JsonNode Character(int id)
+		{
+			return GameRun.Answer("characters/" + id + ".json")["character"];
+		}
+
+		/// <summary>From the title through My Page and the Map to the screen the Map's button opens.</summary>
+		static string FromMap(GameRun game, string button, string controller)
+		{
+			return game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
+				"tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClick" + button, "wait " + controller);
+		}
+
+		/// <summary>From the Map's character list to the detail of the list's last character (Hinata), then the detail's button.</summary>
+		static string FromDetail(GameRun game, string handler, string controller)
+		{
+			FromMap(game, "Character", "CharacterListController");
+			game.Show(TapCharacter, "wait CharacterDetailController");
+			return handler == null ? game.Show() : game.Show("tap CharacterDetailController." + handler, "wait " + controller);
+		}
+
+		[Fact]
+		public void CharacterListShowsEachYearByClassAndTheTeachers()
+		{
+			using (var game = new GameRun())
+			{
+				string screen = FromMap(game, "Character", "CharacterListController");
+
+				Assert.Contains("scrollViewItemPrefab(Clone)/className [UISprite] sprite:img_roomNum_1A", screen);
+				Assert.Contains("characterViewModel/Name [UILabel] Tsukasa Suou", screen);
+				Assert.Contains("characterViewModel/CvWithFormat [UILabel] CV: Haru Ogawa", screen);
+				Assert.Contains("characterViewModel/Name [UILabel] Hinata Aoi", screen);
+
+				screen = game.Show("tap navigation/year2", "wait 0.5");
+				Assert.Contains("className [UISprite] sprite:img_roomNum_2B", screen);
+				Assert.Contains("characterViewModel/Name [UILabel] Mao Isara", screen);
+				Assert.DoesNotContain("Tsukasa Suou", screen);
+
+				screen = game.Show("tap navigation/ob", "wait 0.5");
+				Assert.Contains("className [UISprite] sprite:img_roomNum_OB", screen);
+				Assert.Contains("schoolAndYearAndClass [UILabel] Yumenosaki Academy Music teacher", screen);
+			}
+		}
+
+		[Fact]
+		public void OtherSchoolListShowsASchoolATabAndBackToTheList()
+		{
+			using (var game = new GameRun())
+			{
+				string screen = FromMap(game, "SchoolGate", "CharacterListOtherSchoolController");
+
+				Assert.Contains("characterViewModel/Name [UILabel] Hiyori Tomoe", screen);
+				Assert.Contains("schoolAndYearAndClass [UILabel] Reimei Academy 3rd year", screen);
+
+				screen = game.Show("tap navigationMenu/buttons2", "wait 0.5");
+				Assert.Contains("characterViewModel/Name [UILabel] Tetora Nagumo", screen);
+				Assert.DoesNotContain("Hiyori Tomoe", screen);
+
+				screen = game.Show("tap CharacterListOtherSchoolController.OnClickCharacterList", "wait CharacterListController");
+				Assert.StartsWith("UI Root/CharacterListController/", screen);
+				screen = game.Show("back", "wait CharacterListOtherSchoolController");
+				Assert.StartsWith("UI Root/CharacterListOtherSchoolController/", screen);
+			}
+		}
+
+		// The server's answer makes Hinata the My Room character: the button turns to the current state.
+		[Fact]
+		public void CharacterDetailShowsTheCharacterAndSetsTheMyRoomCharacter()
+		{
+			JsonNode answer = GameRun.Answer("user/character_rooms/update_my_room.json");
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, null, null);
+
+				Assert.Contains("CharacterDetailController/characterViewModel/Name [UILabel] " + (string)Character(7)["name"], screen);
+				Assert.Contains("characterLoveViewModel/Rank [UILabel] 2", screen);
+				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailSetMyRoomButtonLabel"), screen);
+
+				game.Send("tap setMyRoomButton");
+				screen = game.ShowUntil("DialogView/Message [UILabel] " + (string)answer["app_message"]);
+				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailCurrentMyRoomButtonLabel"), screen);
+
+				game.Send("tap DialogView/okButton", "tap ArrowButton.OnClickRight");
+				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(8)["name"]);
+				Assert.StartsWith("UI Root/CharacterListController/", game.Show("back", "wait CharacterListController"));
+			}
+		}
+	}
+}
