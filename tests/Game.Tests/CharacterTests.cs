@@ -24,10 +24,15 @@ namespace Game.Tests
 				"tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClick" + button, "wait " + controller);
 		}
 
-		/// <summary>From the Map's character list to the detail of the list's last character (Hinata), then the detail's button.</summary>
-		static string FromDetail(GameRun game, string handler, string controller)
+		/// <summary>
+		/// From the Map's character list to the detail of the last character of the year's page (year 1: Hinata, year 2: Mao), then
+		/// the detail's button.
+		/// </summary>
+		static string FromDetail(GameRun game, string handler, string controller, int year = 1)
 		{
 			FromMap(game, "Character", "CharacterListController");
+			if (year != 1)
+				game.Send("tap navigation/year" + year);
 			game.Show(TapCharacter, "wait CharacterDetailController");
 			return handler == null ? game.Show() : game.Show("tap CharacterDetailController." + handler, "wait " + controller);
 		}
@@ -96,6 +101,30 @@ namespace Game.Tests
 				game.Send("tap DialogView/okButton", "tap ArrowButton.OnClickRight");
 				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(8)["name"]);
 				Assert.StartsWith("UI Root/CharacterListController/", game.Show("back", "wait CharacterListController"));
+			}
+		}
+	
+		[Fact]
+		public void ProfileShowsRelationshipsVoicesAndTheNextCharacter()
+		{
+			JsonNode profile = GameRun.Answer("characters/4/profile.json");
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickProfile", "CharacterProfileController", 2);
+
+				Assert.Contains("characterViewModels0/Name [UILabel] " + (string)profile["character"]["name"], screen);
+				Assert.Contains("playVoiceButtons0/label [UILabel] Voice 1", screen);
+				Assert.Contains("relationshipSelector/currentLabel [UILabel] " + (string)profile["unit"]["name"], screen);
+				Assert.Contains("CharacterProfileRelationshipView(Clone)/scrollView/characterButtonPrefab(Clone)/viewModel/Name [UILabel] Hokuto Hidaka", screen);
+
+				screen = game.Show("tap CharacterProfileController.OnClickRelationshipSelector", "wait 0.5");
+				foreach (JsonNode group in profile["character_groups"].AsArray())
+					Assert.Contains("itemPrefabTextType(Clone)/label [UILabel] " + (string)group["name"], screen);
+
+				game.Send("tap ListScrollTweenView/scrollView/itemPrefabTextType(Clone)", "wait 0.5", "tap ArrowButton.OnClickRight");
+				screen = game.ShowUntil("characterViewModels0/Name [UILabel] Leo Tsukinaga");
+				Assert.Contains("relationshipSelector/currentLabel [UILabel] Knights", screen);
+				Assert.StartsWith("UI Root/CharacterDetailController/", game.Show("back", "wait CharacterDetailController"));
 			}
 		}
 	}
