@@ -28,11 +28,11 @@ namespace Game.Tests
 		/// From the Map's character list to the detail of the last character of the year's page (year 1: Hinata, year 2: Mao), then
 		/// the detail's button.
 		/// </summary>
-		static string FromDetail(GameRun game, string handler, string controller, int year = 1)
+		static string FromDetail(GameRun game, string handler, string controller, string year = "year1")
 		{
 			FromMap(game, "Character", "CharacterListController");
-			if (year != 1)
-				game.Send("tap navigation/year" + year);
+			if (year != "year1")
+				game.Send("tap navigation/" + year);
 			game.Show(TapCharacter, "wait CharacterDetailController");
 			return handler == null ? game.Show() : game.Show("tap CharacterDetailController." + handler, "wait " + controller);
 		}
@@ -110,7 +110,7 @@ namespace Game.Tests
 			JsonNode profile = GameRun.Answer("characters/4/profile.json");
 			using (var game = new GameRun())
 			{
-				string screen = FromDetail(game, "OnClickProfile", "CharacterProfileController", 2);
+				string screen = FromDetail(game, "OnClickProfile", "CharacterProfileController", "year2");
 
 				Assert.Contains("characterViewModels0/Name [UILabel] " + (string)profile["character"]["name"], screen);
 				Assert.Contains("playVoiceButtons0/label [UILabel] Voice 1", screen);
@@ -125,6 +125,49 @@ namespace Game.Tests
 				screen = game.ShowUntil("characterViewModels0/Name [UILabel] Leo Tsukinaga");
 				Assert.Contains("relationshipSelector/currentLabel [UILabel] Knights", screen);
 				Assert.StartsWith("UI Root/CharacterDetailController/", game.Show("back", "wait CharacterDetailController"));
+			}
+		}
+	
+		// Mao's bond: rank 1's song received, rank 2's story to receive, rank 3's coins locked.
+		[Fact]
+		public void BondShowsItsBonusesReceivesAStoryAndListsTheBondCards()
+		{
+			JsonNode bonuses = GameRun.Answer("user/character_loves.json")["love_bonuses"];
+			const string item = "scrollView/scrollView/scrollViewItemPrefab(Clone)/";
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickCharacterLove", "CharacterLoveController", "year2");
+
+				Assert.Contains(item + "contentViewModel/ContentTypeName [UILabel] " + (string)bonuses[0]["content"]["name"], screen);
+				Assert.Contains(item + "receivedMark [UISprite]", screen);
+				Assert.Contains(item + "receiveButton [UISprite]", screen);
+				Assert.Contains("lockScrollViewItemPrefab(Clone)/requirement [UILabel] Bond rank 3", screen);
+
+				screen = game.Show("tap CharacterLoveController.OnClickCharacterLoveDetail", "wait 1");
+				foreach (JsonNode card in GameRun.Answer("user/character_loves/detail.json")["user_cards"].AsArray())
+					Assert.Contains("CharacterLoveCardListView/scrollView/scrollView/scrollViewItemPrefab(Clone)/Title [UILabel] [" + (string)card["title"] + "]", screen);
+
+				game.Send("tap CharacterLoveCardListView.OnClickClose", "wait 0.5", "tap scrollViewItemPrefab(Clone)/receiveButton");
+				screen = game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] Unlocked: " + (string)bonuses[1]["content"]["title"]);
+				Assert.DoesNotContain(item + "receiveButton", screen);
+				Assert.DoesNotContain("CharacterLoveCardListView", screen);
+
+				game.Send("tap UnlockStoryView.OnClickReadNow");
+				game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] Producer, got a minute?");
+			}
+		}
+
+		// A character without bond bonuses (the teacher) keeps the user on the detail with a message.
+		[Fact]
+		public void BondOfACharacterWithoutBonusesIsRefused()
+		{
+			using (var game = new GameRun())
+			{
+				FromDetail(game, null, null, "ob");
+				game.Send("tap CharacterDetailController.OnClickCharacterLove");
+				string screen = game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("CharacterLoveNotImplementMessage"));
+
+				Assert.StartsWith("UI Root/CharacterDetailController/", screen);
 			}
 		}
 	}
