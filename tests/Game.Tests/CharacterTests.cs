@@ -170,5 +170,27 @@ namespace Game.Tests
 				Assert.StartsWith("UI Root/CharacterDetailController/", screen);
 			}
 		}
+	
+		// Mao's cards, rarest first: one not yet met (no name, no touch), one seen in the album only, two owned.
+		[Fact]
+		public void CardListShowsOwnedAlbumAndUnknownCardsAndOpensACard()
+		{
+			JsonNode cards = GameRun.Answer("cards.json")["cards"];
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickCard", "CharacterCardListController", "year2");
+
+				Assert.Contains("characterCardButtons0/button [UIButton] button disabled", screen);
+				Assert.DoesNotContain("characterCardButtons0/title", screen);
+				Assert.Contains("characterCardButtons1/title [UILabel] [" + (string)cards[1]["title"] + "]", screen);
+				Assert.Contains("characterCardButtons1/levelRatio [UILabel] -", screen);
+				Assert.Contains("characterCardButtons3/title [UILabel] [" + (string)cards[3]["title"] + "]", screen);
+				Assert.Contains("characterCardButtons3/levelRatio [UILabel] 10/80", screen);
+				Assert.Contains("paginationViewModel/CurrentPageInTotal [UILabel] 1/1", screen);
+
+				game.Send("tap CharacterCardButton.OnClickCard");
+				game.ShowUntil("UI Root/CardDetailController/");
+			}
+		}
 	}
 }
