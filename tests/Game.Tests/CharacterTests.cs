@@ -192,5 +192,67 @@ namespace Game.Tests
 				game.ShowUntil("UI Root/CardDetailController/");
 			}
 		}
+	
+		// Hinata's room: the uniform on, the stage outfit owned, the yukata locked behind a bond rank.
+		[Fact]
+		public void RoomChangesTheCostumeWithItsVoiceAndShowsHowToUnlockALockedOne()
+		{
+			JsonNode room = GameRun.Answer("user/character_rooms/top.json");
+			const string costumes = "costumeListView/scrollView/scrollView/iconListScrollViewItemPrefab(Clone)/costumeScrollViewItems";
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickRoom", "CharacterRoomController");
+
+				Assert.Contains("header/title [UILabel] " + GameRun.Text("CharacterChangeCostume"), screen);
+				for (int i = 0; i < 3; i++)
+					Assert.Contains(costumes + i + "/costumeViewModel/Name [UILabel] " + (string)room["costumes"][i]["name"], screen);
+				Assert.Contains(costumes + "0/nowWearing", screen);
+				Assert.Contains(costumes + "2/lockSprite", screen);
+
+				screen = game.Show("tap " + costumes + "1", "wait 1");
+				Assert.Contains(costumes + "1/nowWearing", screen);
+				Assert.DoesNotContain(costumes + "0/nowWearing", screen);
+				Assert.Contains("characterHelper/characterMessage [UILabel] How do I look?", screen);
+
+				screen = game.Show("tap " + costumes + "2", "wait 1");
+				Assert.Contains("CostumeUnlockConditionView/conditionLabel [UILabel] Reach bond rank 4.", screen);
+				Assert.Contains("CostumeUnlockConditionView/goButtonLabel [UILabel] " + GameRun.Text("UnlockConditionToLoveRank"), screen);
+			}
+		}
+
+		// The room's background tab (a locked background opened with the one Room Ticket, the time of day) and its BGM tab.
+		[Fact]
+		public void RoomReleasesABackgroundChangesTheTimeOfDayAndPicksABgm()
+		{
+			const string backgrounds = "iconListScrollViewItemPrefab(Clone)/backgroundScrollViewItems";
+			const string bgms = "iconListScrollViewItemPrefab(Clone)/bgmScrollViewItems";
+			using (var game = new GameRun())
+			{
+				FromDetail(game, "OnClickRoom", "CharacterRoomController");
+				string screen = game.Show("tap tabs1", "wait 1");
+
+				Assert.Contains(backgrounds + "2/backgroundViewModel/Name [UILabel] Music room", screen);
+				Assert.Contains(backgrounds + "2/lockSprite", screen);
+				Assert.Contains("itemViewModel/count [UILabel] Owned: 1", screen);
+				Assert.Contains("BackgroundSelectTimeTypeView(Clone)/timeTypes1/nowSetting", screen);
+
+				screen = game.Show("tap " + backgrounds + "2", "wait 1");
+				Assert.Contains("BackgroundReleaseDialogView/conditionLabel [UILabel] Reach producer level 20.", screen);
+				screen = game.Show("tap BackgroundReleaseDialogView.OnClickRelease", "wait 1");
+				Assert.DoesNotContain(backgrounds + "2/lockSprite", screen);
+				Assert.Contains("itemViewModel/count [UILabel] Owned: 0", screen);
+
+				screen = game.Show("tap timeTypes0", "wait 1");
+				Assert.Contains("BackgroundSelectTimeTypeView(Clone)/timeTypes0/nowSetting", screen);
+				screen = game.Show("tap timeTypes2", "wait 1");
+				Assert.Contains("UnlockConditionDialogView/Message [UILabel] " + GameRun.Text("UnlockConditionSchoolCoinShop"), screen);
+
+				screen = game.Show("tap UnlockConditionDialogView/cancelButton", "tap tabs2", "wait 1", "tap " + bgms + "1", "wait 0.5");
+				Assert.Contains("header/title [UILabel] " + GameRun.Text("CharacterChangeBgm"), screen);
+				Assert.Contains(bgms + "1/nowSetting", screen);
+				screen = game.Show("tap " + bgms + "2", "wait 1");
+				Assert.Contains("BgmUnlockConditionView/conditionLabel [UILabel] Reach producer level 20.", screen);
+			}
+		}
 	}
 }

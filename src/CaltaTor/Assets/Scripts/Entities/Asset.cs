@@ -204,11 +204,12 @@ public class Asset : IEntity, ICloneable
 
 	private void FinishLazyLoad ()
 	{
-		onCompleteLazyLoad.ForEach (_action => {
-			if(_action != null) {
-				_action ();
+		// a completion may ask for this asset again: its completion joins the list and runs in turn
+		for (int i = 0; i < onCompleteLazyLoad.Count; i++) {
+			if(onCompleteLazyLoad[i] != null) {
+				onCompleteLazyLoad[i] ();
 			}
-		});
+		}
 
 		onCompleteLazyLoad = null;
 	}
