@@ -12,6 +12,17 @@ namespace Game.Tests
 		// the last character button shown on the list's first page (year 1): Hinata, of 1-B
 		const string TapCharacter = "tap CharacterButton.OnClickCharacter";
 
+		/// <summary>The program with My Page's answer sending the user on to the named screen with the parameters.</summary>
+		static GameRun RedirectedFromMyPage(string controller, JsonObject parameters)
+		{
+			return new GameRun(answer: "mypage.json", change: _json =>
+			{
+				_json["app_status_code"] = 2000;
+				_json["app_controller_name"] = controller;
+				_json["app_controller_params"] = parameters;
+			});
+		}
+
 		static JsonNode Character(int id)
 		{
 			return GameRun.Answer("characters/" + id + ".json")["character"];
@@ -252,6 +263,34 @@ namespace Game.Tests
 				Assert.Contains(bgms + "1/nowSetting", screen);
 				screen = game.Show("tap " + bgms + "2", "wait 1");
 				Assert.Contains("BgmUnlockConditionView/conditionLabel [UILabel] Reach producer level 20.", screen);
+			}
+		}
+	
+		// Nothing in the program opens the portrait but a screen the server names: Hinata's room character, turned.
+		[Fact]
+		public void PortraitNamedByTheServerShowsTheRoomCharacter()
+		{
+			using (var game = RedirectedFromMyPage("CharacterPortraitController", new JsonObject { ["CharacterId"] = 7 }))
+			{
+				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait CharacterPortraitController");
+
+				Assert.StartsWith("UI Root/CharacterPortraitController/", screen);
+				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)Character(7)["comments_map"]["main"], screen);
+			}
+		}
+
+		// This machine's camera permission is refused: the photo studio does not open and no error is shown.
+		[Fact]
+		public void PhotoStudioWithoutTheCameraPermissionKeepsTheUserWhereHeWas()
+		{
+			using (var game = RedirectedFromMyPage("CharacterPhotoStudioController", new JsonObject { ["FirstCharacterId"] = 7, ["SecondCharacterId"] = 4 }))
+			{
+				game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait 2");
+				string screen = game.Show("wait TitleController");
+
+				Assert.StartsWith("UI Root/TitleController/", screen);
+				Assert.DoesNotContain("CharacterPhotoStudioController", screen);
+				Assert.DoesNotContain("DialogView", screen);
 			}
 		}
 	}
