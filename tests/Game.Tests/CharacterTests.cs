@@ -293,5 +293,32 @@ namespace Game.Tests
 				Assert.DoesNotContain("DialogView", screen);
 			}
 		}
+	
+		/// <summary>The list item named so (the item's own lines are together on the screen) shows the part.</summary>
+		static void AssertItemShows(string screen, string name, string part)
+		{
+			const string item = "scrollViewItemPrefab\\(Clone\\)/";
+			Assert.Matches(item + "viewModel/Name \\[UILabel\\] " + name + "(\\n[^\\n]*" + item + "viewModel/(?!Name )[^\\n]*)*\\n[^\\n]*" + item + part, screen);
+		}
+
+		// Hinata's mini costumes: the yukata locked, the uniform shown first, the stage outfit chosen, a motion played.
+		[Fact]
+		public void MiniCostumesShowTheReleasedOnesAndChangeTheShownOne()
+		{
+			JsonNode minis = GameRun.Answer("user/mini_costumes.json")["mini_costumes"];
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickMotion", "CharacterMiniCostumeListController");
+
+				AssertItemShows(screen, (string)minis[0]["name"], "lockSprite");
+				AssertItemShows(screen, (string)minis[1]["name"], "nowSettingSprite");
+				Assert.Contains("miniCostumeListView/viewModel/Name [UILabel] " + (string)minis[1]["name"], screen);
+				Assert.Contains("selectMotionView/buttonLabels2 [UILabel] 3", screen);
+
+				screen = game.Show("tap MiniCostumeScrollViewItem.OnClickCostume", "wait 1", "tap selectMotionView/buttons1", "wait 0.5");
+				Assert.Contains("miniCostumeListView/viewModel/Name [UILabel] " + (string)minis[2]["name"], screen);
+				AssertItemShows(screen, (string)minis[2]["name"], "nowSettingSprite");
+			}
+		}
 	}
 }

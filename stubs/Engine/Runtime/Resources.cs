@@ -555,7 +555,8 @@ namespace UnityEngine
                 {
                     description = entries;
                     JsonElement name;
-                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
+                    JsonElement textAsset;
+                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset))
                         continue;
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
@@ -739,6 +740,9 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (!ReferenceEquals(f.GetValue(c), null))
                         continue;
+                    JsonElement asObject;
+                    if (ft == typeof(Object) && (TryDescribed(ChildPath(c.gameObject, f.Name), "components", out asObject) || TryDescribed(ChildPath(c.gameObject, f.Name), "at", out asObject)))
+                        ft = typeof(GameObject); // an asset field that the description makes an object of the prefab
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
                     object described;
                     if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
