@@ -1,4 +1,5 @@
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -294,11 +295,11 @@ namespace Game.Tests
 			}
 		}
 	
-		/// <summary>The list item named so (the item's own lines are together on the screen) shows the part.</summary>
-		static void AssertItemShows(string screen, string name, string part)
+		/// <summary>The list item (its clone's name) whose view model shows the name has the part shown (an item's lines are together).</summary>
+		static void AssertItemShows(string screen, string item, string name, string part)
 		{
-			const string item = "scrollViewItemPrefab\\(Clone\\)/";
-			Assert.Matches(item + "viewModel/Name \\[UILabel\\] " + name + "(\\n[^\\n]*" + item + "viewModel/(?!Name )[^\\n]*)*\\n[^\\n]*" + item + part, screen);
+			item = Regex.Escape(item + "(Clone)/");
+			Assert.Matches(item + @"\w+/Name \[UILabel\] " + Regex.Escape(name) + @"(\n[^\n]*" + item + @"\w+/(?!Name )[^\n]*)*\n[^\n]*" + item + part, screen);
 		}
 
 		// Hinata's mini costumes: the yukata locked, the uniform shown first, the stage outfit chosen, a motion played.
@@ -310,14 +311,86 @@ namespace Game.Tests
 			{
 				string screen = FromDetail(game, "OnClickMotion", "CharacterMiniCostumeListController");
 
-				AssertItemShows(screen, (string)minis[0]["name"], "lockSprite");
-				AssertItemShows(screen, (string)minis[1]["name"], "nowSettingSprite");
+				AssertItemShows(screen, "scrollViewItemPrefab", (string)minis[0]["name"], "lockSprite");
+				AssertItemShows(screen, "scrollViewItemPrefab", (string)minis[1]["name"], "nowSettingSprite");
 				Assert.Contains("miniCostumeListView/viewModel/Name [UILabel] " + (string)minis[1]["name"], screen);
 				Assert.Contains("selectMotionView/buttonLabels2 [UILabel] 3", screen);
 
 				screen = game.Show("tap MiniCostumeScrollViewItem.OnClickCostume", "wait 1", "tap selectMotionView/buttons1", "wait 0.5");
 				Assert.Contains("miniCostumeListView/viewModel/Name [UILabel] " + (string)minis[2]["name"], screen);
-				AssertItemShows(screen, (string)minis[2]["name"], "nowSettingSprite");
+				AssertItemShows(screen, "scrollViewItemPrefab", (string)minis[2]["name"], "nowSettingSprite");
+			}
+		}
+	
+		// Hinata's stories by category: the bond tab first, one read and one locked that a Story Key opens; the event tab.
+		[Fact]
+		public void StoriesShowEachCategoryAndUnlockABondStoryWithAKey()
+		{
+			JsonNode answer = GameRun.Answer("stories.json");
+			const string list = "StoryListView/scrollView/";
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickStory", "CharacterStoryListController");
+
+				Assert.Contains("StoryListView/title [UILabel]  " + GameRun.Text("StoryCharacterChaper"), screen);
+				Assert.Contains(list + "scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)answer["stories"][2]["title"], screen);
+				Assert.Contains(list + "lockedScrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)answer["stories"][3]["title"], screen);
+				Assert.Contains("storyReleaseTicketCount [UILabel] " + (int)answer["story_release_tickets_count"], screen);
+
+				game.Send("tap navigation/eventStoryButton");
+				screen = game.ShowUntil(list + "scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)answer["stories"][1]["title"]);
+				Assert.Contains("StoryListView/title [UILabel]  " + GameRun.Text("StoryEventChapter"), screen);
+				Assert.DoesNotContain("lockedScrollViewItemPrefab(Clone)", screen);
+
+				game.Send("tap navigation/characterStoryButton");
+				game.ShowUntil(list + "lockedScrollViewItemPrefab(Clone)");
+				screen = game.Show("tap StoryScrollViewItem.OnClickRead", "wait 0.5");
+				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("StoryReleaseConfirmMessage"), screen);
+				game.Send("tap DialogView/okButton");
+				game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] Unlocked with a Story Key: " + (string)answer["stories"][3]["title"]);
+			}
+		}
+
+		// From Hinata's stories to his illustrations: two of three unlocked; the first shown with its message, then back.
+		[Fact]
+		public void StillsShowTheUnlockedShareAndAStillWithItsStory()
+		{
+			JsonNode stills = GameRun.Answer("stills.json")["stills"];
+			using (var game = new GameRun())
+			{
+				FromDetail(game, "OnClickStory", "CharacterStoryListController");
+				string screen = game.Show("tap navigation/characterStillButton", "wait CharacterStillListController");
+
+				Assert.Contains("unlockedPercentagePointText [UILabel] 67", screen);
+				Assert.DoesNotContain("detailView/", screen);
+
+				screen = game.Show("tap viewModels0", "wait 1");
+				Assert.Contains("detailView/scrollView/itemPrefab(Clone)/stillMessageText [UILabel] " + (string)stills[0]["message"], screen);
+				Assert.Contains("detailView/scrollView/itemPrefab(Clone)/stillMessageText [UILabel] ？？？？？？", screen);
+				Assert.Contains("detailView/showFullStillButton [UIButton]", screen);
+
+				screen = game.Show("back", "wait 0.5");
+				Assert.DoesNotContain("detailView/", screen);
+				Assert.StartsWith("UI Root/CharacterStoryListController/", game.Show("back", "wait CharacterStoryListController"));
+			}
+		}
+
+		// Hinata's voices: four his, the birthday one still locked; a voice played shows its words.
+		[Fact]
+		public void VoicesListTheCharactersVoicesAndPlayOne()
+		{
+			JsonNode voices = GameRun.Answer("voices/top.json")["voices"];
+			const string item = "voiceScrollViewItemPrefab(Clone)/";
+			using (var game = new GameRun())
+			{
+				string screen = FromDetail(game, "OnClickVoice", "CharacterVoiceListController");
+
+				foreach (JsonNode voice in voices.AsArray())
+					Assert.Contains(item + "voiceViewModel/nameAndCharacterName [UILabel] " + (string)voice["name"], screen);
+				AssertItemShows(screen, "voiceScrollViewItemPrefab", (string)voices[4]["name"], "lockSprite");
+
+				screen = game.Show("tap " + item.TrimEnd('/'), "wait 0.5");
+				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)voices[0]["comment"], screen);
 			}
 		}
 	}
