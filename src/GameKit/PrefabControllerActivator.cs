@@ -181,9 +181,15 @@ namespace GameKit
 					subControllers.Add(controller);
 				}
 
+				// 子Controllerは呼び出し元がコールバックを渡してから表示する (ストーリーは OnReadyToPlayStory を待つ)
+				if (!isRoot && onSuccess != null)
+				{
+					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
+				}
+
 				controller.OnAppear();
 
-				if (onSuccess != null)
+				if (isRoot && onSuccess != null)
 				{
 					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
 				}

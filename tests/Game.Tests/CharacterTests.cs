@@ -393,5 +393,104 @@ namespace Game.Tests
 				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)voices[0]["comment"], screen);
 			}
 		}
+	
+		/// <summary>Reads the shown story on, a tap each half second, until the screen shows the text.</summary>
+		static void ReadUntil(GameRun game, string text)
+		{
+			for (int i = 0; i < 40; i++)
+			{
+				string screen = game.Show("wait 0.5");
+				if (screen.Contains(text))
+					return;
+				if (screen.Contains("UI Root/StoryLoginStyleController/"))
+					game.Send("tap StoryController.OnClickNext");
+			}
+			Assert.Fail("the screen never showed " + text);
+		}
+
+		/// <summary>
+		/// The program on Hinata's birthday: My Page's answer lists the birthday (the birthday answer's own) and the assets its
+		/// bonus animation needs.
+		/// </summary>
+		static GameRun OnHinatasBirthday()
+		{
+			JsonNode birthday = GameRun.Answer("characters/7/birthday.json");
+			return new GameRun(answer: "mypage.json", change: _json =>
+			{
+				_json["current_time"] = "2025-08-17 12:00:00";
+				_json["character_birthdays"] = new JsonArray(birthday["character_birthday"].DeepClone());
+				var assets = _json["assets"].AsArray();
+				assets.Add(new JsonObject { ["asset_code"] = "animation_character_birthday_bonus", ["path"] = "android/animation_character_birthday_bonus.unity3d",
+					["version"] = 1, ["crc"] = "4100", ["preload"] = false });
+				foreach (JsonNode asset in birthday["assets"].AsArray())
+					assets.Add(asset.DeepClone());
+			});
+		}
+
+		// On a birthday My Page plays the birthday bonus over itself, then opens the birthday (its rules first), and its present room.
+		[Fact]
+		public void BirthdayOnMyPagePlaysItsBonusThenOpensTheBirthdayAndItsPresentRoom()
+		{
+			JsonNode birthday = GameRun.Answer("characters/7/birthday.json");
+			string voice = (string)birthday["character_birthday"]["voices"][0]["comment"];
+			using (var game = OnHinatasBirthday())
+			{
+				game.Send("wait TitleController", "tap TitleController.OnClickStart");
+				string screen = game.ShowUntil("CharacterBirthdayLoginBonusController/characterHelper/characterMessage [UILabel] " + voice);
+				Assert.Contains("CharacterBirthdayLoginBonusController/contentViewModel/ContentTypeName [UILabel] " + (string)birthday["character_birthday"]["bonuses"][0]["content"]["name"], screen);
+				Assert.Contains("UI Root/MyPageController/", screen);
+
+				// the stamp's animation ends before the screen takes a touch
+				game.Send("wait 1", "tap CharacterBirthdayLoginBonusController/touchLayer");
+				game.ShowUntil("ContentReceivedDialogView/body [UILabel] " + GameRun.Text("LoginBonusSendToVoiceListMessage"));
+				screen = game.Show("back", "wait CharacterBirthdayController");
+				Assert.Contains("CharacterBirthdayRuleView/characterBirthdayViewModel/Name [UILabel] " + (string)birthday["character_birthday"]["name"], screen);
+				Assert.DoesNotContain("MyPageController", screen);
+
+				screen = game.Show("back", "wait 0.5");
+				Assert.Contains("CharacterBirthdayController/presentPoint [UILabel] 1,250", screen);
+				Assert.DoesNotContain("CharacterBirthdayRuleView", screen);
+
+				screen = game.Show("tap CharacterBirthdayController.OnClickPresentRoom", "wait CharacterBirthdayPresentRoomController");
+				Assert.Contains("CharacterBirthdayPresentRoomController/presentPoint [UILabel] 1,250", screen);
+				Assert.StartsWith("UI Root/CharacterBirthdayController/", game.Show("back", "wait CharacterBirthdayController"));
+			}
+		}
+
+		// A day with no birthday (the returning user's usual My Page) starts none.
+		[Fact]
+		public void DayWithoutBirthdayStartsNoBirthday()
+		{
+			using (var game = new GameRun())
+			{
+				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController", "wait 1");
+
+				Assert.DoesNotContain("Birthday", screen);
+			}
+		}
+
+		// The 3rd-year birthday where the server names it: Hinata's cake room, a shortcake made and its stories, the cake shown.
+		[Fact]
+		public void ThirdYearBirthdayMakesACakeInTheCakeRoom()
+		{
+			JsonNode room = GameRun.Answer("character/birthdays/7/cake_room.json");
+			using (var game = RedirectedFromMyPage("CharacterBirthday3rdController", new JsonObject { ["CharacterBirthdayId"] = 7 }))
+			{
+				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait CharacterBirthday3rdController");
+				Assert.Contains("CharacterBirthday3rdController/materialCountView/materialCountLabels0 [UILabel] 6", screen);
+
+				screen = game.Show("tap CharacterBirthday3rdController.OnClickRoomButton", "wait CharacterBirthdayCakeRoomController",
+					"tap CharacterBirthdayCakeRoomController.OnClickMakeCake", "wait 0.5");
+				Assert.Contains("CharacterBirthdayMakeCakeView/cakes0/makeButton [UIButton]", screen);
+				Assert.DoesNotContain("CharacterBirthdayMakeCakeView/cakes1/makeButton", screen);
+				Assert.Contains("CharacterBirthdayMakeCakeView/cakes1/favoriteHearts2 [UISprite] sprite:icon_birthday_heart_active", screen);
+				Assert.Contains("CharacterBirthdayMakeCakeView/remainingMakableCakeCount [UILabel] " + (int)room["max_makable_cake_count"], screen);
+
+				game.Send("tap cakes0/makeButton");
+				game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] A strawberry shortcake? For me?");
+				ReadUntil(game, "messageWindow/defaultMessageLabel [UILabel] Happy birthday, Hinata!");
+				ReadUntil(game, "CharacterBirthdayCakeRoomController/cakeViewModels0/Name [UILabel] " + (string)room["character_birthday_cakes"][0]["name"]);
+			}
+		}
 	}
 }

@@ -140,6 +140,7 @@ public class MyPageController : AppPrefabController
 			firstCharacterHelper.EnableNoTouchVoice();
 			modeHandler.LoadSecondCharacter(response.SecondCharacterSettings, assetDictionary, null);
 		});
+		StartCharacterBirthdays(0);
 	}
 
 	public override void OnDisappear()
@@ -203,6 +204,34 @@ public class MyPageController : AppPrefabController
 		var parameter = new ControllerParameter();
 		parameter.Add(GreetingController.ParameterKey.CharacterId, response.CurrentCharacter.Id);
 		AppApplication.SwitchController<GreetingController>(parameter, true, Loading.LoadingViewType.Mini);
+	}
+
+	/// <summary>
+	/// 誕生日のキャラクターごとに誕生日ボーナスを見せ、最後に誕生日の画面へ (挨拶できる日は挨拶から3年目の誕生日へ)
+	/// </summary>
+	private void StartCharacterBirthdays(int index)
+	{
+		var birthdays = response.CharacterBirthdays;
+		if (index < birthdays.Count)
+		{
+			AppApplication.AddController<CharacterBirthdayLoginBonusController>(new ControllerParameter
+			{
+				{ CharacterBirthdayLoginBonusController.ParameterKey.MyPageResponse, response },
+				{ CharacterBirthdayLoginBonusController.ParameterKey.CharacterBirthday, birthdays[index] },
+			}, _controller => ((CharacterBirthdayLoginBonusController)_controller).OnFinishReceivedAnimation = () =>
+			{
+				AppApplication.RemoveController(_controller);
+				StartCharacterBirthdays(index + 1);
+			});
+		}
+		else if (index > 0 && response.GreetingAvailable)
+		{
+			AppApplication.SwitchController<GreetingController>(new ControllerParameter { { GreetingController.ParameterKey.IsBirthday, true }, { GreetingController.ParameterKey.CharacterId, birthdays[0].CharacterId } });
+		}
+		else if (index > 0)
+		{
+			AppApplication.SwitchController<CharacterBirthdayController>(new ControllerParameter { { CharacterBirthdayController.ParameterKey.CharacterBirthdayId, birthdays[0].Id } });
+		}
 	}
 
 	private void OnClickRookieMission()
