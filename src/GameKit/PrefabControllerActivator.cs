@@ -181,7 +181,7 @@ namespace GameKit
 					subControllers.Add(controller);
 				}
 
-				// 子Controllerは呼び出し元がコールバックを渡してから表示する (ストーリーは OnReadyToPlayStory を待つ)
+				// 子コントローラは呼び出し側が受け取ってから現れる (OnReadyToPlayStory などを現れる前に渡せる)
 				if (!isRoot && onSuccess != null)
 				{
 					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
