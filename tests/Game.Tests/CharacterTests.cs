@@ -153,19 +153,19 @@ namespace Game.Tests
 				Assert.Contains(item + "contentViewModel/ContentTypeName [UILabel] " + (string)bonuses[0]["content"]["name"], screen);
 				Assert.Contains(item + "receivedMark [UISprite]", screen);
 				Assert.Contains(item + "receiveButton [UISprite]", screen);
-				Assert.Contains("lockScrollViewItemPrefab(Clone)/requirement [UILabel] Bond rank 3", screen);
+				Assert.Contains("lockScrollViewItemPrefab(Clone)/requirement [UILabel] " + string.Format(GameRun.Text("CharacterLoveRankBonusMessage"), 3), screen);
 
 				screen = game.Show("tap CharacterLoveController.OnClickCharacterLoveDetail", "wait 1");
 				foreach (JsonNode card in GameRun.Answer("user/character_loves/detail.json")["user_cards"].AsArray())
 					Assert.Contains("CharacterLoveCardListView/scrollView/scrollView/scrollViewItemPrefab(Clone)/Title [UILabel] [" + (string)card["title"] + "]", screen);
 
 				game.Send("tap CharacterLoveCardListView.OnClickClose", "wait 0.5", "tap scrollViewItemPrefab(Clone)/receiveButton");
-				screen = game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] Unlocked: " + (string)bonuses[1]["content"]["title"]);
+				screen = game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] " + string.Format(GameRun.Text("UnlockCharacterStoryMessage"), (string)bonuses[1]["content"]["title"], ""));
 				Assert.DoesNotContain(item + "receiveButton", screen);
 				Assert.DoesNotContain("CharacterLoveCardListView", screen);
 
 				game.Send("tap UnlockStoryView.OnClickReadNow");
-				game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] Producer, got a minute?");
+				game.ShowUntil("messageWindow/defaultBackgroundObject/messageLabel [UILabel] Producer, got a minute?");
 			}
 		}
 
@@ -198,7 +198,7 @@ namespace Game.Tests
 				Assert.Contains("characterCardButtons1/levelRatio [UILabel] -", screen);
 				Assert.Contains("characterCardButtons3/title [UILabel] [" + (string)cards[3]["title"] + "]", screen);
 				Assert.Contains("characterCardButtons3/levelRatio [UILabel] 10/80", screen);
-				Assert.Contains("paginationViewModel/CurrentPageInTotal [UILabel] 1/1", screen);
+				Assert.Contains("paginationViewModel/CurrentPageInTotal [UILabel] " + string.Format(GameRun.Text("CharacterCardListPageFormat"), 1, 1), screen);
 
 				game.Send("tap CharacterCardButton.OnClickCard");
 				game.ShowUntil("UI Root/CardDetailController/");
@@ -227,7 +227,7 @@ namespace Game.Tests
 				Assert.Contains("characterHelper/characterMessage [UILabel] How do I look?", screen);
 
 				screen = game.Show("tap " + costumes + "2", "wait 1");
-				Assert.Contains("CostumeUnlockConditionView/conditionLabel [UILabel] Reach bond rank 4.", screen);
+				Assert.Contains("CostumeUnlockConditionView/conditionLabel [UILabel] " + string.Format(GameRun.Text("UnlockConditionLoveRankFormat"), 4), screen);
 				Assert.Contains("CostumeUnlockConditionView/goButtonLabel [UILabel] " + GameRun.Text("UnlockConditionToLoveRank"), screen);
 			}
 		}
@@ -245,14 +245,14 @@ namespace Game.Tests
 
 				Assert.Contains(backgrounds + "2/backgroundViewModel/Name [UILabel] Music room", screen);
 				Assert.Contains(backgrounds + "2/lockSprite", screen);
-				Assert.Contains("itemViewModel/count [UILabel] Owned: 1", screen);
+				Assert.Contains("itemViewModel/count [UILabel] " + string.Format(GameRun.Text("ItemHavingCountFormat"), 1), screen);
 				Assert.Contains("BackgroundSelectTimeTypeView(Clone)/timeTypes1/nowSetting", screen);
 
 				screen = game.Show("tap " + backgrounds + "2", "wait 1");
-				Assert.Contains("BackgroundReleaseDialogView/conditionLabel [UILabel] Reach producer level 20.", screen);
+				Assert.Contains("BackgroundReleaseDialogView/conditionLabel [UILabel] " + string.Format(GameRun.Text("UnlockConditionUserLevelFormat"), 20), screen);
 				screen = game.Show("tap BackgroundReleaseDialogView.OnClickRelease", "wait 1");
 				Assert.DoesNotContain(backgrounds + "2/lockSprite", screen);
-				Assert.Contains("itemViewModel/count [UILabel] Owned: 0", screen);
+				Assert.Contains("itemViewModel/count [UILabel] " + string.Format(GameRun.Text("ItemHavingCountFormat"), 0), screen);
 
 				screen = game.Show("tap timeTypes0", "wait 1");
 				Assert.Contains("BackgroundSelectTimeTypeView(Clone)/timeTypes0/nowSetting", screen);
@@ -263,7 +263,7 @@ namespace Game.Tests
 				Assert.Contains("header/title [UILabel] " + GameRun.Text("CharacterChangeBgm"), screen);
 				Assert.Contains(bgms + "1/nowSetting", screen);
 				screen = game.Show("tap " + bgms + "2", "wait 1");
-				Assert.Contains("BgmUnlockConditionView/conditionLabel [UILabel] Reach producer level 20.", screen);
+				Assert.Contains("BgmUnlockConditionView/conditionLabel [UILabel] " + string.Format(GameRun.Text("UnlockConditionUserLevelFormat"), 20), screen);
 			}
 		}
 	
@@ -347,7 +347,7 @@ namespace Game.Tests
 				screen = game.Show("tap StoryScrollViewItem.OnClickRead", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("StoryReleaseConfirmMessage"), screen);
 				game.Send("tap DialogView/okButton");
-				game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] Unlocked with a Story Key: " + (string)answer["stories"][3]["title"]);
+				game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] " + string.Format(GameRun.Text("UnlockCharacterStoryByTicketMessage"), (string)answer["stories"][3]["title"], ""));
 			}
 		}
 
@@ -487,8 +487,8 @@ namespace Game.Tests
 				Assert.Contains("CharacterBirthdayMakeCakeView/remainingMakableCakeCount [UILabel] " + (int)room["max_makable_cake_count"], screen);
 
 				game.Send("tap cakes0/makeButton");
-				game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] A strawberry shortcake? For me?");
-				ReadUntil(game, "messageWindow/defaultMessageLabel [UILabel] Happy birthday, Hinata!");
+				game.ShowUntil("messageWindow/defaultBackgroundObject/messageLabel [UILabel] A strawberry shortcake? For me?");
+				ReadUntil(game, "messageWindow/defaultBackgroundObject/messageLabel [UILabel] Happy birthday, Hinata!");
 				ReadUntil(game, "CharacterBirthdayCakeRoomController/cakeViewModels0/Name [UILabel] " + (string)room["character_birthday_cakes"][0]["name"]);
 			}
 		}
