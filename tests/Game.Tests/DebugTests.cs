@@ -136,8 +136,18 @@ namespace Game.Tests
 			{
 				new[] { "BonusCodeCampaignControllerActivator bonusCode=SPRING2025", "BonusCodeCampaignController", "PresentListNoticeView/title [UILabel] " + Name(GameRun.Answer("bonus_code_campaigns/receive.json"), "campaign_title") },
 				new[] { "CardDetailControllerActivator cardId=101", "CardDetailController", "cardDetailTitle/fullName [UILabel] " + Route.FullName(GameRun.Answer("user/cards/show/card_id=101.json")["user_card"]) },
+				new[] { "CharacterBirthdayControllerActivator characterBirthdayId=7", "CharacterBirthdayController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("characters/7/birthday.json")["character_birthday"]) },
+				new[] { "CharacterBirthday3rdControllerActivator characterBirthdayId=7", "CharacterBirthday3rdController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("character/birthdays/7/3rd_detail.json")["character_birthday"]) },
+				new[] { "CharacterBirthdayCakeRoomControllerActivator characterBirthdayId=7", "CharacterBirthdayCakeRoomController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("character/birthdays/7/cake_room.json")["character_birthday"]) },
+				new[] { "CharacterCardListControllerActivator characterId=4", "CharacterCardListController", "characterCardButtons1/name [UILabel] " + Name(GameRun.Answer("characters/4/profile.json")["character"]) },
+				new[] { "CharacterLoveControllerActivator characterId=4", "CharacterLoveController", "characterLoveViewModel/currentPoint [UILabel] " + (int)GameRun.Answer("user/character_loves.json")["character_love"]["current_rank_point_info_map"]["current"] },
+				new[] { "CharacterMiniCostumeListControllerActivator characterId=7", "CharacterMiniCostumeListController", "header/parentTitle [UILabel] " + Name(GameRun.Answer("user/mini_costumes.json")["character"]) },
+				new[] { "CharacterPortraitControllerActivator characterId=7", "CharacterPortraitController", "characterHelper/characterMessage [UILabel] " + Name(GameRun.Answer("user/character_rooms/top.json")["character"]["comments_map"], "main") },
+				new[] { "CharacterProfileControllerActivator characterId=7", "CharacterProfileController", "characterViewModels0/Name [UILabel] " + Name(GameRun.Answer("characters/7/profile.json")["character"]) },
+				new[] { "CharacterStillListControllerActivator characterId=7", "CharacterStillListController", "viewModels0/Id [UILabel] " + (int)GameRun.Answer("stills.json")["stills"][0]["id"] },
 				new[] { "CollaboCampaignControllerActivator collaboCampaignId=1", "CollaboCampaignController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_campaigns/1.json")["collabo_campaign"]) },
 				new[] { "CollaboEventControllerActivator collaboEventId=1 firstControllerName=CollaboEventTopController", "CollaboEventTopController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_events/1.json")["collabo_event"]) },
+				new[] { "DevCharacterDetailActivator characterId=7 firstControllerName=CharacterDetailController", "CharacterDetailController", "characterViewModel/Name [UILabel] " + Name(GameRun.Answer("characters/7.json")["character"]) },
 				new[] { "ElectionControllerActivator electionId=1", "ElectionController", "electionViewModel/Name [UILabel] " + Name(GameRun.Answer("elections/1.json")["election"]) },
 				new[] { "EventAnnounceControllerActivator id=1", "EventAnnounceController", "eventTitle [UILabel] " + Name(GameRun.Answer("event_announces/1.json")["event_announce"]) },
 				new[] { "GachaDetailControllerActivator gachaId=1", "GachaDetailController", "gachaViewModel/Name [UILabel] " + Name(GameRun.Answer("gachas/1.json")["gacha"]) },
@@ -152,8 +162,8 @@ namespace Game.Tests
 			{
 				using (var game = new GameRun(null, null, null, new[] { "--scene" }.Concat(scene[0].Split(' ')).ToArray()))
 				{
-					string screen = game.Show("wait " + scene[1]);
-					Assert.Contains(scene[2], screen);
+					game.Show("wait " + scene[1]);
+					game.ShowUntil(scene[2]);
 				}
 			}
 		}
