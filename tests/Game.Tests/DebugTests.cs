@@ -91,9 +91,10 @@ namespace Game.Tests
 			}
 		}
 
-		// A unique id or event id the server does not know is answered with a message, which the viewer shows.
+		// A greeting's unique id or event id that the server does not know is answered with a message, which the viewer
+		// shows; an SS asset that the answer does not hold is refused by the viewer.
 		[Fact]
-		public void ViewersShowTheServersMessageForWhatItDoesNotHave()
+		public void ViewersRefuseWhatTheServerDoesNotHave()
 		{
 			using (var game = new GameRun(null, null, null, Scene("DebugMenuController")))
 			{
@@ -105,6 +106,11 @@ namespace Game.Tests
 				string screen = game.ShowUntil("DialogView/Message [UILabel] " + Name(GameRun.Answer("dev/greeting_character_event.json"), "app_message"));
 
 				Assert.DoesNotContain("StoryCharacterCommunicationController", screen);
+
+				screen = game.Show("tap DialogView/okButton", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickSSButton",
+					"wait DebugCardSSController", "input assetCodeInputField card_sd_999", "tap DebugCardSSController.OnClickPlayButton");
+				game.ShowUntil("DialogView/Message [UILabel] アセットが見つかりません");
+				Assert.DoesNotContain("DebugCardSSController/modelNameLabel", game.Show());
 			}
 		}
 
