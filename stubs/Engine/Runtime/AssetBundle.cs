@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -12,6 +13,7 @@ namespace UnityEngine
         byte[] data;
         string assetName;
         List<GameObject> prefabs;
+        List<Object> described;
 
         AssetBundle(byte[] bytes, string name)
         {
@@ -63,7 +65,8 @@ namespace UnityEngine
             if (prefabs == null)
             {
                 string text = Text();
-                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text);
+                described = text == null ? new List<Object>() : Resources.SynthesizeDescribed(text);
+                prefabs = described.OfType<GameObject>().ToList();
             }
             return prefabs;
         }
@@ -73,6 +76,12 @@ namespace UnityEngine
             if (type == null)
                 type = typeof(Object);
             string last = string.IsNullOrEmpty(name) ? assetName : Path.GetFileNameWithoutExtension(name.Replace('\\', '/'));
+            if ((type == typeof(TextAsset) || type == typeof(Object)) && Prefabs().Count < described.Count)
+            {
+                Object text = described.Find(o => o is TextAsset && o.name == last);
+                if (text != null || type == typeof(TextAsset))
+                    return text;
+            }
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
                 foreach (GameObject prefab in Prefabs())
@@ -135,8 +144,9 @@ namespace UnityEngine
 
         public Object[] LoadAllAssets(Type type)
         {
-            if ((type == typeof(GameObject) || type == typeof(Object)) && Prefabs().Count > 0)
-                return Prefabs().ToArray();
+            Prefabs();
+            if (described.Count > 0 && (type == typeof(GameObject) || type == typeof(Object) || type == typeof(TextAsset) && prefabs.Count < described.Count))
+                return described.Where(type.IsInstanceOfType).ToArray();
             Object asset = Make(null, type);
             return asset == null ? new Object[0] : new[] { asset };
         }

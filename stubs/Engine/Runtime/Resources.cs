@@ -520,10 +520,11 @@ namespace UnityEngine
         }
 
         // The prefabs an asset bundle's bytes describe: a description (or a list of them) whose root entry names
-        // its prefab ("": {"name": ...}); none when the text is no such description.
-        internal static List<GameObject> SynthesizeDescribed(string text)
+        // its prefab ("": {"name": ...}), or a text asset when that entry holds its "text" (a string, or any JSON
+        // written out); none when the text is no such description.
+        internal static List<Object> SynthesizeDescribed(string text)
         {
-            List<GameObject> prefabs = new List<GameObject>();
+            List<Object> prefabs = new List<Object>();
             List<Dictionary<string, JsonElement>> descriptions = new List<Dictionary<string, JsonElement>>();
             try
             {
@@ -557,10 +558,18 @@ namespace UnityEngine
                     JsonElement name;
                     if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
                         continue;
+                    JsonElement content;
+                    if (TryDescribed("", "text", out content))
+                    {
+                        TextAsset asset = new TextAsset(content.ValueKind == JsonValueKind.String ? content.GetString() : content.GetRawText());
+                        asset.name = name.GetString();
+                        prefabs.Add(asset);
+                        continue;
+                    }
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
-                    AddDescribedComponents(go, "", new List<Type>());
                     AddDescribedChildren(go, "", new List<Type>());
+                    AddDescribedComponents(go, "", new List<Type>());
                     ApplyDescribedValues(go);
                     prefabs.Add(go);
                 }
@@ -648,7 +657,8 @@ namespace UnityEngine
         }
 
         // A field that refers to an object elsewhere in the prefab ("at": its path under the root, "" for the root)
-        // instead of a child of its own: the component of the field's type there, added if the object has none.
+        // instead of a child of its own: the component of the field's type there, added if the object has none
+        // (the object itself for a GameObject or Object field).
         static bool TryDescribedReference(GameObject owner, string fieldName, Type fieldType, List<Type> path, out object value)
         {
             value = null;
@@ -665,7 +675,7 @@ namespace UnityEngine
                 Debug.LogError("Resources: " + childPath + " refers to no object " + at.GetString());
                 return true;
             }
-            if (fieldType == typeof(GameObject))
+            if (fieldType == typeof(GameObject) || fieldType == typeof(Object))
                 value = target.gameObject;
             else if (fieldType == typeof(Transform))
                 value = target;
@@ -741,7 +751,7 @@ namespace UnityEngine
                         continue;
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
                     object described;
-                    if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
+                    if ((IsFillable(ft) || ft == typeof(Object)) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
                         if (described != null)
                             f.SetValue(c, described);
