@@ -129,6 +129,10 @@ namespace GameKit
 				return;
 			}
 
+			// 表示までStartを呼ばない(バトル画面はStartでOnWillAppearの結果を使う)
+			var behaviour = controller as Behaviour;
+			behaviour.enabled = false;
+
 			pendingGameObjects.Add(instance);
 			var generation = transitionGeneration;
 			var isCompleted = false;
@@ -181,6 +185,7 @@ namespace GameKit
 					subControllers.Add(controller);
 				}
 
+				behaviour.enabled = true;
 				controller.OnAppear();
 
 				if (onSuccess != null)
