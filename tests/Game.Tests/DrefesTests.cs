@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -164,6 +165,189 @@ namespace Game.Tests
 				for (int i = 0; i < 20 && game.Show("wait 0.5").Contains("ItemDialogView"); i++) { }
 				screen = game.Show("tap DrefesLeagueRivalDetailController.OnClickBattleExecuteButton", "wait DrefesLeagueBattleExecuteController");
 				Assert.StartsWith("UI Root/DrefesLeagueBattleExecuteController/", screen);
+			}
+		}
+
+		static readonly string[] ToTheEventDetail =
+		{
+			"tap DrefesLeagueTopController.OnClickEventButton", "wait DrefesEventApplyController",
+			"tap DrefesEventApplyEventGradeItem.OnClickEventGrade", "tap DrefesEventApplyConfirmView.OnClickApplyButton", "wait DrefesEventDetailController",
+		};
+
+		// The event's own answer in its battle period, with the user's points of the rivals answer: the rivals are open.
+		static GameRun InBattlePeriod()
+		{
+			JsonNode rivals = GameRun.Answer("drefes/events/1/rivals.json");
+			return new GameRun(answer: "drefes/events/1.json", change: _json =>
+			{
+				_json["drefes_event"] = rivals["drefes_event"].DeepClone();
+				_json["drefes_event_user"] = rivals["drefes_event_user"].DeepClone();
+			});
+		}
+
+		[Fact]
+		public void EventApplicationJoinsTheChosenGradeAndCanBeCancelled()
+		{
+			JsonNode grades = GameRun.Answer("drefes/events/1/grades.json");
+			string grade = (string)grades["drefes_event_grades"][1]["name"];
+			using (var game = new GameRun())
+			{
+				string screen = game.Show(Then("tap DrefesLeagueTopController.OnClickEventButton", "wait DrefesEventApplyController"));
+				// the first grade is beyond the user, the second open
+				Assert.Contains("scrollView/drefesEventGradeItemPrefab(Clone)/eventGradeButton [UIButton] button disabled", screen);
+				Assert.Contains("scrollView/drefesEventGradeItemPrefab(Clone)/eventGradeButton [UIButton] button enabled", screen);
+				Assert.Contains("LiveFooterView/MessageLabel [UILabel] " + GameRun.Text("DrefesEventApplyFooterMessage"), screen);
+
+				screen = game.Show("tap DrefesEventApplyEventGradeItem.OnClickEventGrade");
+				Assert.Contains("DrefesEventApplyConfirmView/messageLabel [UILabel] " + string.Format(GameRun.Text("DrefesEventApplyConfirmViewMessageFormat"), grade), screen);
+
+				screen = game.Show("tap DrefesEventApplyConfirmView.OnClickApplyButton", "wait DrefesEventDetailController");
+				Assert.Contains("DrefesEventDetailController/drefesEventGradeViewModel/name [UILabel] " + grade, screen);
+				Assert.Contains("DrefesEventDetailController/cancelButton", screen);
+				Assert.DoesNotContain("DrefesEventDetailController/rivalsButton", screen);
+
+				screen = game.Show("tap DrefesEventDetailController.OnClickCancel");
+				Assert.Contains("DrefesEventCancelConfirmView/message [UILabel] " + string.Format(GameRun.Text("DrefesEventCancelViewMessageFormat"), grade), screen);
+				screen = game.Show("tap DrefesEventCancelConfirmView.OnClickOK", "wait DrefesLeagueTopController");
+				Assert.Contains("DrefesLeagueTopController/drefesEventApplicationPeriodButton", screen);
+			}
+		}
+
+		[Fact]
+		public void EventGradeBonusesShowThePointAndRankingBonusesOfTheGrade()
+		{
+			JsonNode points = GameRun.Answer("drefes/events/1/point_bonuses.json");
+			JsonNode rankings = GameRun.Answer("drefes/events/1/ranking_bonuses.json");
+			using (var game = new GameRun())
+			{
+				string screen = game.Show(Then("tap DrefesLeagueTopController.OnClickEventButton", "wait DrefesEventApplyController",
+					"tap DrefesEventApplyEventGradeItem.OnClickBonus", "wait DrefesEventDetailMenuController"));
+				foreach (JsonNode bonus in points["bonuses"].AsArray())
+					Assert.Contains("pointBonusScrollViewItemPrefab(Clone)/point [UILabel] " + (int)bonus["point"] + "\n", screen);
+				Assert.Contains("pointBonusView/pointBonusTitle [UILabel] " + string.Format(GameRun.Text("DrefesEventPointBonusListTitle"), (int)points["page"]), screen);
+				Assert.Contains("pointBonusView/receiveAllPointBonusesButton [UISprite] sprite:btn_basicgray", screen);
+				// in the application period there is no ranking yet
+				Assert.DoesNotContain("bonusMenu/rankingButton", screen);
+
+				screen = game.Show("tap bonusMenu/rankingBonusButton", "wait 0.5");
+				Assert.Equal(rankings["bonuses"].AsArray().Count, Count(screen, "rankingBonusScrollViewItemPrefab(Clone)/rankRangeEnd "));
+				Assert.DoesNotContain("pointBonusView", screen);
+
+				screen = game.Show("back", "wait DrefesEventApplyController");
+				Assert.StartsWith("UI Root/DrefesEventApplyController/", screen);
+			}
+		}
+
+		// In the battle period with 320 points: the bonuses up to 300 are reached, 100 received; the last one is received
+		// alone, then the rest all at once; the ranking opens.
+		[Fact]
+		public void EventPointBonusesAreReceivedOneAndAllAndTheRankingShows()
+		{
+			JsonNode received = GameRun.Answer("drefes/events/1/receive_point_bonus.json");
+			JsonNode ranking = GameRun.Answer("drefes/events/1/ranking.json");
+			using (var game = new GameRun(answer: "drefes/events/1/point_bonuses.json", change: _json =>
+			{
+				_json["drefes_event"] = received["drefes_event"].DeepClone();
+				JsonNode user = received["drefes_event_user"].DeepClone();
+				user["received_point_bonus_map"] = new JsonObject { ["100"] = true };
+				_json["drefes_event_user"] = user;
+				_json["receivable_point_bonus_count"] = 2;
+			}))
+			{
+				string screen = game.Show(Then(ToTheEventDetail).Concat(new[] { "tap DrefesEventDetailController.OnClickPointBonus", "wait DrefesEventDetailMenuController" }).ToArray());
+				string receive = "navigationButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle") + "\n";
+				string done = "navigationButton/label [UILabel] " + GameRun.Text("EventAlreadyReceivedButtonTitle") + "\n";
+				Assert.Equal(2, Count(screen, receive));
+				Assert.Equal(1, Count(screen, done));
+
+				screen = game.Show("tap PointBonusScrollViewItem.OnClickReceive", "wait 1");
+				Assert.Equal(1, Count(screen, receive));
+				Assert.Equal(2, Count(screen, done));
+				Assert.Contains("pointBonusView/receiveAllPointBonusesButton [UISprite] sprite:btn_basicyellow", screen);
+
+				screen = game.Show("tap DrefesEventPointBonusView.OnReceiveAllItems", "wait 1");
+				Assert.Equal(0, Count(screen, receive));
+				Assert.Equal(3, Count(screen, done));
+				Assert.Contains("pointBonusView/receiveAllPointBonusesButton [UISprite] sprite:btn_basicgray", screen);
+
+				screen = game.Show("tap bonusMenu/rankingButton", "wait 1");
+				foreach (JsonNode user in ranking["ranking"].AsArray())
+					Assert.Contains("rankingScrollViewItemPrefab(Clone)/nameLabel [UILabel] " + (string)user["name"], screen);
+			}
+		}
+
+		// After the battle period the reached ranking bonus (rank 30 of 11 to 50) is received.
+		[Fact]
+		public void EventRankingBonusIsReceivedAfterTheBattles()
+		{
+			JsonNode after = GameRun.Answer("drefes/events/1/receive_ranking_bonus.json");
+			using (var game = new GameRun(answer: "drefes/events/1/ranking_bonuses.json", change: _json =>
+			{
+				_json["drefes_event"] = after["drefes_event"].DeepClone();
+				JsonNode user = after["drefes_event_user"].DeepClone();
+				user["received_ranking_bonus_map"] = new JsonObject();
+				_json["drefes_event_user"] = user;
+			}))
+			{
+				string screen = game.Show(Then(ToTheEventDetail).Concat(new[] { "tap DrefesEventDetailController.OnClickRankingBonus", "wait DrefesEventDetailMenuController" }).ToArray());
+				Assert.Equal(1, Count(screen, "navigationButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle") + "\n"));
+
+				screen = game.Show("tap DrefesEventRankingBonusScrollViewItem.OnClickReceive", "wait 1");
+				Assert.Equal(1, Count(screen, "navigationButton/label [UILabel] " + GameRun.Text("EventAlreadyReceivedButtonTitle") + "\n"));
+				Assert.Equal(0, Count(screen, "navigationButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle") + "\n"));
+			}
+		}
+
+		[Fact]
+		public void EventRivalsListTheRivalsOfTheGradeWithTheBattleHistory()
+		{
+			JsonNode rivals = GameRun.Answer("drefes/events/1/rivals.json");
+			JsonNode histories = GameRun.Answer("drefes/events/1/histories.json");
+			using (var game = InBattlePeriod())
+			{
+				string screen = game.Show(Then(ToTheEventDetail));
+				Assert.Contains("DrefesEventDetailController/rivalsButton", screen);
+				Assert.DoesNotContain("DrefesEventDetailController/cancelButton", screen);
+
+				screen = game.Show("tap DrefesEventDetailController.OnClickRivals", "wait DrefesEventRivalsController");
+				foreach (JsonNode rival in rivals["rival_drefes_event_users"].AsArray())
+					Assert.Contains("rivalScrollViewItemPrefab(Clone)/drefesUserViewModel/Name [UILabel] " + (string)rival["name"], screen);
+				Assert.Contains("LiveFooterView/MessageLabel [UILabel] " + string.Format(GameRun.Text("DrefesLeagueFreeLpMessageFormat"), (int)rivals["remaining_free_battle_count"])
+					+ GameRun.Text("DrefesEventRivalsMessage"), screen);
+
+				screen = game.Show("tap DrefesEventRivalsController.OnClickHistoryButton", "wait 1");
+				foreach (JsonNode history in histories["drefes_event_battle_histories"].AsArray())
+					Assert.Contains("DrefesEventBattleHistoryView/scrollView/scrollViewItemPrefab(Clone)/rivalUserName [UILabel] " + (string)history["rival_user_name"], screen);
+				Assert.Contains("scrollViewItemPrefab(Clone)/matchingScoreDiff [UILabel] +25", screen);
+
+				screen = game.Show("tap DrefesEventBattleHistoryView.Close", "wait 0.5", "tap DrefesEventRivalScrollViewItem.OnClickItem", "wait DrefesEventRivalDetailController");
+				Assert.Contains("LiveFooterView/MessageLabel [UILabel] " + string.Format(GameRun.Text("DrefesConfirmMessageFormat"), (string)rivals["rival_drefes_event_users"][1]["name"]), screen);
+				Assert.Contains("DrefesEventRivalDetailController/freeBattleCountView/count [UISprite] sprite:text_lpnum" + (int)rivals["remaining_free_battle_count"], screen);
+			}
+		}
+
+		[Fact]
+		public void EventBattlePlaysToItsEndAndTheResultShowsThePoints()
+		{
+			JsonNode result = GameRun.Answer("drefes/events/1/battle_result.json");
+			using (var game = InBattlePeriod())
+			{
+				game.Show(Then(ToTheEventDetail).Concat(new[] { "tap DrefesEventDetailController.OnClickRivals", "wait DrefesEventRivalsController",
+					"tap DrefesEventRivalScrollViewItem.OnClickItem", "wait DrefesEventRivalDetailController",
+					"tap DrefesEventRivalDetailController.OnClickBattleExecuteButton", "wait DrefesEventBattleExecuteController" }).ToArray());
+				game.ShowUntil("selectCardButtons0/button [UIButton] button enabled");
+				game.Show("tap BattleSceneManager.OnClickSkipButton", "wait 2", "tap DrefesEventBattleExecuteController/touchEventListener");
+
+				string screen = game.ShowUntil("DrefesEventBattleResultView/touchScreen");
+				Assert.Contains("DrefesEventBattleResultView/gotPointLabel [UILabel] " + (int)result["got_point"], screen);
+				Assert.Contains("DrefesEventBattleResultView/gotMatchingScoreLabel [UILabel] " + (int)result["got_matching_score"], screen);
+
+				screen = game.Show("tap DrefesEventBattleResultView/touchEventListener", "wait DrefesEventBattleResultController");
+				Assert.Contains("DrefesEventBattleResultController/winLabel", screen);
+				Assert.Contains("PresentListNoticeView/listScrollView/scrollViewItemPrefab(Clone)/Description [UILabel] " + (string)result["received_presents"][0]["description"], screen);
+
+				screen = game.Show("tap PresentListNoticeView.OnClickClose", "wait 0.5", "tap DrefesEventBattleResultController.OnClickOkButton", "wait DrefesEventRivalsController");
+				Assert.StartsWith("UI Root/DrefesEventRivalsController/", screen);
 			}
 		}
 
