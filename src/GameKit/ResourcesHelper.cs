@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace GameKit
 {
+	[System.Serializable]
 	public class SsAnimationAsset
 	{
         public static class AnimationPathes

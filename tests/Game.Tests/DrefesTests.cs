@@ -351,6 +351,61 @@ namespace Game.Tests
 			}
 		}
 
+		static GameRun RedirectedFromTheTop(string controller, JsonNode parameters = null)
+		{
+			return new GameRun(answer: "drefes/leagues/top.json", change: _json =>
+			{
+				_json["app_status_code"] = 2000;
+				_json["app_controller_name"] = controller;
+				_json["app_controller_params"] = parameters;
+			});
+		}
+
+		// The older battle on /drefeses, where the server hands the Drefes top over to it.
+		[Fact]
+		public void OlderDrefesBattleRunsFromItsDetailToItsResult()
+		{
+			JsonNode detail = GameRun.Answer("drefeses/1.json");
+			JsonNode result = GameRun.Answer("drefeses/1/battle_result.json");
+			using (var game = RedirectedFromTheTop("DrefesDetailController", new JsonObject { ["DrefesId"] = 1 }))
+			{
+				string screen = game.Show(Then().Take(ToTheTop.Length - 1).Append("wait DrefesDetailController").ToArray());
+				foreach (JsonNode rival in detail["rival_users"].AsArray())
+					Assert.Contains("rivalsScrollView/scrollView/scrollViewItemPrefab(Clone)/userName [UILabel] " + (string)rival["name"], screen);
+				Assert.Contains("DrefesDetailController/drefesRankView/rankingLabel [UILabel] " + (int)detail["ranking"], screen);
+
+				string rivalName = (string)detail["rival_users"][0]["name"];
+				screen = game.Show("tap rivalsScrollView/scrollView/scrollViewItemPrefab(Clone)", "wait DrefesConfirmController");
+				Assert.Contains("DrefesConfirmController/drefesRivalView/userName [UILabel] " + rivalName, screen);
+				Assert.Contains("LiveFooterView/MessageLabel [UILabel] " + string.Format(GameRun.Text("DrefesConfirmMessageFormat"), rivalName), screen);
+
+				game.Show("tap DrefesConfirmController.OnClickBattleExecuteButton", "wait DrefesBattleController");
+				game.ShowUntil("selectCardButtons0/button [UIButton] button enabled");
+				screen = game.Show("tap BattleSceneManager.OnClickSkipButton", "wait 2", "tap DrefesBattleController.SendFinishRequest", "wait DrefesResultController");
+				Assert.Contains("DrefesResultController/winLabel", screen);
+				Assert.Contains("PresentListNoticeView/title [UILabel] " + GameRun.Text("DrefesPresentTitle"), screen);
+				Assert.Contains("PresentListNoticeView/listScrollView/scrollViewItemPrefab(Clone)/Description [UILabel] " + (string)result["present"]["description"], screen);
+
+				screen = game.Show("tap PresentListNoticeView.OnClickClose", "wait 0.5", "tap DrefesResultController.OnClickOkButton", "wait DrefesDetailController");
+				Assert.StartsWith("UI Root/DrefesDetailController/", screen);
+			}
+		}
+
+		// The two first battle screens: the one shows nothing, the other's button leads to My Page.
+		[Theory]
+		[InlineData("BattleController", "wait 0.5")]
+		[InlineData("BattleResultController", "tap BattleResultController.OnClickCategory")]
+		public void FirstBattleScreensOpenWhereTheServerNamesThem(string controller, string tap)
+		{
+			using (var game = RedirectedFromTheTop(controller))
+			{
+				game.Show(Then().Take(ToTheTop.Length - 1).Append("wait " + controller).ToArray());
+				string screen = game.Show(tap, "wait 1");
+
+				Assert.Equal(controller == "BattleResultController", screen.StartsWith("UI Root/MyPageController/"));
+			}
+		}
+
 		static int Count(string screen, string text)
 		{
 			int count = 0;
