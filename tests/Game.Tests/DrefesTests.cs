@@ -168,6 +168,42 @@ namespace Game.Tests
 			}
 		}
 
+		// A unit with an empty place cannot battle: the rival is refused with a message.
+		[Fact]
+		public void LeagueRivalIsRefusedWhileTheUnitIsNotFull()
+		{
+			using (var game = new GameRun(answer: "drefes/leagues/1/rivals.json", change: _json => _json["unit"]["card5_id"] = 0))
+			{
+				game.Show(Then("tap DrefesLeagueTopController.OnClickLeagueButton", "wait DrefesLeagueRivalsController", "tap DrefesLeagueRivalScrollViewItem.OnClickItem"));
+				string screen = game.ShowUntil("DialogView/Message");
+
+				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("DrefesUnitNotFullMessage"), screen);
+				Assert.StartsWith("UI Root/DrefesLeagueRivalsController/", screen);
+			}
+		}
+
+		// While the event's battles run for a joined user the league pauses: the top shows the event and leads to its detail.
+		[Fact]
+		public void LeagueTopInTheEventsBattlePeriodLeadsToTheEventDetail()
+		{
+			JsonNode rivals = GameRun.Answer("drefes/events/1/rivals.json");
+			using (var game = new GameRun(answer: "drefes/leagues/top.json", change: _json =>
+			{
+				_json["drefes_event"] = rivals["drefes_event"].DeepClone();
+				_json["drefes_event_user"] = rivals["drefes_event_user"].DeepClone();
+			}))
+			{
+				string screen = game.Show(ToTheTop);
+				Assert.Contains("DrefesLeagueTopController/drefesEventButton [UIButton]", screen);
+				Assert.DoesNotContain("DrefesLeagueTopController/drefesLeagueButton", screen);
+				Assert.Contains("drefesEventDetailView/drefesEventGradeViewModel/name [UILabel] " + (string)rivals["drefes_event_user"]["drefes_event_grade"]["name"], screen);
+				Assert.Contains("LiveFooterView/MessageLabel [UILabel] " + GameRun.Text("DrefesLeagueTopEventHeldMessage"), screen);
+
+				screen = game.Show("tap DrefesLeagueTopController.OnClickEventButton", "wait DrefesEventDetailController");
+				Assert.StartsWith("UI Root/DrefesEventDetailController/", screen);
+			}
+		}
+
 		static readonly string[] ToTheEventDetail =
 		{
 			"tap DrefesLeagueTopController.OnClickEventButton", "wait DrefesEventApplyController",
