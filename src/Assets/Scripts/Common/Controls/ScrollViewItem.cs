@@ -23,17 +23,30 @@ public class ScrollViewItem : MonoBehaviour
     public string ItemStringKey { get; set; }
 
     /// <summary>
-    /// 中身 (子の GameObject) の表示を切り替える
+    /// 中身 (子の GameObject のウィジェット) の表示を切り替える
     /// 項目自体は残すのでスクロールの位置は変わらない
+    /// 子の表示・非表示 (SetActive) は項目の中身の状態なので触らず、隠したウィジェットだけを戻す
     /// </summary>
     public virtual void SetContentsVisible(bool isVisible)
     {
+        if (isVisible)
+        {
+            hiddenWidgets.ForEach(_widget => { if (_widget != null) _widget.enabled = true; });
+            hiddenWidgets.Clear();
+            return;
+        }
         foreach (Transform child in transform)
         {
-            if (child.gameObject.activeSelf != isVisible)
+            foreach (var widget in child.GetComponentsInChildren<UIWidget>(true))
             {
-                child.gameObject.SetActive(isVisible);
+                if (widget.enabled)
+                {
+                    widget.enabled = false;
+                    hiddenWidgets.Add(widget);
+                }
             }
         }
     }
+
+    private readonly System.Collections.Generic.List<UIWidget> hiddenWidgets = new System.Collections.Generic.List<UIWidget>();
 }
