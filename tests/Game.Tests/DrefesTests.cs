@@ -168,6 +168,21 @@ namespace Game.Tests
 			}
 		}
 
+		// The unit editor (its own work is the unit area's) opens from the rivals and back returns to them.
+		[Fact]
+		public void LeagueRivalsChangeTheUnitInTheUnitEditorAndBackReturns()
+		{
+			using (var game = new GameRun())
+			{
+				game.Show(Then("tap DrefesLeagueTopController.OnClickLeagueButton", "wait DrefesLeagueRivalsController"));
+				string screen = game.Show("tap DrefesLeagueRivalsController.OnClickChangeUnit", "wait DrefesUnitController");
+				Assert.StartsWith("UI Root/DrefesUnitController/", screen);
+
+				screen = game.Show("back", "wait DrefesLeagueRivalsController");
+				Assert.StartsWith("UI Root/DrefesLeagueRivalsController/", screen);
+			}
+		}
+
 		// A unit with an empty place cannot battle: the rival is refused with a message.
 		[Fact]
 		public void LeagueRivalIsRefusedWhileTheUnitIsNotFull()
