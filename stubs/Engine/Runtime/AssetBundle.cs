@@ -2,18 +2,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
-    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources).
+    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources),
+    // beside which a description list may hold named text assets, written {"": {"name": ..., "text": ...}}.
     public class AssetBundle : Object
     {
         byte[] data;
         string assetName;
         List<GameObject> prefabs;
-        List<Object> described;
+        List<TextAsset> texts;
 
         AssetBundle(byte[] bytes, string name)
         {
@@ -65,10 +66,40 @@ namespace UnityEngine
             if (prefabs == null)
             {
                 string text = Text();
-                described = text == null ? new List<Object>() : Resources.SynthesizeDescribed(text);
-                prefabs = described.OfType<GameObject>().ToList();
+                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text);
             }
             return prefabs;
+        }
+
+        List<TextAsset> Texts()
+        {
+            if (texts != null)
+                return texts;
+            texts = new List<TextAsset>();
+            string text = Text();
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(text ?? "null"))
+                {
+                    if (doc.RootElement.ValueKind != JsonValueKind.Array)
+                        return texts;
+                    foreach (JsonElement item in doc.RootElement.EnumerateArray())
+                    {
+                        JsonElement root, name, value;
+                        if (item.ValueKind == JsonValueKind.Object && item.TryGetProperty("", out root) && root.ValueKind == JsonValueKind.Object
+                            && root.TryGetProperty("name", out name) && root.TryGetProperty("text", out value))
+                        {
+                            TextAsset asset = new TextAsset(value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText());
+                            asset.name = name.GetString();
+                            texts.Add(asset);
+                        }
+                    }
+                }
+            }
+            catch (JsonException)
+            {
+            }
+            return texts;
         }
 
         Object Make(string name, Type type)
@@ -76,11 +107,11 @@ namespace UnityEngine
             if (type == null)
                 type = typeof(Object);
             string last = string.IsNullOrEmpty(name) ? assetName : Path.GetFileNameWithoutExtension(name.Replace('\\', '/'));
-            if ((type == typeof(TextAsset) || type == typeof(Object)) && Prefabs().Count < described.Count)
+            if (!string.IsNullOrEmpty(name) && (type == typeof(TextAsset) || type == typeof(Object)))
             {
-                Object text = described.Find(o => o is TextAsset && o.name == last);
-                if (text != null || type == typeof(TextAsset))
-                    return text;
+                TextAsset named = Texts().Find(t => t.name == last);
+                if (named != null)
+                    return named;
             }
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
@@ -144,9 +175,13 @@ namespace UnityEngine
 
         public Object[] LoadAllAssets(Type type)
         {
-            Prefabs();
-            if (described.Count > 0 && (type == typeof(GameObject) || type == typeof(Object) || type == typeof(TextAsset) && prefabs.Count < described.Count))
-                return described.Where(type.IsInstanceOfType).ToArray();
+            if ((type == typeof(GameObject) || type == typeof(Object)) && Prefabs().Count > 0)
+            {
+                List<Object> all = new List<Object>(Prefabs());
+                if (type == typeof(Object))
+                    all.AddRange(Texts());
+                return all.ToArray();
+            }
             Object asset = Make(null, type);
             return asset == null ? new Object[0] : new[] { asset };
         }
