@@ -93,9 +93,17 @@ namespace Game.Tests
 			JsonNode answer = GameRun.Answer("drefes/units.json");
 			var units = answer["units"].AsArray();
 			JsonNode leader = units.First(_unit => (int)_unit["type_id"] == 1), second = units.First(_unit => (int)_unit["type_id"] == 2);
-			int empty = leader["user_cards"].AsArray().Count;
+			int empty = leader["user_cards"].AsArray().Count - 1;
 			const string Edit = "unitPanelParent/unitEditPanelPrefab(Clone)/";
-			using (var game = new GameRun())
+			// the leader unit without its fifth card
+			using (var game = new GameRun(answer: "drefes/units.json", change: _json =>
+			{
+				foreach (JsonNode unit in new[] { _json["units"][0], _json["unit"] })
+				{
+					unit["user_cards"].AsArray().RemoveAt(empty);
+					unit["card5_id"] = 0;
+				}
+			}))
 			{
 				string screen = game.Show(Route.ToMapAnd("tap MapController.OnClickUnit", "wait UnitCategoryListController",
 					"tap UnitCategoryListController.OnClickBattleUnitButton", "wait DrefesUnitController"));
