@@ -19,6 +19,7 @@ namespace GameKit
 
 				var response = _response as PreloadAssetsResponse;
 				Service<PreloadAssetService>.SharedInstance.StorePrepareLoadAssets(response.AssetDictionary, response.PreloadAssetsVersion);
+				SingletonInstance<CharacterNameCatalog>.SharedInstance.Load();
 				base.StartFirstController();
 			});
 		}

@@ -216,6 +216,7 @@ namespace Game.Tests
 				string screen = FromDetail(game, "OnClickRoom", "CharacterRoomController");
 
 				Assert.Contains("header/title [UILabel] " + GameRun.Text("CharacterChangeCostume"), screen);
+				Assert.Contains("header/parentTitle [UILabel] " + (string)Character(7)["name"], screen);
 				for (int i = 0; i < 3; i++)
 					Assert.Contains(costumes + i + "/costumeViewModel/Name [UILabel] " + (string)room["costumes"][i]["name"], screen);
 				Assert.Contains(costumes + "0/nowWearing", screen);
@@ -332,14 +333,14 @@ namespace Game.Tests
 			{
 				string screen = FromDetail(game, "OnClickStory", "CharacterStoryListController");
 
-				Assert.Contains("StoryListView/title [UILabel]  " + GameRun.Text("StoryCharacterChaper"), screen);
+				Assert.Contains("StoryListView/title [UILabel] " + (string)Character(7)["name"] + " " + GameRun.Text("StoryCharacterChaper"), screen);
 				Assert.Contains(list + "scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)answer["stories"][2]["title"], screen);
 				Assert.Contains(list + "lockedScrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)answer["stories"][3]["title"], screen);
 				Assert.Contains("storyReleaseTicketCount [UILabel] " + (int)answer["story_release_tickets_count"], screen);
 
 				game.Send("tap navigation/eventStoryButton");
 				screen = game.ShowUntil(list + "scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)answer["stories"][1]["title"]);
-				Assert.Contains("StoryListView/title [UILabel]  " + GameRun.Text("StoryEventChapter"), screen);
+				Assert.Contains("StoryListView/title [UILabel] " + (string)Character(7)["name"] + " " + GameRun.Text("StoryEventChapter"), screen);
 				Assert.DoesNotContain("lockedScrollViewItemPrefab(Clone)", screen);
 
 				game.Send("tap navigation/characterStoryButton");
@@ -386,7 +387,7 @@ namespace Game.Tests
 				string screen = FromDetail(game, "OnClickVoice", "CharacterVoiceListController");
 
 				foreach (JsonNode voice in voices.AsArray())
-					Assert.Contains(item + "voiceViewModel/nameAndCharacterName [UILabel] " + (string)voice["name"], screen);
+					Assert.Contains(item + "voiceViewModel/nameAndCharacterName [UILabel] " + string.Format(GameRun.Text("ParenthesisFormat"), (string)voice["name"], (string)Character(7)["name"]), screen);
 				AssertItemShows(screen, "voiceScrollViewItemPrefab", (string)voices[4]["name"], "lockSprite");
 
 				screen = game.Show("tap " + item.TrimEnd('/'), "wait 0.5");

@@ -8,13 +8,17 @@ using System.Text.Json;
 namespace UnityEngine
 {
     // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources),
-    // beside which a description list may hold named text assets, written {"": {"name": ..., "text": ...}}.
+    // beside which a description list may hold named text assets, written {"": {"name": ..., "text": ...}}, or a
+    // ScriptableObject as the JSON of its fields (as Resources reads one) whose "" entry names it and its type,
+    // {"": {"name": ..., "type": ...}, "field": ...}.
     public class AssetBundle : Object
     {
         byte[] data;
         string assetName;
         List<GameObject> prefabs;
         List<TextAsset> texts;
+        Object scriptable;
+        bool scriptableRead;
 
         AssetBundle(byte[] bytes, string name)
         {
@@ -102,11 +106,38 @@ namespace UnityEngine
             return texts;
         }
 
+        Object Scriptable()
+        {
+            if (scriptableRead)
+                return scriptable;
+            scriptableRead = true;
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(Text() ?? "null"))
+                {
+                    JsonElement root, name, type;
+                    if (doc.RootElement.ValueKind == JsonValueKind.Object && doc.RootElement.TryGetProperty("", out root) && root.ValueKind == JsonValueKind.Object
+                        && root.TryGetProperty("name", out name) && root.TryGetProperty("type", out type))
+                    {
+                        Type held = Type.GetType(type.GetString() + ", Assembly-CSharp");
+                        if (held != null && typeof(ScriptableObject).IsAssignableFrom(held))
+                            scriptable = Resources.ScriptableFromJson(Text(), held, name.GetString());
+                    }
+                }
+            }
+            catch (JsonException)
+            {
+            }
+            return scriptable;
+        }
+
         Object Make(string name, Type type)
         {
             if (type == null)
                 type = typeof(Object);
             string last = string.IsNullOrEmpty(name) ? assetName : Path.GetFileNameWithoutExtension(name.Replace('\\', '/'));
+            if (Scriptable() != null)
+                return type.IsInstanceOfType(scriptable) && (string.IsNullOrEmpty(name) || scriptable.name == last) ? scriptable : null;
             if (!string.IsNullOrEmpty(name) && (type == typeof(TextAsset) || type == typeof(Object)))
             {
                 TextAsset named = Texts().Find(t => t.name == last);

@@ -302,14 +302,23 @@ namespace UnityEngine
             string file = FindFile(path, new[] { ".json" });
             if (file == null)
                 return null;
+            Object instance = ScriptableFromJson(File.ReadAllText(file), type, LastSegment(path));
+            cache[key] = instance;
+            return instance;
+        }
+
+        // A ScriptableObject of the type from the JSON of its fields (a file here, or an asset bundle's bytes, whose "" entry
+        // naming the asset names no field).
+        internal static Object ScriptableFromJson(string text, Type type, string name)
+        {
             Object instance = (Object)FieldSerializer.NewInstance(type);
-            instance.name = LastSegment(path);
+            instance.name = name;
             try
             {
                 JsonDocumentOptions options = new JsonDocumentOptions();
                 options.AllowTrailingCommas = true;
                 options.CommentHandling = JsonCommentHandling.Skip;
-                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options))
+                using (JsonDocument doc = JsonDocument.Parse(text, options))
                 {
                     if (doc.RootElement.ValueKind == JsonValueKind.Object)
                         Populate(instance, type, doc.RootElement, 0);
@@ -320,7 +329,6 @@ namespace UnityEngine
                 Debug.LogException(e);
             }
             FieldSerializer.Normalize(instance, type, 0);
-            cache[key] = instance;
             return instance;
         }
 
@@ -556,7 +564,8 @@ namespace UnityEngine
                     description = entries;
                     JsonElement name;
                     JsonElement textAsset;
-                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset))
+                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset)
+                        || TryDescribed("", "type", out textAsset))
                         continue;
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
