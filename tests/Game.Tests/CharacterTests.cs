@@ -281,18 +281,19 @@ namespace Game.Tests
 			}
 		}
 
-		// This machine's camera permission is refused: the photo studio does not open and no error is shown.
+		// The photo studio the server names opens over the device's rear camera with Hinata; a picture taken asks the photo
+		// gallery, which refuses: the refusal is shown.
 		[Fact]
-		public void PhotoStudioWithoutTheCameraPermissionKeepsTheUserWhereHeWas()
+		public void PhotoStudioNamedByTheServerTakesAPictureAndShowsTheGallerysRefusal()
 		{
-			using (var game = RedirectedFromMyPage("CharacterPhotoStudioController", new JsonObject { ["FirstCharacterId"] = 7, ["SecondCharacterId"] = 4 }))
+			using (var game = RedirectedFromMyPage("CharacterPhotoStudioController", new JsonObject { ["FirstCharacterId"] = 7 }))
 			{
-				game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait 2");
-				string screen = game.Show("wait TitleController");
+				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait CharacterPhotoStudioController");
+				Assert.Contains("UI Root/CharacterPhotoStudioController/webCamManager/screenTexture [UITexture]", screen);
+				Assert.DoesNotContain("DialogView/Message", screen);
 
-				Assert.StartsWith("UI Root/TitleController/", screen);
-				Assert.DoesNotContain("CharacterPhotoStudioController", screen);
-				Assert.DoesNotContain("DialogView", screen);
+				game.Send("tap CharacterPhotoStudioController.OnClickTakePicture");
+				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("PhotoStudioCaptureDiniedAndroid"));
 			}
 		}
 	

@@ -2,12 +2,12 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// The live picture of a device camera. This machine has no camera: devices is empty, and Play
-    /// only starts when the named device is among them, so isPlaying stays false.
+    /// The live picture of a device camera. The device here has one camera, rear-facing, whose picture is
+    /// blank; Play only starts when the named device is among the devices.
     /// </summary>
     public sealed class WebCamTexture : Texture
     {
-        private static WebCamDevice[] s_Devices = new WebCamDevice[0];
+        private static WebCamDevice[] s_Devices = { new WebCamDevice("Camera 0", false) };
 
         private string m_DeviceName = "";
         private int m_RequestedWidth;
@@ -47,7 +47,7 @@ namespace UnityEngine
             m_RequestedFPS = requestedFPS;
         }
 
-        /// <summary>The cameras of the device (none here).</summary>
+        /// <summary>The cameras of the device.</summary>
         public static WebCamDevice[] devices
         {
             get { return (WebCamDevice[])s_Devices.Clone(); }
