@@ -181,9 +181,15 @@ namespace GameKit
 					subControllers.Add(controller);
 				}
 
+				// 子のControllerは表示の前に呼び出し元へ渡す(表示時に呼ばれるコールバックを設定できるように)
+				if (!isRoot && onSuccess != null)
+				{
+					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
+				}
+
 				controller.OnAppear();
 
-				if (onSuccess != null)
+				if (isRoot && onSuccess != null)
 				{
 					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
 				}

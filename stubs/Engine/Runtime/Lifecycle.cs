@@ -65,9 +65,15 @@ namespace UnityEngine
         }
 
         // The first active GameObject, depth first from the scene roots, whose path ends with the given
-        // path (compared on '/' boundaries); a leading '/' asks for a path from a root.
+        // path (compared on '/' boundaries); a leading '/' asks for a path from a root, a trailing "#n" for the n-th match.
         internal static GameObject FindActiveByPath(string target)
         {
+            int mark = target.LastIndexOf('#'), nth;
+            if (mark > 0 && int.TryParse(target.Substring(mark + 1), out nth) && nth > 0)
+            {
+                GameObject[] matches = FindObjectsByPath(target.Substring(0, mark));
+                return nth <= matches.Length ? matches[nth - 1] : null;
+            }
             bool absolute = target.StartsWith("/");
             string[] parts = target.Trim('/').Split('/');
             if (parts.Length == 0 || (parts.Length == 1 && parts[0].Length == 0))
@@ -79,6 +85,26 @@ namespace UnityEngine
                     return found;
             }
             return null;
+        }
+
+        // Every active GameObject whose path ends with the given path, depth first from the scene roots.
+        static GameObject[] FindObjectsByPath(string target)
+        {
+            var found = new List<GameObject>();
+            string[] parts = target.Trim('/').Split('/');
+            foreach (GameObject root in Roots())
+                CollectIn(root, parts, target.StartsWith("/"), found);
+            return found.ToArray();
+        }
+
+        static void CollectIn(GameObject go, string[] parts, bool absolute, List<GameObject> found)
+        {
+            if (go.isDestroyed || !go.activeInHierarchy)
+                return;
+            if (Matches(go, parts, absolute))
+                found.Add(go);
+            foreach (Transform child in go.transform.children.ToArray())
+                CollectIn(child.gameObject, parts, absolute, found);
         }
 
         static GameObject FindIn(GameObject go, string[] parts, bool absolute)

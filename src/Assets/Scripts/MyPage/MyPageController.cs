@@ -53,6 +53,9 @@ public class MyPageController : AppPrefabController
 	private CampaignListButton campaignListButton;
 
 	[SerializeField]
+	private CampaignScrollView campaignScrollView;
+
+	[SerializeField]
 	private GreetingButton greetingButton;
 
 	[SerializeField]
@@ -121,6 +124,7 @@ public class MyPageController : AppPrefabController
 		presentButton.Initialize(response.PresentsCount, null);
 		infoButton.Initialize(response.IncludeUnreadInfo);
 		campaignListButton.Initialize(response.Campaigns, response.CampaignListLastOpenedAt, assetDictionary, OnClickCampaign);
+		campaignScrollView.Initialize(response.UserRookieMission, OnClickRookieMission, response.Campaigns, response.PickupCampaignId, OnClickCampaign, assetDictionary);
 		greetingButton.Initialize(response.GreetingAvailable, OnClickGreeting);
 		greetingButton.ChangeTexture(response.GreetingButtonAssetCode, assetDictionary);
 		if (response.UserRookieMission != null)
@@ -140,6 +144,120 @@ public class MyPageController : AppPrefabController
 			firstCharacterHelper.EnableNoTouchVoice();
 			modeHandler.LoadSecondCharacter(response.SecondCharacterSettings, assetDictionary, null);
 		});
+
+		PlayLoginEvents();
+	}
+
+	/// <summary>
+	/// その日のログインで届いたものを順に再生する
+	/// </summary>
+	private void PlayLoginEvents()
+	{
+		var actionChain = ActionChainManager.Create(gameObject);
+		actionChain.Add(PlayDailyLoginBonus);
+		actionChain.Add(PlayLoginBonus);
+		actionChain.Execute();
+	}
+
+	/// <summary>
+	/// デイリーログインボーナス(プレゼントボックスに届いたもの)、キャラクターのボイスつき
+	/// </summary>
+	private void PlayDailyLoginBonus(Action completion)
+	{
+		if (response.DailyLoginBonus == null)
+		{
+			completion();
+			return;
+		}
+		firstCharacterHelper.DisableNoTouchVoice();
+		var dailyLoginBonusView = PresentModalView<DailyLoginBonusView>(DailyLoginBonusView.Prefab, LayerDefine.LayerDepth.ModalLayerL5);
+		dailyLoginBonusView.AddOnCloseDelegate(_layer =>
+		{
+			firstCharacterHelper.EnableNoTouchVoice();
+			completion();
+		});
+		dailyLoginBonusView.Initialize(response.DailyLoginBonus, () =>
+		{
+			dailyLoginBonusView.PlayAnimation();
+			firstCharacterHelper.PlayVoice(response.CurrentCharacter.VoiceAssetCodeDailyLoginBonus, false);
+		});
+	}
+
+	/// <summary>
+	/// ログインボーナス、種類ごとの演出を再生してボーナスを受け取る
+	/// </summary>
+	private void PlayLoginBonus(Action completion)
+	{
+		var userLoginBonus = response.UserLoginBonus;
+		if (userLoginBonus == null)
+		{
+			completion();
+			return;
+		}
+		firstCharacterHelper.DisableNoTouchVoice();
+		Action<IController> finish = _controller =>
+		{
+			AppApplication.RemoveController(_controller);
+			firstCharacterHelper.EnableNoTouchVoice();
+			PlayBGM();
+			completion();
+		};
+		var actionChain = ActionChainManager.Create(gameObject);
+		switch (userLoginBonus.LoginBonus.LoginBonusTypeValue)
+		{
+			case LoginBonus.LoginBonusType.Story:
+				LoginBonusStoryTypeController storyTypeController = null;
+				actionChain.Add(_completion =>
+				{
+					AppApplication.AddController<LoginBonusStoryTypeController>(new ControllerParameter {
+						{LoginBonusStoryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
+						{LoginBonusStoryTypeController.ParameterKey.Assets, assetDictionary},
+						{LoginBonusStoryTypeController.ParameterKey.IsPlayAsHistory, false}
+					}, _controller =>
+					{
+						storyTypeController = _controller as LoginBonusStoryTypeController;
+						_completion();
+					});
+				});
+				// 表示されてから再生する
+				actionChain.Wait(0.1f);
+				actionChain.Add(() => storyTypeController.Play(() => finish(storyTypeController)));
+				break;
+			case LoginBonus.LoginBonusType.Anniversary:
+				actionChain.Add(() =>
+				{
+					AppApplication.AddController<LoginBonusAnniversaryTypeController>(new ControllerParameter {
+						{LoginBonusAnniversaryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
+						{LoginBonusAnniversaryTypeController.ParameterKey.AssetDictionary, assetDictionary},
+						{LoginBonusAnniversaryTypeController.ParameterKey.IsPlayAsHistory, false},
+						{LoginBonusAnniversaryTypeController.ParameterKey.AppMessage, response.AppMessage}
+					}, _controller =>
+					{
+						(_controller as LoginBonusAnniversaryTypeController).OnFinishReceivedAnimation = () => finish(_controller);
+					});
+				});
+				break;
+			default:
+				var backgroundView = PresentModalView<LoginBonusBackgroundView>(LoginBonusBackgroundView.Prefab, LayerDefine.LayerDepth.SecondBackGroundLayerL1);
+				backgroundView.Initialize();
+				actionChain.Add(() =>
+				{
+					AppApplication.AddController<LoginBonusController>(new ControllerParameter {
+						{LoginBonusController.ParameterKey.UserLoginBonus, userLoginBonus},
+						{LoginBonusController.ParameterKey.AssetDictionary, assetDictionary},
+						{LoginBonusController.ParameterKey.IsPlayAsHistory, false}
+					}, _controller =>
+					{
+						(_controller as LoginBonusController).StartLoginBonus(() =>
+						{
+							backgroundView.Close();
+							finish(_controller);
+						});
+					});
+				});
+				break;
+		}
+		actionChain.Execute();
 	}
 
 	public override void OnDisappear()

@@ -188,6 +188,7 @@ public class LoginBonusDetailController : AppPrefabController
                         _completion();
                    });
             });
+            actionChain.Wait(0.1f);
             actionChain.Add(() => {
                 loginBonusStoryTypeController.Play(() => {
                     AppApplication.RemoveController(loginBonusStoryTypeController);
