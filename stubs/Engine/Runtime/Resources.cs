@@ -579,7 +579,7 @@ namespace UnityEngine
         //   "type": the component type of that field's child when it is a subclass of the field's type,
         //   "components": further components on that child (a list item's widget, say),
         //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
-        //   "at": the path of another object of the prefab the field refers to, instead of a child of its own,
+        //   "at": the path of another object of the prefab the field (or a list's element) refers to, instead of a child of its own,
         //   "values": serialized field values of that object's components (a layout's sizes, an orientation),
         //   "children": names of plain child GameObjects of that object no field makes (an animation's named parts).
 
@@ -758,7 +758,9 @@ namespace UnityEngine
                         List<object> items = new List<object>();
                         for (int i = 0; i < count; i++)
                         {
-                            object item = MakeChild(c.gameObject, f.Name + i, e, sub);
+                            object item;
+                            if (!TryDescribedReference(c.gameObject, f.Name + i, e, sub, out item))
+                                item = MakeChild(c.gameObject, f.Name + i, e, sub);
                             if (item != null)
                                 items.Add(item);
                         }

@@ -184,7 +184,7 @@ public class MyPageController : AppPrefabController
 	}
 
 	/// <summary>
-	/// ログインボーナス、種類ごとの演出を再生してボーナスを受け取る
+	/// ログインボーナス、種類ごとの画面で演出を再生してボーナスを受け取る
 	/// </summary>
 	private void PlayLoginBonus(Action completion)
 	{
@@ -195,68 +195,72 @@ public class MyPageController : AppPrefabController
 			return;
 		}
 		firstCharacterHelper.DisableNoTouchVoice();
-		Action<IController> finish = _controller =>
+		LoginBonusBackgroundView backgroundView = null;
+		IController controller = null;
+		Action finish = () =>
 		{
-			AppApplication.RemoveController(_controller);
+			AppApplication.RemoveController(controller);
+			if (backgroundView != null)
+			{
+				backgroundView.Close();
+			}
 			firstCharacterHelper.EnableNoTouchVoice();
 			PlayBGM();
 			completion();
 		};
 		var actionChain = ActionChainManager.Create(gameObject);
-		switch (userLoginBonus.LoginBonus.LoginBonusTypeValue)
+		actionChain.Add(_completion =>
 		{
-			case LoginBonus.LoginBonusType.Story:
-				LoginBonusStoryTypeController storyTypeController = null;
-				actionChain.Add(_completion =>
-				{
+			Action<IController> onAdded = _controller =>
+			{
+				controller = _controller;
+				_completion();
+			};
+			switch (userLoginBonus.LoginBonus.LoginBonusTypeValue)
+			{
+				case LoginBonus.LoginBonusType.Story:
 					AppApplication.AddController<LoginBonusStoryTypeController>(new ControllerParameter {
 						{LoginBonusStoryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
 						{LoginBonusStoryTypeController.ParameterKey.Assets, assetDictionary},
 						{LoginBonusStoryTypeController.ParameterKey.IsPlayAsHistory, false}
-					}, _controller =>
-					{
-						storyTypeController = _controller as LoginBonusStoryTypeController;
-						_completion();
-					});
-				});
-				// 表示されてから再生する
-				actionChain.Wait(0.1f);
-				actionChain.Add(() => storyTypeController.Play(() => finish(storyTypeController)));
-				break;
-			case LoginBonus.LoginBonusType.Anniversary:
-				actionChain.Add(() =>
-				{
+					}, onAdded);
+					break;
+				case LoginBonus.LoginBonusType.Anniversary:
 					AppApplication.AddController<LoginBonusAnniversaryTypeController>(new ControllerParameter {
 						{LoginBonusAnniversaryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
 						{LoginBonusAnniversaryTypeController.ParameterKey.AssetDictionary, assetDictionary},
 						{LoginBonusAnniversaryTypeController.ParameterKey.IsPlayAsHistory, false},
 						{LoginBonusAnniversaryTypeController.ParameterKey.AppMessage, response.AppMessage}
-					}, _controller =>
-					{
-						(_controller as LoginBonusAnniversaryTypeController).OnFinishReceivedAnimation = () => finish(_controller);
-					});
-				});
-				break;
-			default:
-				var backgroundView = PresentModalView<LoginBonusBackgroundView>(LoginBonusBackgroundView.Prefab, LayerDefine.LayerDepth.SecondBackGroundLayerL1);
-				backgroundView.Initialize();
-				actionChain.Add(() =>
-				{
+					}, onAdded);
+					break;
+				default:
+					backgroundView = PresentModalView<LoginBonusBackgroundView>(LoginBonusBackgroundView.Prefab, LayerDefine.LayerDepth.SecondBackGroundLayerL1);
+					backgroundView.Initialize();
 					AppApplication.AddController<LoginBonusController>(new ControllerParameter {
 						{LoginBonusController.ParameterKey.UserLoginBonus, userLoginBonus},
 						{LoginBonusController.ParameterKey.AssetDictionary, assetDictionary},
 						{LoginBonusController.ParameterKey.IsPlayAsHistory, false}
-					}, _controller =>
-					{
-						(_controller as LoginBonusController).StartLoginBonus(() =>
-						{
-							backgroundView.Close();
-							finish(_controller);
-						});
-					});
-				});
-				break;
-		}
+					}, onAdded);
+					break;
+			}
+		});
+		// 表示されてから再生する
+		actionChain.Wait(0.1f);
+		actionChain.Add(() =>
+		{
+			if (controller is LoginBonusStoryTypeController)
+			{
+				(controller as LoginBonusStoryTypeController).Play(finish);
+			}
+			else if (controller is LoginBonusAnniversaryTypeController)
+			{
+				(controller as LoginBonusAnniversaryTypeController).OnFinishReceivedAnimation = finish;
+			}
+			else
+			{
+				(controller as LoginBonusController).StartLoginBonus(finish);
+			}
+		});
 		actionChain.Execute();
 	}
 
