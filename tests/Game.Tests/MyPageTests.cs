@@ -40,18 +40,32 @@ namespace Game.Tests
 			});
 		}
 
-		/// <summary>Taps until the screen shows the text (or no longer does): a tap counts only once the animation before it has ended.</summary>
-		static string TapUntil(GameRun game, string tap, string text, bool shown = true)
+		/// <summary>
+		/// Sends the command until the screen shows the text (or no longer does): a tap counts only once the animation before
+		/// it has ended.
+		/// </summary>
+		static string SendUntil(GameRun game, string command, string text, bool shown = true)
 		{
 			string screen = "";
 			for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 30; )
 			{
-				screen = game.Show(tap, "wait 0.5");
+				screen = game.Show(command, "wait 0.5");
 				if (screen.Contains(text) == shown)
 					return screen;
 			}
 			Assert.Fail("the screen " + (shown ? "never showed " : "kept showing ") + text + ":\n" + screen);
 			return null;
+		}
+
+		/// <summary>Reads the story to its end, a tap a message; the screen once the story has gone.</summary>
+		static string ReadStory(GameRun game, JsonNode story)
+		{
+			foreach (JsonNode paragraph in story["paragraphs"].AsArray())
+			{
+				game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)paragraph["message"]["text"]);
+				game.Send("tap StoryController.OnClickNext");
+			}
+			return SendUntil(game, "wait 0.5", "StyleController/messageWindow", false);
 		}
 
 		static string BonusName(JsonNode userLoginBonus)
@@ -68,8 +82,8 @@ namespace Game.Tests
 			{
 				game.Show(ToMyPage);
 				game.ShowUntil("DailyLoginBonusView/description [UILabel] " + DailyDescription);
-				TapUntil(game, "tap DailyLoginBonusView/tapEventListener", "LoginBonusController/title [UILabel] " + (string)userLoginBonus["login_bonus"]["name"]);
-				TapUntil(game, "tap LoginBonusController/tapEventListener", "LoginBonusDialogView/contentViewModel/ContentTypeName [UILabel] " + BonusName(userLoginBonus));
+				SendUntil(game, "tap DailyLoginBonusView/tapEventListener", "LoginBonusController/title [UILabel] " + (string)userLoginBonus["login_bonus"]["name"]);
+				SendUntil(game, "tap LoginBonusController/tapEventListener", "LoginBonusDialogView/contentViewModel/ContentTypeName [UILabel] " + BonusName(userLoginBonus));
 				string screen = game.Show("back", "wait 1");
 
 				Assert.Contains("MyPageController/userName", screen);
@@ -82,7 +96,6 @@ namespace Game.Tests
 		public void StoryLoginBonusPlaysItsBoardStoryAndNextBonus()
 		{
 			JsonNode userLoginBonus = GameRun.Answer("login_bonuses/2/read.json")["user_login_bonus"];
-			JsonArray paragraphs = userLoginBonus["story"]["paragraphs"].AsArray();
 			using (var game = OnADayWith(false, "user_login_bonus=login_bonuses/2/read.json"))
 			{
 				game.Show(ToMyPage);
@@ -90,11 +103,7 @@ namespace Game.Tests
 				game.Send("wait 1.5", "tap TouchScreenView");
 				game.ShowUntil("LoginBonusDialogView/contentViewModel/ContentTypeName [UILabel] " + BonusName(userLoginBonus));
 				game.Send("back");
-				foreach (JsonNode paragraph in paragraphs)
-				{
-					game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)paragraph["message"]["text"]);
-					game.Send("tap StoryController.OnClickNext");
-				}
+				ReadStory(game, userLoginBonus["story"]);
 				game.ShowUntil("characterHelper/characterMessage [UILabel] " + (string)userLoginBonus["next_voice"]["comment"]);
 				string screen = game.Show("wait 1.5", "tap TouchScreenView", "wait 1");
 
@@ -138,9 +147,93 @@ namespace Game.Tests
 
 				game.Send("tap scrollView/scrollViewItemPrefab(Clone)#2/LoginBonusScrollViewItem.OnClickRead");
 				game.ShowUntil("LoginBonusController/title");
-				screen = TapUntil(game, "tap LoginBonusController/tapEventListener", "LoginBonusController/", false);
+				screen = SendUntil(game, "tap LoginBonusController/tapEventListener", "LoginBonusController/", false);
 				Assert.StartsWith("UI Root/LoginBonusDetailController/", screen);
 				Assert.StartsWith("UI Root/MyPageController/", game.Show("back", "wait MyPageController"));
+			}
+		}
+
+		[Fact]
+		public void LoginAttentionOnMyPagePlaysTheDayWithItsBonusThenItsStory()
+		{
+			JsonNode oneDay = GameRun.Answer("login_attentions/1/read.json")["login_attention_one_day"];
+			JsonArray paragraphs = oneDay["story"]["paragraphs"].AsArray();
+			using (var game = OnADayWith(false, "login_attention_one_day=login_attentions/1/read.json"))
+			{
+				game.Show(ToMyPage);
+				game.Send("wait 1", "tap LoginAttentionEyeCatchView");
+				game.ShowUntil("ContentReceivedDialogView/contentViewModel/ContentTypeName [UILabel] " + string.Format(GameRun.Text("PresentCoinTitle"), (int)oneDay["bonus"]["contents_count"]));
+				game.Send("back");
+				string screen = game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)paragraphs[0]["message"]["text"]);
+				Assert.Contains("storyTelopPrefab(Clone)/speakerLabel [UILabel] " + (string)paragraphs[0]["message"]["speaker_telops"][0]["speaker"], screen);
+				screen = ReadStory(game, oneDay["story"]);
+
+				Assert.DoesNotContain("LoginAttention", screen);
+				Assert.Contains("MyPageController/userName", screen);
+			}
+		}
+
+		static string ToCdCountdown(GameRun game)
+		{
+			game.Show(ToMyPage);
+			game.Show("tap CampaignListButton.OnClickCampaignList", "wait 1", "tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)#3/CampaignListScrollviewItem.OnClickCampaign");
+			return game.Show("wait LoginAttentionGroupCdCountdownController");
+		}
+
+		// A countdown not yet published is locked; a published one opens with its songs, links and watchword.
+		[Fact]
+		public void CdCountdownsOpenFromTheirBannerAndTheWatchwordOpensItsPageOnlyWhenRight()
+		{
+			JsonNode group = GameRun.Answer("login_attention_groups/1.json");
+			JsonNode countdown = GameRun.Answer("login_attentions/1.json")["login_attention"];
+			using (var game = new GameRun())
+			{
+				string screen = ToCdCountdown(game);
+				foreach (JsonNode attention in group["login_attentions"].AsArray())
+					Assert.Contains("/Name [UILabel] " + (string)attention["name"], screen);
+				Assert.Equal(0, (int)group["login_attentions"][3]["published_day_count"]);
+				screen = game.Show("tap scrollViewItemPrefab(Clone)/loginAttentionViewModels3", "wait 1");
+				Assert.StartsWith("UI Root/LoginAttentionGroupCdCountdownController/", screen);
+
+				screen = game.Show("tap scrollViewItemPrefab(Clone)/loginAttentionViewModels0", "wait LoginAttentionCdCountdownController");
+				Assert.Contains("loginAttentionViewModel/Name [UILabel] " + (string)countdown["name"], screen);
+				foreach (JsonNode song in countdown["song_titles"].AsArray())
+					Assert.Contains("scrollViewItemPrefab(Clone)/label [UILabel] " + (string)song, screen);
+				Assert.Contains("externalURLButton2/buttonLabel [UILabel] " + (string)countdown["text_map"]["external_url_button2"], screen);
+
+				game.Show("tap LoginAttentionCdCountdownController.OnClickWatchword", "wait 1", "input InputWatchWordView/stringInput STARS", "tap InputWatchWordView.OnClickSubmit");
+				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("WatchwordIsWrongMessage"));
+				game.Show("tap DialogView/okButton", "wait 1", "input InputWatchWordView/stringInput " + (string)countdown["text_map"]["watchword"], "tap InputWatchWordView.OnClickSubmit");
+				game.Show("wait 1");
+				game.Send("quit");
+
+				Assert.Contains("open " + (string)countdown["text_map"]["watchword_url"], game.Exit());
+			}
+		}
+
+		// Published days replay as history (the day is marked read, its bonus is not given again); later days are locked.
+		[Fact]
+		public void CdCountdownPlayListReplaysAPublishedDayAndBackReturnsToMyPage()
+		{
+			JsonNode attention = GameRun.Answer("login_attentions/1.json")["login_attention"];
+			JsonNode oneDay = GameRun.Answer("login_attentions/1/read.json")["login_attention_one_day"];
+			using (var game = new GameRun())
+			{
+				ToCdCountdown(game);
+				game.Show("tap scrollViewItemPrefab(Clone)/loginAttentionViewModels0", "wait LoginAttentionCdCountdownController");
+				string screen = game.Show("tap LoginAttentionCdCountdownController.OnClickPlayList", "wait LoginAttentionPlayListController");
+				int published = (int)attention["published_day_count"];
+				for (int day = 1; day <= attention["story_id_map"].AsObject().Count; day++)
+					Assert.Contains((day <= published ? "scrollViewItemPrefab" : "lockedScrollViewItemPrefab") + "(Clone)/dayLabel [UILabel] " + string.Format(GameRun.Text("LoginBonusDayTitleFormat"), day), screen);
+
+				game.Send("tap scrollViewItemPrefab(Clone)#2/LoginAttentionScrollViewItem.OnClickRead", "wait 2", "tap LoginAttentionEyeCatchView");
+				screen = game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)oneDay["story"]["paragraphs"][0]["message"]["text"]);
+				Assert.DoesNotContain("ContentReceivedDialogView", screen);
+				Assert.Contains("login_attentions/1/read?day=2", game.ServerLog);
+
+				Assert.StartsWith("UI Root/LoginAttentionPlayListController/", ReadStory(game, oneDay["story"]));
+				foreach (string controller in new[] { "LoginAttentionCdCountdownController", "LoginAttentionGroupCdCountdownController", "MyPageController" })
+					Assert.StartsWith("UI Root/" + controller + "/", game.Show("back", "wait " + controller));
 			}
 		}
 

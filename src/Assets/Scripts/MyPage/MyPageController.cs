@@ -156,6 +156,7 @@ public class MyPageController : AppPrefabController
 		var actionChain = ActionChainManager.Create(gameObject);
 		actionChain.Add(PlayDailyLoginBonus);
 		actionChain.Add(PlayLoginBonus);
+		actionChain.Add(PlayLoginAttention);
 		actionChain.Execute();
 	}
 
@@ -194,73 +195,77 @@ public class MyPageController : AppPrefabController
 			completion();
 			return;
 		}
+		switch (userLoginBonus.LoginBonus.LoginBonusTypeValue)
+		{
+			case LoginBonus.LoginBonusType.Story:
+				PlayOnTop<LoginBonusStoryTypeController>(new ControllerParameter {
+					{LoginBonusStoryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
+					{LoginBonusStoryTypeController.ParameterKey.Assets, assetDictionary},
+					{LoginBonusStoryTypeController.ParameterKey.IsPlayAsHistory, false}
+				}, (_controller, _finish) => _controller.Play(_finish), completion);
+				break;
+			case LoginBonus.LoginBonusType.Anniversary:
+				PlayOnTop<LoginBonusAnniversaryTypeController>(new ControllerParameter {
+					{LoginBonusAnniversaryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
+					{LoginBonusAnniversaryTypeController.ParameterKey.AssetDictionary, assetDictionary},
+					{LoginBonusAnniversaryTypeController.ParameterKey.IsPlayAsHistory, false},
+					{LoginBonusAnniversaryTypeController.ParameterKey.AppMessage, response.AppMessage}
+				}, (_controller, _finish) => _controller.OnFinishReceivedAnimation = _finish, completion);
+				break;
+			default:
+				var backgroundView = PresentModalView<LoginBonusBackgroundView>(LoginBonusBackgroundView.Prefab, LayerDefine.LayerDepth.SecondBackGroundLayerL1);
+				backgroundView.Initialize();
+				PlayOnTop<LoginBonusController>(new ControllerParameter {
+					{LoginBonusController.ParameterKey.UserLoginBonus, userLoginBonus},
+					{LoginBonusController.ParameterKey.AssetDictionary, assetDictionary},
+					{LoginBonusController.ParameterKey.IsPlayAsHistory, false}
+				}, (_controller, _finish) => _controller.StartLoginBonus(() =>
+				{
+					backgroundView.Close();
+					_finish();
+				}), completion);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// ログインアテンション: その日の演出とストーリーを再生してボーナスを受け取る
+	/// </summary>
+	private void PlayLoginAttention(Action completion)
+	{
+		if (response.LoginAttentionOneDay == null)
+		{
+			completion();
+			return;
+		}
+		PlayOnTop<LoginAttentionPlayController>(new ControllerParameter {
+			{LoginAttentionPlayController.ParameterKey.LoginAttentionOneDay, response.LoginAttentionOneDay},
+			{LoginAttentionPlayController.ParameterKey.Assets, assetDictionary},
+			{LoginAttentionPlayController.ParameterKey.IsPlayAsHistory, false}
+		}, (_controller, _finish) => _controller.Play(_finish), completion);
+	}
+
+	/// <summary>
+	/// 演出の画面をマイページの上に重ね、表示されてから再生して、終わったら外す
+	/// </summary>
+	private void PlayOnTop<T>(ControllerParameter parameter, Action<T, Action> play, Action completion) where T : class, IController
+	{
+		T controller = null;
 		firstCharacterHelper.DisableNoTouchVoice();
-		LoginBonusBackgroundView backgroundView = null;
-		IController controller = null;
-		Action finish = () =>
+		var actionChain = ActionChainManager.Create(gameObject);
+		actionChain.Add(_completion => AppApplication.AddController<T>(parameter, _controller =>
+		{
+			controller = _controller as T;
+			_completion();
+		}));
+		actionChain.Wait(0.1f);
+		actionChain.Add(() => play(controller, () =>
 		{
 			AppApplication.RemoveController(controller);
-			if (backgroundView != null)
-			{
-				backgroundView.Close();
-			}
 			firstCharacterHelper.EnableNoTouchVoice();
 			PlayBGM();
 			completion();
-		};
-		var actionChain = ActionChainManager.Create(gameObject);
-		actionChain.Add(_completion =>
-		{
-			Action<IController> onAdded = _controller =>
-			{
-				controller = _controller;
-				_completion();
-			};
-			switch (userLoginBonus.LoginBonus.LoginBonusTypeValue)
-			{
-				case LoginBonus.LoginBonusType.Story:
-					AppApplication.AddController<LoginBonusStoryTypeController>(new ControllerParameter {
-						{LoginBonusStoryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
-						{LoginBonusStoryTypeController.ParameterKey.Assets, assetDictionary},
-						{LoginBonusStoryTypeController.ParameterKey.IsPlayAsHistory, false}
-					}, onAdded);
-					break;
-				case LoginBonus.LoginBonusType.Anniversary:
-					AppApplication.AddController<LoginBonusAnniversaryTypeController>(new ControllerParameter {
-						{LoginBonusAnniversaryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
-						{LoginBonusAnniversaryTypeController.ParameterKey.AssetDictionary, assetDictionary},
-						{LoginBonusAnniversaryTypeController.ParameterKey.IsPlayAsHistory, false},
-						{LoginBonusAnniversaryTypeController.ParameterKey.AppMessage, response.AppMessage}
-					}, onAdded);
-					break;
-				default:
-					backgroundView = PresentModalView<LoginBonusBackgroundView>(LoginBonusBackgroundView.Prefab, LayerDefine.LayerDepth.SecondBackGroundLayerL1);
-					backgroundView.Initialize();
-					AppApplication.AddController<LoginBonusController>(new ControllerParameter {
-						{LoginBonusController.ParameterKey.UserLoginBonus, userLoginBonus},
-						{LoginBonusController.ParameterKey.AssetDictionary, assetDictionary},
-						{LoginBonusController.ParameterKey.IsPlayAsHistory, false}
-					}, onAdded);
-					break;
-			}
-		});
-		// 表示されてから再生する
-		actionChain.Wait(0.1f);
-		actionChain.Add(() =>
-		{
-			if (controller is LoginBonusStoryTypeController)
-			{
-				(controller as LoginBonusStoryTypeController).Play(finish);
-			}
-			else if (controller is LoginBonusAnniversaryTypeController)
-			{
-				(controller as LoginBonusAnniversaryTypeController).OnFinishReceivedAnimation = finish;
-			}
-			else
-			{
-				(controller as LoginBonusController).StartLoginBonus(finish);
-			}
-		});
+		}));
 		actionChain.Execute();
 	}
 
