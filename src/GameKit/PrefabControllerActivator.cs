@@ -181,7 +181,7 @@ namespace GameKit
 					subControllers.Add(controller);
 				}
 
-				// 子のControllerは表示の前に呼び出し元へ渡す(表示時に呼ばれるコールバックを設定できるように)
+				// 子コントローラは呼び出し側が受け取ってから現れる (OnReadyToPlayStory などを現れる前に渡せる)
 				if (!isRoot && onSuccess != null)
 				{
 					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);

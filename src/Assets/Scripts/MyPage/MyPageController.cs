@@ -157,6 +157,7 @@ public class MyPageController : AppPrefabController
 		actionChain.Add(PlayDailyLoginBonus);
 		actionChain.Add(PlayLoginBonus);
 		actionChain.Add(PlayLoginAttention);
+		actionChain.Add(ShowUnlockedStory);
 		actionChain.Execute();
 	}
 
@@ -267,6 +268,18 @@ public class MyPageController : AppPrefabController
 			completion();
 		}));
 		actionChain.Execute();
+
+	/// <summary>
+	/// 新しく解放されたストーリーを知らせる (その場で読める)
+	/// </summary>
+	private void ShowUnlockedStory()
+	{
+		if (response.UnlockedStory != null)
+		{
+			var unlockStoryView = PresentModalView<UnlockStoryView>(UnlockStoryView.Prefab);
+			unlockStoryView.SetMainStory(response.UnlockedStory.Chapter, response.UnlockedStory);
+			unlockStoryView.PlayAnimation();
+		}
 	}
 
 	public override void OnDisappear()
