@@ -62,10 +62,10 @@ namespace Game.Tests
 		{
 			foreach (JsonNode paragraph in story["paragraphs"].AsArray())
 			{
-				game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)paragraph["message"]["text"]);
+				game.ShowUntil("defaultBackgroundObject/messageLabel [UILabel] " + (string)paragraph["message"]["text"]);
 				game.Send("tap StoryController.OnClickNext");
 			}
-			return SendUntil(game, "wait 0.5", "StyleController/messageWindow", false);
+			return SendUntil(game, "wait 0.5", "StyleController/messageWindow/", false);
 		}
 
 		static string BonusName(JsonNode userLoginBonus)
@@ -164,7 +164,7 @@ namespace Game.Tests
 				game.Send("wait 1", "tap LoginAttentionEyeCatchView");
 				game.ShowUntil("ContentReceivedDialogView/contentViewModel/ContentTypeName [UILabel] " + string.Format(GameRun.Text("PresentCoinTitle"), (int)oneDay["bonus"]["contents_count"]));
 				game.Send("back");
-				string screen = game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)paragraphs[0]["message"]["text"]);
+				string screen = game.ShowUntil("defaultBackgroundObject/messageLabel [UILabel] " + (string)paragraphs[0]["message"]["text"]);
 				Assert.Contains("storyTelopPrefab(Clone)/speakerLabel [UILabel] " + (string)paragraphs[0]["message"]["speaker_telops"][0]["speaker"], screen);
 				screen = ReadStory(game, oneDay["story"]);
 
@@ -227,7 +227,7 @@ namespace Game.Tests
 					Assert.Contains((day <= published ? "scrollViewItemPrefab" : "lockedScrollViewItemPrefab") + "(Clone)/dayLabel [UILabel] " + string.Format(GameRun.Text("LoginBonusDayTitleFormat"), day), screen);
 
 				game.Send("tap scrollViewItemPrefab(Clone)#2/LoginAttentionScrollViewItem.OnClickRead", "wait 2", "tap LoginAttentionEyeCatchView");
-				screen = game.ShowUntil("messageWindow/defaultMessageLabel [UILabel] " + (string)oneDay["story"]["paragraphs"][0]["message"]["text"]);
+				screen = game.ShowUntil("defaultBackgroundObject/messageLabel [UILabel] " + (string)oneDay["story"]["paragraphs"][0]["message"]["text"]);
 				Assert.DoesNotContain("ContentReceivedDialogView", screen);
 				Assert.Contains("login_attentions/1/read?day=2", game.ServerLog);
 

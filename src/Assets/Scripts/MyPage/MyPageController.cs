@@ -268,6 +268,7 @@ public class MyPageController : AppPrefabController
 			completion();
 		}));
 		actionChain.Execute();
+	}
 
 	/// <summary>
 	/// 新しく解放されたストーリーを知らせる (その場で読める)
