@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -57,14 +56,20 @@ namespace Game.Tests
 			return null;
 		}
 
-		/// <summary>Reads the story to its end, a tap a message; the screen once the story has gone.</summary>
-		static string ReadStory(GameRun game, JsonNode story)
+		/// <summary>Reads the messages to their end, a tap each once it is shown whole.</summary>
+		static void ReadMessages(GameRun game, JsonNode paragraphs)
 		{
-			foreach (JsonNode paragraph in story["paragraphs"].AsArray())
+			foreach (JsonNode paragraph in paragraphs.AsArray())
 			{
 				game.ShowUntil("defaultBackgroundObject/messageLabel [UILabel] " + (string)paragraph["message"]["text"]);
 				game.Send("tap StoryController.OnClickNext");
 			}
+		}
+
+		/// <summary>Reads the story to its end; the screen once the story has gone.</summary>
+		static string ReadStory(GameRun game, JsonNode story)
+		{
+			ReadMessages(game, story["paragraphs"]);
 			return SendUntil(game, "wait 0.5", "StyleController/messageWindow/", false);
 		}
 
@@ -237,12 +242,32 @@ namespace Game.Tests
 			}
 		}
 
-		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
-
-		static GameRun WithPresentsReceived(Action<JsonObject> change)
+		// The greeting: the character's talk, an answer to choose, his answer, the bond's rank-up, then My Page again.
+		[Fact]
+		public void GreetingTalksAsksForAnAnswerAndRanksUpTheBond()
 		{
-			return new GameRun(answer: "user/presents/receive.json", change: change);
+			JsonNode start = GameRun.Answer("user/greetings/start.json")["greeting_character_event"];
+			JsonNode result = GameRun.Answer("user/greetings/choose_answer.json")["greeting_result"];
+			using (var game = new GameRun())
+			{
+				game.Show(ToMyPage);
+				game.Send("tap GreetingButton.OnClickGreeting");
+				ReadMessages(game, start["paragraphs"]);
+				string screen = game.ShowUntil("QuestSelectOneView/title [UILabel] " + GameRun.Text("SelectOne"));
+				foreach (var choice in start["choices_map"].AsObject())
+					Assert.Contains("scrollViewItemPrefab(Clone)/label [UILabel] " + (string)choice.Value, screen);
+
+				game.Send("tap QuestSelectOneView/scrollView/scrollView/scrollViewItemPrefab(Clone)");
+				ReadMessages(game, result["paragraphs"]);
+				screen = game.ShowUntil("CharacterLoveRankUpView/loveRankLabel [UILabel] " + (int)result["character_love"]["rank"]);
+				Assert.Contains("loveRankBonusText [UILabel] " + string.Format(GameRun.Text("QuestEventLoveRankUpBonusTextLabel"), (string)result["character_love"]["bonus_name"]), screen);
+				Assert.Contains("/user/greetings/choose_answer", game.ServerLog);
+
+				Assert.StartsWith("UI Root/MyPageController/", game.Show("wait 1", "tap CharacterLoveRankUpView/loveRankButton", "wait MyPageController"));
+			}
 		}
+
+		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)
 		{
@@ -272,7 +297,8 @@ namespace Game.Tests
 		[Fact]
 		public void ReceivingAllPresentsConfirmsThenClosesTheBoxWithNoneLeft()
 		{
-			using (var game = WithPresentsReceived(_json => { _json["count"] = 0; _json["presents"] = new JsonArray(); }))
+			Assert.Equal(0, (int)GameRun.Answer("user/presents/receive/page=1.json")["count"]);
+			using (var game = new GameRun())
 			{
 				OpenPresentBox(game);
 				game.Send("tap PresentListView.OnClickReceiveAll");
@@ -291,7 +317,7 @@ namespace Game.Tests
 		public void ReceivingAnExpiredPresentAsksWithTheServersMessage()
 		{
 			const string message = "The Stamina Drink has expired. Receive the other presents?";
-			using (var game = WithPresentsReceived(_json => { _json["has_expired_item"] = true; _json["app_message"] = message; }))
+			using (var game = new GameRun(answer: "user/presents/receive.json", change: _json => { _json["has_expired_item"] = true; _json["app_message"] = message; }))
 			{
 				OpenPresentBox(game);
 				game.Send("tap " + Present + "receiveButton");
