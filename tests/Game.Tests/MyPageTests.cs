@@ -267,6 +267,35 @@ namespace Game.Tests
 			}
 		}
 
+		// A user who has not cleared the rookie missions: the banner opens them; received ones are gone, cleared ones receive.
+		[Fact]
+		public void RookieMissionsOpenFromMyPageAndAClearedOneGivesItsReward()
+		{
+			JsonNode missions = GameRun.Answer("rookie_missions.json");
+			JsonNode received = GameRun.Answer("rookie_missions/_/receive_bonus.json");
+			using (var game = new GameRun(answer: "mypage.json", change: _json =>
+			{
+				_json["user"]["rookie_mission_cleared"] = false;
+				_json["user_rookie_mission"] = missions["user_rookie_mission"].DeepClone();
+			}))
+			{
+				game.Show(ToMyPage);
+				string screen = game.Show("tap MyPageEventView.OnClickBanner", "wait RookieMissionListController");
+				JsonNode receivedMap = missions["user_rookie_mission"]["received_rookie_mission_bonus_map"];
+				foreach (JsonNode mission in missions["rookie_missions"].AsArray())
+					Assert.Equal(receivedMap[((int)mission["id"]).ToString()] == null, screen.Contains("rookieMissionViewModel/Name [UILabel] " + (string)mission["name"]));
+				Assert.Contains("receiveButtonLabel [UILabel] " + GameRun.Text("RookieMissionNotCleared"), screen);
+
+				game.Send("tap scrollView/scrollViewItemPrefab(Clone)/RookieMissionScrollViewItem.OnClickReceive");
+				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("RookieMissionSendPresentListMessage"));
+				screen = game.Show("tap DialogView/okButton", "wait 0.5");
+				Assert.Contains("scrollViewItemPrefab(Clone)/receiveButtonLabel [UILabel] " + GameRun.Text("RookieMissionReceived"), screen);
+				Assert.Contains("/rookie_missions/" + (int)received["rookie_mission"]["id"] + "/receive_bonus", game.ServerLog);
+
+				Assert.StartsWith("UI Root/MyPageController/", game.Show("back", "wait MyPageController"));
+			}
+		}
+
 		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)
