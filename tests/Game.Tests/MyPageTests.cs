@@ -296,6 +296,54 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void NewsListsTheInfosAndOpensOneAndTheUnreadBadgeGoes()
+		{
+			JsonArray infos = GameRun.Answer("infos.json")["infos"].AsArray();
+			const string List = "InfoListView/scrollView/scrollViewItemPrefab(Clone)/title [UILabel] ";
+			using (var game = new GameRun())
+			{
+				Assert.Contains("infoButton/iconBadge/badgeLabel [UILabel] " + GameRun.Text("InfoUnreadBadgeText"), game.Show(ToMyPage));
+				string screen = game.Show("tap InfoButton.OnClickInfo", "wait 1");
+				foreach (JsonNode info in infos)
+					Assert.Contains(List + (string)info["title"], screen);
+				Assert.DoesNotContain("infoButton/iconBadge/badgeLabel", screen);
+
+				screen = game.Show("tap scrollView/scrollViewItemPrefab(Clone)#2/InfoListViewItem.OnClickItem", "wait 1");
+				Assert.Contains("InfoListView/title [UILabel] " + (string)infos[1]["title"], screen);
+				Assert.DoesNotContain(List, screen);
+				Assert.Contains(List + (string)infos[0]["title"], game.Show("back", "wait 1"));
+				Assert.DoesNotContain("InfoListView", game.Show("back", "wait 1"));
+			}
+		}
+
+		// The pickup banner and a campaign with a screen redirect there (back returns to My Page); one with an address opens it.
+		[Fact]
+		public void CampaignBannersRedirectToTheirScreenOrOpenTheirAddressAndTheNewBadgeGoes()
+		{
+			JsonNode myPage = GameRun.Answer("mypage.json");
+			JsonArray campaigns = myPage["campaigns"].AsArray();
+			JsonNode pickup = campaigns.First(_campaign => (int)_campaign["id"] == (int)myPage["pickup_campaign_id"]);
+			JsonNode web = campaigns.Last();
+			int news = campaigns.Count(_campaign => string.CompareOrdinal((string)_campaign["began_at"], (string)myPage["campaign_list_last_opened_at"]) > 0);
+			using (var game = new GameRun())
+			{
+				Assert.Contains("campaignListButton/iconBadge/badgeLabel [UILabel] " + news, game.Show(ToMyPage));
+				string controller = (string)pickup["controller_name"];
+				game.Show("tap pickupRoot/pickupCampaignItemPrefab(Clone)/CampaignScrollViewItem.OnClickBanner", "wait " + controller);
+				Assert.StartsWith("UI Root/MyPageController/", game.Show("back", "wait MyPageController"));
+
+				string screen = game.Show("tap CampaignListButton.OnClickCampaignList", "wait 1");
+				foreach (JsonNode campaign in campaigns)
+					Assert.Contains("campaignViewModel/Name [UILabel] " + (string)campaign["name"], screen);
+				Assert.DoesNotContain("campaignListButton/iconBadge/badgeLabel", screen);
+				game.Show("tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)#" + campaigns.Count + "/CampaignListScrollviewItem.OnClickCampaign", "wait 1");
+				game.Send("quit");
+
+				Assert.Contains("open " + (string)web["url"], game.Exit());
+			}
+		}
+
 		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)
