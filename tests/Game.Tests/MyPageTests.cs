@@ -344,6 +344,29 @@ namespace Game.Tests
 			}
 		}
 
+		// Each button of the global menu opens its screen; back returns to My Page, but from the battle top (its own back) to the map.
+		[Fact]
+		public void GlobalMenuOpensEachScreenAndBackReturns()
+		{
+			var buttons = new[]
+			{
+				("Gacha", "GachaListController", "MyPageController"), ("Character", "CharacterListController", "MyPageController"),
+				("Story", "StoryTopController", "MyPageController"), ("Card", "CardMenuController", "MyPageController"),
+				("Unit", "UnitCategoryListController", "MyPageController"), ("Battle", "DrefesLeagueTopController", "MapController"),
+			};
+			using (var game = new GameRun())
+			{
+				game.Show(ToMyPage);
+				foreach (var (button, controller, back) in buttons)
+				{
+					Assert.StartsWith("UI Root/" + controller + "/", game.Show("tap MyPageController.OnClickMenu", "tap GlobalMenuView.OnClick" + button, "wait " + controller));
+					Assert.StartsWith("UI Root/" + back + "/", game.Show("back", "wait " + back));
+				}
+				game.Show("tap MapController.OnClickMyPage", "wait MyPageController");
+				Assert.StartsWith("UI Root/MapController/", game.Show("tap MyPageController.OnClickMenu", "tap GlobalMenuView.OnClickGround", "wait MapController"));
+			}
+		}
+
 		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)
