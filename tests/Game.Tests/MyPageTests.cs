@@ -73,6 +73,14 @@ namespace Game.Tests
 			return SendUntil(game, "wait 0.5", "StyleController/messageWindow/", false);
 		}
 
+		/// <summary>Opens the campaign list on My Page and taps the campaign (of the data) that names the screen.</summary>
+		static void TapCampaign(GameRun game, string controller)
+		{
+			JsonArray campaigns = GameRun.Answer("mypage.json")["campaigns"].AsArray();
+			int n = campaigns.IndexOf(campaigns.First(_campaign => (string)_campaign["controller_name"] == controller)) + 1;
+			game.Show("tap CampaignListButton.OnClickCampaignList", "wait 1", "tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)[" + n + "]/CampaignListScrollviewItem.OnClickCampaign");
+		}
+
 		static string BonusName(JsonNode userLoginBonus)
 		{
 			JsonNode bonus = userLoginBonus["bonus"];
@@ -142,7 +150,7 @@ namespace Game.Tests
 			using (var game = new GameRun())
 			{
 				game.Show(ToMyPage);
-				game.Show("tap CampaignListButton.OnClickCampaignList", "wait 1", "tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)#2/CampaignListScrollviewItem.OnClickCampaign");
+				TapCampaign(game, "LoginBonusDetailController");
 				string screen = game.Show("wait LoginBonusDetailController");
 
 				Assert.Contains("LoginBonusDetailController/header/title [UILabel] " + (string)detail["login_bonus"]["name"], screen);
@@ -150,7 +158,7 @@ namespace Game.Tests
 				for (int day = 1; day <= detail["login_bonus"]["bonuses"].AsArray().Count; day++)
 					Assert.Contains((day <= passed ? "scrollViewItemPrefab" : "lockedScrollViewItemPrefab") + "(Clone)/dayLabel [UILabel] " + string.Format(GameRun.Text("LoginBonusDayTitleFormat"), day), screen);
 
-				game.Send("tap scrollView/scrollViewItemPrefab(Clone)#2/LoginBonusScrollViewItem.OnClickRead");
+				game.Send("tap scrollView/scrollViewItemPrefab(Clone)[2]/LoginBonusScrollViewItem.OnClickRead");
 				game.ShowUntil("LoginBonusController/title");
 				screen = SendUntil(game, "tap LoginBonusController/tapEventListener", "LoginBonusController/", false);
 				Assert.StartsWith("UI Root/LoginBonusDetailController/", screen);
@@ -181,7 +189,7 @@ namespace Game.Tests
 		static string ToCdCountdown(GameRun game)
 		{
 			game.Show(ToMyPage);
-			game.Show("tap CampaignListButton.OnClickCampaignList", "wait 1", "tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)#3/CampaignListScrollviewItem.OnClickCampaign");
+			TapCampaign(game, "LoginAttentionGroupCdCountdownController");
 			return game.Show("wait LoginAttentionGroupCdCountdownController");
 		}
 
@@ -231,7 +239,7 @@ namespace Game.Tests
 				for (int day = 1; day <= attention["story_id_map"].AsObject().Count; day++)
 					Assert.Contains((day <= published ? "scrollViewItemPrefab" : "lockedScrollViewItemPrefab") + "(Clone)/dayLabel [UILabel] " + string.Format(GameRun.Text("LoginBonusDayTitleFormat"), day), screen);
 
-				game.Send("tap scrollViewItemPrefab(Clone)#2/LoginAttentionScrollViewItem.OnClickRead", "wait 2", "tap LoginAttentionEyeCatchView");
+				game.Send("tap scrollViewItemPrefab(Clone)[2]/LoginAttentionScrollViewItem.OnClickRead", "wait 2", "tap LoginAttentionEyeCatchView");
 				screen = game.ShowUntil("defaultBackgroundObject/messageLabel [UILabel] " + (string)oneDay["story"]["paragraphs"][0]["message"]["text"]);
 				Assert.DoesNotContain("ContentReceivedDialogView", screen);
 				Assert.Contains("login_attentions/1/read?day=2", game.ServerLog);
@@ -309,7 +317,7 @@ namespace Game.Tests
 					Assert.Contains(List + (string)info["title"], screen);
 				Assert.DoesNotContain("infoButton/iconBadge/badgeLabel", screen);
 
-				screen = game.Show("tap scrollView/scrollViewItemPrefab(Clone)#2/InfoListViewItem.OnClickItem", "wait 1");
+				screen = game.Show("tap scrollView/scrollViewItemPrefab(Clone)[2]/InfoListViewItem.OnClickItem", "wait 1");
 				Assert.Contains("InfoListView/title [UILabel] " + (string)infos[1]["title"], screen);
 				Assert.DoesNotContain(List, screen);
 				Assert.Contains(List + (string)infos[0]["title"], game.Show("back", "wait 1"));
@@ -337,7 +345,7 @@ namespace Game.Tests
 				foreach (JsonNode campaign in campaigns)
 					Assert.Contains("campaignViewModel/Name [UILabel] " + (string)campaign["name"], screen);
 				Assert.DoesNotContain("campaignListButton/iconBadge/badgeLabel", screen);
-				game.Show("tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)#" + campaigns.Count + "/CampaignListScrollviewItem.OnClickCampaign", "wait 1");
+				game.Show("tap CampaignListView/scrollView/scrollViewItemPrefab(Clone)[" + campaigns.Count + "]/CampaignListScrollviewItem.OnClickCampaign", "wait 1");
 				game.Send("quit");
 
 				Assert.Contains("open " + (string)web["url"], game.Exit());
