@@ -375,6 +375,35 @@ namespace Game.Tests
 			}
 		}
 
+		// My Page's header: AP recovered with coins from the recovery dialog; LP is full, so there is nothing to use; the shop opens.
+		[Fact]
+		public void HeaderRecoversApWithCoinsRefusesLpWhenFullAndOpensTheShop()
+		{
+			JsonNode user = GameRun.Answer("mypage.json")["user"];
+			JsonNode recovered = GameRun.Answer("users/recover_ap.json")["user"];
+			const string Coins = "ItemDialogView/scrollView/coinUseAsItemScrollViewItemPrefab(Clone)/";
+			using (var game = new GameRun())
+			{
+				Assert.Contains("userInfoView/lpRatio [UILabel] " + (int)user["lp"] + "/" + (int)user["max_lp"], game.Show(ToMyPage));
+				string screen = game.Show("tap UserInfoView.OnClickRecoverAp", "wait 1");
+				Assert.Contains("ItemDialogView/title [UILabel] " + GameRun.Text("ItemRecoverApTitle"), screen);
+				Assert.Contains(Coins + "coinCountLabel [UILabel] " + (int)user["coin"], screen);
+				game.Send("tap " + Coins + "useButton");
+				game.ShowUntil("DialogView/Message [UILabel] " + string.Format(GameRun.Text("ItemUseConfirmMessageFormat"), GameRun.Text("Coin"),
+					string.Format(GameRun.Text("ItemRecoverCoinCountFormat"), UserConstants.ApRecoverCoinsCount), GameRun.Text("AP"), GameRun.Text("ItemUseConfirmMessageFullRecoverAp")));
+				game.Send("tap DialogView/okButton");
+				screen = game.ShowUntil("userInfoView/apRatio [UILabel] " + (int)recovered["ap"] + "/" + (int)recovered["max_ap"]);
+				Assert.Contains("wallet/userViewModel/Coin [UILabel] " + (int)recovered["coin"], screen);
+
+				screen = game.Show("tap UserInfoView.OnClickRecoverLp", "wait 1", "tap " + Coins + "useButton", "wait 0.5");
+				Assert.Contains(Coins + "useCountLabel [UILabel] 0", screen);
+				Assert.DoesNotContain("DialogView/Message", screen);
+
+				game.Show("back", "wait 0.5", "tap UserInfoView.OnClickShop", "wait PurchaseController");
+				Assert.StartsWith("UI Root/MyPageController/", game.Show("back", "wait MyPageController"));
+			}
+		}
+
 		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)
@@ -384,11 +413,13 @@ namespace Game.Tests
 			return game.ShowUntil(Present + "Description [UILabel] " + (string)GameRun.Answer("user/presents.json")["presents"][1]["description"]);
 		}
 
+		// The badge follows the presents left; receiving all (none left) shows the message and closes the box.
 		[Fact]
-		public void PresentBoxListsThePresentsAndReceivesOneAndTheBadgeFollows()
+		public void PresentBoxReceivesOneThenAllAndTheBadgeFollows()
 		{
 			JsonNode presents = GameRun.Answer("user/presents.json")["presents"];
 			JsonNode left = GameRun.Answer("user/presents/receive.json");
+			Assert.Equal(0, (int)GameRun.Answer("user/presents/receive/page=1.json")["count"]);
 			using (var game = new GameRun())
 			{
 				string screen = OpenPresentBox(game);
@@ -399,21 +430,12 @@ namespace Game.Tests
 				screen = game.ShowUntil("presentButton/iconBadge/badgeLabel [UILabel] " + (int)left["count"]);
 				Assert.DoesNotContain(Present + "Description [UILabel] " + (string)presents[0]["description"], screen);
 				Assert.Contains(Present + "Description [UILabel] " + (string)left["presents"][0]["description"], screen);
-			}
-		}
 
-		[Fact]
-		public void ReceivingAllPresentsConfirmsThenClosesTheBoxWithNoneLeft()
-		{
-			Assert.Equal(0, (int)GameRun.Answer("user/presents/receive/page=1.json")["count"]);
-			using (var game = new GameRun())
-			{
-				OpenPresentBox(game);
 				game.Send("tap PresentListView.OnClickReceiveAll");
 				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("PresentReceiveAllConfirm"));
 				game.Send("tap DialogView/okButton");
 				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("PresentReceiveAllDialogMessage"));
-				string screen = game.Show("tap DialogView/okButton", "wait 1");
+				screen = game.Show("tap DialogView/okButton", "wait 1");
 
 				Assert.DoesNotContain("PresentListView", screen);
 				Assert.DoesNotContain("presentButton/iconBadge/badgeLabel", screen);
