@@ -404,6 +404,51 @@ namespace Game.Tests
 			}
 		}
 
+		const string SpringLink = "enstars://deeplink?key=spring2025";
+
+		// The game opened by a link: the server redirects to the bonus code campaign with its code, which is received at once.
+		[Fact]
+		public void LinkAtStartOpensTheBonusCodeCampaignWhichReceivesItsPresents()
+		{
+			JsonNode redirect = GameRun.Answer("deep_links/hash_key=spring2025.json");
+			JsonNode received = GameRun.Answer("bonus_code_campaigns/receive.json");
+			const string Notice = "PresentListNoticeView/listScrollView/scrollViewItemPrefab(Clone)/Title [UILabel] ";
+			using (var game = new GameRun(playerArgs: new[] { "--url", SpringLink }))
+			{
+				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait " + (string)redirect["app_controller_name"]);
+				Assert.Contains("bonusCodeInput [UIInput] input:" + (string)redirect["app_controller_params"]["BonusCode"], screen);
+				screen = game.ShowUntil("PresentListNoticeView/title [UILabel] " + (string)received["campaign_title"]);
+				Assert.Contains("PresentListNoticeView/noticeMessage [UILabel] " + GameRun.Text("PresentListNoticeMessage"), screen);
+				Assert.Contains(Notice + string.Format(GameRun.Text("PresentCoinTitle"), (int)received["user_presents"][1]["contents_count"]), screen);
+
+				screen = game.Show("tap PresentListNoticeView.OnClickClose", "wait 0.5", "input bonusCodeInput HOKUTO", "tap BonusCodeCampaignController.OnClickReceive", "wait 1");
+				Assert.Contains("PresentListNoticeView/title", screen);
+				Assert.Equal(2, game.ServerLog.Split("/bonus_code_campaigns/receive").Length - 1);
+			}
+		}
+
+		// The device token goes to the server on the title; on coming back by a link, an unknown link shows the server's
+		// message and the game stays, a known one opens the campaign, where the server's refusal of the code shows.
+		[Fact]
+		public void DeviceTokenOnTheTitleAndLinksOnResumeShowTheServersMessages()
+		{
+			const string refused = "This code has already been used.";
+			using (var game = new GameRun(answer: "bonus_code_campaigns/receive.json", change: _json => _json["failed_message"] = refused, playerArgs: new[] { "--push-token", "device-1" }))
+			{
+				game.Show(ToMyPage);
+				Assert.Contains("/users/update_device_token", game.ServerLog);
+
+				game.Send("resume enstars://deeplink?key=unknown");
+				string screen = game.ShowUntil("DialogView/Message [UILabel] " + (string)GameRun.Answer("deep_links.json")["failed_message"]);
+				Assert.StartsWith("UI Root/MyPageController/", screen);
+
+				game.Send("tap DialogView/okButton", "resume " + SpringLink);
+				screen = game.ShowUntil("DialogView/Message [UILabel] " + refused);
+				Assert.StartsWith("UI Root/BonusCodeCampaignController/", screen);
+				Assert.DoesNotContain("PresentListNoticeView", screen);
+			}
+		}
+
 		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)
