@@ -449,6 +449,24 @@ namespace Game.Tests
 			}
 		}
 
+		// The room's characters talk: the first with one of his voices when touched, the second when the room is shown.
+		[Fact]
+		public void RoomCharactersTalkWhenTouchedAndTheSecondAppearsInTheRoom()
+		{
+			JsonNode myPage = GameRun.Answer("mypage.json");
+			Func<string, JsonNode, bool> says = (_screen, _voices) => _voices.AsArray().Any(_voice => _screen.Contains("characterMessage [UILabel] " + (string)_voice["comment"]));
+			using (var game = new GameRun())
+			{
+				game.Show(ToMyPage);
+				string screen = game.Show("tap Live2DTapView", "wait 0.5");
+				Assert.True(says(screen.Split('\n').Single(_line => _line.Contains("firstCharacterHelper/characterMessage")), myPage["voices"]), screen);
+				Assert.DoesNotContain("secondCharacterHelper/characterMessage", screen);
+
+				screen = game.Show("tap MyPageModeHandler.OnClickChangeMode", "wait 1.5");
+				Assert.True(says(screen.Split('\n').Single(_line => _line.Contains("secondCharacterHelper/characterMessage")), myPage["second_character_voices"]), screen);
+			}
+		}
+
 		const string Present = "PresentListView/segments0/list/scrollViewItemPrefab(Clone)/";
 
 		static string OpenPresentBox(GameRun game)

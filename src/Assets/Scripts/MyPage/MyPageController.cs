@@ -70,6 +70,9 @@ public class MyPageController : AppPrefabController
 	[SerializeField]
 	private RoomCharacterHelper secondCharacterHelper;
 
+	[SerializeField]
+	private ScreenEffectView screenEffectViewPrefab;
+
 	private MyPageResponse response;
 	private Dictionary<string, Asset> assetDictionary;
 	private UserService.UserDelegate receiveUserAction;
@@ -137,6 +140,7 @@ public class MyPageController : AppPrefabController
 		presentButton.OnOpen = infoButton.OnOpen = campaignListButton.OnOpen = firstCharacterHelper.DisableNoTouchVoice;
 		presentButton.OnClose = infoButton.OnClose = campaignListButton.OnClose = firstCharacterHelper.EnableNoTouchVoice;
 
+		ShowScreenEffect();
 		modeHandler.Initialize(firstCharacterHelper, secondCharacterHelper);
 		firstCharacterHelper.Show(() =>
 		{
@@ -146,6 +150,19 @@ public class MyPageController : AppPrefabController
 		});
 
 		PlayLoginEvents();
+	}
+
+	/// <summary>
+	/// サーバーが指定した画面効果(雨など)をかける
+	/// </summary>
+	private void ShowScreenEffect()
+	{
+		if (string.IsNullOrEmpty(response.ScreenEffectKey))
+		{
+			return;
+		}
+		var screenEffectView = GameObjectUtil.CreateGameObject(screenEffectViewPrefab.gameObject, gameObject).GetComponent<ScreenEffectView>();
+		screenEffectView.SetEffect(response.ScreenEffectKey);
 	}
 
 	/// <summary>
