@@ -340,8 +340,11 @@ namespace Game.Tests
 				string controller = (string)pickup["controller_name"];
 				game.Show("tap pickupRoot/pickupCampaignItemPrefab(Clone)/CampaignScrollViewItem.OnClickBanner", "wait " + controller);
 				Assert.StartsWith("UI Root/MyPageController/", game.Show("back", "wait MyPageController"));
+				// the rookie missions are cleared: the event banner only announces
+				game.Send("tap MyPageEventView.OnClickBanner");
+				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("EventAnnounceMessage"));
 
-				string screen = game.Show("tap CampaignListButton.OnClickCampaignList", "wait 1");
+				string screen = game.Show("tap DialogView/okButton", "wait 0.5", "tap CampaignListButton.OnClickCampaignList", "wait 1");
 				foreach (JsonNode campaign in campaigns)
 					Assert.Contains("campaignViewModel/Name [UILabel] " + (string)campaign["name"], screen);
 				Assert.DoesNotContain("campaignListButton/iconBadge/badgeLabel", screen);
