@@ -250,13 +250,13 @@ namespace Game.Tests
 			}
 		}
 
-		// The greeting: the character's talk, an answer to choose, his answer, the bond's rank-up, then My Page again.
+		// On a day with a greeting: the character's talk, an answer to choose, his answer, the bond's rank-up, then My Page again.
 		[Fact]
 		public void GreetingTalksAsksForAnAnswerAndRanksUpTheBond()
 		{
 			JsonNode start = GameRun.Answer("user/greetings/start.json")["greeting_character_event"];
 			JsonNode result = GameRun.Answer("user/greetings/choose_answer.json")["greeting_result"];
-			using (var game = new GameRun())
+			using (var game = new GameRun(answer: "mypage.json", change: _json => _json["greeting_available"] = true))
 			{
 				game.Show(ToMyPage);
 				game.Send("tap GreetingButton.OnClickGreeting");
