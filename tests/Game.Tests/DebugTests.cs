@@ -165,6 +165,10 @@ namespace Game.Tests
 				new[] { "GachaExecuteControllerActivator gachaId=1", "GachaExecuteController", "GachaExecuteController/skipButton [UIButton] button enabled" },
 				new[] { "GachaGroupDetailControllerActivator gachaGroupId=1", "GachaGroupDetailController", "gachaGroupViewModel/Name [UILabel] " + Name(GameRun.Answer("gacha_groups/1.json")["gacha_group"]) },
 				new[] { "Live2DViewerControllerActivator assetCode=costume_11", "Live2DViewerController", "assetCodeInputField [UIInput] input:costume_11" },
+				new[] { "LoginAttentionCdCountdownControllerActivator loginAttentionId=1", "LoginAttentionCdCountdownController", "loginAttentionViewModel/Id [UILabel] " + (int)GameRun.Answer("login_attentions/1.json")["login_attention"]["id"] },
+				new[] { "LoginAttentionGroupCdCountdownControllerActivator loginAttentionGroupId=1 loginAttentionId=1", "LoginAttentionGroupCdCountdownController", "loginAttentionGroupViewModel/Name [UILabel] " + Name(GameRun.Answer("login_attention_groups/1.json")["login_attention_group"]) },
+				new[] { "LoginAttentionPlayListControllerActivator loginAttentionId=1", "LoginAttentionPlayListController", "header/title [UILabel] " + Name(GameRun.Answer("login_attentions/1.json")["login_attention"]) },
+				new[] { "LoginBonusDetailControllerActivator loginBonusId=1", "LoginBonusDetailController", "header/title [UILabel] " + Name(GameRun.Answer("login_bonuses/1.json")["login_bonus"]) },
 				// the test screens of the development scenes, which show nothing of their own
 				new[] { "PreloadAssetsControllerActivator firstControllerName=EffectsController", "EffectsController", "" },
 				new[] { "PreloadAssetsControllerActivator firstControllerName=UnitTestDriverController", "UnitTestDriverController", "" },
