@@ -185,7 +185,7 @@ namespace Game.Tests
 		}
 
 		// what the server received and answered, a line a request
-		string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+		public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
 
 		/// <summary>An answer file of a data folder (the returning user's by default).</summary>
 		public static JsonNode Answer(string file, string data = null)

@@ -737,9 +737,11 @@ namespace UnityEngine
                 foreach (FieldInfo f in FieldSerializer.SerializedFields(type))
                 {
                     Type ft = f.FieldType;
-                    if (!ReferenceEquals(f.GetValue(c), null))
-                        continue;
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
+                    // a set value stays, but for a list the class starts empty where the prefab holds elements
+                    object set = f.GetValue(c);
+                    if (!ReferenceEquals(set, null) && !(count > 0 && set is IList && ((IList)set).Count == 0))
+                        continue;
                     object described;
                     if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
