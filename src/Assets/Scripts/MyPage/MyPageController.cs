@@ -140,6 +140,22 @@ public class MyPageController : AppPrefabController
 			firstCharacterHelper.EnableNoTouchVoice();
 			modeHandler.LoadSecondCharacter(response.SecondCharacterSettings, assetDictionary, null);
 		});
+		ShowFinishedManagementResult();
+	}
+
+	// 終わった特訓があればその結果の画面へ
+	private void ShowFinishedManagementResult()
+	{
+		if (response.FinishedManagementIds.IsNullOrEmpty())
+		{
+			return;
+		}
+		CommunicateServer(new ManagementResultRequest(response.FinishedManagementIds[0]), _response =>
+		{
+			var parameter = new ControllerParameter();
+			parameter.Add(ManagementResultController.ParameterKey.ManagementResultResponse, _response);
+			AppApplication.SwitchController<ManagementResultController>(parameter);
+		});
 	}
 
 	public override void OnDisappear()
