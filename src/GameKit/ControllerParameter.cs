@@ -6,7 +6,7 @@ namespace GameKit
 {
 	/// <summary>
 	/// Controllerに渡すパラメーター
-	/// サーバーのJSONから作られた場合は long / double / string が入るので、取り出し時に型を変換する
+	/// サーバーのJSONから作られた場合は long / double / string / 辞書が入るので、取り出し時に型を変換する
 	/// </summary>
 	public class ControllerParameter : Dictionary<string, object>
 	{
@@ -49,6 +49,13 @@ namespace GameKit
 			}
 
 			var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+			// サーバーが渡したJSONのオブジェクトはエンティティにする
+			if (value is System.Collections.IDictionary && typeof(IEntity).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				var entity = (IEntity)Activator.CreateInstance(type);
+				entity.Initialize((System.Collections.IDictionary)value);
+				return (T)entity;
+			}
 			if (!(value is IConvertible))
 			{
 				return default(T);

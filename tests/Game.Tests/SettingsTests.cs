@@ -166,7 +166,7 @@ namespace Game.Tests
 		}
 
 		// A screen the server names in its answer to My Page (status 2000): the user lands on it from the title.
-		static GameRun Redirected(string controller, Action<JsonObject> change = null)
+		internal static GameRun Redirected(string controller, Action<JsonObject> change = null)
 		{
 			return new GameRun(answer: "mypage.json", change: _json =>
 			{
@@ -176,7 +176,7 @@ namespace Game.Tests
 			});
 		}
 
-		static string Start(GameRun game, string controller)
+		internal static string Start(GameRun game, string controller)
 		{
 			return game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait " + controller);
 		}
