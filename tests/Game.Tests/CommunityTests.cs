@@ -31,10 +31,10 @@ namespace Game.Tests
 				Assert.Contains("TeamMenuController/scrollView/scrollView/scrollViewItemPrefab(Clone)/Name [UILabel] " + (string)teams["teams"][0]["name"], screen);
 				Assert.Contains("TeamMenuController/scrollView/scrollView/scrollViewItemPrefab(Clone)/Name [UILabel] " + (string)teams["teams"][1]["name"], screen);
 
-				screen = game.Show("tap TeamMenuController.OnClickCurrent", "tap TeamMenuController.OnClickCreateTeam", "wait 1");
+				screen = game.Show("tap TeamMenuController.OnClickCurrent", "tap TeamMenuController.OnClickCreateTeam", "wait 0.5");
 				Assert.Contains("TeamEditView/teamViewModel/Name [UILabel] " + (string)teams["team"]["name"], screen);
 
-				screen = game.Show("tap TeamEditView.OnClickSubmit", "wait 1");
+				screen = game.Show("tap TeamEditView.OnClickSubmit", "wait 0.5");
 				Assert.DoesNotContain("TeamEditView", screen);
 				Assert.Contains("GET /myteam", game.ServerLog);
 				Assert.Contains("POST /teams -> 200", game.ServerLog);
@@ -56,7 +56,7 @@ namespace Game.Tests
 
 				foreach (string button in new[] { "Accept", "Reject", "ChangeMaster", "Members", "Join", "Leave", "Update", "TeamPostCreate", "TeamPostList" })
 					game.Send("tap TeamDetailController.OnClick" + button);
-				screen = game.Show("wait 1.5");
+				screen = game.Show("wait 1");
 				Assert.DoesNotContain("DialogView", screen);
 				foreach (string request in new[] { "POST /team/members/1/accept ", "POST /team/members/1/reject ", "POST /team/members/1/change_master ", "GET /team/members?team_id=1",
 					"POST /team/members/join_request ", "POST /team/members/:id/leave ", "POST /team/members/1 ", "POST /team/posts ", "GET /team/posts?team_id=1" })
@@ -107,7 +107,7 @@ namespace Game.Tests
 				Assert.Contains(item + "latestPostText [UILabel] " + (string)topics["topics"][1]["latest_post_text"], screen);
 				Assert.Contains(item + "latestPostText [UILabel] " + GameRun.Text("TopicNoPostYetMessage"), screen);
 
-				screen = game.Show("tap TopicTypeNavigatorMenu.OnClickCharacter", "wait 1");
+				screen = game.Show("tap TopicTypeNavigatorMenu.OnClickCharacter", "wait 0.5");
 				Assert.Contains("characterTopicListView/", screen);
 				Assert.DoesNotContain("generalTopicListView/", screen);
 				Assert.Contains("GET /topics?topic_type_id=2", game.ServerLog);
@@ -142,13 +142,13 @@ namespace Game.Tests
 				Assert.Contains("InputPostView/submitButton [UIButton] button enabled", screen);
 				Assert.Contains("postConfirmDialogPrefab/Message [UILabel] Me too!", screen);
 
-				screen = game.Show("tap postConfirmDialogPrefabLayer/postConfirmDialogPrefab/okButton", "wait 1");
+				screen = game.Show("tap postConfirmDialogPrefabLayer/postConfirmDialogPrefab/okButton", "wait 0.5");
 				Assert.DoesNotContain("InputPostView", screen);
 				Assert.Contains("POST /posts -> 200", game.ServerLog);
 
 				screen = game.Show("tap editModeButton", "wait 0.5");
 				Assert.Contains("editModeButton/label [UILabel] " + GameRun.Text("TopicPostEditDoneButton"), screen);
-				game.Show("tap myPostScrollViewItemPrefab(Clone)/PostScrollViewItem.OnClickDeleteButton", "wait 0.5", "tap PostDeleteConfirmDialogView.OnClickDelete", "wait 1");
+				game.Show("tap myPostScrollViewItemPrefab(Clone)/PostScrollViewItem.OnClickDeleteButton", "wait 0.5", "tap PostDeleteConfirmDialogView.OnClickDelete", "wait 0.5");
 				Assert.Contains("POST /posts/" + (int)detail["posts"][1]["id"] + "/delete -> 200", game.ServerLog);
 			}
 		}
@@ -163,13 +163,13 @@ namespace Game.Tests
 				string screen = ToTopic(game);
 				Assert.Contains("TopicDetailController/header [UILabel] " + name + " - 2", screen);
 
-				screen = game.Show("tap TopicDetailController.OnClickPreviousThread", "wait 1");
+				screen = game.Show("tap TopicDetailController.OnClickPreviousThread", "wait 0.5");
 				Assert.Contains("TopicDetailController/header [UILabel] " + name + "\n", screen);
 				Assert.Contains("TopicDetailController/previousThreadButton [UISprite] sprite:9s_btn_square_gray", screen);
 				game.Show("tap TopicDetailController.OnClickPreviousThread", "wait 0.5");
 				Assert.Single(game.ServerLog.Split('\n'), _line => _line.Contains("/previous_thread"));
 
-				screen = game.Show("tap TopicDetailController.OnClickNextThread", "wait 1");
+				screen = game.Show("tap TopicDetailController.OnClickNextThread", "wait 0.5");
 				Assert.Contains("TopicDetailController/header [UILabel] " + name + " - 3", screen);
 				Assert.Contains("TopicDetailController/nextThreadButton [UISprite] sprite:9s_btn_square_gray", screen);
 				game.Show("tap TopicDetailController.OnClickNextThread", "wait 0.5");
@@ -195,7 +195,7 @@ namespace Game.Tests
 
 				screen = game.Show("input TopicPostView/postInput Hello!", "tap TopicPostView.OnValueChanged", "tap TopicPostView.OnClickPost", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] Hello!", screen);
-				game.Show("tap DialogView/okButton", "wait 1");
+				game.Show("tap DialogView/okButton", "wait 0.5");
 				Assert.Contains("POST /posts -> 200", game.ServerLog);
 			}
 		}

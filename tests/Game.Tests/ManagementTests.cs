@@ -31,8 +31,10 @@ namespace Game.Tests
 			return game.Show("tap DialogView/okButton", "wait 0.5", "tap TouchScreenView", "wait ManagementTopController");
 		}
 
+		// My Page starts the result of the finished training; a touch leads to the top, where a plan in training shows its
+		// training, a locked one its condition, and the finished one plays its result again.
 		[Fact]
-		public void MyPageShowsTheFinishedTrainingsResultAndTheTopAfterATouch()
+		public void MyPageShowsTheFinishedTrainingsResultAndTheTopItsPlans()
 		{
 			JsonNode result = GameRun.Answer("management/result.json");
 			JsonNode top = GameRun.Answer("management/top.json");
@@ -48,31 +50,19 @@ namespace Game.Tests
 				Assert.Contains("DialogView/Title [UILabel] " + GameRun.Text("Management"), screen);
 
 				screen = game.Show("tap DialogView/okButton", "wait 0.5", "tap TouchScreenView", "wait ManagementTopController");
-
 				Assert.Contains(Top + "statusLabel [UILabel] " + (string)top["management_activities"][0]["text_map"]["normal_status"], screen);
 				Assert.Contains(Top + "planButtons3/lockSprite", screen);
 				Assert.DoesNotContain(Top + "planButtons2/lockSprite", screen);
-			}
-		}
 
-		// The top: a plan in training shows its training, a locked one its condition, the finished one plays its result.
-		[Fact]
-		public void TopSelectsATrainingShowsALockedPlansConditionAndFinishesTheDoneOne()
-		{
-			JsonNode top = GameRun.Answer("management/top.json");
-			using (var data = WithFinishedTraining())
-			using (var game = new GameRun(data.Folder))
-			{
-				ToTop(game);
-				string screen = game.Show("tap planButtons1/ManagementPlanButton.OnClickManagement", "wait 0.5");
+				screen = game.Show("tap planButtons1/ManagementPlanButton.OnClickManagement", "wait 0.5");
 				Assert.Contains(Top + "statusLabel [UILabel] " + (string)top["management_activities"][1]["text_map"]["normal_status"], screen);
 
 				screen = game.Show("tap planButtons3/ManagementPlanButton.OnClickManagement", "wait 0.5");
 				Assert.Contains("ManagementUnlockConditionView/conditionLabel [UILabel] " + (string)top["required_action_to_unlock_map"]["4"], screen);
 
 				game.Show("back", "wait 0.5", "tap planButtons0/ManagementPlanButton.OnClickManagement", "tap ManagementTopController.OnClickFinish");
-				screen = game.ShowUntil("ManagementResultPlayerView/window/messageLabelPrefab(Clone) [UILabel] " + (string)GameRun.Answer("management/result.json")["management_result_actions"][0]["message"]);
-				screen = game.Show("tap ManagementResultPlayerView.OnClickButton", "wait 1", "tap ManagementResultPlayerView.OnClickButton", "wait ManagementResultController");
+				game.ShowUntil("ManagementResultPlayerView/window/messageLabelPrefab(Clone) [UILabel] " + (string)result["management_result_actions"][0]["message"]);
+				screen = game.Show("tap ManagementResultPlayerView.OnClickButton", "wait 0.5", "tap ManagementResultPlayerView.OnClickButton", "wait ManagementResultController");
 
 				Assert.StartsWith("UI Root/ManagementResultController/", screen);
 			}
@@ -93,9 +83,9 @@ namespace Game.Tests
 				screen = game.Show("tap ManagementPlanController.OnClickExecute", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("ManagementSelectCardMessage"), screen);
 
-				screen = game.Show("tap DialogView/okButton", "tap ManagementPlanController.OnClickChangeCard", "wait 1");
+				screen = game.Show("tap DialogView/okButton", "tap ManagementPlanController.OnClickChangeCard", "wait 0.5");
 				Assert.Contains("ManagementSelectCardController/cardListView/exScrollView/scrollView/scrollViewItemPrefab(Clone)/FullName", screen);
-				screen = game.Show("tap exScrollView/scrollView/scrollViewItemPrefab(Clone)", "wait 1");
+				screen = game.Show("tap exScrollView/scrollView/scrollViewItemPrefab(Clone)", "wait 0.5");
 				Assert.Contains("ManagementPlanController/cardViewModel/Name [UILabel] " + (string)plan["user_cards"][0]["name"], screen);
 				Assert.Contains("ManagementPlanController/cardLoveRatio [UILabel] " + string.Format(GameRun.Text("RatioFormat"), (int)plan["card_id_love_point_map"]["301"], (int)plan["card_id_max_love_point_map"]["301"]), screen);
 				Assert.DoesNotContain("ManagementSelectCardController", screen);
@@ -113,7 +103,7 @@ namespace Game.Tests
 			using (var game = new GameRun(data.Folder))
 			{
 				ToTop(game);
-				game.Show("tap planButtons2/ManagementPlanButton.OnClickManagement", "wait ManagementPlanController", "tap ManagementPlanController.OnClickChangeCard", "wait 1",
+				game.Show("tap planButtons2/ManagementPlanButton.OnClickManagement", "wait ManagementPlanController", "tap ManagementPlanController.OnClickChangeCard", "wait 0.5",
 					"tap exScrollView/scrollView/scrollViewItemPrefab(Clone)");
 				string screen = game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("ManagementSameCharacterMessage"));
 
@@ -144,7 +134,7 @@ namespace Game.Tests
 				Assert.Contains("scrollView/scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)stories["stories"][0]["title"], screen);
 				Assert.Contains("scrollView/lockedScrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)stories["stories"][2]["title"], screen);
 
-				game.Show("tap SwitchButton.Switch", "wait 1", "back", "wait ManagementTopController");
+				game.Show("tap SwitchButton.Switch", "wait 0.5", "back", "wait ManagementTopController");
 				Assert.Contains("GET /management/stories?locked_only=", game.ServerLog);
 			}
 		}

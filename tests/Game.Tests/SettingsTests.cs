@@ -39,32 +39,23 @@ namespace Game.Tests
 					Assert.Contains("buttonPrefab(Clone)/label [UILabel] " + GameRun.Text(title), screen);
 				Assert.Contains("characterViewModel/Name [UILabel] " + (string)GameRun.Answer("settings.json")["character"]["name"], screen);
 
-				screen = game.Show("tap SettingsController.OnClickTakeOverPasswordUpdate", "wait 1");
+				screen = game.Show("tap SettingsController.OnClickTakeOverPasswordUpdate", "wait 0.5");
 				Assert.Contains("TakeOverSendKeyInfoView/takeOverCodeLabel [UILabel] " + code, screen);
 
-				screen = game.Show("input TakeOverSendKeyInfoView/password anzu0401", "tap TakeOverSendKeyInfoView.OnClickPassword", "wait 1");
+				screen = game.Show("input TakeOverSendKeyInfoView/password anzu0401", "tap TakeOverSendKeyInfoView.OnClickPassword", "wait 0.5");
 				Assert.Contains("TakeOverRegisterdView/takeOverCode [UILabel] " + code, screen);
 				Assert.Contains("TakeOverRegisterdView/password [UILabel] anzu0401", screen);
+
+				// help opens the help page in the device's browser
+				game.Send("tap SettingsController.OnClickHelp", "wait 1", "quit");
+				Assert.Contains("open " + GameRun.Text("URLHelp"), game.Exit());
 			}
 		}
 
-		// Nobody is signed in to Google Play here: the view stays on "connect" after the user tries.
+		// Nobody is signed in to Twitter or Google Play here: the Twitter view tells the login failed, the Google Play one
+		// stays on "connect" after the user tries.
 		[Fact]
-		public void GooglePlayLinkStaysDisconnectedWithoutSignIn()
-		{
-			using (var game = new GameRun())
-			{
-				ToSettings(game);
-				string screen = game.Show("tap SettingsController.OnClickSocialAccountButton", "wait 0.5", "tap GooglePlayAccountView.OnClickGoogleLogin", "wait 1");
-
-				Assert.Contains("GooglePlayAccountView/connectButton", screen);
-				Assert.Contains("GooglePlayAccountView/disabledAchievementButton", screen);
-				Assert.DoesNotContain("GooglePlayAccountView/disconnectButton", screen);
-			}
-		}
-
-		[Fact]
-		public void TwitterLinkShowsTheAccountDisconnectsAndTellsTheLoginFailed()
+		public void TwitterAndGooglePlayLinksWithoutSignIn()
 		{
 			string name = (string)GameRun.Answer("twitter_accounts.json")["twitter_account"]["twitter_screen_name"];
 			using (var game = new GameRun())
@@ -73,24 +64,20 @@ namespace Game.Tests
 				string screen = game.Show("tap SettingsController.OnClickTwitter", "wait 0.5");
 				Assert.Contains("TwitterAccountFabricAuthorizationView/twitterScreenName [UILabel] " + string.Format(GameRun.Text("SettingsTwitterScreenNameFormat"), name), screen);
 
-				screen = game.Show("tap TwitterAccountFabricAuthorizationView.OnClickDisconnectButton", "wait 1");
+				screen = game.Show("tap TwitterAccountFabricAuthorizationView.OnClickDisconnectButton", "wait 0.5");
 				Assert.Contains("TwitterAccountFabricAuthorizationView/connectButton", screen);
 				Assert.DoesNotContain("twitterScreenName", screen);
 
 				game.Send("tap TwitterAccountFabricAuthorizationView.OnClickConnectButton");
 				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("SettingsTwitterLoginFailedMessage"));
-			}
-		}
 
-		[Fact]
-		public void HelpOpensTheHelpPage()
-		{
-			using (var game = new GameRun())
-			{
-				ToSettings(game);
-				game.Send("tap SettingsController.OnClickHelp", "wait 1", "quit");
-
-				Assert.Contains("open " + GameRun.Text("URLHelp"), game.Exit());
+				screen = game.Show("tap DialogView/okButton", "back", "wait 0.5", "tap SettingsController.OnClickSocialAccountButton", "wait 0.5",
+					"tap GooglePlayAccountView.OnClickGoogleLogin", "wait 0.5");
+				Assert.DoesNotContain("TwitterAccountFabricAuthorizationView", screen);
+				Assert.Contains("GooglePlayAccountView/connectButton", screen);
+				Assert.Contains("GooglePlayAccountView/disabledAchievementButton", screen);
+				Assert.DoesNotContain("GooglePlayAccountView/disconnectButton", screen);
+				Assert.Contains("GET /user_reload", game.ServerLog);
 			}
 		}
 
@@ -141,9 +128,9 @@ namespace Game.Tests
 				string screen = game.Show("tap SettingsController.OnClickUserSetting", "wait UserSettingController");
 				Assert.Contains("UserSettingController/nickName [UIInput] input:" + name, screen);
 
-				screen = game.Show("input UserSettingController/nickName Anzu P", "tap UserSettingController.OnClickChangeNickName", "wait 1");
+				screen = game.Show("input UserSettingController/nickName Anzu P", "tap UserSettingController.OnClickChangeNickName", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("ChangeCompletionMessage"), screen);
-				game.Show("tap DialogView/okButton", "input UserSettingController/storyName Producer", "tap UserSettingController.OnClickChangeStoryName", "wait 1");
+				game.Show("tap DialogView/okButton", "input UserSettingController/storyName Producer", "tap UserSettingController.OnClickChangeStoryName", "wait 0.5");
 
 				Assert.Contains("POST /settings/name -> 200", game.ServerLog);
 				Assert.Contains("POST /settings/story -> 200", game.ServerLog);
@@ -194,7 +181,7 @@ namespace Game.Tests
 				string screen = Start(game, controller);
 				Assert.Contains(list + label + " [UILabel] " + shown + "\n" + list + "selectLabel", screen);
 
-				screen = game.Show("tap " + item, "tap " + controller + ".OnClickUpdateButton", "wait 1");
+				screen = game.Show("tap " + item, "tap " + controller + ".OnClickUpdateButton", "wait 0.5");
 
 				Assert.Contains(list + label + " [UILabel] " + first + "\n" + list + "selectLabel", screen);
 				Assert.Contains("POST " + request + " -> 200", game.ServerLog);
@@ -233,7 +220,7 @@ namespace Game.Tests
 			using (var game = new GameRun())
 			{
 				game.Show("wait TitleController", "tap TitleController.OnClickChange", "wait 0.5", "input TakeOverView/takeOverCode ABCD1234",
-					"input TakeOverView/password anzu0401", "tap TakeOverView.OnClickTakeOverbyCodeDone", "wait 1");
+					"input TakeOverView/password anzu0401", "tap TakeOverView.OnClickTakeOverbyCodeDone", "wait 0.5");
 
 				Assert.DoesNotContain("TakeOverView", game.Show());
 				Assert.Contains("POST /take_over -> 200", game.ServerLog);

@@ -2,16 +2,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
 {
-    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources).
+    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources),
+    // with the text assets a description of a list names ("": {"name": ..., "text": ...}).
     public class AssetBundle : Object
     {
         byte[] data;
         string assetName;
         List<GameObject> prefabs;
+        List<TextAsset> texts = new List<TextAsset>();
 
         AssetBundle(byte[] bytes, string name)
         {
@@ -63,7 +66,7 @@ namespace UnityEngine
             if (prefabs == null)
             {
                 string text = Text();
-                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text);
+                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text, texts);
             }
             return prefabs;
         }
@@ -85,6 +88,11 @@ namespace UnityEngine
             }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
+                foreach (TextAsset named in texts)
+                {
+                    if (named.name == last)
+                        return named;
+                }
                 string text = Text();
                 if (text == null)
                     return null;
@@ -136,7 +144,7 @@ namespace UnityEngine
         public Object[] LoadAllAssets(Type type)
         {
             if ((type == typeof(GameObject) || type == typeof(Object)) && Prefabs().Count > 0)
-                return Prefabs().ToArray();
+                return type == typeof(Object) ? Prefabs().ToArray<Object>().Concat(texts).ToArray() : Prefabs().ToArray();
             Object asset = Make(null, type);
             return asset == null ? new Object[0] : new[] { asset };
         }

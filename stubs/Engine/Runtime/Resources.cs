@@ -521,7 +521,7 @@ namespace UnityEngine
 
         // The prefabs an asset bundle's bytes describe: a description (or a list of them) whose root entry names
         // its prefab ("": {"name": ...}); none when the text is no such description.
-        internal static List<GameObject> SynthesizeDescribed(string text)
+        internal static List<GameObject> SynthesizeDescribed(string text, List<TextAsset> texts)
         {
             List<GameObject> prefabs = new List<GameObject>();
             List<Dictionary<string, JsonElement>> descriptions = new List<Dictionary<string, JsonElement>>();
@@ -557,10 +557,20 @@ namespace UnityEngine
                     JsonElement name;
                     if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
                         continue;
+                    JsonElement content;
+                    if (TryDescribed("", "text", out content))
+                    {
+                        // a text asset of the bundle: the text, or the JSON it is written as
+                        TextAsset asset = new TextAsset(content.ValueKind == JsonValueKind.String ? content.GetString() : content.GetRawText());
+                        asset.name = name.GetString();
+                        texts.Add(asset);
+                        continue;
+                    }
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
-                    AddDescribedComponents(go, "", new List<Type>());
+                    // the named children first: the root's components may refer to them ("at")
                     AddDescribedChildren(go, "", new List<Type>());
+                    AddDescribedComponents(go, "", new List<Type>());
                     ApplyDescribedValues(go);
                     prefabs.Add(go);
                 }
@@ -665,7 +675,7 @@ namespace UnityEngine
                 Debug.LogError("Resources: " + childPath + " refers to no object " + at.GetString());
                 return true;
             }
-            if (fieldType == typeof(GameObject))
+            if (fieldType == typeof(GameObject) || fieldType == typeof(Object))
                 value = target.gameObject;
             else if (fieldType == typeof(Transform))
                 value = target;
@@ -743,7 +753,7 @@ namespace UnityEngine
                     if (!ReferenceEquals(set, null) && !(count > 0 && set is IList && ((IList)set).Count == 0))
                         continue;
                     object described;
-                    if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
+                    if ((IsFillable(ft) || ft == typeof(Object)) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
                         if (described != null)
                             f.SetValue(c, described);
