@@ -266,4 +266,23 @@ namespace Game.Tests
 			}
 		}
 	}
+
+	/// <summary>A changed app setting is applied to the device at once (AppApplication listens to AppSetting.OnChange).</summary>
+	public class AppSettingTests : EngineTest
+	{
+		[Fact]
+		public void ChangedSettingsApplyTheFrameRateAndOrientation()
+		{
+			BuildStartScene();
+			var setting = new AppSetting();
+
+			setting.PowerSaving = AppSetting.PowerSavingState.Low;
+			Assert.Equal(20, UnityEngine.Application.targetFrameRate);
+			setting.PowerSaving = AppSetting.PowerSavingState.High;
+			Assert.Equal(60, UnityEngine.Application.targetFrameRate);
+
+			setting.ScreenOrientation = UnityEngine.ScreenOrientation.Portrait;
+			Assert.Equal(UnityEngine.ScreenOrientation.Portrait, UnityEngine.Screen.orientation);
+		}
+	}
 }
