@@ -108,7 +108,8 @@ namespace Game.Tests
 				Assert.Contains(item + "latestPostText [UILabel] " + GameRun.Text("TopicNoPostYetMessage"), screen);
 
 				screen = game.Show("tap TopicTypeNavigatorMenu.OnClickCharacter", "wait 0.5");
-				Assert.Contains("characterTopicListView/", screen);
+				Assert.Contains("characterTopicListView/scrollView/scrollView/scrollViewItemPrefab(Clone)/topicViewModel/title [UILabel] "
+					+ (string)GameRun.Answer("topics/topic_type_id=2.json")["topics"][1]["topic_title"]["name"], screen);
 				Assert.DoesNotContain("generalTopicListView/", screen);
 				Assert.Contains("GET /topics?topic_type_id=2", game.ServerLog);
 

@@ -111,7 +111,8 @@ namespace Game.Tests
 			}
 		}
 
-		// The journal counts the trainings and opens the activity list and the story list, locked items included.
+		// The journal counts the trainings and opens the activity list and the story list, locked items included; the
+		// story list's switch asks for the locked ones only.
 		[Fact]
 		public void JournalOpensTheActivityListAndTheStoryList()
 		{
@@ -131,11 +132,14 @@ namespace Game.Tests
 
 				screen = game.Show("back", "wait ManagementTopController", "tap ManagementTopController.OnClickJournal", "wait 0.5",
 					"tap ManagementJournalView.OnClickStoryListButton", "wait ManagementStoryListController");
-				Assert.Contains("scrollView/scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)stories["stories"][0]["title"], screen);
+				const string storyTitle = "scrollView/scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] ";
+				Assert.Contains(storyTitle + (string)stories["stories"][0]["title"], screen);
 				Assert.Contains("scrollView/lockedScrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)stories["stories"][2]["title"], screen);
 
-				game.Show("tap SwitchButton.Switch", "wait 0.5", "back", "wait ManagementTopController");
-				Assert.Contains("GET /management/stories?locked_only=", game.ServerLog);
+				screen = game.Show("tap SwitchButton.Switch", "wait 0.5");
+				Assert.DoesNotContain(storyTitle + (string)stories["stories"][0]["title"], screen);
+				Assert.Contains(storyTitle.Replace("/scrollViewItemPrefab", "/lockedScrollViewItemPrefab") + (string)stories["stories"][2]["title"], screen);
+				Assert.Contains("GET /management/stories?locked_only=true", game.ServerLog);
 			}
 		}
 	}

@@ -140,6 +140,7 @@ public class MyPageController : AppPrefabController
 			firstCharacterHelper.EnableNoTouchVoice();
 			modeHandler.LoadSecondCharacter(response.SecondCharacterSettings, assetDictionary, null);
 		});
+		ShowUnlockedStory();
 		ShowFinishedManagementResult();
 	}
 
@@ -156,6 +157,19 @@ public class MyPageController : AppPrefabController
 			parameter.Add(ManagementResultController.ParameterKey.ManagementResultResponse, _response);
 			AppApplication.SwitchController<ManagementResultController>(parameter);
 		});
+	}
+
+	/// <summary>
+	/// 新しく解放されたストーリーを知らせる (その場で読める)
+	/// </summary>
+	private void ShowUnlockedStory()
+	{
+		if (response.UnlockedStory != null)
+		{
+			var unlockStoryView = PresentModalView<UnlockStoryView>(UnlockStoryView.Prefab);
+			unlockStoryView.SetMainStory(response.UnlockedStory.Chapter, response.UnlockedStory);
+			unlockStoryView.PlayAnimation();
+		}
 	}
 
 	public override void OnDisappear()
