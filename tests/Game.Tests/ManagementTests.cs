@@ -68,6 +68,16 @@ namespace Game.Tests
 			}
 		}
 
+		// The tap on that card in the card picker's list, as the picker shows its cards in its own order.
+		static string TapCard(string screen, JsonNode card)
+		{
+			const string item = "cardListView/exScrollView/scrollView/scrollViewItemPrefab(Clone)";
+			var names = Array.FindAll(screen.Split('\n'), _line => _line.Contains(item + "/FullName [UILabel] "));
+			int n = Array.FindIndex(names, _line => _line.EndsWith("[" + (string)card["title"] + "]" + (string)card["name"]));
+			Assert.True(n >= 0, "the card picker shows no " + card["name"] + ":\n" + screen);
+			return "tap " + item + "[" + (n + 1) + "]";
+		}
+
 		// The plan refuses to start without a card; the card picker's card is then trained and the top opens again.
 		[Fact]
 		public void PlanAsksForACardThenTrainsThePickedOne()
@@ -84,8 +94,7 @@ namespace Game.Tests
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("ManagementSelectCardMessage"), screen);
 
 				screen = game.Show("tap DialogView/okButton", "tap ManagementPlanController.OnClickChangeCard", "wait 0.5");
-				Assert.Contains("ManagementSelectCardController/cardListView/exScrollView/scrollView/scrollViewItemPrefab(Clone)/FullName", screen);
-				screen = game.Show("tap exScrollView/scrollView/scrollViewItemPrefab(Clone)", "wait 0.5");
+				screen = game.Show(TapCard(screen, plan["user_cards"][0]), "wait 0.5");
 				Assert.Contains("ManagementPlanController/cardViewModel/Name [UILabel] " + (string)plan["user_cards"][0]["name"], screen);
 				Assert.Contains("ManagementPlanController/cardLoveRatio [UILabel] " + string.Format(GameRun.Text("RatioFormat"), (int)plan["card_id_love_point_map"]["301"], (int)plan["card_id_max_love_point_map"]["301"]), screen);
 				Assert.DoesNotContain("ManagementSelectCardController", screen);
@@ -103,8 +112,8 @@ namespace Game.Tests
 			using (var game = new GameRun(data.Folder))
 			{
 				ToTop(game);
-				game.Show("tap planButtons2/ManagementPlanButton.OnClickManagement", "wait ManagementPlanController", "tap ManagementPlanController.OnClickChangeCard", "wait 0.5",
-					"tap exScrollView/scrollView/scrollViewItemPrefab(Clone)");
+				string picker = game.Show("tap planButtons2/ManagementPlanButton.OnClickManagement", "wait ManagementPlanController", "tap ManagementPlanController.OnClickChangeCard", "wait 0.5");
+				game.Send(TapCard(picker, GameRun.Answer("management/plan.json")["user_cards"][0]));
 				string screen = game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("ManagementSameCharacterMessage"));
 
 				Assert.DoesNotContain("ManagementPlanController/cardViewModel/Name", screen);
