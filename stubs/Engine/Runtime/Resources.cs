@@ -521,7 +521,7 @@ namespace UnityEngine
 
         // The prefabs an asset bundle's bytes describe: a description (or a list of them) whose root entry names
         // its prefab ("": {"name": ...}); none when the text is no such description.
-        internal static List<GameObject> SynthesizeDescribed(string text, List<TextAsset> texts)
+        internal static List<GameObject> SynthesizeDescribed(string text)
         {
             List<GameObject> prefabs = new List<GameObject>();
             List<Dictionary<string, JsonElement>> descriptions = new List<Dictionary<string, JsonElement>>();
@@ -555,22 +555,13 @@ namespace UnityEngine
                 {
                     description = entries;
                     JsonElement name;
-                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
+                    JsonElement textAsset;
+                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset))
                         continue;
-                    JsonElement content;
-                    if (TryDescribed("", "text", out content))
-                    {
-                        // a text asset of the bundle: the text, or the JSON it is written as
-                        TextAsset asset = new TextAsset(content.ValueKind == JsonValueKind.String ? content.GetString() : content.GetRawText());
-                        asset.name = name.GetString();
-                        texts.Add(asset);
-                        continue;
-                    }
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
-                    // the named children first: the root's components may refer to them ("at")
-                    AddDescribedChildren(go, "", new List<Type>());
                     AddDescribedComponents(go, "", new List<Type>());
+                    AddDescribedChildren(go, "", new List<Type>());
                     ApplyDescribedValues(go);
                     prefabs.Add(go);
                 }
@@ -675,7 +666,7 @@ namespace UnityEngine
                 Debug.LogError("Resources: " + childPath + " refers to no object " + at.GetString());
                 return true;
             }
-            if (fieldType == typeof(GameObject) || fieldType == typeof(Object))
+            if (fieldType == typeof(GameObject))
                 value = target.gameObject;
             else if (fieldType == typeof(Transform))
                 value = target;
@@ -747,13 +738,16 @@ namespace UnityEngine
                 foreach (FieldInfo f in FieldSerializer.SerializedFields(type))
                 {
                     Type ft = f.FieldType;
+                    JsonElement asObject;
+                    if (ft == typeof(Object) && (TryDescribed(ChildPath(c.gameObject, f.Name), "components", out asObject) || TryDescribed(ChildPath(c.gameObject, f.Name), "at", out asObject)))
+                        ft = typeof(GameObject); // an asset field that the description makes an object of the prefab
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
                     // a set value stays, but for a list the class starts empty where the prefab holds elements
                     object set = f.GetValue(c);
                     if (!ReferenceEquals(set, null) && !(count > 0 && set is IList && ((IList)set).Count == 0))
                         continue;
                     object described;
-                    if ((IsFillable(ft) || ft == typeof(Object)) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
+                    if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
                         if (described != null)
                             f.SetValue(c, described);
