@@ -302,14 +302,23 @@ namespace UnityEngine
             string file = FindFile(path, new[] { ".json" });
             if (file == null)
                 return null;
+            Object instance = ScriptableFromJson(File.ReadAllText(file), type, LastSegment(path));
+            cache[key] = instance;
+            return instance;
+        }
+
+        // A ScriptableObject of the type from the JSON of its fields (a file here, or an asset bundle's bytes, whose "" entry
+        // naming the asset names no field).
+        internal static Object ScriptableFromJson(string text, Type type, string name)
+        {
             Object instance = (Object)FieldSerializer.NewInstance(type);
-            instance.name = LastSegment(path);
+            instance.name = name;
             try
             {
                 JsonDocumentOptions options = new JsonDocumentOptions();
                 options.AllowTrailingCommas = true;
                 options.CommentHandling = JsonCommentHandling.Skip;
-                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options))
+                using (JsonDocument doc = JsonDocument.Parse(text, options))
                 {
                     if (doc.RootElement.ValueKind == JsonValueKind.Object)
                         Populate(instance, type, doc.RootElement, 0);
@@ -320,7 +329,6 @@ namespace UnityEngine
                 Debug.LogException(e);
             }
             FieldSerializer.Normalize(instance, type, 0);
-            cache[key] = instance;
             return instance;
         }
 
@@ -556,7 +564,8 @@ namespace UnityEngine
                     description = entries;
                     JsonElement name;
                     JsonElement textAsset;
-                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset))
+                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset)
+                        || TryDescribed("", "type", out textAsset))
                         continue;
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
@@ -580,7 +589,7 @@ namespace UnityEngine
         //   "type": the component type of that field's child when it is a subclass of the field's type,
         //   "components": further components on that child (a list item's widget, say),
         //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
-        //   "at": the path of another object of the prefab the field refers to, instead of a child of its own,
+        //   "at": the path of another object of the prefab the field (or a list's element) refers to, instead of a child of its own,
         //   "values": serialized field values of that object's components (a layout's sizes, an orientation),
         //   "children": names of plain child GameObjects of that object no field makes (an animation's named parts).
 
@@ -764,7 +773,9 @@ namespace UnityEngine
                         List<object> items = new List<object>();
                         for (int i = 0; i < count; i++)
                         {
-                            object item = MakeChild(c.gameObject, f.Name + i, e, sub);
+                            object item;
+                            if (!TryDescribedReference(c.gameObject, f.Name + i, e, sub, out item))
+                                item = MakeChild(c.gameObject, f.Name + i, e, sub);
                             if (item != null)
                                 items.Add(item);
                         }
