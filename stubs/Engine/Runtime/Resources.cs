@@ -747,12 +747,14 @@ namespace UnityEngine
                 foreach (FieldInfo f in FieldSerializer.SerializedFields(type))
                 {
                     Type ft = f.FieldType;
-                    if (!ReferenceEquals(f.GetValue(c), null))
-                        continue;
                     JsonElement asObject;
                     if (ft == typeof(Object) && (TryDescribed(ChildPath(c.gameObject, f.Name), "components", out asObject) || TryDescribed(ChildPath(c.gameObject, f.Name), "at", out asObject)))
                         ft = typeof(GameObject); // an asset field that the description makes an object of the prefab
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
+                    // a set value stays, but for a list the class starts empty where the prefab holds elements
+                    object set = f.GetValue(c);
+                    if (!ReferenceEquals(set, null) && !(count > 0 && set is IList && ((IList)set).Count == 0))
+                        continue;
                     object described;
                     if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
