@@ -85,7 +85,18 @@ namespace Game.Tests
 				AnswerLast(game, cardEvents[1]["paragraphs"]);
 				game.ShowUntil(Message(cardEventResult["type_id_paragraphs_map"]["2"]));
 
-				game.Show("tap QuestEventViewerController.OnClickBack", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickStoryButton",
+				// management activities of a character, the next one, and another character's
+				JsonNode activities = GameRun.Answer("dev/management_activities.json"), characters = activities["characters"];
+				screen = game.Show("tap QuestEventViewerController.OnClickBack", "back", "wait DebugMenuController",
+					"tap DebugMenuController.OnClickManagementActivityListButton", "wait ManagementActivityViewerController");
+				Assert.Contains("characterForListViewModel/Name [UILabel] " + Name(characters[0]), screen);
+				Assert.Contains("popupSelector/currentLabel [UILabel] " + Name(activities["management_activities"][0]), screen);
+				game.Send("tap ArrowButton.OnClickRight");
+				game.ShowUntil("managementActivityViewModel/status [UILabel] " + Name(activities["management_activities"][1]["text_map"], "normal_status"));
+				game.Send("tap ManagementActivityViewerController.OnClickCharacter", "wait 0.5", "tap SelectCharacterView/scrollView/scrollViewItemPrefab(Clone)[2]");
+				game.ShowUntil("characterForListViewModel/Name [UILabel] " + Name(characters[1]));
+
+				game.Show("back", "wait DebugMenuController", "tap DebugMenuController.OnClickStoryButton",
 					"wait StoryTestReadController", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickCardListButton", "wait CardMenuController",
 					"back", "wait DebugMenuController", "tap DebugMenuController.OnClickTitleButton", "wait TitleController");
 			}
