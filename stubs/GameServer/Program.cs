@@ -44,14 +44,19 @@ static class Program
                 string[] requestLine = head[0].Split(' ');
                 long length = head.Skip(1).Where(h => h.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
                     .Select(h => long.Parse(h.Substring("Content-Length:".Length).Trim())).FirstOrDefault();
+                var form = new MemoryStream();
                 for (long left = length; left > 0;)
                 {
-                    int n = stream.Read(new byte[Math.Min(left, 8192)]);
+                    var buffer = new byte[Math.Min(left, 8192)];
+                    int n = stream.Read(buffer);
                     if (n <= 0) break;
+                    form.Write(buffer, 0, n);
                     left -= n;
                 }
                 string target = requestLine.Length > 1 ? requestLine[1] : "/";
-                var (status, type, body, note) = Answer(target, data);
+                // a POST's form fields pick an answer as query parameters do
+                string fields = Encoding.ASCII.GetString(form.ToArray()).Replace('+', ' ');
+                var (status, type, body, note) = Answer(fields.Length == 0 ? target : target + (target.Contains('?') ? "&" : "?") + fields, data);
                 Console.Error.WriteLine(requestLine[0] + " " + target + " -> " + status + " " + note);
                 string reason = status == 200 ? "OK" : "Not Found";
                 byte[] header = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " " + reason + "\r\nContent-Type: " + type
