@@ -73,6 +73,10 @@ public class CollaboEventTopController : AppPrefabController
         {
             ShowUnlockStoryView(unlockedStory);
         }
+        else
+        {
+            ShowNextQuiz();
+        }
     }
 
     // private functions
@@ -99,6 +103,41 @@ public class CollaboEventTopController : AppPrefabController
             // 更新
             UpdateView();
         };
+    }
+
+    // 未回答のクイズがあれば出題し、正解で解放したストーリーを見せる
+    private void ShowNextQuiz()
+    {
+        CommunicateServer(new CollaboEventNextQuizRequest(collaboEvent.Id), (ServerResponse _response) =>
+        {
+            var quiz = (_response as CollaboEventNextQuizResponse).CollaboEventQuiz;
+            if (quiz == null)
+            {
+                return;
+            }
+            var quizView = PresentModalView<CollaboEventQuizView>(CollaboEventQuizView.Prefab, true);
+            quizView.Initialize(collaboEvent, quiz, _response.AssetDictionary);
+            quizView.PlayAnimation();
+            quizView.AddOnCloseDelegate((_layer) =>
+            {
+                var answer = quizView.CollaboEventAnsweQuizResponse;
+                if (answer == null || !answer.Corrected)
+                {
+                    return;
+                }
+                collaboEventUser = answer.CollaboEventUser;
+                userReleasedPresentStories = answer.UserReleasedPresentStories;
+                UpdateView();
+                if (answer.UnlockedStory != null)
+                {
+                    ShowUnlockStoryView(answer.UnlockedStory);
+                }
+                else if (answer.RemainQuizCount > 0)
+                {
+                    ShowNextQuiz();
+                }
+            });
+        });
     }
 
     private void UpdateView()
