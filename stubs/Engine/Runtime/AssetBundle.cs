@@ -68,6 +68,38 @@ namespace UnityEngine
             return prefabs;
         }
 
+        // A bundle whose bytes are a WAV file holds that clip, named by its INAM entry, as long as its data chunk says
+        // (nothing is heard).
+        AudioClip Clip(string name)
+        {
+            if (data.Length < 12 || Encoding.ASCII.GetString(data, 0, 4) != "RIFF" || Encoding.ASCII.GetString(data, 8, 4) != "WAVE")
+                return null;
+            int channels = 1, frequency = 44100, bits = 16, samples = -1;
+            for (int at = 12, size; at + 8 <= data.Length; at += 8 + size + (size & 1))
+            {
+                string chunk = Encoding.ASCII.GetString(data, at, 4);
+                size = BitConverter.ToInt32(data, at + 4);
+                if (chunk == "fmt " && at + 24 <= data.Length)
+                {
+                    channels = BitConverter.ToInt16(data, at + 10);
+                    frequency = BitConverter.ToInt32(data, at + 12);
+                    bits = BitConverter.ToInt16(data, at + 22);
+                }
+                else if (chunk == "data")
+                    samples = size / Math.Max(1, channels * bits / 8);
+                else if (chunk == "LIST" && size >= 4 && Encoding.ASCII.GetString(data, at + 8, 4) == "INFO")
+                {
+                    for (int entry = at + 12, length; entry + 8 <= at + 8 + size; entry += 8 + length + (length & 1))
+                    {
+                        length = BitConverter.ToInt32(data, entry + 4);
+                        if (Encoding.ASCII.GetString(data, entry, 4) == "INAM")
+                            name = Encoding.UTF8.GetString(data, entry + 8, length).TrimEnd('\0');
+                    }
+                }
+            }
+            return samples < 0 ? null : AudioClip.Create(name, samples, channels, frequency, false);
+        }
+
         Object Make(string name, Type type)
         {
             if (type == null)
@@ -82,6 +114,12 @@ namespace UnityEngine
                 }
                 if (Prefabs().Count > 0 || type != typeof(Object))
                     return null;
+            }
+            if (type == typeof(Object) || typeof(AudioClip).IsAssignableFrom(type))
+            {
+                AudioClip clip = Clip(last);
+                if (clip != null)
+                    return clip;
             }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
