@@ -581,7 +581,8 @@ namespace UnityEngine
         //   "components": further components on that child (a list item's widget, say),
         //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
         //   "at": the path of another object of the prefab the field refers to, instead of a child of its own,
-        //   "values": serialized field values of that object's components (a layout's sizes, an orientation),
+        //   "values": serialized field values of that object's components (a layout's sizes, an orientation; an engine
+        //             component's by Unity's names, a collider's m_IsTrigger),
         //   "children": names of plain child GameObjects of that object no field makes (an animation's named parts).
 
         static Dictionary<string, JsonElement> description;
@@ -686,10 +687,27 @@ namespace UnityEngine
                 {
                     if (c is MonoBehaviour)
                         Populate(c, c.GetType(), values, 0);
+                    else
+                        PopulateEngine(c, values);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
                 ApplyDescribedValues(child.gameObject);
+        }
+
+        // An engine component's own fields, by the names Unity serializes them under (a collider's m_IsTrigger, a body's
+        // m_GravityScale).
+        static void PopulateEngine(Component c, JsonElement json)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(Component) && t.Assembly == FieldSerializer.EngineAssembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    JsonElement value;
+                    if (!f.IsInitOnly && json.TryGetProperty(f.Name, out value))
+                        f.SetValue(c, FromJson(value, f.FieldType, 1));
+                }
+            }
         }
 
         static int DescribedCount(string childPath)

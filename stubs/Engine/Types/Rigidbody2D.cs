@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// A 2D body moved by Physics2D.Simulate: gravity and forces change its velocity, the velocity
-    /// moves its transform. There are no collisions.
+    /// moves its transform. Physics2D sends trigger contacts; bodies do not collide.
     /// </summary>
     public sealed class Rigidbody2D : Component
     {
