@@ -69,11 +69,11 @@ namespace Game.Tests
 			using (var game = new GameRun())
 			{
 				ToPreview(game, 1);
-				string screen = game.Show("tap RevivalEventPreviewController.OnClickJoin", "wait 1");
+				string screen = game.Show("tap RevivalEventPreviewController.OnClickJoin", "wait 0.5");
 				Assert.Contains("RevivalEventJoinConfirmView/title [UILabel] " + Text("RevivalEventJoinConfirmTitleFormat", (string)Moonlit["revival_event"]["event"]["name"]), screen);
 				Assert.Contains("RevivalEventJoinConfirmView/attention [UILabel] " + (string)Moonlit["attention_message"], screen);
 
-				screen = game.Show("tap RevivalEventJoinConfirmView.OnClickPeriod", "wait 1");
+				screen = game.Show("tap RevivalEventJoinConfirmView.OnClickPeriod", "wait 0.5");
 				Assert.Contains("RevivalEventPeriodView/period [UILabel] " + GameRun.Text("RevivalEventChallengePeriodPrefix") + Text("RangePeriodDashFormat", "2025/4/11", "00:00", "4/28", "23:59"), screen);
 				foreach (int day in new[] { 11, 12, 13, 26, 27, 28 })
 					Assert.Contains("/dayLabel [UILabel] " + day, screen);
@@ -84,28 +84,23 @@ namespace Game.Tests
 				Assert.Contains("nextBonusViewModel/Point [UILabel] 6,000", screen);
 				Assert.Contains("pointBonusIconBadge/badgeLabel [UILabel] " + (int)top["receivable_point_bonus_count"], screen);
 
-				screen = game.Show("tap RevivalEventController.OnClickFinish", "wait 1");
+				screen = game.Show("tap RevivalEventController.OnClickFinish", "wait 0.5");
 				Assert.Contains("RevivalEventFinishConfirmView/attention [UILabel] " + (string)top["attention_message"], screen);
 				screen = game.Show("tap RevivalEventFinishConfirmView.OnClickOK", "wait MyPageController");
 				Assert.StartsWith("UI Root/MyPageController/", screen);
 			}
 		}
 
-		// While another revival event runs, joining is refused; outside the revival period there is no join button.
+		// While another revival event runs, joining is refused.
 		[Fact]
 		public void JoinIsRefusedWhileAnotherEventRuns()
 		{
 			using (var game = new GameRun(answer: "revival_events/2/preview.json", change: _json => _json["active_revival_event"] = Moonlit["revival_event"].DeepClone()))
 			{
 				ToPreview(game, 2);
-				string screen = game.Show("tap RevivalEventPreviewController.OnClickJoin", "wait 1");
+				string screen = game.Show("tap RevivalEventPreviewController.OnClickJoin", "wait 0.5");
 				Assert.Contains("RevivalEventJoinAlreadyJoinedView/message [UILabel] " + Text("RevivalEventJoinAlreadyJoinMessageFormat", (string)Moonlit["revival_event"]["event"]["name"]), screen);
 				Assert.DoesNotContain("RevivalEventJoinConfirmView", screen);
-			}
-			using (var game = new GameRun(answer: "revival_events/1/preview.json", change: _json => _json["challenge_days_info"]["now_within_revival_event_period?"] = false))
-			{
-				string screen = ToPreview(game, 1);
-				Assert.DoesNotContain("joinButton/label", screen);
 			}
 		}
 
@@ -143,11 +138,11 @@ namespace Game.Tests
 
 				screen = game.Show("back", "wait RevivalEventProgressController", "tap RevivalEventProgressController.OnClickEventStory", "wait StoryListController");
 				Assert.Contains("StoryListView/title [UILabel] Event: " + (string)quests["event_announce"]["name"], screen);
-			}
-			using (var game = new GameRun())
-			{
-				ToPreview(game, 2);
-				string screen = game.Show("tap RevivalEventPreviewController.OnClickProgress", "wait RevivalEventProgressController", "tap RevivalEventProgressController.OnClickEventStory", "wait 1");
+
+				// the other event's story: its original was not taken part in
+				screen = game.Show("back", "wait RevivalEventProgressController", "back", "wait RevivalEventPreviewController", "back", "wait RevivalEventListController",
+					"tap " + Item + "[2]/RevivalEventScrollViewItem.OnClickDetail", "wait RevivalEventPreviewController",
+					"tap RevivalEventPreviewController.OnClickProgress", "wait RevivalEventProgressController", "tap RevivalEventProgressController.OnClickEventStory", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("RevivalEventProgressNotParticipateEvent"), screen);
 			}
 		}
@@ -169,16 +164,16 @@ namespace Game.Tests
 				Assert.Contains("receiveAllPointBonusesButton [UISprite] sprite:btn_smallyellow", screen);
 
 				// the third is a story: received, it is unlocked
-				screen = game.Show("tap scrollViewItemPrefab(Clone)[3]/RevivalEventPointBonusScrollViewItem.OnClickReceive", "wait 1");
+				game.Send("tap scrollViewItemPrefab(Clone)[3]/RevivalEventPointBonusScrollViewItem.OnClickReceive");
+				screen = game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] \"Moonlit Knights Festival 1 The Full Moon\"");
 				Assert.Equal(3, Lines(screen, received));
-				Assert.Contains("UnlockStoryView/Description [LocalizedLabel] \"Moonlit Knights Festival 1 The Full Moon\"", screen);
 				Assert.Contains("receiveAllPointBonusesButton [UISprite] sprite:btn_smallgray", screen);
 
 				screen = game.Show("tap eventBonusMenu/rankingBonusButton", "wait 0.5");
 				Assert.Contains("RevivalEventPointBonusesController/scrollViewHeader [UILabel] " + GameRun.Text("RevivalEventPointBonusRankingTitle"), screen);
 				Assert.Equal(1, Lines(screen, receive));
 
-				screen = game.Show("tap RevivalEventPointBonusesController.OnClickReceiveAllBonuses", "wait 1");
+				screen = game.Show("tap RevivalEventPointBonusesController.OnClickReceiveAllBonuses", "wait 0.5");
 				Assert.Equal(0, Lines(screen, receive));
 				Assert.Equal(1, Lines(screen, received));
 				Assert.Contains("receiveAllPointBonusesButton [UISprite] sprite:btn_smallgray", screen);

@@ -21,8 +21,14 @@ namespace Game.Tests
 			return screen.Split('\n').Count(_line => _line.EndsWith(text));
 		}
 
+		/// <summary>From the title to My Page's campaign list, then the campaign that opens the named screen.</summary>
+		internal static string ToCampaign(GameRun game, string controller)
+		{
+			return game.Show(GachaTests.FromTitle(OpenCampaign(controller)));
+		}
+
 		/// <summary>From My Page, the campaign list's banner that opens the named screen.</summary>
-		static string[] OpenCampaign(string controller)
+		internal static string[] OpenCampaign(string controller)
 		{
 			int campaign = GameRun.Answer("mypage.json")["campaigns"].AsArray().ToList().FindIndex(_campaign => (string)_campaign["controller_name"] == controller) + 1;
 			return new[] { "tap CampaignListButton.OnClickCampaignList", "wait 0.5",
@@ -36,7 +42,7 @@ namespace Game.Tests
 			JsonNode campaign = GameRun.Answer("collabo_campaigns/1.json")["collabo_campaign"];
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "CollaboCampaignController");
+				string screen = ToCampaign(game, "CollaboCampaignController");
 				Assert.Contains("CollaboCampaignController/viewModel/AppName [UILabel] " + (string)campaign["app_name"], screen);
 				Assert.Contains("receiveBonusButton [UISprite] sprite:9s_btn_square_gray", screen);
 				screen = game.Show("tap CollaboCampaignController.onClickReceiveBonus", "wait 0.5");
@@ -59,7 +65,7 @@ namespace Game.Tests
 			JsonNode top = GameRun.Answer("collabo_events/1.json");
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "CollaboEventTopController");
+				string screen = ToCampaign(game, "CollaboEventTopController");
 				Assert.Contains("openAppButton/label [UILabel] " + Text("CollaboEventOpenApp", (string)top["collabo_event"]["app_name"]), screen);
 				screen = game.ShowUntil("CollaboEventQuizView/viewModel/Body [UILabel] " + (string)quiz["body"]);
 				Assert.Contains("CollaboEventTopController/iconBadge/badgeLabel [UILabel] 2", screen);
@@ -87,24 +93,6 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void CommercialGivesTheDaysPresent()
-		{
-			using (var game = new GameRun())
-			{
-				string screen = GachaTests.ToCampaign(game, "SpecialCMTopController");
-				Assert.Contains("contentViewModels0/stamp [UISprite]", screen);
-				Assert.DoesNotContain("contentViewModels1/stamp [UISprite]", screen);
-				Assert.Contains("SpecialCMTopController/iconBadge/badgeLabel [UILabel] 1", screen);
-
-				screen = game.Show("tap SpecialCMTopController.OnClickReceive", "wait 0.5");
-				Assert.Contains("ContentReceivedDialogView/contentViewModel/ContentTypeNameAndCount [UILabel] " + Text("PresentItemTitle", "Stamina Drink", 1), screen);
-				screen = game.Show("back", "wait 0.5");
-				Assert.Contains("contentViewModels1/stamp [UISprite]", screen);
-				Assert.Contains("receiveButton [UISprite] sprite:btn_basicgray", screen);
-			}
-		}
-
 		// Eden's banners open the screen they name or say their message; Adam's open a story list.
 		[Fact]
 		public void EdenAndAdamBannersOpenTheirScreenOrSayTheirMessage()
@@ -112,7 +100,7 @@ namespace Game.Tests
 			JsonNode eden = GameRun.Answer("collabo_events/eden_top.json");
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "SpecialEdenTopController");
+				string screen = ToCampaign(game, "SpecialEdenTopController");
 				Assert.Contains("SpecialEdenTopController/header/title [UILabel] " + (string)eden["title"], screen);
 				foreach (JsonNode banner in eden["banners"].AsArray())
 					Assert.Contains("scrollViewItemPrefab(Clone)/description [UILabel] " + (string)banner["description"], screen);
@@ -144,7 +132,7 @@ namespace Game.Tests
 			JsonNode drawn = GameRun.Answer("collabo_events/3/draw_fortune.json");
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "SpecialFortuneController");
+				string screen = ToCampaign(game, "SpecialFortuneController");
 				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)fortune["current_voice"]["comment"], screen);
 				Assert.Contains("drawButton/label [UILabel] " + GameRun.Text("CollaboEventFortuneDraw"), screen);
 
@@ -162,7 +150,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameRun())
 			{
-				GachaTests.ToCampaign(game, "SpecialTotoTopController");
+				ToCampaign(game, "SpecialTotoTopController");
 				string screen = game.Show("tap SpecialTotoTopController.OnClickMission", "wait 0.5");
 				Assert.Contains("CollaboEventMissionListView/title [UILabel] " + (string)GameRun.Answer("collabo_events/toto_top.json")["mission_list_title"], screen);
 				Assert.Equal(1, Lines(screen, "receiveButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle")));
@@ -182,7 +170,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "SpecialStardustTopController");
+				string screen = ToCampaign(game, "SpecialStardustTopController");
 				Assert.Contains("bgmTrialPlayButton/playButton [UIButton]", screen);
 				screen = game.Show("tap bgmTrialPlayButton/BgmTrialPlayButton.OnClickPlay", "wait 0.5");
 				Assert.Contains("bgmTrialPlayButton/stopButton [UIButton]", screen);
@@ -196,15 +184,28 @@ namespace Game.Tests
 			}
 		}
 
-		// The third years' Christmas shows its site's button; the summer story top lists its stories to read.
+		// The anniversary gives its presents once; the third years' Christmas shows its site's button; the summer story top
+		// lists its stories to read.
 		[Fact]
-		public void ThirdYearsChristmasAndTheSummerStoriesShowTheirPages()
+		public void AnniversaryThirdYearsChristmasAndTheSummerStoriesShowTheirPages()
 		{
 			JsonNode page = GameRun.Answer("special/third_year.json");
 			JsonNode list = GameRun.Answer("stories/special_campaign.json");
+			JsonNode received = GameRun.Answer("anniversaries/1/receive_bonus.json");
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "SpecialThirdYearController");
+				string screen = ToCampaign(game, "AnniversarieController");
+				Assert.Contains("AnniversarieController/viewModel/Name [UILabel] " + (string)received["anniversary"]["name"], screen);
+				Assert.Contains("urlButton/label [UILabel] " + (string)received["anniversary"]["url_title"], screen);
+				Assert.Contains("receiveButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle"), screen);
+
+				screen = game.Show("tap AnniversarieController.OnClickReceive", "wait 0.5");
+				Assert.Contains("DialogView/Message [UILabel] " + (string)received["app_message"], screen);
+				Assert.Contains("receiveButton/label [UILabel] " + GameRun.Text("EventAlreadyReceivedButtonTitle"), screen);
+				foreach (JsonNode present in received["bonuses"].AsArray())
+					Assert.Contains("scrollViewItemPrefab(Clone)/ContentsCount [UILabel] " + (int)present["contents_count"], screen);
+
+				screen = game.Show(new[] { "tap DialogView/okButton", "back", "wait MyPageController" }.Concat(OpenCampaign("SpecialThirdYearController")).ToArray());
 				Assert.Contains("SpecialThirdYearController/header/title [UILabel] " + (string)page["header_title"], screen);
 				Assert.Contains("SpecialThirdYearController/webButton/label [UILabel] " + (string)page["web_button_title"], screen);
 
@@ -217,14 +218,25 @@ namespace Game.Tests
 			}
 		}
 
-		// The card chosen in the list is the one received.
+		// The commercial gives the day's present; the winter festival gives the card chosen in its list.
 		[Fact]
-		public void WinterFestivalGivesTheChosenCard()
+		public void CommercialAndWinterFestivalGiveTheDaysPresent()
 		{
 			JsonNode top = GameRun.Answer("collabo_events/winter_fes_2017_top.json");
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "SpecialWinterFes2017TopController");
+				string screen = ToCampaign(game, "SpecialCMTopController");
+				Assert.Contains("contentViewModels0/stamp [UISprite]", screen);
+				Assert.DoesNotContain("contentViewModels1/stamp [UISprite]", screen);
+				Assert.Contains("SpecialCMTopController/iconBadge/badgeLabel [UILabel] 1", screen);
+
+				screen = game.Show("tap SpecialCMTopController.OnClickReceive", "wait 0.5");
+				Assert.Contains("ContentReceivedDialogView/contentViewModel/ContentTypeNameAndCount [UILabel] " + Text("PresentItemTitle", "Stamina Drink", 1), screen);
+				screen = game.Show("back", "wait 0.5");
+				Assert.Contains("contentViewModels1/stamp [UISprite]", screen);
+				Assert.Contains("receiveButton [UISprite] sprite:btn_basicgray", screen);
+
+				screen = game.Show(new[] { "back", "wait MyPageController" }.Concat(OpenCampaign("SpecialWinterFes2017TopController")).ToArray());
 				Assert.Contains("cardSelector/currentLabel [UILabel] [School Uniform]Hokuto Hidaka", screen);
 				screen = game.Show("tap PopupCardSelector.ShowSelectList", "wait 0.5", "tap ListScrollTweenView/scrollView/itemPrefabCardType(Clone)[2]", "wait 0.5");
 				Assert.Contains("cardSelector/currentLabel [UILabel] [Shooting Star]Subaru Akehoshi", screen);
@@ -243,7 +255,7 @@ namespace Game.Tests
 			JsonNode voted = GameRun.Answer("elections/1/vote.json");
 			using (var game = new GameRun())
 			{
-				string screen = GachaTests.ToCampaign(game, "ElectionController");
+				string screen = ToCampaign(game, "ElectionController");
 				Assert.Contains("electionUserViewModel/usableTicket [UILabel] " + (int)election["election_user"]["usable_ticket_count"], screen);
 				Assert.Contains("characterViewModel/Name [UILabel] Subaru Akehoshi", screen);
 				Assert.Contains("voteButton [UISprite] sprite:btn_basicgray", screen);
@@ -267,31 +279,12 @@ namespace Game.Tests
 		{
 			using (var game = new GameRun(answer: "elections/1.json", change: _json => { _json["election"]["type_id"] = 2; _json["election"]["candidate_ids"] = new JsonArray(1, 2); _json["election_user"]["last_voted_id"] = 1; }))
 			{
-				string screen = GachaTests.ToCampaign(game, "ElectionController");
+				string screen = ToCampaign(game, "ElectionController");
 				Assert.Contains("selectButtonLabel [UILabel] " + GameRun.Text("ElectionSelectBgmButton"), screen);
 				screen = game.Show("tap ElectionController.OnClickSelectButton", "wait 0.5", "tap scrollViewItemPrefab(Clone)/bgmTrialPlayButton[2]/BgmTrialPlayButton.OnClickPlay", "wait 0.5");
 				Assert.Contains("ElectionSelectBgmView/scrollView/scrollViewItemPrefab(Clone)/bgmTrialPlayButton/stopButton", screen);
 				screen = game.Show("tap scrollViewItemPrefab(Clone)[2]/ElectionSelectBgmScrollViewItem.OnClickSelect", "wait 0.5");
 				Assert.Contains("ElectionController/bgmViewModel/Name [UILabel] Stardust", screen);
-			}
-		}
-
-		[Fact]
-		public void AnniversaryGivesItsPresentsOnce()
-		{
-			JsonNode received = GameRun.Answer("anniversaries/1/receive_bonus.json");
-			using (var game = new GameRun())
-			{
-				string screen = GachaTests.ToCampaign(game, "AnniversarieController");
-				Assert.Contains("AnniversarieController/viewModel/Name [UILabel] " + (string)received["anniversary"]["name"], screen);
-				Assert.Contains("urlButton/label [UILabel] " + (string)received["anniversary"]["url_title"], screen);
-				Assert.Contains("receiveButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle"), screen);
-
-				screen = game.Show("tap AnniversarieController.OnClickReceive", "wait 0.5");
-				Assert.Contains("DialogView/Message [UILabel] " + (string)received["app_message"], screen);
-				Assert.Contains("receiveButton/label [UILabel] " + GameRun.Text("EventAlreadyReceivedButtonTitle"), screen);
-				foreach (JsonNode present in received["bonuses"].AsArray())
-					Assert.Contains("scrollViewItemPrefab(Clone)/ContentsCount [UILabel] " + (int)present["contents_count"], screen);
 			}
 		}
 	}
