@@ -53,6 +53,9 @@ public class MyPageController : AppPrefabController
 	private CampaignListButton campaignListButton;
 
 	[SerializeField]
+	private CampaignScrollView campaignScrollView;
+
+	[SerializeField]
 	private GreetingButton greetingButton;
 
 	[SerializeField]
@@ -66,6 +69,9 @@ public class MyPageController : AppPrefabController
 
 	[SerializeField]
 	private RoomCharacterHelper secondCharacterHelper;
+
+	[SerializeField]
+	private ScreenEffectView screenEffectViewPrefab;
 
 	private MyPageResponse response;
 	private Dictionary<string, Asset> assetDictionary;
@@ -121,6 +127,7 @@ public class MyPageController : AppPrefabController
 		presentButton.Initialize(response.PresentsCount, null);
 		infoButton.Initialize(response.IncludeUnreadInfo);
 		campaignListButton.Initialize(response.Campaigns, response.CampaignListLastOpenedAt, assetDictionary, OnClickCampaign);
+		campaignScrollView.Initialize(response.UserRookieMission, OnClickRookieMission, response.Campaigns, response.PickupCampaignId, OnClickCampaign, assetDictionary);
 		greetingButton.Initialize(response.GreetingAvailable, OnClickGreeting);
 		greetingButton.ChangeTexture(response.GreetingButtonAssetCode, assetDictionary);
 		if (response.UserRookieMission != null)
@@ -133,6 +140,7 @@ public class MyPageController : AppPrefabController
 		presentButton.OnOpen = infoButton.OnOpen = campaignListButton.OnOpen = firstCharacterHelper.DisableNoTouchVoice;
 		presentButton.OnClose = infoButton.OnClose = campaignListButton.OnClose = firstCharacterHelper.EnableNoTouchVoice;
 
+		ShowScreenEffect();
 		modeHandler.Initialize(firstCharacterHelper, secondCharacterHelper);
 		firstCharacterHelper.Show(() =>
 		{
@@ -140,8 +148,145 @@ public class MyPageController : AppPrefabController
 			firstCharacterHelper.EnableNoTouchVoice();
 			modeHandler.LoadSecondCharacter(response.SecondCharacterSettings, assetDictionary, null);
 		});
-		ShowUnlockedStory();
-		StartCharacterBirthdays(0);
+
+		PlayLoginEvents();
+	}
+
+	/// <summary>
+	/// サーバーが指定した画面効果(雨など)をかける
+	/// </summary>
+	private void ShowScreenEffect()
+	{
+		if (string.IsNullOrEmpty(response.ScreenEffectKey))
+		{
+			return;
+		}
+		var screenEffectView = GameObjectUtil.CreateGameObject(screenEffectViewPrefab.gameObject, gameObject).GetComponent<ScreenEffectView>();
+		screenEffectView.SetEffect(response.ScreenEffectKey);
+	}
+
+	/// <summary>
+	/// その日のログインで届いたものを順に再生する
+	/// </summary>
+	private void PlayLoginEvents()
+	{
+		var actionChain = ActionChainManager.Create(gameObject);
+		actionChain.Add(PlayDailyLoginBonus);
+		actionChain.Add(PlayLoginBonus);
+		actionChain.Add(PlayLoginAttention);
+		actionChain.Add(ShowUnlockedStory);
+		// 誕生日は最後 (誕生日の画面へ移る)
+		actionChain.Add(() => StartCharacterBirthdays(0));
+		actionChain.Execute();
+	}
+
+	/// <summary>
+	/// デイリーログインボーナス(プレゼントボックスに届いたもの)、キャラクターのボイスつき
+	/// </summary>
+	private void PlayDailyLoginBonus(Action completion)
+	{
+		if (response.DailyLoginBonus == null)
+		{
+			completion();
+			return;
+		}
+		firstCharacterHelper.DisableNoTouchVoice();
+		var dailyLoginBonusView = PresentModalView<DailyLoginBonusView>(DailyLoginBonusView.Prefab, LayerDefine.LayerDepth.ModalLayerL5);
+		dailyLoginBonusView.AddOnCloseDelegate(_layer =>
+		{
+			firstCharacterHelper.EnableNoTouchVoice();
+			completion();
+		});
+		dailyLoginBonusView.Initialize(response.DailyLoginBonus, () =>
+		{
+			dailyLoginBonusView.PlayAnimation();
+			firstCharacterHelper.PlayVoice(response.CurrentCharacter.VoiceAssetCodeDailyLoginBonus, false);
+		});
+	}
+
+	/// <summary>
+	/// ログインボーナス、種類ごとの画面で演出を再生してボーナスを受け取る
+	/// </summary>
+	private void PlayLoginBonus(Action completion)
+	{
+		var userLoginBonus = response.UserLoginBonus;
+		if (userLoginBonus == null)
+		{
+			completion();
+			return;
+		}
+		switch (userLoginBonus.LoginBonus.LoginBonusTypeValue)
+		{
+			case LoginBonus.LoginBonusType.Story:
+				PlayOnTop<LoginBonusStoryTypeController>(new ControllerParameter {
+					{LoginBonusStoryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
+					{LoginBonusStoryTypeController.ParameterKey.Assets, assetDictionary},
+					{LoginBonusStoryTypeController.ParameterKey.IsPlayAsHistory, false}
+				}, (_controller, _finish) => _controller.Play(_finish), completion);
+				break;
+			case LoginBonus.LoginBonusType.Anniversary:
+				PlayOnTop<LoginBonusAnniversaryTypeController>(new ControllerParameter {
+					{LoginBonusAnniversaryTypeController.ParameterKey.UserLoginBonus, userLoginBonus},
+					{LoginBonusAnniversaryTypeController.ParameterKey.AssetDictionary, assetDictionary},
+					{LoginBonusAnniversaryTypeController.ParameterKey.IsPlayAsHistory, false},
+					{LoginBonusAnniversaryTypeController.ParameterKey.AppMessage, response.AppMessage}
+				}, (_controller, _finish) => _controller.OnFinishReceivedAnimation = _finish, completion);
+				break;
+			default:
+				var backgroundView = PresentModalView<LoginBonusBackgroundView>(LoginBonusBackgroundView.Prefab, LayerDefine.LayerDepth.SecondBackGroundLayerL1);
+				backgroundView.Initialize();
+				PlayOnTop<LoginBonusController>(new ControllerParameter {
+					{LoginBonusController.ParameterKey.UserLoginBonus, userLoginBonus},
+					{LoginBonusController.ParameterKey.AssetDictionary, assetDictionary},
+					{LoginBonusController.ParameterKey.IsPlayAsHistory, false}
+				}, (_controller, _finish) => _controller.StartLoginBonus(() =>
+				{
+					backgroundView.Close();
+					_finish();
+				}), completion);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// ログインアテンション: その日の演出とストーリーを再生してボーナスを受け取る
+	/// </summary>
+	private void PlayLoginAttention(Action completion)
+	{
+		if (response.LoginAttentionOneDay == null)
+		{
+			completion();
+			return;
+		}
+		PlayOnTop<LoginAttentionPlayController>(new ControllerParameter {
+			{LoginAttentionPlayController.ParameterKey.LoginAttentionOneDay, response.LoginAttentionOneDay},
+			{LoginAttentionPlayController.ParameterKey.Assets, assetDictionary},
+			{LoginAttentionPlayController.ParameterKey.IsPlayAsHistory, false}
+		}, (_controller, _finish) => _controller.Play(_finish), completion);
+	}
+
+	/// <summary>
+	/// 演出の画面をマイページの上に重ね、表示されてから再生して、終わったら外す
+	/// </summary>
+	private void PlayOnTop<T>(ControllerParameter parameter, Action<T, Action> play, Action completion) where T : class, IController
+	{
+		T controller = null;
+		firstCharacterHelper.DisableNoTouchVoice();
+		var actionChain = ActionChainManager.Create(gameObject);
+		actionChain.Add(_completion => AppApplication.AddController<T>(parameter, _controller =>
+		{
+			controller = _controller as T;
+			_completion();
+		}));
+		actionChain.Wait(0.1f);
+		actionChain.Add(() => play(controller, () =>
+		{
+			AppApplication.RemoveController(controller);
+			firstCharacterHelper.EnableNoTouchVoice();
+			PlayBGM();
+			completion();
+		}));
+		actionChain.Execute();
 	}
 
 	/// <summary>
