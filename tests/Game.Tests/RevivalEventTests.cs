@@ -14,17 +14,6 @@ namespace Game.Tests
 
 		static readonly JsonNode Moonlit = GameRun.Answer("revival_events/1/preview.json");
 
-		static string Text(string key, params object[] values)
-		{
-			return string.Format(GameRun.Text(key), values);
-		}
-
-		/// <summary>How many lines of the screen end with the text.</summary>
-		static int Lines(string screen, string text)
-		{
-			return screen.Split('\n').Count(_line => _line.EndsWith(text));
-		}
-
 		static string ToList(GameRun game)
 		{
 			return game.Show(GachaTests.FromTitle("tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClickRevivalEvent", "wait RevivalEventListController"));
@@ -45,17 +34,17 @@ namespace Game.Tests
 			using (var game = new GameRun())
 			{
 				string screen = ToList(game);
-				Assert.Contains("RevivalEventListController/scrollViewHeader [UILabel] " + Text("RevivalEventOriginallyPeriodTitleFormat", 2024), screen);
+				Assert.Contains("RevivalEventListController/scrollViewHeader [UILabel] " + SpecialTests.Text("RevivalEventOriginallyPeriodTitleFormat", 2024), screen);
 				foreach (JsonNode campaign in list["campaigns"].AsArray())
 					Assert.Contains(Item + "/Name [UILabel] " + (string)campaign["name"], screen);
 				Assert.Contains(Item + "/period [UILabel] 2024/6/10 - 6/20", screen);
-				Assert.Contains(Item + "/joinCount [UILabel] " + Text("CountFormat", (int)user["challenge_count"]), screen);
-				Assert.Contains(Item + "/receiveRatio [UILabel] " + Text("RatioFormat", user["received_point_bonus_map"].AsObject().Count, (int)list["revival_events"][0]["point_bonus_count"]), screen);
+				Assert.Contains(Item + "/joinCount [UILabel] " + SpecialTests.Text("CountFormat", (int)user["challenge_count"]), screen);
+				Assert.Contains(Item + "/receiveRatio [UILabel] " + SpecialTests.Text("RatioFormat", user["received_point_bonus_map"].AsObject().Count, (int)list["revival_events"][0]["point_bonus_count"]), screen);
 
 				screen = game.Show("tap " + Item + "[1]/RevivalEventScrollViewItem.OnClickDetail", "wait RevivalEventPreviewController");
 				Assert.Contains("eventAnnounceViewModel/Name [UILabel] " + (string)Moonlit["event_announce"]["name"], screen);
-				Assert.Contains("revivalEventViewModel/eventPeriodLabel [UILabel] " + Text("RevivalEventPreviewPeriodFormat", "2024/6/10 - 6/20"), screen);
-				Assert.Contains("joinButton/label [UILabel] " + Text("RevivalEventJoinButtonAvailable", (int)Moonlit["required_coins_count"]), screen);
+				Assert.Contains("revivalEventViewModel/eventPeriodLabel [UILabel] " + SpecialTests.Text("RevivalEventPreviewPeriodFormat", "2024/6/10 - 6/20"), screen);
+				Assert.Contains("joinButton/label [UILabel] " + SpecialTests.Text("RevivalEventJoinButtonAvailable", (int)Moonlit["required_coins_count"]), screen);
 
 				screen = game.Show("back", "wait RevivalEventListController");
 				Assert.StartsWith("UI Root/RevivalEventListController/", screen);
@@ -70,11 +59,11 @@ namespace Game.Tests
 			{
 				ToPreview(game, 1);
 				string screen = game.Show("tap RevivalEventPreviewController.OnClickJoin", "wait 0.5");
-				Assert.Contains("RevivalEventJoinConfirmView/title [UILabel] " + Text("RevivalEventJoinConfirmTitleFormat", (string)Moonlit["revival_event"]["event"]["name"]), screen);
+				Assert.Contains("RevivalEventJoinConfirmView/title [UILabel] " + SpecialTests.Text("RevivalEventJoinConfirmTitleFormat", (string)Moonlit["revival_event"]["event"]["name"]), screen);
 				Assert.Contains("RevivalEventJoinConfirmView/attention [UILabel] " + (string)Moonlit["attention_message"], screen);
 
 				screen = game.Show("tap RevivalEventJoinConfirmView.OnClickPeriod", "wait 0.5");
-				Assert.Contains("RevivalEventPeriodView/period [UILabel] " + GameRun.Text("RevivalEventChallengePeriodPrefix") + Text("RangePeriodDashFormat", "2025/4/11", "00:00", "4/28", "23:59"), screen);
+				Assert.Contains("RevivalEventPeriodView/period [UILabel] " + GameRun.Text("RevivalEventChallengePeriodPrefix") + SpecialTests.Text("RangePeriodDashFormat", "2025/4/11", "00:00", "4/28", "23:59"), screen);
 				foreach (int day in new[] { 11, 12, 13, 26, 27, 28 })
 					Assert.Contains("/dayLabel [UILabel] " + day, screen);
 
@@ -99,7 +88,7 @@ namespace Game.Tests
 			{
 				ToPreview(game, 2);
 				string screen = game.Show("tap RevivalEventPreviewController.OnClickJoin", "wait 0.5");
-				Assert.Contains("RevivalEventJoinAlreadyJoinedView/message [UILabel] " + Text("RevivalEventJoinAlreadyJoinMessageFormat", (string)Moonlit["revival_event"]["event"]["name"]), screen);
+				Assert.Contains("RevivalEventJoinAlreadyJoinedView/message [UILabel] " + SpecialTests.Text("RevivalEventJoinAlreadyJoinMessageFormat", (string)Moonlit["revival_event"]["event"]["name"]), screen);
 				Assert.DoesNotContain("RevivalEventJoinConfirmView", screen);
 			}
 		}
@@ -125,16 +114,16 @@ namespace Game.Tests
 			{
 				ToPreview(game, 1);
 				string screen = game.Show("tap RevivalEventPreviewController.OnClickProgress", "wait RevivalEventProgressController");
-				Assert.Contains("RevivalEventProgressController/joinCountLabel [UILabel] " + Text("CountFormat", (int)progress["revival_event_user"]["challenge_count"]), screen);
-				Assert.Contains("RevivalEventProgressController/bonusReceiveRatio [UILabel] " + Text("RatioFormat", 2, (int)progress["revival_event"]["point_bonus_count"]), screen);
-				Assert.Contains("RevivalEventProgressController/storyReceiveRatio [UILabel] " + Text("RatioFormat", (int)progress["received_stories_count"], (int)progress["stories_count"]), screen);
+				Assert.Contains("RevivalEventProgressController/joinCountLabel [UILabel] " + SpecialTests.Text("CountFormat", (int)progress["revival_event_user"]["challenge_count"]), screen);
+				Assert.Contains("RevivalEventProgressController/bonusReceiveRatio [UILabel] " + SpecialTests.Text("RatioFormat", 2, (int)progress["revival_event"]["point_bonus_count"]), screen);
+				Assert.Contains("RevivalEventProgressController/storyReceiveRatio [UILabel] " + SpecialTests.Text("RatioFormat", (int)progress["received_stories_count"], (int)progress["stories_count"]), screen);
 				Assert.Contains("RevivalEventProgressController/questsCompletionRate [UILabel] " + (int)progress["user_quest_category"]["quests_completion_rate"] + "%", screen);
 
 				screen = game.Show("tap RevivalEventProgressController.OnClickQuest", "wait RevivalEventQuestProgressController");
 				Assert.Contains("RevivalEventQuestProgressController/header/title [UILabel] " + (string)quests["event_announce"]["name"], screen);
 				foreach (JsonNode quest in quests["quests"].AsArray())
 					Assert.Contains("scrollViewItemPrefab(Clone)/userQuestViewModel/name [UILabel] " + (string)quest["name"], screen);
-				Assert.Equal(2, Lines(screen, "(Clone)/userQuestViewModel/clearMark [UISprite] sprite:icon_clear"));
+				Assert.Equal(2, SpecialTests.Lines(screen, "(Clone)/userQuestViewModel/clearMark [UISprite] sprite:icon_clear"));
 
 				screen = game.Show("back", "wait RevivalEventProgressController", "tap RevivalEventProgressController.OnClickEventStory", "wait StoryListController");
 				Assert.Contains("StoryListView/title [UILabel] Event: " + (string)quests["event_announce"]["name"], screen);
@@ -158,24 +147,24 @@ namespace Game.Tests
 				string screen = game.Show("tap RevivalEventPreviewController.OnClickProgress", "wait RevivalEventProgressController",
 					"tap RevivalEventProgressController.OnClickPointBonus", "wait RevivalEventPointBonusesController");
 				Assert.Contains("RevivalEventPointBonusesController/scrollViewHeader [UILabel] " + GameRun.Text("RevivalEventPointBonusPointTitle"), screen);
-				Assert.Equal(2, Lines(screen, received));
-				Assert.Equal(1, Lines(screen, receive));
-				Assert.Contains("scrollViewItemPrefab(Clone)/revivalEventPointBonusViewModel/contentViewModel/ContentTypeNameAndCount [UILabel] " + Text("PresentCoinTitle", 50), screen);
+				Assert.Equal(2, SpecialTests.Lines(screen, received));
+				Assert.Equal(1, SpecialTests.Lines(screen, receive));
+				Assert.Contains("scrollViewItemPrefab(Clone)/revivalEventPointBonusViewModel/contentViewModel/ContentTypeNameAndCount [UILabel] " + SpecialTests.Text("PresentCoinTitle", 50), screen);
 				Assert.Contains("receiveAllPointBonusesButton [UISprite] sprite:btn_smallyellow", screen);
 
 				// the third is a story: received, it is unlocked
 				game.Send("tap scrollViewItemPrefab(Clone)[3]/RevivalEventPointBonusScrollViewItem.OnClickReceive");
 				screen = game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] \"Moonlit Knights Festival 1 The Full Moon\"");
-				Assert.Equal(3, Lines(screen, received));
+				Assert.Equal(3, SpecialTests.Lines(screen, received));
 				Assert.Contains("receiveAllPointBonusesButton [UISprite] sprite:btn_smallgray", screen);
 
 				screen = game.Show("tap eventBonusMenu/rankingBonusButton", "wait 0.5");
 				Assert.Contains("RevivalEventPointBonusesController/scrollViewHeader [UILabel] " + GameRun.Text("RevivalEventPointBonusRankingTitle"), screen);
-				Assert.Equal(1, Lines(screen, receive));
+				Assert.Equal(1, SpecialTests.Lines(screen, receive));
 
 				screen = game.Show("tap RevivalEventPointBonusesController.OnClickReceiveAllBonuses", "wait 0.5");
-				Assert.Equal(0, Lines(screen, receive));
-				Assert.Equal(1, Lines(screen, received));
+				Assert.Equal(0, SpecialTests.Lines(screen, receive));
+				Assert.Equal(1, SpecialTests.Lines(screen, received));
 				Assert.Contains("receiveAllPointBonusesButton [UISprite] sprite:btn_smallgray", screen);
 			}
 		}

@@ -184,8 +184,8 @@ namespace Game.Tests
 			}
 		}
 
-		// The anniversary gives its presents once; the third years' Christmas shows its site's button; the summer story top
-		// lists its stories to read.
+		// The anniversary gives its presents once; the third years' Christmas shows its site's button and its login bonus;
+		// the summer story top lists its stories to read.
 		[Fact]
 		public void AnniversaryThirdYearsChristmasAndTheSummerStoriesShowTheirPages()
 		{
@@ -208,8 +208,10 @@ namespace Game.Tests
 				screen = game.Show(new[] { "tap DialogView/okButton", "back", "wait MyPageController" }.Concat(OpenCampaign("SpecialThirdYearController")).ToArray());
 				Assert.Contains("SpecialThirdYearController/header/title [UILabel] " + (string)page["header_title"], screen);
 				Assert.Contains("SpecialThirdYearController/webButton/label [UILabel] " + (string)page["web_button_title"], screen);
+				screen = game.Show("tap SpecialThirdYearController.OnClickLoginBonus", "wait LoginBonusDetailController");
+				Assert.Contains("LoginBonusDetailController/header/title [UILabel] " + (string)GameRun.Answer("login_bonuses/3.json")["login_bonus"]["name"], screen);
 
-				screen = game.Show(new[] { "back", "wait MyPageController" }.Concat(OpenCampaign("SpecialStoryTopController")).ToArray());
+				screen = game.Show(new[] { "back", "wait SpecialThirdYearController", "back", "wait MyPageController" }.Concat(OpenCampaign("SpecialStoryTopController")).ToArray());
 				Assert.Contains("SpecialStoryTopController/header/title [UILabel] " + (string)list["campaign_name"], screen);
 				screen = game.Show("tap SpecialStoryTopController.OnClickStoryList", "wait SpecialStoryListController");
 				Assert.Contains("lockedScrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)list["stories"][1]["title"], screen);
