@@ -175,9 +175,26 @@ public class MyPageController : AppPrefabController
 		actionChain.Add(PlayLoginBonus);
 		actionChain.Add(PlayLoginAttention);
 		actionChain.Add(ShowUnlockedStory);
+		actionChain.Add(ShowFinishedManagementResult);
 		// 誕生日は最後 (誕生日の画面へ移る)
 		actionChain.Add(() => StartCharacterBirthdays(0));
 		actionChain.Execute();
+	}
+
+	// 終わった特訓があればその結果の画面へ
+	private void ShowFinishedManagementResult(Action completion)
+	{
+		if (response.FinishedManagementIds.IsNullOrEmpty())
+		{
+			completion();
+			return;
+		}
+		CommunicateServer(new ManagementResultRequest(response.FinishedManagementIds[0]), _response =>
+		{
+			var parameter = new ControllerParameter();
+			parameter.Add(ManagementResultController.ParameterKey.ManagementResultResponse, _response);
+			AppApplication.SwitchController<ManagementResultController>(parameter);
+		});
 	}
 
 	/// <summary>
