@@ -151,6 +151,7 @@ namespace Game.Tests
 		{
 			var scenes = new[]
 			{
+				new[] { "AnniversarieControllerActivator anniversarieId=1", "AnniversarieController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("anniversaries/1.json")["anniversary"]) },
 				new[] { "BonusCodeCampaignControllerActivator bonusCode=SPRING2025", "BonusCodeCampaignController", "PresentListNoticeView/title [UILabel] " + Name(GameRun.Answer("bonus_code_campaigns/receive.json"), "campaign_title") },
 				new[] { "CardDetailControllerActivator cardId=101", "CardDetailController", "cardDetailTitle/fullName [UILabel] " + Route.FullName(GameRun.Answer("user/cards/show/card_id=101.json")["user_card"]) },
 				new[] { "CharacterBirthdayControllerActivator characterBirthdayId=7", "CharacterBirthdayController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("characters/7/birthday.json")["character_birthday"]) },
