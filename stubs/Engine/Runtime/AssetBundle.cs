@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -12,6 +13,7 @@ namespace UnityEngine
         byte[] data;
         string assetName;
         List<GameObject> prefabs;
+        List<TextAsset> texts;
 
         AssetBundle(byte[] bytes, string name)
         {
@@ -63,7 +65,8 @@ namespace UnityEngine
             if (prefabs == null)
             {
                 string text = Text();
-                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text);
+                texts = new List<TextAsset>();
+                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text, out texts);
             }
             return prefabs;
         }
@@ -135,7 +138,9 @@ namespace UnityEngine
 
         public Object[] LoadAllAssets(Type type)
         {
-            if ((type == typeof(GameObject) || type == typeof(Object)) && Prefabs().Count > 0)
+            if (type == typeof(Object) && Prefabs().Count > 0)
+                return Prefabs().Concat<Object>(texts).ToArray();
+            if (type == typeof(GameObject) && Prefabs().Count > 0)
                 return Prefabs().ToArray();
             Object asset = Make(null, type);
             return asset == null ? new Object[0] : new[] { asset };

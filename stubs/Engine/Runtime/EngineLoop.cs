@@ -12,6 +12,7 @@ namespace UnityEngine
         static readonly ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static bool inStep;
+        static double fixedTime;
 
         // Queues an action to run at the start of the next frame; safe from any thread.
         public static void Post(Action action)
@@ -32,6 +33,7 @@ namespace UnityEngine
                 Input.BeginFrame();
                 RunPosted();
                 RunStart();
+                RunFixedSteps();
                 RunMessage(Messages.Kind.Update);
                 Invokes.RunPhase();
                 Coroutines.RunPhase(false);
@@ -70,6 +72,7 @@ namespace UnityEngine
             }
             Input.Clear();
             Time.Reset();
+            fixedTime = 0;
             Resources.ClearCache();
         }
 
@@ -137,6 +140,16 @@ namespace UnityEngine
                 }
                 if (!any)
                     break;
+            }
+        }
+
+        // The fixed steps the frame's time holds: FixedUpdate, then the 2D bodies move (Unity's physics step).
+        static void RunFixedSteps()
+        {
+            for (; fixedTime + Time.fixedDeltaTime <= Time.timeValue + 1e-6; fixedTime += Time.fixedDeltaTime)
+            {
+                RunMessage(Messages.Kind.FixedUpdate);
+                Physics2D.Simulate(Time.fixedDeltaTime);
             }
         }
 

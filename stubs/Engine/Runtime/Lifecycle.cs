@@ -65,31 +65,35 @@ namespace UnityEngine
         }
 
         // The first active GameObject, depth first from the scene roots, whose path ends with the given
-        // path (compared on '/' boundaries); a leading '/' asks for a path from a root.
+        // path (compared on '/' boundaries); a leading '/' asks for a path from a root, a trailing "#n" for the
+        // n-th such object (two layers of one name, say).
         internal static GameObject FindActiveByPath(string target)
         {
+            int nth = 1, hash = target.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(target.Substring(hash + 1), out nth))
+                target = target.Substring(0, hash);
             bool absolute = target.StartsWith("/");
             string[] parts = target.Trim('/').Split('/');
             if (parts.Length == 0 || (parts.Length == 1 && parts[0].Length == 0))
                 return null;
             foreach (GameObject root in Roots())
             {
-                GameObject found = FindIn(root, parts, absolute);
+                GameObject found = FindIn(root, parts, absolute, ref nth);
                 if (found != null)
                     return found;
             }
             return null;
         }
 
-        static GameObject FindIn(GameObject go, string[] parts, bool absolute)
+        static GameObject FindIn(GameObject go, string[] parts, bool absolute, ref int nth)
         {
             if (go.isDestroyed || !go.activeInHierarchy)
                 return null;
-            if (Matches(go, parts, absolute))
+            if (Matches(go, parts, absolute) && --nth <= 0)
                 return go;
             foreach (Transform child in go.transform.children.ToArray())
             {
-                GameObject found = FindIn(child.gameObject, parts, absolute);
+                GameObject found = FindIn(child.gameObject, parts, absolute, ref nth);
                 if (found != null)
                     return found;
             }
@@ -368,7 +372,7 @@ namespace UnityEngine
     {
         internal enum Kind
         {
-            Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit, Count
+            Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause, OnApplicationQuit, Count
         }
 
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

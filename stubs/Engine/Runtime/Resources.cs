@@ -520,10 +520,18 @@ namespace UnityEngine
         }
 
         // The prefabs an asset bundle's bytes describe: a description (or a list of them) whose root entry names
-        // its prefab ("": {"name": ...}); none when the text is no such description.
+        // its prefab ("": {"name": ...}); none when the text is no such description. A root entry with a "text"
+        // (a string, or any JSON written out) is a text asset of that name instead (a motion's config, say).
         internal static List<GameObject> SynthesizeDescribed(string text)
         {
+            List<TextAsset> texts;
+            return SynthesizeDescribed(text, out texts);
+        }
+
+        internal static List<GameObject> SynthesizeDescribed(string text, out List<TextAsset> texts)
+        {
             List<GameObject> prefabs = new List<GameObject>();
+            texts = new List<TextAsset>();
             List<Dictionary<string, JsonElement>> descriptions = new List<Dictionary<string, JsonElement>>();
             try
             {
@@ -557,10 +565,19 @@ namespace UnityEngine
                     JsonElement name;
                     if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
                         continue;
+                    JsonElement content;
+                    if (TryDescribed("", "text", out content))
+                    {
+                        TextAsset asset = new TextAsset(content.ValueKind == JsonValueKind.String ? content.GetString() : content.GetRawText());
+                        asset.name = name.GetString();
+                        texts.Add(asset);
+                        continue;
+                    }
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
-                    AddDescribedComponents(go, "", new List<Type>());
+                    // its named children first, so that its components' fields can refer to them ("at")
                     AddDescribedChildren(go, "", new List<Type>());
+                    AddDescribedComponents(go, "", new List<Type>());
                     ApplyDescribedValues(go);
                     prefabs.Add(go);
                 }
@@ -579,7 +596,8 @@ namespace UnityEngine
         //   "type": the component type of that field's child when it is a subclass of the field's type,
         //   "components": further components on that child (a list item's widget, say),
         //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
-        //   "at": the path of another object of the prefab the field refers to, instead of a child of its own,
+        //   "at": the path of another object of the prefab the field (of a GameObject, Transform, component or
+        //         Object type) refers to, instead of a child of its own,
         //   "values": serialized field values of that object's components (a layout's sizes, an orientation),
         //   "children": names of plain child GameObjects of that object no field makes (an animation's named parts).
 
@@ -665,7 +683,7 @@ namespace UnityEngine
                 Debug.LogError("Resources: " + childPath + " refers to no object " + at.GetString());
                 return true;
             }
-            if (fieldType == typeof(GameObject))
+            if (fieldType == typeof(GameObject) || fieldType == typeof(Object))
                 value = target.gameObject;
             else if (fieldType == typeof(Transform))
                 value = target;
@@ -741,7 +759,7 @@ namespace UnityEngine
                         continue;
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
                     object described;
-                    if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
+                    if ((IsFillable(ft) || ft == typeof(Object)) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
                         if (described != null)
                             f.SetValue(c, described);

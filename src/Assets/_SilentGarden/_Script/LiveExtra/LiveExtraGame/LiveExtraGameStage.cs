@@ -256,7 +256,7 @@ public class LiveExtraGameStage : MonoBehaviour
         var position = OpenStageAnimationPositionBase + (OpenStageAnimationPositionDiff * index);
         var prefab = liveExtraGameAnimationAsset.GetRootPrefab(PartsRootNames.OpenStageAnimation);
         var go = stageEffectView.PlayOnce(prefab, OpenStageAnimationNames[index], position, false, _go => { });
-        var partsRoot = go.GetComponentInChildren<Script_SpriteStudio_Root>();
+        var partsRoot = go.GetComponentInChildren<Script_SpriteStudio_Root>(true);
         openStageAnimations.Add(partsRoot);
 
         go.AddComponent<SsMotionFrameCallBack>()
