@@ -2,12 +2,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
-    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources).
+    // A downloaded bundle: its bytes are its one asset, or the prefabs they describe (a prefab description, see Resources),
+    // beside which a description list may hold named text assets, written {"": {"name": ..., "text": ...}}.
     public class AssetBundle : Object
     {
         byte[] data;
@@ -65,10 +66,40 @@ namespace UnityEngine
             if (prefabs == null)
             {
                 string text = Text();
-                texts = new List<TextAsset>();
-                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text, out texts);
+                prefabs = text == null ? new List<GameObject>() : Resources.SynthesizeDescribed(text);
             }
             return prefabs;
+        }
+
+        List<TextAsset> Texts()
+        {
+            if (texts != null)
+                return texts;
+            texts = new List<TextAsset>();
+            string text = Text();
+            try
+            {
+                using (JsonDocument doc = JsonDocument.Parse(text ?? "null"))
+                {
+                    if (doc.RootElement.ValueKind != JsonValueKind.Array)
+                        return texts;
+                    foreach (JsonElement item in doc.RootElement.EnumerateArray())
+                    {
+                        JsonElement root, name, value;
+                        if (item.ValueKind == JsonValueKind.Object && item.TryGetProperty("", out root) && root.ValueKind == JsonValueKind.Object
+                            && root.TryGetProperty("name", out name) && root.TryGetProperty("text", out value))
+                        {
+                            TextAsset asset = new TextAsset(value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText());
+                            asset.name = name.GetString();
+                            texts.Add(asset);
+                        }
+                    }
+                }
+            }
+            catch (JsonException)
+            {
+            }
+            return texts;
         }
 
         Object Make(string name, Type type)
@@ -76,6 +107,12 @@ namespace UnityEngine
             if (type == null)
                 type = typeof(Object);
             string last = string.IsNullOrEmpty(name) ? assetName : Path.GetFileNameWithoutExtension(name.Replace('\\', '/'));
+            if (!string.IsNullOrEmpty(name) && (type == typeof(TextAsset) || type == typeof(Object)))
+            {
+                TextAsset named = Texts().Find(t => t.name == last);
+                if (named != null)
+                    return named;
+            }
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
                 foreach (GameObject prefab in Prefabs())
@@ -138,10 +175,13 @@ namespace UnityEngine
 
         public Object[] LoadAllAssets(Type type)
         {
-            if (type == typeof(Object) && Prefabs().Count > 0)
-                return Prefabs().Concat<Object>(texts).ToArray();
-            if (type == typeof(GameObject) && Prefabs().Count > 0)
-                return Prefabs().ToArray();
+            if ((type == typeof(GameObject) || type == typeof(Object)) && Prefabs().Count > 0)
+            {
+                List<Object> all = new List<Object>(Prefabs());
+                if (type == typeof(Object))
+                    all.AddRange(Texts());
+                return all.ToArray();
+            }
             Object asset = Make(null, type);
             return asset == null ? new Object[0] : new[] { asset };
         }

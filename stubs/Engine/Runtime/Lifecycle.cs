@@ -65,35 +65,57 @@ namespace UnityEngine
         }
 
         // The first active GameObject, depth first from the scene roots, whose path ends with the given
-        // path (compared on '/' boundaries); a leading '/' asks for a path from a root, a trailing "#n" for the
-        // n-th such object (two layers of one name, say).
+        // path (compared on '/' boundaries); a leading '/' asks for a path from a root, a trailing "#n" for the n-th match.
         internal static GameObject FindActiveByPath(string target)
         {
-            int nth = 1, hash = target.LastIndexOf('#');
-            if (hash > 0 && int.TryParse(target.Substring(hash + 1), out nth))
-                target = target.Substring(0, hash);
+            int mark = target.LastIndexOf('#'), nth;
+            if (mark > 0 && int.TryParse(target.Substring(mark + 1), out nth) && nth > 0)
+            {
+                GameObject[] matches = FindObjectsByPath(target.Substring(0, mark));
+                return nth <= matches.Length ? matches[nth - 1] : null;
+            }
             bool absolute = target.StartsWith("/");
             string[] parts = target.Trim('/').Split('/');
             if (parts.Length == 0 || (parts.Length == 1 && parts[0].Length == 0))
                 return null;
             foreach (GameObject root in Roots())
             {
-                GameObject found = FindIn(root, parts, absolute, ref nth);
+                GameObject found = FindIn(root, parts, absolute);
                 if (found != null)
                     return found;
             }
             return null;
         }
 
-        static GameObject FindIn(GameObject go, string[] parts, bool absolute, ref int nth)
+        // Every active GameObject whose path ends with the given path, depth first from the scene roots.
+        static GameObject[] FindObjectsByPath(string target)
+        {
+            var found = new List<GameObject>();
+            string[] parts = target.Trim('/').Split('/');
+            foreach (GameObject root in Roots())
+                CollectIn(root, parts, target.StartsWith("/"), found);
+            return found.ToArray();
+        }
+
+        static void CollectIn(GameObject go, string[] parts, bool absolute, List<GameObject> found)
+        {
+            if (go.isDestroyed || !go.activeInHierarchy)
+                return;
+            if (Matches(go, parts, absolute))
+                found.Add(go);
+            foreach (Transform child in go.transform.children.ToArray())
+                CollectIn(child.gameObject, parts, absolute, found);
+        }
+
+        static GameObject FindIn(GameObject go, string[] parts, bool absolute)
         {
             if (go.isDestroyed || !go.activeInHierarchy)
                 return null;
-            if (Matches(go, parts, absolute) && --nth <= 0)
+            if (Matches(go, parts, absolute))
                 return go;
             foreach (Transform child in go.transform.children.ToArray())
             {
-                GameObject found = FindIn(child.gameObject, parts, absolute, ref nth);
+                GameObject found = FindIn(child.gameObject, parts, absolute);
                 if (found != null)
                     return found;
             }

@@ -103,6 +103,8 @@ namespace UnityEngine
                 foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                 {
                     string ext = Path.GetExtension(file).ToLowerInvariant();
+                    if (file.EndsWith(".prefab.json", StringComparison.OrdinalIgnoreCase))
+                        ext = ".prefab.json"; // a described prefab (see the prefab descriptions below)
                     if (ext == ".cs" || ext == ".meta" || ext.Length == 0)
                         continue;
                     if (!Fits(ext, systemTypeInstance))
@@ -125,7 +127,7 @@ namespace UnityEngine
             bool text = Array.IndexOf(TextExtensions, ext) >= 0;
             bool image = Array.IndexOf(ImageExtensions, ext) >= 0;
             bool audio = Array.IndexOf(AudioExtensions, ext) >= 0;
-            bool prefab = ext == ".prefab";
+            bool prefab = ext == ".prefab" || ext == ".prefab.json";
             if (type == typeof(Object))
                 return text || image || audio || prefab;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
@@ -520,18 +522,10 @@ namespace UnityEngine
         }
 
         // The prefabs an asset bundle's bytes describe: a description (or a list of them) whose root entry names
-        // its prefab ("": {"name": ...}); none when the text is no such description. A root entry with a "text"
-        // (a string, or any JSON written out) is a text asset of that name instead (a motion's config, say).
+        // its prefab ("": {"name": ...}); none when the text is no such description.
         internal static List<GameObject> SynthesizeDescribed(string text)
         {
-            List<TextAsset> texts;
-            return SynthesizeDescribed(text, out texts);
-        }
-
-        internal static List<GameObject> SynthesizeDescribed(string text, out List<TextAsset> texts)
-        {
             List<GameObject> prefabs = new List<GameObject>();
-            texts = new List<TextAsset>();
             List<Dictionary<string, JsonElement>> descriptions = new List<Dictionary<string, JsonElement>>();
             try
             {
@@ -563,21 +557,13 @@ namespace UnityEngine
                 {
                     description = entries;
                     JsonElement name;
-                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String)
+                    JsonElement textAsset;
+                    if (!TryDescribed("", "name", out name) || name.ValueKind != JsonValueKind.String || TryDescribed("", "text", out textAsset))
                         continue;
-                    JsonElement content;
-                    if (TryDescribed("", "text", out content))
-                    {
-                        TextAsset asset = new TextAsset(content.ValueKind == JsonValueKind.String ? content.GetString() : content.GetRawText());
-                        asset.name = name.GetString();
-                        texts.Add(asset);
-                        continue;
-                    }
                     GameObject go = new GameObject(name.GetString(), false);
                     synthesizedObjects = 0;
-                    // its named children first, so that its components' fields can refer to them ("at")
-                    AddDescribedChildren(go, "", new List<Type>());
                     AddDescribedComponents(go, "", new List<Type>());
+                    AddDescribedChildren(go, "", new List<Type>());
                     ApplyDescribedValues(go);
                     prefabs.Add(go);
                 }
@@ -596,8 +582,7 @@ namespace UnityEngine
         //   "type": the component type of that field's child when it is a subclass of the field's type,
         //   "components": further components on that child (a list item's widget, say),
         //   "count": how many elements a list or array field holds (its children are "field0", "field1", ...),
-        //   "at": the path of another object of the prefab the field (of a GameObject, Transform, component or
-        //         Object type) refers to, instead of a child of its own,
+        //   "at": the path of another object of the prefab the field (or a list's element) refers to, instead of a child of its own,
         //   "values": serialized field values of that object's components (a layout's sizes, an orientation),
         //   "children": names of plain child GameObjects of that object no field makes (an animation's named parts).
 
@@ -683,7 +668,7 @@ namespace UnityEngine
                 Debug.LogError("Resources: " + childPath + " refers to no object " + at.GetString());
                 return true;
             }
-            if (fieldType == typeof(GameObject) || fieldType == typeof(Object))
+            if (fieldType == typeof(GameObject))
                 value = target.gameObject;
             else if (fieldType == typeof(Transform))
                 value = target;
@@ -757,9 +742,12 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (!ReferenceEquals(f.GetValue(c), null))
                         continue;
+                    JsonElement asObject;
+                    if (ft == typeof(Object) && (TryDescribed(ChildPath(c.gameObject, f.Name), "components", out asObject) || TryDescribed(ChildPath(c.gameObject, f.Name), "at", out asObject)))
+                        ft = typeof(GameObject); // an asset field that the description makes an object of the prefab
                     int count = (ft.IsArray || FieldSerializer.IsList(ft)) ? DescribedCount(ChildPath(c.gameObject, f.Name)) : 0;
                     object described;
-                    if ((IsFillable(ft) || ft == typeof(Object)) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
+                    if (IsFillable(ft) && TryDescribedReference(c.gameObject, f.Name, ft, sub, out described))
                     {
                         if (described != null)
                             f.SetValue(c, described);
@@ -776,7 +764,9 @@ namespace UnityEngine
                         List<object> items = new List<object>();
                         for (int i = 0; i < count; i++)
                         {
-                            object item = MakeChild(c.gameObject, f.Name + i, e, sub);
+                            object item;
+                            if (!TryDescribedReference(c.gameObject, f.Name + i, e, sub, out item))
+                                item = MakeChild(c.gameObject, f.Name + i, e, sub);
                             if (item != null)
                                 items.Add(item);
                         }
