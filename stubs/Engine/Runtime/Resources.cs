@@ -103,8 +103,6 @@ namespace UnityEngine
                 foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
                 {
                     string ext = Path.GetExtension(file).ToLowerInvariant();
-                    if (file.EndsWith(".prefab.json", StringComparison.OrdinalIgnoreCase))
-                        ext = ".prefab.json"; // a described prefab (see the prefab descriptions below)
                     if (ext == ".cs" || ext == ".meta" || ext.Length == 0)
                         continue;
                     if (!Fits(ext, systemTypeInstance))
@@ -127,7 +125,7 @@ namespace UnityEngine
             bool text = Array.IndexOf(TextExtensions, ext) >= 0;
             bool image = Array.IndexOf(ImageExtensions, ext) >= 0;
             bool audio = Array.IndexOf(AudioExtensions, ext) >= 0;
-            bool prefab = ext == ".prefab" || ext == ".prefab.json";
+            bool prefab = ext == ".prefab";
             if (type == typeof(Object))
                 return text || image || audio || prefab;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
