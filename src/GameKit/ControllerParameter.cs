@@ -48,6 +48,14 @@ namespace GameKit
 				return (T)value;
 			}
 
+			// an entity that the server's JSON holds as an object
+			if (value is System.Collections.IDictionary && typeof(IEntity).IsAssignableFrom(typeof(T)) && !typeof(T).IsAbstract)
+			{
+				var entity = (IEntity)Activator.CreateInstance(typeof(T));
+				entity.Initialize((System.Collections.IDictionary)value);
+				return (T)entity;
+			}
+
 			var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
 			if (!(value is IConvertible))
 			{
