@@ -129,6 +129,10 @@ namespace GameKit
 				return;
 			}
 
+			// 表示までStartを呼ばない(バトル画面はStartでOnWillAppearの結果を使う)
+			var behaviour = controller as Behaviour;
+			behaviour.enabled = false;
+
 			pendingGameObjects.Add(instance);
 			var generation = transitionGeneration;
 			var isCompleted = false;
@@ -187,6 +191,7 @@ namespace GameKit
 					onSuccess(_status ?? ControllerTransitionStatus.Completed, controller);
 				}
 
+				behaviour.enabled = true;
 				controller.OnAppear();
 
 				if (isRoot && onSuccess != null)
