@@ -10,13 +10,13 @@ namespace Game.Tests
 	/// </summary>
 	public class LiveTests
 	{
-		static readonly string[] ToLiveList =
+		internal static readonly string[] ToLiveList =
 		{
 			"wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController",
 			"tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClickLive", "wait LiveListController",
 		};
 
-		static readonly string[] ToEvent = Then(ToLiveList, "tap LiveListController.OnClickEvent", "wait EventNormalController");
+		internal static readonly string[] ToEvent = Then(ToLiveList, "tap LiveListController.OnClickEvent", "wait EventNormalController");
 
 		internal static string[] Then(string[] path, params string[] more)
 		{
@@ -32,7 +32,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Taps the object until the screen shows the text (a scene that waits for a tap at a moment of its own).</summary>
-		static string TapUntil(GameRun game, string tap, string text)
+		internal static string TapUntil(GameRun game, string tap, string text)
 		{
 			string screen = "";
 			for (int i = 0; i < 40 && !screen.Contains(text); i++)
@@ -41,14 +41,17 @@ namespace Game.Tests
 			return screen;
 		}
 
+		// The list shows the lives on stage, and the ended ones under their tab. The ended live's detail: its gifts (event
+		// points with the encore's share), the scout banner shown for a live not won, the OK button to the screen the server
+		// names; the banner opens the scout its campaign names.
 		[Fact]
-		public void LiveListShowsTheLivesOnStageAndTheEndedOnesUnderTheirTab()
+		public void FinishedLiveShowsItsGiftsAndLeadsWhereTheServerAndItsBannerName()
 		{
-			JsonNode onStage = RaidLive("raid-1")["live"], ended = RaidLive("raid-2")["live"];
+			JsonNode detail = GameRun.Answer("raid_lives/raid-2.json");
+			JsonNode onStage = RaidLive("raid-1")["live"], ended = detail["raid_live"]["live"];
 			using (var game = new GameRun())
 			{
 				string screen = game.Show(ToLiveList);
-
 				Assert.Contains("nowPerformanceScrollView/scrollView/scrollViewItemPrefab(Clone)/Name [UILabel] " + (string)onStage["name"], screen);
 				Assert.DoesNotContain((string)ended["name"], screen);
 				Assert.Contains("eventViewModel/Name [UILabel] " + (string)GameRun.Answer("raid_lives.json")["event"]["name"], screen);
@@ -56,18 +59,8 @@ namespace Game.Tests
 				screen = game.Show("tap navigationMenu/finished");
 				Assert.Contains("endedScrollView/scrollView/scrollViewItemPrefab(Clone)/Name [UILabel] " + (string)ended["name"], screen);
 				Assert.DoesNotContain("nowPerformanceScrollView", screen);
-			}
-		}
 
-		// The ended live's detail: its gifts (event points with the encore's share), the scout banner shown for a live not won,
-		// the OK button to the screen the server names; the banner opens the scout its campaign names.
-		[Fact]
-		public void FinishedLiveShowsItsGiftsAndLeadsWhereTheServerAndItsBannerName()
-		{
-			JsonNode detail = GameRun.Answer("raid_lives/raid-2.json");
-			using (var game = new GameRun())
-			{
-				string screen = game.Show(Then(ToLiveList, "tap navigationMenu/finished", "tap LiveScrollViewItem.OnClickButton", "wait LiveDetailController"));
+				screen = game.Show("tap LiveScrollViewItem.OnClickButton", "wait LiveDetailController");
 
 				Assert.Contains("header/title [UILabel] " + GameRun.Text("LiveResult"), screen);
 				Assert.Contains("liveEventPoint [UILabel] " + string.Format(GameRun.Text("PresentEventPointTitle"), 420), screen);
@@ -82,31 +75,22 @@ namespace Game.Tests
 			}
 		}
 
-		// Two LP ask for two units: the second has two cards of five, so the live is refused before any request.
+		// Two LP ask for two units: the second has two cards of five, so joining is refused before any request. Declining
+		// the live asks first, then the refusal's answer sends the user where the detail's answer names.
 		[Fact]
-		public void JoiningWithAnIncompleteUnitIsRefused()
+		public void JoiningWithAnIncompleteUnitIsRefusedAndTheLiveCanBeDeclined()
 		{
 			using (var game = new GameRun())
 			{
 				game.Show(Then(ToLiveList, "tap LiveScrollViewItem.OnClickButton", "wait LiveDetailController", "tap selectLPView/LP2Button",
 					"tap LiveDetailController.OnClickJoinLive"));
 				string screen = game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("LiveDetailCannotJoinMessage"));
-
 				Assert.StartsWith("UI Root/LiveDetailController/", screen);
 				Assert.DoesNotContain("LiveController", screen.Replace("LiveDetailController", ""));
-			}
-		}
 
-		// Refusing asks first, then the refusal's answer sends the user where the detail's answer names.
-		[Fact]
-		public void RefusingALiveLeadsToTheScreenTheServerNames()
-		{
-			using (var game = new GameRun())
-			{
-				game.Show(Then(ToLiveList, "tap LiveScrollViewItem.OnClickButton", "wait LiveDetailController", "tap LiveDetailController.OnClickRefuseButton"));
+				game.Send("tap DialogView/okButton", "wait 0.5", "tap LiveDetailController.OnClickRefuseButton");
 				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("LiveRefuseConfirmMessage"));
-				string screen = game.Show("tap DialogView/okButton", "wait " + (string)GameRun.Answer("raid_lives/raid-1.json")["app_controller_name"]);
-
+				screen = game.Show("tap DialogView/okButton", "wait " + (string)GameRun.Answer("raid_lives/raid-1.json")["app_controller_name"]);
 				Assert.StartsWith("UI Root/LiveListController/", screen);
 			}
 		}
@@ -210,7 +194,7 @@ namespace Game.Tests
 			}
 		}
 
-		static int Count(string screen, string line)
+		internal static int Count(string screen, string line)
 		{
 			int count = 0;
 			foreach (string shown in screen.Split('\n'))
