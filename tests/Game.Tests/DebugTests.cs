@@ -75,7 +75,16 @@ namespace Game.Tests
 				foreach (string motion in new[] { "idle", "smile" })
 					Assert.Contains("scrollViewItemPrefab(Clone)/text [UILabel] " + motion, screen);
 
-				screen = game.Show("back", "wait 0.5", "back", "wait 0.5", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickQuestEventButton",
+				// SS: a character's mini characters, one of them shown, and back to the input
+				screen = game.Show("back", "wait 0.5", "back", "wait 0.5", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickSSButton",
+					"wait DebugCardSSController", "tap characterSelector/PopupTextSelector.ShowSelectList", "wait 0.5", "tap itemPrefabTextType(Clone)[1]",
+					"wait 0.5", "tap assetCodeSelector/PopupTextSelector.ShowSelectList", "wait 0.5");
+				string ssAssetCode = (string)GameRun.Answer("dev/ss_asset_list/character_first_name=Hokuto.json")["asset_codes"][0];
+				Assert.Contains("itemPrefabTextType(Clone)/label [UILabel] " + ssAssetCode, screen);
+				game.Send("tap itemPrefabTextType(Clone)[1]", "wait 0.5", "tap DebugCardSSController.OnClickPlayButton2");
+				game.ShowUntil("DebugCardSSController/modelNameLabel [UILabel] " + ssAssetCode);
+
+				screen = game.Show("back", "wait 0.5", "back", "wait DebugMenuController", "tap DebugMenuController.OnClickQuestEventButton",
 					"wait QuestEventViewerController", "tap QuestEventViewerController.OnClickCardEventPlayButton");
 				Assert.Contains("cardEventButtonScrollViewItemPrefab(Clone)/label2 [UILabel] 2-2", game.ShowUntil(Message(cardEvents[0]["paragraphs"])));
 				AnswerLast(game, cardEvents[0]["paragraphs"]);
