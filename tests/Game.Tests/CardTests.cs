@@ -151,6 +151,14 @@ namespace Game.Tests
 				screen = game.Show("tap CardDetailController.OnSwitchEvolutionImage", "wait 1");
 				Assert.Contains("setEvolvedImageButtonLabel [UILabel] " + GameRun.Text("CardDetailSetEvolvedImageButtonLabel"), screen);
 
+				// the zoom with its mini character, both images; the card's character and back
+				game.Send("tap CardDetailController.OnClickZoomButton");
+				game.ShowUntil("CardDetailZoomView/Title [UILabel] " + (string)card["title"]);
+				game.Send("tap CardDetailZoomView.OnSwitchEvolution", "wait 1", "tap CardDetailZoomView.OnClickCloseButton", "wait 1",
+					"tap CardDetailController.OnClickCharacterDetail");
+				game.ShowUntil("CharacterDetailController/characterViewModel/Name [UILabel] " + (string)card["name"]);
+				game.Show("back", "wait CardDetailController");
+
 				screen = game.Show("tap CardDetailController.OnClickNextCard", "wait 1");
 				Assert.Contains("cardDetailTitle/fullName [UILabel] " + Route.FullName(next), screen);
 				Assert.Contains("arrowButton/leftButton [UIButton]", screen);

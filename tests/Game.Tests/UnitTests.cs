@@ -158,6 +158,23 @@ namespace Game.Tests
 			}
 		}
 
+		// A character's detail and its profile's relationships open the official unit of the character; back returns to each.
+		[Fact]
+		public void CharacterDetailAndProfileOpenTheCharactersOfficialUnit()
+		{
+			JsonNode unit = GameRun.Answer("units/3.json")["unit"];
+			using (var game = new GameRun())
+			{
+				game.Show(Route.ToMapAnd("tap MapController.OnClickCharacter", "wait CharacterListController", "tap CharacterButton.OnClickCharacter",
+					"wait CharacterDetailController", "tap CharacterDetailController.OnClickUnit", "wait UnitOfficialDetailController"));
+				game.ShowUntil("unitViewModel/Name [UILabel] " + (string)unit["name"]);
+				game.Show("back", "wait CharacterDetailController", "tap CharacterDetailController.OnClickProfile", "wait CharacterProfileController",
+					"tap CharacterProfileRelationshipView.OnClickUnitDetail", "wait UnitOfficialDetailController");
+				game.ShowUntil("unitViewModel/Name [UILabel] " + (string)unit["name"]);
+				Assert.StartsWith("UI Root/CharacterProfileController/", game.Show("back", "wait CharacterProfileController"));
+			}
+		}
+
 		// The official unit list, named by a campaign banner of My Page, opens the tapped unit; back returns to the list.
 		[Fact]
 		public void OfficialUnitListOpensTheTappedUnit()
