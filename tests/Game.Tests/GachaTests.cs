@@ -179,6 +179,11 @@ namespace Game.Tests
 				foreach (JsonNode card in Drawn)
 					Assert.Contains("GachaResultController/scrollView/scrollView/scrollViewItemPrefab(Clone)/FullName [UILabel] " + FullName(card), screen);
 
+				// a drawn card's detail, and back to the result
+				game.Send("tap GachaResultController/scrollView/scrollView/scrollViewItemPrefab(Clone)[2]", "wait CardDetailController");
+				game.ShowUntil("cardDetailTitle/fullName [UILabel] " + FullName(Drawn[1]));
+				game.Show("back", "wait GachaResultController");
+
 				screen = game.Show("tap gachaMultiButtonMin/GachaExecuteButton.OnClickSubmit", "wait 1");
 				Assert.Contains("GachaConfirmView/executionInfoMessage [UILabel] " + Text("GachaExecutionInfoCoin", 1, Price("Spring Scout", 1)), screen);
 
