@@ -371,7 +371,11 @@ namespace Game.Tests
 					Assert.Contains("DrefesEventBattleHistoryView/scrollView/scrollViewItemPrefab(Clone)/rivalUserName [UILabel] " + (string)history["rival_user_name"], screen);
 				Assert.Contains("scrollViewItemPrefab(Clone)/matchingScoreDiff [UILabel] +25", screen);
 
-				screen = game.Show("tap DrefesEventBattleHistoryView.Close", "wait 0.5", "tap DrefesEventRivalScrollViewItem.OnClickItem", "wait DrefesEventRivalDetailController");
+				// the unit editor, whose back returns to the rivals
+				screen = game.Show("tap DrefesEventBattleHistoryView.Close", "wait 0.5", "tap DrefesEventRivalsController.OnClickChangeUnit", "wait DrefesUnitController");
+				Assert.StartsWith("UI Root/DrefesUnitController/", screen);
+
+				screen = game.Show("back", "wait DrefesEventRivalsController", "tap DrefesEventRivalScrollViewItem.OnClickItem", "wait DrefesEventRivalDetailController");
 				Assert.Contains("LiveFooterView/MessageLabel [UILabel] " + string.Format(GameRun.Text("DrefesConfirmMessageFormat"), (string)rivals["rival_drefes_event_users"][1]["name"]), screen);
 				Assert.Contains("DrefesEventRivalDetailController/freeBattleCountView/count [UISprite] sprite:text_lpnum" + (int)rivals["remaining_free_battle_count"], screen);
 			}
