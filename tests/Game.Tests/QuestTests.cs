@@ -288,8 +288,12 @@ namespace Game.Tests
 					if (i == 0)
 						Assert.Contains(dialog + "caution [UILabel] " + GameRun.Text("UnlockConditionNoEvent"), shown);
 					if (i == 2)
+					{
 						Assert.Contains(dialog + "okButtonLabel [UILabel] " + GameRun.Text("UnlockConditionToCard"), shown);
-					game.Send("tap " + dialog + "cancelButton", "wait 0.5");
+						game.Show("tap " + dialog + "okButton", "wait CardDetailController", "back", "wait CharacterVoiceListController");
+					}
+					else
+						game.Send("tap " + dialog + "cancelButton", "wait 0.5");
 				}
 
 				game.Send("tap voiceScrollViewItemPrefab(Clone)[2]");
