@@ -5,8 +5,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Global 2D physics settings. Simulate moves every simulated Rigidbody2D by one step, then sends
-    /// OnTriggerEnter2D for each pair of boxes that began to overlap; it is not called on its own
-    /// (whoever runs the frames may call it).
+    /// OnTriggerEnter2D for each pair of boxes that began to overlap; the frame loop calls it at each
+    /// fixed step, after FixedUpdate.
     /// </summary>
     public static class Physics2D
     {
