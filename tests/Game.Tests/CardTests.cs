@@ -154,8 +154,14 @@ namespace Game.Tests
 				// the zoom with its mini character, both images; the card's character and back
 				game.Send("tap CardDetailController.OnClickZoomButton");
 				game.ShowUntil("CardDetailZoomView/Title [UILabel] " + (string)card["title"]);
-				game.Send("tap CardDetailZoomView.OnSwitchEvolution", "wait 1", "tap CardDetailZoomView.OnClickCloseButton", "wait 1",
-					"tap CardDetailController.OnClickCharacterDetail");
+				game.Send("tap CardDetailZoomView.OnSwitchEvolution", "wait 1", "tap CardDetailZoomView.OnClickCloseButton", "wait 1");
+
+				// the switch goes back, and the zoom opens again
+				screen = game.Show("tap CardDetailController.OnSwitchEvolutionImage", "wait 1");
+				Assert.Contains("setEvolvedImageButtonLabel [UILabel] " + GameRun.Text("CardDetailSetUnEvolvedImageButtonLabel"), screen);
+				game.Send("tap CardDetailController.OnClickZoomButton");
+				game.ShowUntil("CardDetailZoomView/Title [UILabel] " + (string)card["title"]);
+				game.Send("tap CardDetailZoomView.OnClickCloseButton", "wait 1", "tap CardDetailController.OnClickCharacterDetail");
 				game.ShowUntil("CharacterDetailController/characterViewModel/Name [UILabel] " + (string)card["name"]);
 				game.Show("back", "wait CardDetailController");
 

@@ -121,7 +121,8 @@ namespace Game.Tests
 				Assert.Contains("GachaDetailCardBigScrollViewItem(Clone)/ratioLabel [UILabel] 1.500%", screen);
 
 				screen = game.Show("tap GachaDetailCardBigScrollViewItem.OnClickDetail", "wait 1");
-				Assert.Contains("CardDetailZoomView/Title [UILabel] " + (string)GameRun.Answer("cards/big_image_and_sd.json")["card"]["title"], screen);
+				string pickup = "cards/big_image_and_sd/card_id=" + detail["card_ratios"].AsObject().First().Key + ".json";
+				Assert.Contains("CardDetailZoomView/Title [UILabel] " + (string)GameRun.Answer(pickup)["card"]["title"], screen);
 
 				screen = game.Show("back", "wait GachaListController");
 				Assert.Contains(Tab((string)detail["gacha"]["name"]), screen);
@@ -152,7 +153,8 @@ namespace Game.Tests
 		public void SingleDrawWithTheTicketPlaysTheAnimationToTheResult()
 		{
 			JsonNode ticket = Gacha("Spring Scout")["execute_count_usable_gacha_tickets_map"]["1"][0];
-			using (var game = WithExecuteAnswer(_json => _json["user_cards"] = new JsonArray(Drawn[0].DeepClone())))
+			JsonNode drawn = GameRun.Answer("gachas/_/execute/execute_count=1.json")["user_cards"].AsArray().Single();
+			using (var game = new GameRun())
 			{
 				ToScout(game, "Spring Scout");
 				string screen = game.Show("tap coinGachaContentViewPrefab(Clone)/gachaExecuteMin/GachaExecuteButton.OnClickSubmit", "wait 1");
@@ -160,7 +162,7 @@ namespace Game.Tests
 
 				screen = game.Show("tap GachaTicketConfirmView.OnClickUseTicket", "wait GachaExecuteController", "wait 1",
 					"tap TouchScreenView", "wait 4", "tap TouchScreenView", "wait GachaResultController");
-				Assert.Contains("GachaResultController/singleCardViewModel/FullName [UILabel] " + FullName(Drawn[0]), screen);
+				Assert.Contains("GachaResultController/singleCardViewModel/FullName [UILabel] " + FullName(drawn), screen);
 				Assert.DoesNotContain("GachaResultController/scrollView/scrollView/scrollViewItemPrefab(Clone)", screen);
 			}
 		}
@@ -192,7 +194,8 @@ namespace Game.Tests
 			}
 		}
 
-		// The Choice UR Ticket asks for the card first: its list by school year, then the card's confirmation, then the draw.
+		// The Choice UR Ticket asks for the card first: its list by school year, then the card's confirmation, then the draw
+		// of that card.
 		[Fact]
 		public void ChoiceTicketListsTheCardsToChooseAndDrawsTheChosenOne()
 		{
@@ -207,11 +210,14 @@ namespace Game.Tests
 				foreach (JsonNode card in cards["cards"].AsArray())
 					Assert.Contains("scrollViewItem(Clone)/gridGo(Clone)/FullName [UILabel] " + FullName(card), screen);
 
-				screen = game.Show("tap gridGo(Clone)", "wait 1");
-				Assert.Contains("CardSelectConfirmView/cardViewModel/FullName [UILabel] " + FullName(GameRun.Answer("cards/big_image_and_sd.json")["card"]), screen);
+				// the card of the next school year: the first place of the second row (a row holds six places)
+				JsonNode chosen = cards["cards"][1];
+				screen = game.Show("tap gridGo(Clone)[7]", "wait 1");
+				Assert.Contains("CardSelectConfirmView/cardViewModel/FullName [UILabel] " + FullName(chosen), screen);
 
-				screen = game.Show("tap CardSelectConfirmView.OnClickSubmit", "wait GachaExecuteController");
-				Assert.StartsWith("UI Root/GachaExecuteController/", screen);
+				screen = game.Show("tap CardSelectConfirmView.OnClickSubmit", "wait GachaExecuteController", "wait 1",
+					"tap GachaExecuteController.OnClickSkip", "wait GachaResultController");
+				Assert.Contains("GachaResultController/singleCardViewModel/FullName [UILabel] " + FullName(chosen), screen);
 			}
 		}
 

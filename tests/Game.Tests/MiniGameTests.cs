@@ -19,7 +19,7 @@ namespace Game.Tests
 		}
 
 		// The distance a quest rode, its jewels turned to distance, to My Page; the top's reached mission gives its reward,
-		// the road of a card not owned is refused.
+		// the road of a card not owned is refused; with no quest under way, "To the quests" opens the collaboration's quests.
 		[Fact]
 		public void QuestRideAndYowapedaTopMissions()
 		{
@@ -27,7 +27,8 @@ namespace Game.Tests
 			JsonNode campaign = GameRun.Answer("mypage.json")["campaigns"].AsArray().First(_campaign => (string)_campaign["controller_name"] == "YowapedaQuestResultController");
 			JsonNode ride = campaign["controller_params"];
 			int total = (int)ride["before_cycling_distance"] + (int)ride["base_added_distance"] + (int)ride["additional_added_distanse"];
-			using (var game = new GameRun())
+			JsonNode quests = GameRun.Answer("quests/quest_category_id=" + (int)top["quest_category_id"] + ".json");
+			using (var game = new GameRun(answer: "quests/current.json", change: _json => _json["app_controller_name"] = "QuestCategoryListController"))
 			{
 				SpecialTests.ToCampaign(game, "YowapedaQuestResultController");
 				string screen = game.ShowUntil("totalDistanceLabel [UILabel] " + total.ToString("#,0"));
@@ -50,6 +51,11 @@ namespace Game.Tests
 
 				screen = game.Show("tap DialogView/okButton", "tap scrollViewItemPrefab(Clone)[2]/CollaboEventMissionScrollViewItem.OnClickReceive", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("UnlockConditionNoCard"), screen);
+
+				screen = game.Show("tap DialogView/okButton", "tap QuestConductor.OnClickQuest", "wait QuestListController");
+				Assert.Contains("questCategoryViewModel/name [UILabel] " + (string)quests["quest_category"]["name"], screen);
+				foreach (JsonNode quest in quests["quests"].AsArray())
+					Assert.Contains("scrollViewItemPrefab(Clone)/name [UILabel] " + (string)quest["name"], screen);
 			}
 		}
 

@@ -140,6 +140,7 @@ namespace Game.Tests
 		public void EventChaptersShowTheLatestEventItsAnnouncementAndItsStories()
 		{
 			JsonNode chapter = GameRun.Answer("chapters/11.json")["chapter"], announce = GameRun.Answer("event_announces/1.json")["event_announce"];
+			JsonNode second = GameRun.Answer("chapters/12.json"), read = GameRun.Answer("stories/" + (int)second["stories"][1]["id"] + "/read.json")["story"];
 			using (var game = new GameRun())
 			{
 				string screen = Open(game, "ChapterEvent", "StoryChapterEventListController");
@@ -151,6 +152,16 @@ namespace Game.Tests
 				Assert.Contains("EventAnnounceController/eventTitle [UILabel] " + Name(announce), screen);
 				screen = game.Show("back", "wait StoryChapterEventListController", "tap StoryChapterEventListController.OnClickReadStory", "wait StoryListController");
 				Assert.Contains("StoryListView/title [UILabel] " + Name(chapter), screen);
+
+				// the next chapter of the list: its stories, the second read to its end
+				screen = game.Show("back", "wait StoryChapterEventListController", "tap ArrowButton.OnClickRight", "wait 1",
+					"tap StoryChapterEventListController.OnClickReadStory", "wait StoryListController");
+				Assert.Contains("StoryListView/title [UILabel] " + Name(second["chapter"]), screen);
+				foreach (JsonNode story in second["stories"].AsArray())
+					Assert.Contains("scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + Name(story, "title"), screen);
+				game.Send("tap scrollViewItemPrefab(Clone)[2]/StoryScrollViewItem.OnClickRead");
+				ReadThrough(game, read);
+				game.ShowUntil("StoryListView/title [UILabel] " + Name(second["chapter"]));
 			}
 		}
 
@@ -263,7 +274,7 @@ namespace Game.Tests
 		}
 
 		// The story test reader of the development scenes: refuses an id that is no number, reads a server story with
-		// auto play, and a read story can be skipped.
+		// auto play, and a read story can be skipped; a local story is read from the game's own files.
 		[Fact]
 		public void StoryTestReaderRefusesAWrongIdThenPlaysAServerStoryAndSkipsIt()
 		{
@@ -283,6 +294,11 @@ namespace Game.Tests
 				string screen = game.Show("tap DialogView/okButton", "wait 1");
 
 				Assert.DoesNotContain("StoryNormalStyleController", screen);
+
+				// local story 1 from the game's own files, read to its end
+				game.Send("tap StoryTestReadController.OnClickLocalStory", "wait 0.5", "input InputStringView/stringInput 1", "tap InputStringView.OnClickSubmit");
+				ReadThrough(game, GameRun.Answer("story_local_1.json.txt", System.IO.Path.Combine(GameRun.Root, "src", "Resources", "Texts", "Story", "Scenario"))["story"]);
+				Assert.DoesNotContain("StoryNormalStyleController", game.Show("wait 1"));
 			}
 		}
 	}
