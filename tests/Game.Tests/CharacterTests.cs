@@ -49,6 +49,14 @@ namespace Game.Tests
 			return handler == null ? game.Show() : game.Show("tap CharacterDetailController." + handler, "wait " + controller);
 		}
 
+		/// <summary>Back from the detail's screen to the detail, the arrow ("Left", "Right") to the character of the id, and its button.</summary>
+		static string OnAnotherCharacter(GameRun game, string arrow, int id, string handler, string controller)
+		{
+			game.Send("back", "wait CharacterDetailController", "tap ArrowButton.OnClick" + arrow);
+			game.ShowUntil("CharacterDetailController/characterViewModel/Name [UILabel] " + (string)Character(id)["name"]);
+			return game.Show("tap CharacterDetailController." + handler, "wait " + controller);
+		}
+
 		[Fact]
 		public void CharacterListShowsEachYearByClassAndTheTeachers()
 		{
@@ -230,6 +238,16 @@ namespace Game.Tests
 				screen = game.Show("tap " + costumes + "2", "wait 1");
 				Assert.Contains("CostumeUnlockConditionView/conditionLabel [UILabel] " + string.Format(GameRun.Text("UnlockConditionLoveRankFormat"), 4), screen);
 				Assert.Contains("CostumeUnlockConditionView/goButtonLabel [UILabel] " + GameRun.Text("UnlockConditionToLoveRank"), screen);
+
+				// Tsukasa's room: his costumes, his words in the one changed to
+				room = GameRun.Answer("user/character_rooms/top/character_id=6.json");
+				game.Send("back", "wait 1");
+				screen = OnAnotherCharacter(game, "Left", 6, "OnClickRoom", "CharacterRoomController");
+				Assert.Contains("header/parentTitle [UILabel] " + (string)Character(6)["name"], screen);
+				for (int i = 0; i < 3; i++)
+					Assert.Contains(costumes + i + "/costumeViewModel/Name [UILabel] " + (string)room["costumes"][i]["name"], screen);
+				screen = game.Show("tap " + costumes + "1", "wait 1");
+				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)room["voices"][4]["comment"], screen);
 			}
 		}
 
@@ -321,6 +339,12 @@ namespace Game.Tests
 				screen = game.Show("tap MiniCostumeScrollViewItem.OnClickCostume", "wait 1", "tap selectMotionView/buttons1", "wait 0.5");
 				Assert.Contains("miniCostumeListView/viewModel/Name [UILabel] " + (string)minis[2]["name"], screen);
 				AssertItemShows(screen, "scrollViewItemPrefab", (string)minis[2]["name"], "nowSettingSprite");
+
+				// Tsukasa's: his own, his locked one first
+				minis = GameRun.Answer("user/mini_costumes/character_id=6.json")["mini_costumes"];
+				screen = OnAnotherCharacter(game, "Left", 6, "OnClickMotion", "CharacterMiniCostumeListController");
+				AssertItemShows(screen, "scrollViewItemPrefab", (string)minis[0]["name"], "lockSprite");
+				Assert.Contains("miniCostumeListView/viewModel/Name [UILabel] " + (string)minis[1]["name"], screen);
 			}
 		}
 	
@@ -350,6 +374,22 @@ namespace Game.Tests
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("StoryReleaseConfirmMessage"), screen);
 				game.Send("tap DialogView/okButton");
 				game.ShowUntil("UnlockStoryView/Description [LocalizedLabel] " + string.Format(GameRun.Text("UnlockCharacterStoryByTicketMessage"), (string)answer["stories"][3]["title"], ""));
+
+				// Eichi's stories: his first read to its end, back on his list
+				JsonNode story = GameRun.Answer("stories/character_id=8.json")["stories"][0];
+				screen = OnAnotherCharacter(game, "Right", 8, "OnClickStory", "CharacterStoryListController");
+				Assert.Contains("StoryListView/title [UILabel] " + (string)Character(8)["name"] + " " + GameRun.Text("StoryCharacterChaper"), screen);
+				game.Send("tap " + list + "scrollViewItemPrefab(Clone)/StoryScrollViewItem.OnClickRead");
+				foreach (JsonNode paragraph in GameRun.Answer("stories/" + (int)story["id"] + "/read.json")["story"]["paragraphs"].AsArray())
+				{
+					game.ShowUntil("defaultBackgroundObject/messageLabel [UILabel] " + (string)paragraph["message"]["text"]);
+					game.Send("tap StoryController.OnClickNext");
+				}
+				screen = game.Show("wait 0.5");
+				for (int i = 0; i < 20 && screen.Contains("StyleController/messageWindow/"); i++)
+					screen = game.Show("wait 0.5");
+				Assert.DoesNotContain("StyleController/messageWindow/", screen);
+				Assert.Contains(list + "scrollViewItemPrefab(Clone)/storyViewModel/Title [UILabel] " + (string)story["title"], screen);
 			}
 		}
 
@@ -374,6 +414,11 @@ namespace Game.Tests
 				screen = game.Show("back", "wait 0.5");
 				Assert.DoesNotContain("detailView/", screen);
 				Assert.StartsWith("UI Root/CharacterStoryListController/", game.Show("back", "wait CharacterStoryListController"));
+
+				// Tsukasa's: his first still shown
+				OnAnotherCharacter(game, "Left", 6, "OnClickStory", "CharacterStoryListController");
+				screen = game.Show("tap navigation/characterStillButton", "wait CharacterStillListController", "tap viewModels0", "wait 1");
+				Assert.Contains("detailView/scrollView/itemPrefab(Clone)/stillMessageText [UILabel] " + (string)GameRun.Answer("stills/character_id=6.json")["stills"][0]["message"], screen);
 			}
 		}
 
@@ -393,6 +438,13 @@ namespace Game.Tests
 
 				screen = game.Show("tap " + item.TrimEnd('/'), "wait 0.5");
 				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)voices[0]["comment"], screen);
+
+				// Tsukasa's: his voices, his birthday one locked
+				voices = GameRun.Answer("voices/top/character_id=6.json")["voices"];
+				screen = OnAnotherCharacter(game, "Left", 6, "OnClickVoice", "CharacterVoiceListController");
+				foreach (JsonNode voice in voices.AsArray())
+					Assert.Contains(item + "voiceViewModel/nameAndCharacterName [UILabel] " + string.Format(GameRun.Text("ParenthesisFormat"), (string)voice["name"], (string)Character(6)["name"]), screen);
+				AssertItemShows(screen, "voiceScrollViewItemPrefab", (string)voices[4]["name"], "lockSprite");
 			}
 		}
 	
