@@ -409,7 +409,8 @@ namespace Game.Tests
 
 		const string SpringLink = "enstars://deeplink?key=spring2025";
 
-		// The game opened by a link: the server redirects to the bonus code campaign with its code, which is received at once.
+		// The game opened by a link: the server redirects to the bonus code campaign with its code, which is received at once;
+		// the back key leaves it for My Page.
 		[Fact]
 		public void LinkAtStartOpensTheBonusCodeCampaignWhichReceivesItsPresents()
 		{
@@ -427,6 +428,8 @@ namespace Game.Tests
 				screen = game.Show("tap PresentListNoticeView.OnClickClose", "wait 0.5", "input bonusCodeInput HOKUTO", "tap BonusCodeCampaignController.OnClickReceive", "wait 1");
 				Assert.Contains("PresentListNoticeView/title", screen);
 				Assert.Equal(2, game.ServerLog.Split("/bonus_code_campaigns/receive").Length - 1);
+
+				Assert.StartsWith("UI Root/MyPageController/", game.Show("tap PresentListNoticeView.OnClickClose", "wait 0.5", "back", "wait MyPageController"));
 			}
 		}
 

@@ -22,12 +22,17 @@ public class AppResponseValidator : IResponseValidator
             return false;
         case AppStatus.Code.ReplaceController:
             // サーバーから指定された画面へ遷移する
+            var parameter = new ControllerParameter(response.AppControllerParams);
+            if (response is DeepLinkResponse) {
+                // ディープリンクで開いた画面からはマイページへ戻る
+                parameter.BackKeyAction = () => { AppApplication.SwitchController<MyPageController>(); };
+            }
             if (string.IsNullOrEmpty(response.AppMessage)) {
-                AppApplication.Redirect(response.AppControllerName, new ControllerParameter(response.AppControllerParams));
+                AppApplication.Redirect(response.AppControllerName, parameter);
             } else {
                 Loading.SharedInstance.Initialize();
                 AppApplication.RootController.ShowDialogView(response.AppMessage, null, () => {
-                    AppApplication.Redirect(response.AppControllerName, new ControllerParameter(response.AppControllerParams));
+                    AppApplication.Redirect(response.AppControllerName, parameter);
                 }, null, true, false, false);
             }
             return false;
