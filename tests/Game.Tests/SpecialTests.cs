@@ -184,8 +184,8 @@ namespace Game.Tests
 			}
 		}
 
-		// The anniversary gives its presents once; the third years' Christmas shows its site's button and its login bonus;
-		// the summer story top lists its stories to read.
+		// The anniversary gives its presents once, listed by their names; the third years' Christmas shows its site's button
+		// and its login bonus; the summer story top lists its stories to read.
 		[Fact]
 		public void AnniversaryThirdYearsChristmasAndTheSummerStoriesShowTheirPages()
 		{
@@ -202,8 +202,9 @@ namespace Game.Tests
 				screen = game.Show("tap AnniversarieController.OnClickReceive", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + (string)received["app_message"], screen);
 				Assert.Contains("receiveButton/label [UILabel] " + GameRun.Text("EventAlreadyReceivedButtonTitle"), screen);
-				foreach (JsonNode present in received["bonuses"].AsArray())
-					Assert.Contains("scrollViewItemPrefab(Clone)/ContentsCount [UILabel] " + (int)present["contents_count"], screen);
+				JsonNode item = received["bonuses"][1];
+				Assert.Contains("scrollViewItemPrefab(Clone)/ContentTypeNameAndCount [UILabel] " + Text("PresentCoinTitle", (int)received["bonuses"][0]["contents_count"]), screen);
+				Assert.Contains("scrollViewItemPrefab(Clone)/ContentTypeNameAndCount [UILabel] " + Text("PresentItemTitle", (string)item["content"]["name"], (int)item["contents_count"]), screen);
 
 				screen = game.Show(new[] { "tap DialogView/okButton", "back", "wait MyPageController" }.Concat(OpenCampaign("SpecialThirdYearController")).ToArray());
 				Assert.Contains("SpecialThirdYearController/header/title [UILabel] " + (string)page["header_title"], screen);

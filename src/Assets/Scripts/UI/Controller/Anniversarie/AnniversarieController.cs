@@ -29,7 +29,7 @@ public class AnniversarieController : AppPrefabController
 	private ListScrollView scrollView;
 
 	[SerializeField]
-	private AnniversaryPresentViewModelBase scrollViewItemPrefab;
+	private ContentViewModel scrollViewItemPrefab;
 
 	private int anniversarieId;
 	private AnniversarieDetailResponse response;
@@ -100,7 +100,7 @@ public class AnniversarieController : AppPrefabController
 			foreach (var present in receiveResponse.AnniversaryPresents)
 			{
 				var item = GameObjectUtil.CreateGameObject(scrollViewItemPrefab.gameObject, scrollView.gameObject);
-				item.GetComponent<AnniversaryPresentViewModelBase>().BindEntityToView(receiveResponse.AssetDictionary, present);
+				item.GetComponent<ContentViewModel>().BindEntityToView(receiveResponse.AssetDictionary, present.Content);
 				widgets.Add(item.GetComponent<UIWidget>());
 			}
 			scrollView.Initialize(widgets);
