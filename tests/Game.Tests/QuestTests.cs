@@ -1,5 +1,6 @@
 using System;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -110,7 +111,7 @@ namespace Game.Tests
 		}
 
 		// Where the server redirects to the category list: the open normal category and a locked one (no progress of the
-		// user's); the side menu's event categories; the open category's quests, a locked one disabled.
+		// user's); the side menu's event categories; the open category's quests, a locked one disabled: it opens nothing.
 		[Fact]
 		public void CategoryListOpensTheUsersCategoriesOnly()
 		{
@@ -124,8 +125,8 @@ namespace Game.Tests
 				Assert.Equal(1, LiveTests.Count(screen, "itemPrefab(Clone)/viewModel/questsCompletionRate [UILabel] 50%"));
 
 				screen = game.Show("wait 1", "tap itemPrefab(Clone)[1]", "wait QuestListController");
-				Assert.Contains("scrollViewItemPrefab(Clone)/name [UILabel] " + (string)Quest(13)["name"], screen);
-				Assert.EndsWith("scrollViewItemPrefab(Clone)/button [UIButton] button disabled", screen.Trim());
+				Assert.Matches(@"scrollViewItemPrefab\(Clone\) \[UIButton\] button disabled\n[^\n]*scrollViewItemPrefab\(Clone\)/name \[UILabel\] " + Regex.Escape((string)Quest(13)["name"]), screen);
+				Assert.StartsWith("UI Root/QuestListController/", game.Show("tap scrollViewItemPrefab(Clone)[3]", "wait 1"));
 
 				screen = game.Show("back", "wait QuestCategoryListController", "tap QuestCategoryListController.OnClickSideMenuEvent", "wait 1");
 				Assert.Contains("itemPrefab(Clone)/viewModel/name [UILabel] " + (string)GameRun.Answer("quest/categories/type_id=3.json")["quest_categories"][0]["name"], screen);

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIButton : UIButtonColor, IScreenText
+public class UIButton : UIButtonColor, IScreenText, ITouchTarget
 {
     // The button whose onClick list is running.
     public static UIButton current;
@@ -83,6 +83,16 @@ public class UIButton : UIButtonColor, IScreenText
         finally
         {
             current = before;
+        }
+    }
+
+    // A disabled button's object takes no touches, as NGUI turns its collider off (or the button, with no collider).
+    public bool TakesTouches
+    {
+        get
+        {
+            Collider col = GetComponent<Collider>();
+            return mIsEnabled && (col == null || col.enabled);
         }
     }
 
