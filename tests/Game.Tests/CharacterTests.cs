@@ -282,9 +282,9 @@ namespace Game.Tests
 		}
 
 		// The photo studio the server names opens over the device's rear camera with Hinata; a picture taken asks the photo
-		// gallery, which refuses: the refusal is shown.
+		// gallery, which the user allows: the picture is saved.
 		[Fact]
-		public void PhotoStudioNamedByTheServerTakesAPictureAndShowsTheGallerysRefusal()
+		public void PhotoStudioNamedByTheServerTakesAPictureThatTheGallerySaves()
 		{
 			using (var game = RedirectedFromMyPage("CharacterPhotoStudioController", new JsonObject { ["FirstCharacterId"] = 7 }))
 			{
@@ -293,7 +293,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("DialogView/Message", screen);
 
 				game.Send("tap CharacterPhotoStudioController.OnClickTakePicture");
-				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("PhotoStudioCaptureDiniedAndroid"));
+				game.ShowUntil("DialogView/Message [UILabel] " + GameRun.Text("PhotoStudioCaptureSavedAndroid"));
 			}
 		}
 	
@@ -492,6 +492,29 @@ namespace Game.Tests
 				game.ShowUntil("messageWindow/defaultBackgroundObject/messageLabel [UILabel] A strawberry shortcake? For me?");
 				ReadUntil(game, "messageWindow/defaultBackgroundObject/messageLabel [UILabel] Happy birthday, Hinata!");
 				ReadUntil(game, "CharacterBirthdayCakeRoomController/cakeViewModels0/Name [UILabel] " + (string)room["character_birthday_cakes"][0]["name"]);
+			}
+		}
+	}
+
+	/// <summary>The photo studio's capture when the user refuses the photo gallery.</summary>
+	public class PhotoCaptureTests : EngineTest
+	{
+		[Fact]
+		public void RefusedGalleryTellsTheRefusalAndTakesNoPicture()
+		{
+			NativeGallery.UserAnswer = NativeGallery.Permission.Denied;
+			try
+			{
+				var calls = new System.Collections.Generic.List<string>();
+				var captureMaker = new UnityEngine.GameObject("captureMaker").AddComponent<CaptureMaker>();
+				captureMaker.Capture(() => calls.Add("saved"), () => calls.Add("denied"), () => calls.Add("should ask"), _error => calls.Add(_error));
+				RunFrames(30);
+
+				Assert.Equal(new[] { "denied" }, calls);
+			}
+			finally
+			{
+				NativeGallery.UserAnswer = NativeGallery.Permission.Granted;
 			}
 		}
 	}

@@ -1,5 +1,11 @@
 // Stand-in for NativeGallery (yasirkula's native gallery plug-in): permissions and saving to the gallery.
-/// <summary>The device photo gallery. Permission is never granted here, so nothing is saved.</summary>
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The device photo gallery: an album is a folder under Application.persistentDataPath. Asked for the permission, the user
+/// allows it (a test's own call may make the user refuse it).
+/// </summary>
 public static class NativeGallery
 {
     public enum Permission
@@ -12,23 +18,41 @@ public static class NativeGallery
     /// <summary>Told the error of a save, or null when it succeeded.</summary>
     public delegate void MediaSaveCallback(string error);
 
+    /// <summary>What the user answers when the device asks for the permission.</summary>
+    public static Permission UserAnswer = Permission.Granted;
+
+    private static bool asked;
+
+    /// <summary>ShouldAsk until the permission was asked for, then the user's answer.</summary>
     public static Permission CheckPermission()
     {
-        return Permission.Denied;
+        return asked ? UserAnswer : Permission.ShouldAsk;
     }
 
     public static Permission RequestPermission()
     {
-        return Permission.Denied;
+        asked = true;
+        return UserAnswer;
     }
 
-    /// <summary>Saves the image bytes into the album; without permission the callback is told why it was not saved.</summary>
+    /// <summary>Saves the image bytes into the album's folder; without permission the callback is told why it was not saved.</summary>
     public static Permission SaveImageToGallery(byte[] mediaBytes, string album, string filenameFormatted, MediaSaveCallback callback = null)
     {
         Permission permission = RequestPermission();
-        if (permission != Permission.Granted && callback != null)
+        if (permission != Permission.Granted)
         {
-            callback("not permitted");
+            if (callback != null)
+            {
+                callback("not permitted");
+            }
+            return permission;
+        }
+        string folder = Path.Combine(Application.persistentDataPath, album);
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, filenameFormatted), mediaBytes);
+        if (callback != null)
+        {
+            callback(null);
         }
         return permission;
     }
