@@ -22,17 +22,12 @@ public class AppResponseValidator : IResponseValidator
             return false;
         case AppStatus.Code.ReplaceController:
             // サーバーから指定された画面へ遷移する
-            var parameter = new ControllerParameter(response.AppControllerParams);
-            if (response is DeepLinkResponse) {
-                // ディープリンクで開いた画面からはマイページへ戻る
-                parameter.BackKeyAction = () => { AppApplication.SwitchController<MyPageController>(); };
-            }
             if (string.IsNullOrEmpty(response.AppMessage)) {
-                AppApplication.Redirect(response.AppControllerName, parameter);
+                AppApplication.Redirect(response.AppControllerName, new ControllerParameter(response.AppControllerParams));
             } else {
                 Loading.SharedInstance.Initialize();
                 AppApplication.RootController.ShowDialogView(response.AppMessage, null, () => {
-                    AppApplication.Redirect(response.AppControllerName, parameter);
+                    AppApplication.Redirect(response.AppControllerName, new ControllerParameter(response.AppControllerParams));
                 }, null, true, false, false);
             }
             return false;

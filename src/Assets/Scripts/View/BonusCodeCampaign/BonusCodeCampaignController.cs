@@ -43,6 +43,8 @@ public class BonusCodeCampaignController : AppPrefabController
 		if (controllerParameter != null)
 		{
 			bonusCode = controllerParameter.GetValue<string>(ParameterKey.BonusCode);
+			// ディープリンク (サーバーの遷移指定) で開いた時も、マイページから開いた画面と同じくマイページへ戻る
+			controllerParameter.BackKeyAction = () => { AppApplication.SwitchController<MyPageController>(); };
 		}
 		bonusCodeInput.Initialize(bonusCode ?? string.Empty);
 
