@@ -93,11 +93,14 @@ namespace Game.Tests
 			}
 		}
 
-		// The server's answer makes Hinata the My Room character: the button turns to the current state.
+		// The server's answer makes Hinata the My Room character: the button turns to the current state; then the next one, Eichi.
 		[Fact]
 		public void CharacterDetailShowsTheCharacterAndSetsTheMyRoomCharacter()
 		{
-			JsonNode answer = GameRun.Answer("user/character_rooms/update_my_room.json");
+			string hinata = (string)GameRun.Answer("user/character_rooms/update_my_room.json")["app_message"];
+			string eichi = (string)GameRun.Answer("user/character_rooms/update_my_room/character_id=8.json")["app_message"];
+			Assert.StartsWith((string)Character(7)["first_name"] + " ", hinata);
+			Assert.StartsWith((string)Character(8)["first_name"] + " ", eichi);
 			using (var game = new GameRun())
 			{
 				string screen = FromDetail(game, null, null);
@@ -107,12 +110,14 @@ namespace Game.Tests
 				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailSetMyRoomButtonLabel"), screen);
 
 				game.Send("tap setMyRoomButton");
-				screen = game.ShowUntil("DialogView/Message [UILabel] " + (string)answer["app_message"]);
+				screen = game.ShowUntil("DialogView/Message [UILabel] " + hinata);
 				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailCurrentMyRoomButtonLabel"), screen);
 
 				game.Send("tap DialogView/okButton", "tap ArrowButton.OnClickRight");
 				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(8)["name"]);
-				Assert.StartsWith("UI Root/CharacterListController/", game.Show("back", "wait CharacterListController"));
+				game.Send("tap setMyRoomButton");
+				game.ShowUntil("DialogView/Message [UILabel] " + eichi);
+				Assert.StartsWith("UI Root/CharacterListController/", game.Show("tap DialogView/okButton", "back", "wait CharacterListController"));
 			}
 		}
 	
@@ -140,7 +145,7 @@ namespace Game.Tests
 			}
 		}
 	
-		// Mao's bond: rank 1's song received, rank 2's story to receive, rank 3's coins locked.
+		// Makoto's bond, his song and his cards; then Mao's: rank 1's song received, rank 2's story to receive, rank 3's coins locked.
 		[Fact]
 		public void BondShowsItsBonusesReceivesAStoryAndListsTheBondCards()
 		{
@@ -148,7 +153,18 @@ namespace Game.Tests
 			const string item = "scrollView/scrollView/scrollViewItemPrefab(Clone)/";
 			using (var game = new GameRun())
 			{
-				string screen = FromDetail(game, "OnClickCharacterLove", "CharacterLoveController", "year2");
+				FromDetail(game, null, null, "year2");
+				game.Send("tap ArrowButton.OnClickLeft");
+				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(3)["name"]);
+				string screen = game.Show("tap CharacterDetailController.OnClickCharacterLove", "wait CharacterLoveController",
+					"tap CharacterLoveController.OnClickCharacterLoveDetail", "wait 1");
+				Assert.Contains(item + "contentViewModel/ContentTypeName [UILabel] " + (string)GameRun.Answer("user/character_loves/character_id=3.json")["love_bonuses"][0]["content"]["name"], screen);
+				foreach (JsonNode card in GameRun.Answer("user/character_loves/detail/character_id=3.json")["user_cards"].AsArray())
+					Assert.Contains("CharacterLoveCardListView/scrollView/scrollView/scrollViewItemPrefab(Clone)/Title [UILabel] [" + (string)card["title"] + "]", screen);
+
+				game.Send("tap CharacterLoveCardListView.OnClickClose", "wait 0.5", "back", "wait CharacterDetailController", "tap ArrowButton.OnClickRight");
+				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(4)["name"]);
+				screen = game.Show("tap CharacterDetailController.OnClickCharacterLove", "wait CharacterLoveController");
 
 				Assert.Contains(item + "contentViewModel/ContentTypeName [UILabel] " + (string)bonuses[0]["content"]["name"], screen);
 				Assert.Contains(item + "receivedMark [UISprite]", screen);
@@ -183,7 +199,7 @@ namespace Game.Tests
 			}
 		}
 	
-		// Mao's cards, rarest first: one not yet met (no name, no touch), one seen in the album only, two owned.
+		// Mao's cards, rarest first: one not yet met (no name, no touch), one seen in the album only, two owned; then Leo's.
 		[Fact]
 		public void CardListShowsOwnedAlbumAndUnknownCardsAndOpensACard()
 		{
@@ -199,6 +215,14 @@ namespace Game.Tests
 				Assert.Contains("characterCardButtons3/title [UILabel] [" + (string)cards[3]["title"] + "]", screen);
 				Assert.Contains("characterCardButtons3/levelRatio [UILabel] 10/80", screen);
 				Assert.Contains("paginationViewModel/CurrentPageInTotal [UILabel] " + string.Format(GameRun.Text("CharacterCardListPageFormat"), 1, 1), screen);
+
+				// the next character, Leo, lists his own cards
+				game.Send("back", "wait CharacterDetailController", "tap ArrowButton.OnClickRight");
+				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(5)["name"]);
+				screen = game.Show("tap CharacterDetailController.OnClickCard", "wait CharacterCardListController");
+				foreach (JsonNode card in GameRun.Answer("cards/character_id=5.json")["cards"].AsArray())
+					Assert.Contains("/title [UILabel] [" + (string)card["title"] + "]", screen);
+				Assert.DoesNotContain((string)cards[3]["title"], screen);
 
 				game.Send("tap CharacterCardButton.OnClickCard");
 				game.ShowUntil("UI Root/CardDetailController/");
