@@ -188,6 +188,22 @@ namespace Game.Tests
 			}
 		}
 
+		// 日本語 chosen in the language picker (named by the Map's settings answer) holds on the screens after it: the character
+		// list shows the Japanese texts.
+		[Fact]
+		public void JapaneseChosenInTheLanguagePickerShowsTheJapaneseTexts()
+		{
+			using (var game = new GameRun(answer: "settings.json", change: _json => { _json["app_status_code"] = 2000; _json["app_controller_name"] = "LanguageController"; }))
+			{
+				game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController", "tap MyPageController.OnClickGround",
+					"wait MapController", "tap MapController.OnClickSettings", "wait LanguageController", "tap languageListItemPrefab(Clone)",
+					"tap LanguageController.OnClickUpdateButton", "wait 0.5", "tap FooterView.OnClickMenu", "wait 0.5");
+				string screen = game.Show("tap GlobalMenuView.OnClickCharacter", "wait CharacterListController");
+
+				Assert.Contains("characterViewModel/HeightWithFormat [UILabel] " + string.Format(GameRun.Text("HeightFormat", "BoysLanguageDictionary_ja.json"), 170), screen);
+			}
+		}
+
 		// The help menu replaces itself with the detail, which opens the contact view. These screens show no text of their own:
 		// each wait and tap fails the Show when its screen or view is not the one shown.
 		[Fact]

@@ -194,10 +194,10 @@ namespace Game.Tests
 			return JsonNode.Parse(File.ReadAllText(Path.Combine(data ?? ReturningUser, file)));
 		}
 
-		/// <summary>A text of the game's language texts.</summary>
-		public static string Text(string key)
+		/// <summary>A text of the game's language texts (the English ones by default).</summary>
+		public static string Text(string key, string dictionary = "BoysLanguageDictionary.json")
 		{
-			return (string)Answer("BoysLanguageDictionary.json", Path.Combine(Root, "src", "Resources", "Languages"))[key];
+			return (string)Answer(dictionary, Path.Combine(Root, "src", "Resources", "Languages"))[key];
 		}
 
 		public void Send(params string[] commands)
