@@ -449,7 +449,8 @@ namespace Game.Tests
 				Assert.Contains("CharacterBirthdayRuleView/characterBirthdayViewModel/Name [UILabel] " + (string)birthday["character_birthday"]["name"], screen);
 				Assert.DoesNotContain("MyPageController", screen);
 
-				screen = game.Show("back", "wait 0.5");
+				// the rules close on a touch of their canvas
+				screen = game.Show("tap CharacterBirthdayRuleViewLayer", "wait 0.5");
 				Assert.Contains("CharacterBirthdayController/presentPoint [UILabel] 1,250", screen);
 				Assert.DoesNotContain("CharacterBirthdayRuleView", screen);
 

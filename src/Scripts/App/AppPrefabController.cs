@@ -2,6 +2,7 @@ using GameKit;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Uween;
 
 public class AppPrefabController : PrefabController
 {
@@ -28,6 +29,7 @@ public class AppPrefabController : PrefabController
     [Header("optional field : default root is controller")]
     private GameObject localRootGameObject;
     private FocusGrayView grayView;
+    private readonly Dictionary<GameObject, UILayerView> cachedViews = new Dictionary<GameObject, UILayerView>();
 
     [SerializeField]
     protected UITexture backgroundTexture;
@@ -233,6 +235,82 @@ public class AppPrefabController : PrefabController
 		return view;
 	}
 
+	/// <summary>
+	/// 表示のしかたを名前付きの引数で選ぶ版
+	/// </summary>
+	/// <param name="isNavigation">バックキー(ナビゲーションの戻る)で閉じる</param>
+	/// <param name="useToBack">バックキーで閉じる</param>
+	/// <param name="closeCanvasOnTouch">キャンバス(レイヤー)へのタッチで閉じる</param>
+	/// <param name="isEnableTouchCloseButton">レイヤー全体を、タッチで閉じるボタンにする</param>
+	/// <param name="disablableMask">Viewの周りのマスクへのタッチで閉じる</param>
+	/// <param name="userTouchCollider">レイヤーがタッチを受け止め、下へ通さない</param>
+	/// <param name="isStacking">表示中のレイヤーの上に積む</param>
+	/// <param name="adjustDepth">Viewのパネルの深度をレイヤーの深度だけ上げる</param>
+	/// <param name="useCache">同じprefabのViewが開いていれば、それを返す</param>
+	/// <param name="reusable">同じprefabのViewが開いていれば、それを使い回す</param>
+	/// <param name="isTween">トゥイーンの無いViewを拡大して見せ、縮小して閉じる</param>
+	/// <param name="animation">トゥイーンの無いViewを拡大して見せ、縮小して閉じる</param>
+	/// <param name="applyShake">現れるときに揺らす</param>
+	public T PresentModalView<T>(GameObject prefab, LayerDefine.LayerDepth layerDepth = LayerDefine.LayerDepth.ModalLayerL1,
+		bool isNavigation = false, bool useToBack = false, bool closeCanvasOnTouch = false, bool isEnableTouchCloseButton = false, bool disablableMask = false,
+		bool userTouchCollider = true, bool isStacking = false, bool adjustDepth = false, bool useCache = false, bool reusable = false,
+		bool isTween = false, bool animation = false, bool applyShake = false) where T : UILayerView
+	{
+		UILayerView cachedView;
+		if ((useCache || reusable) && cachedViews.TryGetValue(prefab, out cachedView) && cachedView != null)
+		{
+			return cachedView as T;
+		}
+
+		var view = PresentModalView<T>(prefab, layerDepth, isNavigation || useToBack, false);
+		if (useCache || reusable)
+		{
+			cachedViews[prefab] = view;
+		}
+		if (closeCanvasOnTouch || isEnableTouchCloseButton || disablableMask)
+		{
+			CloseOnTouch(view);
+		}
+		if (!userTouchCollider)
+		{
+			Destroy(view.Layer.GetComponent<BoxCollider>());
+		}
+		if (isStacking)
+		{
+			foreach (var layer in GetLocalRootGameObject().GetComponentsInChildren<GKUILayer>())
+			{
+				if (layer != view.Layer && layer.LayerDepth >= view.Layer.LayerDepth)
+				{
+					view.Layer.SetLayerDepth(layer.LayerDepth + 1);
+				}
+			}
+		}
+		if (adjustDepth)
+		{
+			foreach (var panel in view.GetComponentsInChildren<UIPanel>(true))
+			{
+				panel.depth += (int)layerDepth;
+			}
+		}
+		var tweenView = view as TweenView;
+		if ((isTween || animation) && tweenView != null && tweenView.TweenTypeValue == TweenView.TweenType.None)
+		{
+			tweenView.TweenTypeValue = TweenView.TweenType.Scale;
+			TweenSXY.Add(view.gameObject, 0.15f, 1.0f).From(0.1f);
+		}
+		if (applyShake)
+		{
+			view.gameObject.AddComponent<ShakeOnceFunction>();
+		}
+		return view;
+	}
+
+	// レイヤー(キャンバス)へのタッチでViewを閉じる
+	private static void CloseOnTouch(UILayerView view)
+	{
+		UIEventListener.Get(view.Layer.gameObject).onClick += _go => view.Close();
+	}
+
 	public DialogView ShowDialogView(string message, string title = null, System.Action okCompleted = null, System.Action cancelAction = null, bool playAlert = true, bool cancelable = false, bool isBackKeyClose = false)
 	{
 		var okAction = okCompleted;
@@ -264,6 +342,55 @@ public class AppPrefabController : PrefabController
 			CommonAudioPlayer.PlaySE(CommonAudioPlayer.SEType.Alert);
 		}
 
+		return dialogView;
+	}
+
+	/// <summary>
+	/// ボタンの要らない知らせなどに
+	/// </summary>
+	/// <param name="callback1">OKボタンの動作</param>
+	/// <param name="callback2">キャンセルボタンの動作(nullならキャンセルボタン無し)</param>
+	/// <param name="isCloseable">タッチで閉じる</param>
+	/// <param name="canDefaultCloseable">いつもの閉じかた(バックキー)で閉じる</param>
+	/// <param name="showButtons">ボタンを出す</param>
+	/// <param name="buttonText1">OKボタンの文言(nullならそのまま)</param>
+	public DialogView ShowDialogView(string message, System.Action callback1, System.Action callback2, bool isCloseable, bool canDefaultCloseable, bool showButtons, string buttonText1)
+	{
+		var dialogView = ShowDialogView(message, null, callback1, callback2, true, false, canDefaultCloseable);
+		dialogView.SetButtons(showButtons, buttonText1);
+		if (isCloseable)
+		{
+			CloseOnTouch(dialogView);
+		}
+		return dialogView;
+	}
+
+	/// <summary>
+	/// 文言のキーを置き換え、出す文言を選ぶ版
+	/// </summary>
+	/// <param name="enableDialogMessage">ダイアログに本文を出す</param>
+	/// <param name="enableBetweenMessage">画面の切り替えの間も出しておく(アプリのルートに置く)</param>
+	/// <param name="enableOtherMessage">本文のほかの文言(タイトル)を出す</param>
+	/// <param name="keyMapList">本文の中のキーを値に置き換える対応表の並び</param>
+	public DialogView ShowDialogView(string message, string title, System.Action okCompleted, bool enableDialogMessage, bool enableBetweenMessage, bool enableOtherMessage, List<Dictionary<string, string>> keyMapList)
+	{
+		if (keyMapList != null)
+		{
+			foreach (var keyMap in keyMapList)
+			{
+				foreach (var pair in keyMap)
+				{
+					message = message.Replace(pair.Key, pair.Value);
+				}
+			}
+		}
+
+		var dialogView = ShowDialogView(message, title, okCompleted);
+		dialogView.SetTextsShown(enableDialogMessage, enableOtherMessage);
+		if (enableBetweenMessage)
+		{
+			dialogView.Layer.transform.parent = SingletonGameObject<GKApplication>.SharedInstance.RootGameObject.transform;
+		}
 		return dialogView;
 	}
 

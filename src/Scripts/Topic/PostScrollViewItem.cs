@@ -26,7 +26,7 @@ public class PostScrollViewItem : ButtonScrollViewItem
         this.onDelete = onDelete;
         postViewModel.BindEntityToView(assetMap, post);
         userViewModel.BindEntityToView(user);
-        cardIcon.SetTextureFromAsset(assetMap, card != null ? card.IconAssetCode : null);
+        cardIcon.SetTextureFromAsset(assetMap, card.IconAssetCode);
 
         if (this.isMyPost)
         {

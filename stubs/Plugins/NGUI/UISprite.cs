@@ -44,10 +44,10 @@ public class UISprite : UIBasicSprite, IScreenText
         }
     }
 
-    // The named sprite's data: the atlas entry when the atlas has one, else a sprite as large as the widget.
+    // The named sprite's data: the atlas entry when the atlas has one, else a sprite as large as the widget
+    // (with no name too, where NGUI answers the atlas's first sprite).
     public UISpriteData GetAtlasSprite()
     {
-        if (string.IsNullOrEmpty(mSpriteName)) return null;
         UISpriteData data = mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
         if (data != null) return data;
         UISpriteData sprite = new UISpriteData();

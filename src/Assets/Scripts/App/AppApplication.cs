@@ -500,6 +500,31 @@ public class AppApplication : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 追加読み込みで切り替える版
+	/// </summary>
+	/// <param name="isAdditiveLoad">今の画面を見せたまま次のControllerを読み込み、現れたところで入れ替える(ロード中の画面を出さない)</param>
+	public static void SwitchController<T>(ControllerParameter controllerParameter, Action<IController> completion = null, bool isAdditiveLoad = false) where T : IController
+	{
+		SwitchController(typeof(T), controllerParameter, completion, false, isAdditiveLoad ? Loading.LoadingViewType.None : Loading.LoadingViewType.Normal);
+	}
+
+	/// <param name="isTransition">遷移の履歴に残す: 次の画面からバックキーで今の画面へ戻る</param>
+	public static void SwitchController<T>(ControllerParameter controllerParameter, Loading.LoadingViewType loadingType, bool isTransition) where T : IController
+	{
+		SwitchController(typeof(T), AddReturnActionOnTransition(controllerParameter, isTransition), false, loadingType);
+	}
+
+	private static ControllerParameter AddReturnActionOnTransition(ControllerParameter controllerParameter, bool isTransition)
+	{
+		if (isTransition)
+		{
+			controllerParameter = controllerParameter ?? new ControllerParameter();
+			controllerParameter.BackKeyAction = RootController.CreateControllerParameterAddedReturnAction().BackKeyAction;
+		}
+		return controllerParameter;
+	}
+
+	/// <summary>
 	/// サブコントローラーを再生する
 	/// </summary>
 	/// <param name="controllerType">GetType</param>
@@ -574,6 +599,12 @@ public class AppApplication : MonoBehaviour
 	public static void AddController<T>(ControllerParameter controllerParameter, Action<IController> completion) where T : IController
 	{
 		AddController(typeof(T), controllerParameter, completion, false, Loading.LoadingViewType.Normal);
+	}
+
+	/// <param name="isTransition">遷移の履歴に残す: 追加したControllerからバックキーで今の画面へ戻る</param>
+	public static void AddController<T>(ControllerParameter controllerParameter, Action<IController> completion, Loading.LoadingViewType loadingType, bool isTransition) where T : IController
+	{
+		AddController(typeof(T), AddReturnActionOnTransition(controllerParameter, isTransition), completion, false, loadingType);
 	}
 
 	/// <summary>

@@ -199,7 +199,7 @@ public static class UnlockConditionUtil
 			}
 			else
 			{
-				UnlockConditionDialogView dialog = controller.PresentModalView<UnlockConditionDialogView>(UnlockConditionDialogView.Prefab);
+				UnlockConditionDialogView dialog = controller.PresentModalView<UnlockConditionDialogView>(UnlockConditionDialogView.Prefab, animation: true);
 				dialog.Initialize(global::AppLocalization.Dictionary.UnlockConditionDialogTitle, text, goAction, goButtonLabel, cautionLabel);
 			}
 		});

@@ -80,7 +80,7 @@ public class StorySearchRequestCreator : UnityEngine.MonoBehaviour
         var options = CreateFilteringOptions();
         var initSelectedMap = CreateSelectedMap(options);
 
-        var filteringView = this.ParentController().PresentModalView<FilteringView>(FilteringView.Prefab);
+        var filteringView = this.ParentController().PresentModalView<FilteringView>(FilteringView.Prefab, isTween: true);
         filteringView.Initialize(options, initSelectedMap, assetDictionary, (selectedMap) =>
         {
             UpdateParameterBy(selectedMap);

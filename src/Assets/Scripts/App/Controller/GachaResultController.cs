@@ -148,7 +148,13 @@ public class GachaResultController : AppPrefabController {
 			actionChainManager.Add(() =>
 			{
 				this.ShowDialogView(
-					AppLocalization.Dictionary.GachaResultCardsCountOverMessage);
+					AppLocalization.Dictionary.GachaResultCardsCountOverMessage,
+					callback1: null,
+					callback2: null,
+					buttonText1: null,
+					isCloseable: true,
+					canDefaultCloseable: false,
+					showButtons: false);
 			});
 		}
 

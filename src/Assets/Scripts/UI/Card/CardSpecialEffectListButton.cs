@@ -24,7 +24,7 @@ public class CardSpecialEffectListButton : MonoBehaviour
 		{
 			return;
 		}
-		ListScrollTweenView listScrollTweenView = this.ParentController().PresentModalView<ListScrollTweenView>(ListScrollTweenView.Prefab);
+		ListScrollTweenView listScrollTweenView = this.ParentController().PresentModalView<ListScrollTweenView>(ListScrollTweenView.Prefab, applyShake: true, disablableMask: true);
 		listScrollTweenView.Initialize(AppLocalization.Dictionary.CardSpecialEffectListTitle, delegate(ListScrollView _scrollView)
 		{
 			List<UIWidget> list = new List<UIWidget>();

@@ -153,7 +153,7 @@ public abstract class EditUnitsController : AppPrefabController {
 			? new Action( () => { LoadUnits(completion); } )
 			: completion;
 		var dialog		= PresentModalView<DialogView>( unitNotSavedDialog.gameObject,
-		                                                LayerDefine.LayerDepth.AlertDialogLayer );
+		                                                LayerDefine.LayerDepth.AlertDialogLayer, reusable : true, adjustDepth : true );
 		dialog.Initialize( AppLocalization.Dictionary.UnitNotSavedTitle, AppLocalization.Dictionary.UnitNotSavedMessage, saveAction, cancelAction );
 	}
 	

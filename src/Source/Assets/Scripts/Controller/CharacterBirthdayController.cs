@@ -90,7 +90,7 @@ public class CharacterBirthdayController : AppPrefabController
 
 		if (response.FirstAccess) {
 			PlayCharacterMotion();
-			var ruleView = this.PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, isBackKeyClose: true);
+			var ruleView = this.PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, closeCanvasOnTouch: true);
 			ruleView.Initialize(response.CharacterBirthday, response.AssetDictionary);
 			ruleView.AddOnCloseDelegate(delegate(UILayerView _layer) {
 				PlayCharacterVoice();
@@ -142,7 +142,7 @@ public class CharacterBirthdayController : AppPrefabController
 
 	public void OnClickRule()
 	{
-		var ruleView = this.PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, isBackKeyClose: true);
+		var ruleView = this.PresentModalView<CharacterBirthdayRuleView>(CharacterBirthdayRuleView.Prefab, closeCanvasOnTouch: true);
 		ruleView.Initialize(response.CharacterBirthday, response.AssetDictionary);
 	}
 

@@ -167,7 +167,7 @@ public class SpecialTotoTopController : AppPrefabController
 
 	public void OnClickMission()
 	{
-		collaboEventMissionListView = this.PresentModalView<CollaboEventMissionListView>(CollaboEventMissionListView.Prefab, isBackKeyClose: true);
+		collaboEventMissionListView = this.PresentModalView<CollaboEventMissionListView>(CollaboEventMissionListView.Prefab, closeCanvasOnTouch: true);
 		collaboEventMissionListView.Initialize(response.MissionListTitle, response.MissionListMessage, response.CollaboEvent, response.CollaboEventMissions, response.AssetDictionary, ReceiveBonus, GoMission);
 		collaboEventMissionListView.UpdateView(collaboEventUser);
 	}
@@ -190,7 +190,7 @@ public class SpecialTotoTopController : AppPrefabController
 
 	public void OnClickRule()
 	{
-		var ruleView = this.PresentModalView<RuleView>(RuleView.Prefab, isBackKeyClose: true);
+		var ruleView = this.PresentModalView<RuleView>(RuleView.Prefab, closeCanvasOnTouch: true);
 		ruleView.Initialize(response.CollaboEvent.Name, response.CollaboEvent.RuleImageAssetCodes, response.CollaboEvent.RuleUrl, response.AssetDictionary);
 	}
 }

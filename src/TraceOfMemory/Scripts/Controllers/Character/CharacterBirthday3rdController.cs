@@ -189,6 +189,6 @@ public class CharacterBirthday3rdController : AppPrefabController
         {
             { GreetingController.ParameterKey.IsBirthday, true },
             { GreetingController.ParameterKey.CharacterId, response.CharacterBirthday.CharacterId },
-        }, false, Loading.LoadingViewType.Mini);
+        }, isTransition:false, loadingType:Loading.LoadingViewType.Mini);
     }
 }

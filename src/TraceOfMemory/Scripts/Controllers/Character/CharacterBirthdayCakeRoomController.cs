@@ -223,7 +223,7 @@ public class CharacterBirthdayCakeRoomController : AppPrefabController
                     completion();
                 }
             };
-        }, false, Loading.LoadingViewType.Mini);
+        }, isTransition:true, loadingType:Loading.LoadingViewType.Mini);
     }
 
     void PlaySendCake(CharacterBirthdayMakeCakeResponse makeCakeResponse)

@@ -33,6 +33,32 @@ public class DialogView : ModalView
         }
     }
 
+    /// <summary>ボタンを出すかどうかと、OKボタンの文言(nullならそのまま)</summary>
+    public void SetButtons(bool isShown, string okButtonText)
+    {
+        if (okButton != null) {
+            okButton.gameObject.SetActive (isShown);
+            var okLabel = okButton.GetComponentInChildren<UILabel> (true);
+            if (okButtonText != null && okLabel != null) {
+                okLabel.text = okButtonText;
+            }
+        }
+        if (cancelButton != null && !isShown) {
+            cancelButton.gameObject.SetActive (false);
+        }
+    }
+
+    /// <summary>本文とタイトルを出すかどうか</summary>
+    public void SetTextsShown(bool isMessageShown, bool isTitleShown)
+    {
+        if (Message != null) {
+            Message.gameObject.SetActive (isMessageShown);
+        }
+        if (Title != null) {
+            Title.gameObject.SetActive (isTitleShown);
+        }
+    }
+
     protected override void initialize()
     {
         if (okButton != null) {

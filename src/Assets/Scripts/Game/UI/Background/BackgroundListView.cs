@@ -220,7 +220,7 @@ public class BackgroundListView : MonoBehaviour
                     // アンロックまたは解放条件の動作
                     UnlockConditionUtil.SendRequestAndShowDialog(_background.UnlockCondition, this.ParentController(), (_conditionText, _goAction, _goButtonLabel, _cautionLabel) =>
                         {
-                            var dialogView = this.ParentController().PresentModalView<BackgroundReleaseDialogView>(BackgroundReleaseDialogView.Prefab);
+                            var dialogView = this.ParentController().PresentModalView<BackgroundReleaseDialogView>(BackgroundReleaseDialogView.Prefab, useCache: true, isStacking: true);
                             if (releaseItem.ItemsCount <= 0)
                             {
                                 dialogView.Initialize(_background, 0, _conditionText, _goAction, _goButtonLabel, _cautionLabel, assets, OnClickRelease);

@@ -156,7 +156,7 @@ public class SpecialWinterFes2017TopController : AppPrefabController
                 {
                     message = castResponse.AppMessage;
                 }
-                ContentReceivedDialogView view = PresentModalView<ContentReceivedDialogView>(ContentReceivedDialogView.Prefab, isBackKeyClose: true, isFocusPresentation: true);
+                ContentReceivedDialogView view = PresentModalView<ContentReceivedDialogView>(ContentReceivedDialogView.Prefab, useToBack: true, userTouchCollider: true);
                 view.Initialize(response.AssetDictionary, selectedPresent.Content, title, message);
             });
         }

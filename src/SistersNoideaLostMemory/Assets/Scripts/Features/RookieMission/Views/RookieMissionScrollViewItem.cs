@@ -74,7 +74,7 @@ public class RookieMissionScrollViewItem : ButtonScrollViewItem
                 if (this.callbackAction != null) {
                     this.callbackAction.Invoke ();
                 }
-            });
+            }, keyMapList:null, enableDialogMessage:true, enableBetweenMessage:false, enableOtherMessage:false);
             if (GameKit.Service<UserService>.SharedInstance.User.IsHalfRookieMissionReceived) {
                 FoxPlugin.sendLtv(7487, Service<UserService>.SharedInstance.User.Id);
             }

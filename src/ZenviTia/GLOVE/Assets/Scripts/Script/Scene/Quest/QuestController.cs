@@ -222,7 +222,7 @@ public class QuestController : AppPrefabController
 
 	public void OnClickMissionButton()
 	{
-		PresentModalView<QuestMissionInfoView>(QuestMissionInfoView.Prefab, LayerDefine.LayerDepth.ModalLayerL2, isBackKeyClose: true, isFocusPresentation: false).SetQuestAndUserQuest(quest, userQuest);
+		PresentModalView<QuestMissionInfoView>(QuestMissionInfoView.Prefab, LayerDefine.LayerDepth.ModalLayerL2, isNavigation: true, isEnableTouchCloseButton: false).SetQuestAndUserQuest(quest, userQuest);
 	}
 
 	public void OnClickEventButton()
@@ -231,7 +231,7 @@ public class QuestController : AppPrefabController
 		CommunicateServer(request, delegate(ServerResponse _response)
 		{
 			QuestEventsResponse questEventsResponse = _response as QuestEventsResponse;
-			PresentModalView<QuestEventProgressView>(QuestEventProgressView.Prefab, LayerDefine.LayerDepth.ModalLayerL2, isBackKeyClose: true, isFocusPresentation: false).SetUserQuestAndCardEventSummaries(questEventsResponse.UserQuest, questEventsResponse.CardEventSummaries);
+			PresentModalView<QuestEventProgressView>(QuestEventProgressView.Prefab, LayerDefine.LayerDepth.ModalLayerL2, isNavigation: true, isEnableTouchCloseButton: false).SetUserQuestAndCardEventSummaries(questEventsResponse.UserQuest, questEventsResponse.CardEventSummaries);
 		});
 	}
 
@@ -804,7 +804,7 @@ public class QuestController : AppPrefabController
 
 	private void StartEvent(QuestAreaSelectResponse response)
 	{
-		PresentModalView<PlainView>(PlainView.Prefab, LayerDefine.LayerDepth.UILayerL10, isBackKeyClose: false, isFocusPresentation: false);
+		PresentModalView<PlainView>(PlainView.Prefab, LayerDefine.LayerDepth.UILayerL10, isNavigation: false, isEnableTouchCloseButton: false);
 		ActionChainManager actionChainManager = ActionChainManager.Create(base.gameObject);
 		actionChainManager.Wait(0.5f);
 		actionChainManager.Add(delegate
@@ -845,7 +845,7 @@ public class QuestController : AppPrefabController
 				};
 				AppApplication.SwitchController<QuestEventController>(parameter, delegate
 				{
-				}, false, Loading.LoadingViewType.Normal);
+				}, isAdditiveLoad: true);
 			});
 		}).Execute();
 	}
@@ -885,7 +885,7 @@ public class QuestController : AppPrefabController
 	{
 		if (response.AppControllerName == typeof(QuestResultController).Name)
 		{
-			AppApplication.SwitchController<QuestResultController>(null);
+			AppApplication.SwitchController<QuestResultController>(null, isAdditiveLoad: true);
 		}
 		else if (response.AppControllerName == typeof(QuestBattleController).Name)
 		{
@@ -895,7 +895,7 @@ public class QuestController : AppPrefabController
 					QuestBattleAreaController.ParameterKey.QuestSelectedAreaIndex,
 					selectedButton.Index
 				}
-			});
+			}, isAdditiveLoad: true);
 		}
 		else
 		{
