@@ -173,6 +173,26 @@ public class SsMotionView : UILayerView
         return baseObject;
     }
 
+    /// <summary>
+    /// loopなら止めるまで始めから繰り返し(一回りごとにactionを呼ぶ)、でなければ一回再生して消す
+    /// </summary>
+    public GameObject PlayOnce(Script_SpriteStudio_Root prefab, Vector3 position, Action<GameObject> action, bool loop)
+    {
+        GameObject baseObject = PlayOnce(prefab, null, position, !loop, action);
+        if (loop && baseObject != null)
+        {
+            Script_SpriteStudio_Root partsRoot = baseObject.GetComponentInChildren<Script_SpriteStudio_Root>();
+            var playEnd = partsRoot.FunctionPlayEnd;
+            partsRoot.FunctionPlayEnd = (_root, _object) =>
+            {
+                playEnd(_root, _object);
+                _root.AnimationPlay();
+                return true;
+            };
+        }
+        return baseObject;
+    }
+
     public GameObject PlayLoop(Script_SpriteStudio_Root partsRootPrefab, Vector3 position)
     {
         return PlayLoop(partsRootPrefab, null, position);

@@ -271,12 +271,14 @@ public class AudioPlayService : Service<AudioPlayService>
     /// <param name="stopPreviousAudio">他レイヤーで、すでに再生中のオーディオを止めるかどうか</param>
     /// <param name="volume">オーディオボリューム</param>
     /// <param name="delay">再生までのタイムラグ</param>
+    /// <param name="_isLoop">止めるまで繰り返し再生するかどうか</param>
     public void PlayOnce(
         string key, string assetCode,
         AudioLayerType audioLayer,
         bool stopPreviousAudio = false,
         float volume = 1.0f,
-        float delay = 0.0f)
+        float delay = 0.0f,
+        bool _isLoop = false)
     {
         Asset audioAsset =
             SingletonInstance<AudioAssetStore>.SharedInstance.Get(assetCode);
@@ -286,7 +288,7 @@ public class AudioPlayService : Service<AudioPlayService>
             {
                 if (nullableAudioClip != null)
                 {
-                    Play(key, nullableAudioClip, audioLayer, false, stopPreviousAudio, volume, delay);
+                    Play(key, nullableAudioClip, audioLayer, _isLoop, stopPreviousAudio, volume, delay);
                 }
             });
         }

@@ -275,7 +275,7 @@ public class LiveExtraGameStage : MonoBehaviour
         var index = characterNumber - 1;
         var position = CharacterSpotLightAnimationPositionBase + (CharacterSpotLightAnimationPositionDiff * index);
         var prefab = liveExtraGameAnimationAsset.GetRootPrefab(PartsRootNames.CharacterSpotLightAnimation);
-        var go = characterSpotLightEffectView.PlayOnce(prefab, position, callBack: _go => { });
+        var go = characterSpotLightEffectView.PlayOnce(prefab, position, loop: true, action: _go => { });
     }
 
     private void PlayMissEffect(int characterNumber)
@@ -283,7 +283,7 @@ public class LiveExtraGameStage : MonoBehaviour
         var index = characterNumber - 1;
         var position = OpenStageAnimationPositionBase + (OpenStageAnimationPositionDiff * index);
         var prefab = liveExtraGameAnimationAsset.GetRootPrefab(PartsRootNames.PartsEffect);
-        var go = characterSpotLightEffectView.PlayOnce(prefab, position, callBack: _go => { });
+        var go = characterSpotLightEffectView.PlayOnce(prefab, position, loop: true, action: _go => { });
     }
 
     private void ShowAnimations()

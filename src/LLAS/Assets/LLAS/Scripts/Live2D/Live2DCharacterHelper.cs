@@ -262,7 +262,7 @@ public class Live2DCharacterHelper : MonoBehaviour
 	public void PlayVoice(string voiceAssetCode)
 	{
 		nowPlayingVoice = null;
-		Service<AudioPlayService>.SharedInstance.PlayOnce(instanceId, voiceAssetCode, AudioPlayService.AudioLayerType.Voice, stopPreviousAudio: true);
+		Service<AudioPlayService>.SharedInstance.PlayOnce(instanceId, voiceAssetCode, AudioPlayService.AudioLayerType.Voice, _isLoop: true);
 	}
 
 	public void EnableNoTouchVoice()

@@ -352,7 +352,7 @@ public class MultiCharacterHelper : MonoBehaviour
 
 	private void PlayVoice(string voiceAssetCode)
 	{
-		Service<AudioPlayService>.SharedInstance.PlayOnce(instanceId, voiceAssetCode, AudioPlayService.AudioLayerType.Voice, stopPreviousAudio: true);
+		Service<AudioPlayService>.SharedInstance.PlayOnce(instanceId, voiceAssetCode, AudioPlayService.AudioLayerType.Voice, _isLoop: true);
 	}
 
 	private void OnTapCharacter(Vector2 worldPosition)
