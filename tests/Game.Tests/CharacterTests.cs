@@ -310,7 +310,8 @@ namespace Game.Tests
 			}
 		}
 	
-		// Nothing in the program opens the portrait but a screen the server names: Hinata's room character, turned.
+		// Nothing in the program opens the portrait but a screen the server names: Hinata's room character, turned. What he
+		// says depends on the hour: a voice of the room's answer, or his main comment where the hour has none.
 		[Fact]
 		public void PortraitNamedByTheServerShowsTheRoomCharacter()
 		{
@@ -319,7 +320,8 @@ namespace Game.Tests
 				string screen = game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait CharacterPortraitController");
 
 				Assert.StartsWith("UI Root/CharacterPortraitController/", screen);
-				Assert.Contains("characterHelper/characterMessage [UILabel] " + (string)Character(7)["comments_map"]["main"], screen);
+				var says = GameRun.Answer("user/character_rooms/top.json")["voices"].AsArray().Select(_voice => (string)_voice["comment"]).Append((string)Character(7)["comments_map"]["main"]);
+				Assert.Contains(says, _comment => screen.Contains("characterHelper/characterMessage [UILabel] " + _comment + "\n"));
 			}
 		}
 

@@ -170,7 +170,7 @@ namespace Game.Tests
 				new[] { "CharacterLoveControllerActivator characterId=4", "CharacterLoveController", "characterLoveViewModel/currentPoint [UILabel] " + (int)GameRun.Answer("user/character_loves.json")["character_love"]["current_rank_point_info_map"]["current"] },
 				new[] { "CharacterMiniCostumeListControllerActivator characterId=7", "CharacterMiniCostumeListController", "header/parentTitle [UILabel] " + Name(GameRun.Answer("user/mini_costumes.json")["character"]) },
 				new[] { "CharacterPhotoStudioControllerActivator firstCharacterId=7 secondCharacterId=4", "CharacterPhotoStudioController", "CharacterPhotoStudioController/webCamManager/screenTexture [UITexture]" },
-				new[] { "CharacterPortraitControllerActivator characterId=7", "CharacterPortraitController", "characterHelper/characterMessage [UILabel] " + Name(GameRun.Answer("user/character_rooms/top.json")["character"]["comments_map"], "main") },
+				new[] { "CharacterPortraitControllerActivator characterId=7", "CharacterPortraitController", "characterHelper/characterName [UILabel] " + Name(GameRun.Answer("user/character_rooms/top.json")["character"], "first_name") },
 				new[] { "CharacterProfileControllerActivator characterId=7", "CharacterProfileController", "characterViewModels0/Name [UILabel] " + Name(GameRun.Answer("characters/7/profile.json")["character"]) },
 				new[] { "CharacterStillListControllerActivator characterId=7", "CharacterStillListController", "viewModels0/Id [UILabel] " + (int)GameRun.Answer("stills.json")["stills"][0]["id"] },
 				new[] { "CollaboCampaignControllerActivator collaboCampaignId=1", "CollaboCampaignController", "viewModel/Name [UILabel] " + Name(GameRun.Answer("collabo_campaigns/1.json")["collabo_campaign"]) },
