@@ -199,7 +199,7 @@ namespace GameKit
 
 			try
 			{
-				if (type == typeof(string))
+				if (type == typeof(string) && value is IConvertible)
 				{
 					if (value is bool)
 					{

@@ -22,10 +22,10 @@ namespace GameKit
 		/// <summary>現在の時間帯</summary>
 		public static Timezone Timezone { get; set; }
 
-		/// <summary>キーの時間帯を返す。無ければ既定の時間帯を返す</summary>
+		/// <summary>キーの時間帯を返す。キーが無ければ現在の時間帯、見つからなければ既定の時間帯を返す</summary>
 		public static Timezone GetTimezone(string key)
 		{
-			var found = Find(key);
+			var found = key == null ? Timezone : Find(key);
 			if (found == null)
 			{
 				found = Find(DefaultTimezoneKey);

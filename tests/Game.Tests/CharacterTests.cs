@@ -101,11 +101,13 @@ namespace Game.Tests
 			}
 		}
 
-		// The server's answer makes Hinata the My Room character: the button turns to the current state; then the next one, Eichi.
+		// The server's answer makes Hinata the My Room character: the button turns to the current state, a second tap clears the
+		// My Room; then the next one, Eichi. No label shows a value of the answer that is not text (a background's unlock condition).
 		[Fact]
 		public void CharacterDetailShowsTheCharacterAndSetsTheMyRoomCharacter()
 		{
-			string hinata = (string)GameRun.Answer("user/character_rooms/update_my_room.json")["app_message"];
+			string hinata = (string)GameRun.Answer("user/character_rooms/update_my_room/character_id=7.json")["app_message"];
+			string cleared = (string)GameRun.Answer("user/character_rooms/update_my_room/character_id=0.json")["app_message"];
 			string eichi = (string)GameRun.Answer("user/character_rooms/update_my_room/character_id=8.json")["app_message"];
 			Assert.StartsWith((string)Character(7)["first_name"] + " ", hinata);
 			Assert.StartsWith((string)Character(8)["first_name"] + " ", eichi);
@@ -116,10 +118,15 @@ namespace Game.Tests
 				Assert.Contains("CharacterDetailController/characterViewModel/Name [UILabel] " + (string)Character(7)["name"], screen);
 				Assert.Contains("characterLoveViewModel/Rank [UILabel] 2", screen);
 				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailSetMyRoomButtonLabel"), screen);
+				Assert.DoesNotContain("UnlockConditionHash [UILabel]", screen);
 
 				game.Send("tap setMyRoomButton");
 				screen = game.ShowUntil("DialogView/Message [UILabel] " + hinata);
 				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailCurrentMyRoomButtonLabel"), screen);
+
+				game.Send("tap DialogView/okButton", "tap setMyRoomButton");
+				screen = game.ShowUntil("DialogView/Message [UILabel] " + cleared);
+				Assert.Contains("setMyRoomButton/label [UILabel] " + GameRun.Text("CharacterDetailSetMyRoomButtonLabel"), screen);
 
 				game.Send("tap DialogView/okButton", "tap ArrowButton.OnClickRight");
 				game.ShowUntil("characterViewModel/Name [UILabel] " + (string)Character(8)["name"]);

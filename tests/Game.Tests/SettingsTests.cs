@@ -204,6 +204,27 @@ namespace Game.Tests
 			}
 		}
 
+		// UTC chosen in the time zone picker (named by the Map's settings answer) is still ticked when the picker opens again after
+		// My Page, whose answer holds no time zone; Tokyo is chosen back.
+		[Fact]
+		public void TimezoneChosenInThePickerStaysAfterMyPageAndIsChosenBack()
+		{
+			const string list = "UI Root/TimezoneController/timezoneListViewGameObject/timezoneListItemPrefab(Clone)/";
+			string[] toPicker = { "tap MyPageController.OnClickGround", "wait MapController", "tap MapController.OnClickSettings", "wait TimezoneController" };
+			using (var game = new GameRun(answer: "settings.json", change: _json => { _json["app_status_code"] = 2000; _json["app_controller_name"] = "TimezoneController"; }))
+			{
+				game.Show("wait TitleController", "tap TitleController.OnClickStart", "wait MyPageController");
+				game.Show(toPicker);
+				game.Show("tap timezoneListItemPrefab(Clone)[2]", "tap TimezoneController.OnClickUpdateButton", "wait 0.5",
+					"tap FooterView.OnClickMenu", "wait 0.5", "tap GlobalMenuView.OnClickMyPage", "wait MyPageController");
+				string screen = game.Show(toPicker);
+				Assert.Contains(list + "timezoneNameLabel [UILabel] UTC\n" + list + "selectLabel", screen);
+
+				screen = game.Show("tap timezoneListItemPrefab(Clone)[1]", "tap TimezoneController.OnClickUpdateButton", "wait 0.5");
+				Assert.Contains(list + "timezoneNameLabel [UILabel] Tokyo (UTC+9)\n" + list + "selectLabel", screen);
+			}
+		}
+
 		// The help menu replaces itself with the detail, which opens the contact view. These screens show no text of their own:
 		// each wait and tap fails the Show when its screen or view is not the one shown.
 		[Fact]

@@ -46,7 +46,8 @@ public class LiveExtraGameStartView : PlainView
             var go = ssMotionView.PlayOnce(
                 prefab,
                 Vector3.zero,
-                callBack: _go =>
+                loop: true,
+                action: _go =>
                 {
                     if (ssMotionView != null)
                     {
