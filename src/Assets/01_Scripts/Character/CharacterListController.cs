@@ -191,7 +191,7 @@ public class CharacterListController : AppPrefabController
                     break;
                 // B組始まり
                 case Character.ClassType.B:
-                    centerItem = widgetList[1];
+                    centerItem = widgetList[widgetList.Count - 1];
                     break;
             }
         }
