@@ -55,7 +55,7 @@ public class GachaGroupDetailController : AppPrefabController {
 	}
 
 	public override void onAppear () {
-		currentGacha = gachas[1];
+		currentGacha = gachas[0];
 		foreach (Gacha gacha in gachas) {
 			if (gacha.Id == paramGachaId) {
 				currentGacha = gacha;
