@@ -97,6 +97,7 @@ public class BrowserViewModel : MonoBehaviour {
 		}
 		else {
 			Debug.Log("Something wrong in webview loading: " + errorMessage);
+			state = State.Done;
 			InvokeCompletion();
 		}
 	}
