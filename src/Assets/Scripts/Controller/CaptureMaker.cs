@@ -153,6 +153,7 @@ public class CaptureMaker : MonoBehaviour
 
             tex.Apply();
             pngBytes = tex.EncodeToPNG();
+            UnityEngine.Object.Destroy(tex);
         }
 
         // 画面を白く塗りつぶながら撮影演出を行う
