@@ -88,6 +88,11 @@ public class StoryChapterEventListController : AppPrefabController {
                 }
             }
 
+            if(focusedChapter == null) {
+                completion(ControllerTransitionStatus.Completed);
+                return;
+            }
+
             var focusedChapterBackgroundAsset = response.AssetDictionary.Asset(focusedChapter.BackgroundTextureAssetCode);
             var focusedChapterLogoAsset = response.AssetDictionary.Asset(focusedChapter.LogoTextureAssetCode);
             if(focusedChapterBackgroundAsset != null && focusedChapterLogoAsset != null) {
@@ -107,6 +112,10 @@ public class StoryChapterEventListController : AppPrefabController {
 
     public override void onAppear() {
         SetUpScrollView();
+
+        if(focusedChapter == null) {
+            return;
+        }
 
         UpdateView();
 
