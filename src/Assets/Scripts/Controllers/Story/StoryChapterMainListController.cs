@@ -87,7 +87,7 @@ public class StoryChapterMainListController : AppPrefabController {
             }
         }
 
-        if(widgets.Count > 1) {
+        if(widgets.Count > 0) {
             scrollView.Initialize(widgets, focusedItemWidget);
         }
     }
