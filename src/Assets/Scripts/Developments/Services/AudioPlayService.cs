@@ -218,7 +218,7 @@ public class AudioPlayService : Service<AudioPlayService>
             if (callBackPerInterval != null &&
                 callBackPerInterval.Key == this.fadeOutCallbackKey)
             {
-                return false;
+                continue;
             }
 
             return true;
@@ -351,7 +351,7 @@ public class AudioPlayService : Service<AudioPlayService>
         {
             audioSource.clip = audioClip;
             audioSource.loop = isLoop;
-            audioSource.volume = volumeMap[audioLayer];
+            audioSource.volume = volumeMap[audioLayer] * volume;
             audioSource.spatialBlend = 0;
             audioSource.gameObject.SetIndex(key);
             if (delay > 0)
@@ -387,6 +387,14 @@ public class AudioPlayService : Service<AudioPlayService>
 
             foreach (AudioSource audioSource in audioSources)
             {
+                CallBackPerInterval callBackPerInterval =
+                    audioSource.gameObject.GetComponent<CallBackPerInterval>();
+                if (callBackPerInterval != null)
+                {
+                    callBackPerInterval.Doing = false;
+                    Destroy(callBackPerInterval);
+                }
+
                 if (audioSource.isPlaying)
                 {
                     audioSource.Stop();
