@@ -143,7 +143,7 @@ public class PointBonusView : MonoBehaviour
         foreach (var pointBonus in pointBonuses)
         {
             // 初回のみ表示が有効かつ 2ページめ以降
-            if (pointBonus.FirstOnly && CurrentPage != 1) continue;
+            if (pointBonus.FirstOnly && CurrentPage > 1) continue;
 
             var pointBonusScrollViewItem = GameObjectUtil.CreateGameObject(pointBonusScrollViewItemPrefab.gameObject, gameObject).GetComponent<PointBonusScrollViewItem>();
             pointBonusScrollViewItem.Initialize(userPoint, pointBonus, receivedPointBonusMap, assetDictionary, pointSuffix);
