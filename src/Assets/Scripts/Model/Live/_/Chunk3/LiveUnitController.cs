@@ -265,7 +265,7 @@ public class LiveUnitController : AppPrefabController
 				{
 					value.Skills = previousUnitSkills[num];
 				}
-				if (ListUtil.IsNullOrEmpty(previousLeaderCards) || previousLeaderCards[num] == null || value.LeaderUserCard.CharacterId != previousLeaderCards[num].CharacterId)
+				if (ListUtil.IsNullOrEmpty(previousLeaderCards) || !ListUtil.IsIndexInside(previousLeaderCards, num) || previousLeaderCards[num] == null || value.LeaderUserCard.CharacterId != previousLeaderCards[num].CharacterId)
 				{
 					characterIds.Add(value.LeaderUserCard.CharacterId);
 				}
