@@ -13,7 +13,7 @@ public class InfoDetailRequest : ServerRequest
 	{
 		get
 		{
-			return System.IO.Path.Combine("/infos", id.ToString());
+			return "/infos/" + id.ToString();
 		}
 	}
 
