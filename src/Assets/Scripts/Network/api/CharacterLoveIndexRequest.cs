@@ -15,10 +15,15 @@ public class CharacterLoveIndexRequest : ServerRequest
 
 	public override Dictionary<string, object> CreateQueryDictionary()
 	{
-		return new Dictionary<string, object>
+		var dictionary = new Dictionary<string, object>
 		{
 			{ ValueKey.CharacterId, characterId.ToString() },
 		};
+		if (Page.HasValue)
+		{
+			dictionary.Add(ValueKey.Page, Page.Value.ToString());
+		}
+		return dictionary;
 	}
 
 	public override ServerResponse CreateResponse()
@@ -29,5 +34,6 @@ public class CharacterLoveIndexRequest : ServerRequest
 	private class ValueKey
 	{
 		public static readonly string CharacterId = "character_id";
+		public static readonly string Page = "page";
 	}
 }
