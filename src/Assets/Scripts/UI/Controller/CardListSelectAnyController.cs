@@ -56,6 +56,7 @@ public class CardListSelectAnyController : CardListController
     {
         RefreshListWithServerData(() => {
             selectedCards.Clear();
+            RefreshSelectedStatus();
         });
     }
 
