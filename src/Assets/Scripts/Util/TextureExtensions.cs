@@ -14,8 +14,8 @@ public static class TextureExtensions
     public static void Mask(this UITexture uiTexture, Texture2D maskTexture)
     {
         var material = new Material(Shader.Find("Custom/MaskedTexture"));
-        material.SetTexture("Base (RGB)", uiTexture.mainTexture);
-        material.SetTexture("Culling Mask", maskTexture);
+        material.SetTexture("_MainTex", uiTexture.mainTexture);
+        material.SetTexture("_Mask", maskTexture);
         uiTexture.material = material;
         uiTexture.mainTexture = null;
         uiTexture.MarkAsChanged();
