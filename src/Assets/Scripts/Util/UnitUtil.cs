@@ -325,9 +325,13 @@ public class UnitUtil
                     while (enumerator2.MoveNext())
                     {
                         Unit current2 = enumerator2.Current;
-                        if (!current1.CardUnitInfo.LiveUnitTypes.ContainsKey(current2.IdolType) && UnitUtil.UnitContains(current2, current1.CardId))
+                        if (UnitUtil.UnitContains(current2, current1.CardId))
                         {
-                            keyValuePairList.Add(new KeyValuePair<IdolType, List<Unit.UnitType>>(current2.IdolType, new List<Unit.UnitType>() { current2.Type }));
+                            int pairIndex = keyValuePairList.FindIndex(pair => pair.Key == current2.IdolType);
+                            if (pairIndex >= 0)
+                                keyValuePairList[pairIndex].Value.Add(current2.Type);
+                            else
+                                keyValuePairList.Add(new KeyValuePair<IdolType, List<Unit.UnitType>>(current2.IdolType, new List<Unit.UnitType>() { current2.Type }));
                             current1.CardUnitInfo.InUnit = true;
                         }
                     }
