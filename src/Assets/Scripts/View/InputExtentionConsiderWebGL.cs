@@ -20,6 +20,7 @@ public class InputExtentionConsiderWebGL : MonoBehaviour
 		set
 		{
 			inputValue = value;
+			Input.value = inputValue;
 			GameKit.UIUtil.TrySetText(inputLabel, inputValue);
 		}
 	}
@@ -47,6 +48,7 @@ public class InputExtentionConsiderWebGL : MonoBehaviour
 
 	private void OnClickLabel()
 	{
+		inputValue = InputValue;
 		WebNativeDialog.SetUpOverlayDialog("入力", InputValue, "OK", "Cancel");
 		StartCoroutine(OverlayHtmlCoroutine());
 	}
