@@ -23,6 +23,6 @@ public class LoginBonusDialogView : PlainView
     public void Initialize(Dictionary<string, Asset> assetDictionary, Content content, int day)
     {
         contentViewModel.BindEntityToView(assetDictionary, content);
-        title.text = AppLocalization.Dictionary.LoginBonusDialogTitleFormat;
+        title.text = string.Format(AppLocalization.Dictionary.LoginBonusDialogTitleFormat, day);
     }
 }
