@@ -233,6 +233,9 @@ public class Asset : IEntity, ICloneable
 	//
 	public bool HasObject(string name) {
 		bool result = false;
+		if (LoadedObjects == null) {
+			return result;
+		}
 		foreach(var o in LoadedObjects) {
 			if(o.name.Equals(name)) {	
 				result = true;
