@@ -91,7 +91,9 @@ public class RankingView : MonoBehaviour
         List<string> navigationRanks = new List<string>();
         navigationRanks.AddRange(this.navigationRankDictionary.Values);
         this.rankRangeSelector.Initialize(navigationRanks, false, null, null, RankingNavigationValueChanged);
-        this.rankRangeSelector.SetText(this.navigationRankDictionary[(int)this.navigatedRank]);
+        if (this.navigatedRank != null) {
+            this.rankRangeSelector.SetText(this.navigationRankDictionary[(int)this.navigatedRank]);
+        }
 
         Pagination pagination = new Pagination();
         pagination.TotalPages = this.totalPagesCount;
