@@ -75,7 +75,14 @@ namespace GameKit
 				return default(T);
 			}
 
-			return (T)Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			try
+			{
+				return (T)Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			}
+			catch (FormatException)
+			{
+				return default(T);
+			}
 		}
 	}
 }
