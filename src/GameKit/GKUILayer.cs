@@ -40,6 +40,7 @@ namespace GameKit
 			cameraObject.transform.localPosition = Vector3.zero;
 			cameraObject.transform.localScale = Vector3.one;
 			layer.layerCamera = cameraObject.AddComponent<Camera>();
+			layer.layerCamera.clearFlags = CameraClearFlags.Depth;
 			layer.layerCamera.orthographic = true;
 			layer.layerCamera.orthographicSize = 1.0f;
 			layer.layerNGUICamera = cameraObject.AddComponent<UICamera>();

@@ -23,6 +23,7 @@ namespace UnityEngine
         private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
         private int m_CullingMask = -1;
         private Color m_BackgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
+        private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
 
         public Camera()
         {
@@ -164,6 +165,13 @@ namespace UnityEngine
         {
             get { return m_BackgroundColor; }
             set { m_BackgroundColor = value; }
+        }
+
+        /// <summary>What the camera clears before it draws; nothing is drawn here.</summary>
+        public CameraClearFlags clearFlags
+        {
+            get { return m_ClearFlags; }
+            set { m_ClearFlags = value; }
         }
 
         // World space to camera space: x right, y up, z forward (distance in front of the camera).
