@@ -25,7 +25,7 @@ namespace GameKit
 		/// <summary>並べている項目</summary>
 		public List<ScrollViewItem> ScrollViewItems { get; private set; }
 
-		/// <summary>表示領域の中央に最も近い項目</summary>
+		/// <summary>表示領域の基準位置 (横スクロールは中央、縦スクロールは上端) に最も近い項目</summary>
 		public ScrollViewItem CurrentCenterItem
 		{
 			get
@@ -129,7 +129,7 @@ namespace GameKit
 					continue;
 				}
 				var position = item.transform.localPosition;
-				float distance = vertical ? Mathf.Abs(position.y - center.y) : Mathf.Abs(position.x - center.x);
+				float distance = vertical ? Mathf.Abs(position.y - (center.y + (ViewHeight() - ItemHeight(item)) * 0.5f)) : Mathf.Abs(position.x - center.x);
 				if (distance < nearestDistance)
 				{
 					nearest = i;
@@ -149,7 +149,7 @@ namespace GameKit
 			var center = ViewCenter();
 			var position = ScrollViewItems[index].transform.localPosition;
 			var relative = IsVertical()
-				? new Vector3(0f, center.y - position.y, 0f)
+				? new Vector3(0f, center.y + (ViewHeight() - ItemHeight(ScrollViewItems[index])) * 0.5f - position.y, 0f)
 				: new Vector3(center.x - position.x, 0f, 0f);
 			view.MoveRelative(relative);
 		}
