@@ -133,6 +133,10 @@ public class MultiCharacterHelper : MonoBehaviour
 						isAutoSpeak = false;
 						currentSpeaker = null;
 					}
+					else if (!Service<AudioPlayService>.SharedInstance.IsPlaying(AudioPlayService.AudioLayerType.Voice))
+					{
+						currentSpeaker = null;
+					}
 				}
 				else if (Service<AudioPlayService>.SharedInstance.IsPlaying(AudioPlayService.AudioLayerType.Voice))
 				{
