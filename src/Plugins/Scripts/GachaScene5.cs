@@ -116,24 +116,24 @@ public class GachaScene5 : MonoBehaviour
 
     private void BindCharacterName(GameObject parentObject)
     {
-        var transformBinder = characterName.gameObject.GetComponent<TransformBinder>() ??
-                              characterName.gameObject.AddComponent<TransformBinder>();
+        var transformBinder = characterName.gameObject.GetComponent<TransformBinder>();
+        if (transformBinder == null) transformBinder = characterName.gameObject.AddComponent<TransformBinder>();
 
         transformBinder.Bind(parentObject, Vector2.zero, Vector2.zero, Quaternion.Euler(new Vector3(0, 0, 6)));
     }
 
     private void BindCharacterEnglishName(GameObject parentObject)
     {
-        var transformBinder = characterEnglishName.gameObject.GetComponent<TransformBinder>() ??
-                              characterEnglishName.gameObject.AddComponent<TransformBinder>();
+        var transformBinder = characterEnglishName.gameObject.GetComponent<TransformBinder>();
+        if (transformBinder == null) transformBinder = characterEnglishName.gameObject.AddComponent<TransformBinder>();
 
         transformBinder.Bind(parentObject, Vector2.zero, Vector2.zero, Quaternion.Euler(new Vector3(0, 0, 6)));
     }
 
     private void BindCharacterSerif(GameObject parentObject)
     {
-        var transformBinder = characterSerif.gameObject.GetComponent<TransformBinder>() ??
-                              characterSerif.gameObject.AddComponent<TransformBinder>();
+        var transformBinder = characterSerif.gameObject.GetComponent<TransformBinder>();
+        if (transformBinder == null) transformBinder = characterSerif.gameObject.AddComponent<TransformBinder>();
 
         transformBinder.Bind(parentObject, new Vector2(40f, -8f), Vector2.zero, Quaternion.Euler(new Vector3(0, 0, -6)));
     }
