@@ -10,7 +10,7 @@ public class CheckBox : MonoBehaviour
 
     public bool Checked
     {
-        get { return check.isActiveAndEnabled; }
+        get { return check.gameObject.activeSelf; }
         private set
         {
             GameKit.UIUtil.TrySetActive(check, value);
