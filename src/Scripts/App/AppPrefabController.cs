@@ -507,7 +507,7 @@ public class AppPrefabController : PrefabController
 	{
 		if (errorHandler == null || responseValidator == null)
 		{
-			CommunicateServer(request, loadingViewType, onSuccess, false);
+			CommunicateServer(request, loadingViewType, onSuccess, errorHandler);
 			return;
 		}
 
