@@ -23,7 +23,7 @@ public class CostumeUpdateRequest : ServerRequest
     {
         get
         {
-            return Path.Combine("/user/costumes", costumeId.ToString());
+            return "/user/costumes/" + costumeId.ToString();
         }
     }
 
