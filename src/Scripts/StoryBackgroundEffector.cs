@@ -21,6 +21,7 @@ public class StoryBackgroundEffector
     {
         var prefab = Resources.Load<GameObject>("Story/Effect/" + "Lighting");
         var lighting = GameObjectUtil.CreateGameObject(prefab, this.parent).GetComponent<StoryLighting>();
+        this.view = lighting.GetComponent<PlainView>();
     }
 
     public void EndEffect()
