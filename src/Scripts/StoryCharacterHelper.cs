@@ -132,7 +132,7 @@ public class StoryCharacterHelper : MonoBehaviour
         this.charaPositionCompleteCount = 0;
         this.setCharaPositionCompletion = completion;
         this.live2DView.Live2DService.StopMove();
-        if (charaPositions == null)
+        if (charaPositions == null || this.characterAssets.Count == 0)
         {
             completion();
         }

@@ -246,6 +246,24 @@ namespace Game.Tests
 			}
 		}
 
+		// A story whose paragraphs place no character still shows each message, to its end.
+		[Fact]
+		public void StoryWithNoCharacterOnStagePlaysThrough()
+		{
+			using (var game = new GameRun(answer: "stories/5/read.json", change: _json =>
+			{
+				foreach (JsonNode paragraph in _json["story"]["paragraphs"].AsArray())
+					paragraph["chara_positions"] = new JsonObject();
+			}))
+			{
+				Open(game, "LatestReadedStory", "StoryListController");
+				game.ShowUntil("StoryDetailView/Title");
+				game.Send("tap StoryDetailView.OnClickReadButton");
+				ReadThrough(game, GameRun.Answer("stories/5/read.json")["story"]);
+				Assert.DoesNotContain("StoryNormalStyleController", game.ShowUntil("StoryListView/title"));
+			}
+		}
+
 		// My Page shows a newly unlocked story; read at once, its end hands on to the staff roll it names.
 		[Fact]
 		public void UnlockedStoryOnMyPageIsReadAndHandsOnToTheStaffRoll()
