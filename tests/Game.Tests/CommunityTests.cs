@@ -59,7 +59,7 @@ namespace Game.Tests
 				screen = game.Show("wait 1");
 				Assert.DoesNotContain("DialogView", screen);
 				foreach (string request in new[] { "POST /team/members/1/accept ", "POST /team/members/1/reject ", "POST /team/members/1/change_master ", "GET /team/members?team_id=1",
-					"POST /team/members/join_request ", "POST /team/members/:id/leave ", "POST /team/members/1 ", "POST /team/posts ", "GET /team/posts?team_id=1" })
+					"POST /team/members/join_request ", "POST /team/members/1/leave ", "POST /team/members/1 ", "POST /team/posts ", "GET /team/posts?team_id=1" })
 					Assert.Contains(request, game.ServerLog);
 
 				Assert.StartsWith("UI Root/TeamMenuController/", game.Show("back", "wait TeamMenuController"));

@@ -67,7 +67,7 @@ public class TeamDetailController : AppPrefabController
     }
     public void OnClickLeave()
     {
-        var request = new TeamMemberLeaveRequest();
+        var request = new TeamMemberLeaveRequest(team.Id);
         CommunicateServer(request, delegate (ServerResponse _response)
         {
         });

@@ -6,9 +6,13 @@ public class TeamMemberLeaveRequest : ServerRequest {
   public TeamMemberLeaveRequest() {
   }
 
+  public TeamMemberLeaveRequest(int teamId) {
+    this.teamId = teamId;
+  }
+
   public override string RequestPath {
     get {
-      return "/team/members/:id/leave";
+      return "/team/members/" + teamId + "/leave";
     }
   }
 
