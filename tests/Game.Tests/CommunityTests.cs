@@ -39,6 +39,7 @@ namespace Game.Tests
 				Assert.Contains("GET /myteam", game.ServerLog);
 				Assert.Contains("POST /teams -> 200", game.ServerLog);
 				Assert.Contains("GET /teams/3/edit", game.ServerLog);
+				Assert.Contains("POST /teams/3/update_name -> 200", game.ServerLog);
 				Assert.Contains("POST /teams/3/update_introduction -> 200", game.ServerLog);
 			}
 		}

@@ -11,7 +11,7 @@ public class TeamUpdateNameRequest : ServerRequest {
 
   public override string RequestPath {
     get {
-      return string.Format("/teams/{0}/update_introduction", id.ToString());
+      return string.Format("/teams/{0}/update_name", id.ToString());
     }
   }
 
