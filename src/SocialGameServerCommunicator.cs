@@ -200,7 +200,7 @@ public static class SocialGameServerCommunicator
                 var savedGameClient = PlayGamesPlatform.Instance.SavedGame;
                 savedGameClient.ReadBinaryData (_metaData, (_status, _data) =>  {
                     Status = _status;
-                    ReadedValue = Encoding.Unicode.GetString(_data);
+                    ReadedValue = _data != null ? Encoding.Unicode.GetString(_data) : null;
                     LogUtil.DebugLog ("SavedGame Read : " + ReadedValue);
                     taskCompletion.Invoke (this);
                 });
