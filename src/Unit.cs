@@ -93,19 +93,19 @@ public class Unit : UnitBase
       switch (i)
       {
         case 0:
-          Card1Id = UserCards[i].CardId;
+          Card1Id = UserCards[i] != null ? UserCards[i].CardId : 0;
           break;
         case 1:
-          Card2Id = UserCards[i].CardId;
+          Card2Id = UserCards[i] != null ? UserCards[i].CardId : 0;
           break;
         case 2:
-          Card3Id = UserCards[i].CardId;
+          Card3Id = UserCards[i] != null ? UserCards[i].CardId : 0;
           break;
         case 3:
-          Card4Id = UserCards[i].CardId;
+          Card4Id = UserCards[i] != null ? UserCards[i].CardId : 0;
           break;
         case 4:
-          Card5Id = UserCards[i].CardId;
+          Card5Id = UserCards[i] != null ? UserCards[i].CardId : 0;
           break;
       }
     }
