@@ -284,7 +284,7 @@ public class DrefesLeagueBattleResultView : PlainView     {
     void PlayGotPointAnimation(Action compeltion)
     {
         string gotPointString = "+0";
-        if(gotLeaguePoint >= 0 && newDrefesLeagueUser.Point > 0)
+        if(gotLeaguePoint >= 0)
         {
             gotPointString = "+" + gotLeaguePoint.ToString();
         }
