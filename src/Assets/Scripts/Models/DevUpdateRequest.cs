@@ -21,7 +21,7 @@ public class DevUpdateRequest : ServerRequest
 	{
 		get
 		{
-			return System.IO.Path.Combine("/dev", menu);
+			return "/dev/" + menu;
 		}
 	}
 

@@ -13,7 +13,7 @@ public class DrefesDetailRequest : ServerRequest
 	{
 		get
 		{
-			return System.IO.Path.Combine("/drefeses", drefesId.ToString());
+			return "/drefeses/" + drefesId.ToString();
 		}
 	}
 
