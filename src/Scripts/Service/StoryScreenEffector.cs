@@ -41,6 +41,7 @@ public class StoryScreenEffector
         var prefab = Resources.Load<GameObject>("Story/Effect/Lighting");
         var lighting =GameObjectUtil.CreateGameObject(prefab, parent);
         var lightingComponent = lighting.GetComponent<StoryLighting>();
+        view = lighting.GetComponent<PlainView>();
 
     }
 
