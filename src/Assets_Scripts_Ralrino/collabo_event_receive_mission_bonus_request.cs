@@ -7,10 +7,12 @@ public class CollaboEventReceiveMissionBonusRequest : ServerRequest
         public static readonly string MissionId = "mission_id";
     }
 
+    int id;
     int missionId;
 
-    public CollaboEventReceiveMissionBonusRequest(int missionId)
+    public CollaboEventReceiveMissionBonusRequest(int id, int missionId)
     {
+        this.id = id;
         this.missionId = missionId;
     }
 
@@ -20,7 +22,7 @@ public class CollaboEventReceiveMissionBonusRequest : ServerRequest
         {
             return string.Format(
                 "/collabo_events/{0}/receive_mission_bonus",
-                missionId.ToString());
+                id.ToString());
         }
     }
 

@@ -47,6 +47,7 @@ namespace Game.Tests
 					Assert.Contains("scrollViewItemPrefab(Clone)/viewModel/Name [UILabel] " + (string)mission["name"], screen);
 				screen = game.Show("tap scrollViewItemPrefab(Clone)[1]/CollaboEventMissionScrollViewItem.OnClickReceive", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("RookieMissionSendPresentListMessage"), screen);
+				Assert.Contains("POST /collabo_events/7/receive_mission_bonus -> 200", game.ServerLog);
 				Assert.DoesNotContain("YowapedaTopController/missionBadge/badgeLabel [UILabel] 1", screen);
 
 				screen = game.Show("tap DialogView/okButton", "tap scrollViewItemPrefab(Clone)[2]/CollaboEventMissionScrollViewItem.OnClickReceive", "wait 0.5");

@@ -158,6 +158,7 @@ namespace Game.Tests
 
 				screen = game.Show("tap scrollViewItemPrefab(Clone)[3]/CollaboEventMissionScrollViewItem.OnClickReceive", "wait 0.5");
 				Assert.Contains("DialogView/Message [UILabel] " + GameRun.Text("RookieMissionSendPresentListMessage"), screen);
+				Assert.Contains("POST /collabo_events/4/receive_mission_bonus -> 200", game.ServerLog);
 				Assert.Equal(0, Lines(screen, "receiveButton/label [UILabel] " + GameRun.Text("EventReceiveButtonTitle")));
 
 				screen = game.Show("tap DialogView/okButton", "tap scrollViewItemPrefab(Clone)[4]/CollaboEventMissionScrollViewItem.OnClickReceive", "wait CardDetailController");

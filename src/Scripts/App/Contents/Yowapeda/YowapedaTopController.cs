@@ -113,7 +113,7 @@ public class YowapedaTopController : AppPrefabController
 
 	private void ReceiveBonus(CollaboEventMission collaboEventMission)
 	{
-		var request = new CollaboEventReceiveMissionBonusRequest(collaboEventMission.Id);
+		var request = new CollaboEventReceiveMissionBonusRequest(collaboEventMission.CollaboEventId, collaboEventMission.Id);
 		CommunicateServer(request, (ServerResponse _response) =>
 		{
 			var receiveMissionBonusResponse = _response as CollaboEventReceiveMissionBonusResponse;

@@ -76,7 +76,7 @@ public class SpecialTotoTopController : AppPrefabController
 	private void ReceiveBonus(CollaboEventMission collaboEventMission)
 	{
 		if (String.IsNullOrEmpty(collaboEventMission.RewardUri)) {
-			var request = new CollaboEventReceiveMissionBonusRequest(collaboEventMission.Id);
+			var request = new CollaboEventReceiveMissionBonusRequest(collaboEventMission.CollaboEventId, collaboEventMission.Id);
 			CommunicateServer(request, delegate(ServerResponse _response) {
 				var response = _response as CollaboEventReceiveMissionBonusResponse;
 				collaboEventUser = response.CollaboEventUser;
