@@ -17,7 +17,7 @@ public class EventReciveRankingBonusResponse : ServerResponse
 		set;
 	}
 
-	public EventPointBonus Bonus {
+	public EventRankingBonus Bonus {
 		get;
 		set;
 	}
@@ -26,7 +26,7 @@ public class EventReciveRankingBonusResponse : ServerResponse
 	{
 		EventInfo = dictionary.ConvertToEntity<EventInfo>(ValueKey.Event);
 		EventUser = dictionary.ConvertToEntity<EventUser>(ValueKey.EventUser);
-		Bonus = dictionary.ConvertToEntity<EventPointBonus>(ValueKey.Bonus);
+		Bonus = dictionary.ConvertToEntity<EventRankingBonus>(ValueKey.Bonus);
 	}
 	
 	
